@@ -1,0 +1,15 @@
+/// <summary>
+/// Reply to MSGCM_RVR_End; it carries only the header and an empty payload.
+/// </summary>
+public class MSGSM_RVR_End : Protocol
+{
+    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_RVR_End);
+    public _Data m_Data = new _Data();
+
+    #region Protocol_Data
+    public class _Data : Protocol
+    {
+
+    }
+    #endregion
+}
