@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using IFacebook;
-using StriDatas;
-using StriNetworks;
 
 public class CashShopHelper : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using System;
-using Util;
 
 /// <summary>
 /// State of one exploration mission as exchanged with the server.

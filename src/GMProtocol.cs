@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
-using EpPacketSocket;
 
 public class MSGCM_GM_GetRaidInfo : Protocol
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using FacebookPlugin;
-using CDGameData;
-using CDGameProtocol;
 
 public class PlayerPrefsKeys
 {

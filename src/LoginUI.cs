@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Facebook;
 using System.Collections.Generic;
 using System;
 using System.Xml;

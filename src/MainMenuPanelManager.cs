@@ -3,10 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using P31RestKit;
-using CodeStage.AntiCheat;
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 
 public class MainMenuPanelManager : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtocolBuffer;
 
 public class RaidManager : MonoBehaviour 
 {

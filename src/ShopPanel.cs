@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
-using ServerSerialize;
 
 /// <summary>
 /// Shop screen with three tabs that share one DragPanel. Each tab sets its own template prefab

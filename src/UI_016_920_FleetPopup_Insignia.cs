@@ -2,8 +2,6 @@ using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Con;
-using Log;
 
 /// <summary>
 /// Insignia picker popup. Awake binds the serialized UI fields to child objects by name, and Start

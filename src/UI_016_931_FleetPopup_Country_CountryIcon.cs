@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using nsProject;
 
 
 public class UI_016_931_FleetPopup_Country_CountryIcon : cUIScrollListBase
