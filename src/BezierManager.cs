@@ -22,7 +22,7 @@ public class BezierManager : MonoBehaviour
             CurveEvent e = curve.events[i];
             switch (e.type)
             {
-                case CurveEvent.CurveEventType.Roll:
+                case CurveEvent.CurveEventType.RollRoatate:
                     {
                         // Event windows include their start time and exclude their end time.
                         if (e.startTime <= time && time < e.endTime)
@@ -51,7 +51,7 @@ public class BezierManager : MonoBehaviour
             CurveEvent e = curve.events[i];
             switch (e.type)
             {
-                case CurveEvent.CurveEventType.Roll:
+                case CurveEvent.CurveEventType.RollRoatate:
                     {
                         if (e.startTime <= time && time < e.endTime)
                         {

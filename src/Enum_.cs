@@ -197,6 +197,13 @@ public enum GiftType
 	RaidTeamReward = 39,
 	RankUp = 40,
     SteamDLC = 41,
+    Raid = 42,
+    RaidTicket = 43,
+    RaidHard = 44,
+    RaidHardTicket = 45,
+    PVPVictory = 46,
+    PVPDefeat = 47,
+    SteamPayment = 48,
     /// <summary>
     /// A payment made under operating policy.
     /// </summary>
@@ -497,6 +504,8 @@ public enum MSG
     SM_Dev_Infoz1_Reload = 80221,  // ACK
     CM_Dev_Infoz2_Reload = 80230,
 	SM_Dev_Infoz2_Reload = 80231,  // ACK
+    CM_Dev_SetCash = 80300, // dev cash/VIP set (Dev_CheatManager); next free id after the reloads
+    SM_Dev_SetCash = 80301,  // ACK
 
 	CM_GM_GetRaidInfo = 90400, // GM레이드정보
 	SM_GM_GetRaidInfo = 90401,
