@@ -398,7 +398,7 @@ public class CommonPopup : MonoBehaviour
     }
 
     public void SetPopup(string _title, string _desc,
-        OnCallBack _confirmCallback, OnCallBack _cancelCallback, bool alignLeft = false)
+        OnCallBack _confirmCallback = null, OnCallBack _cancelCallback = null, bool alignLeft = false)
     {
         int cnt = 0;
         Title = _title;

@@ -18,7 +18,7 @@ public class CommonTitleUI : MonoBehaviour {
 
     private static readonly string showClipName = "CommonTitle_Show";
 
-	public void SetTitle(string title, string desc, bool existBackBtn) {
+	public void SetTitle(string title, string desc = "", bool existBackBtn = true) {
 		TitleLabel.text = title;
 		BackBtn.SetActive (existBackBtn);
 

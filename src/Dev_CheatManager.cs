@@ -27,7 +27,7 @@ public class MSGCM_Dev_500_MSG : Protocol
         return new MSGSM_Dev_500_MSG();
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_DEV_500_MSG);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_500_MSG);
     public _Data      m_Data 	= new _Data();
 }
 
@@ -41,7 +41,7 @@ public class MSGSM_Dev_500_MSG : Protocol
     /// The reply header reuses the request message id rather than a separate reply id, unlike the
     /// other pairs in this file.
     /// </summary>
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.CM_DEV_500_MSG);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.CM_Dev_500_MSG);
     /// <summary>
     /// The reply carries no payload; only the header is read.
     /// </summary>
@@ -68,7 +68,7 @@ public class MSGCM_Dev_Mail_Client : Protocol
         return new MSGSM_Dev_Mail_Client();
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_DEV_MAIL_SEND);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_Mail_Client);
     public _Data      m_Data 	= new _Data();
 }
 
@@ -78,7 +78,7 @@ public class MSGSM_Dev_Mail_Client : Protocol
     {
     }
 
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.SM_DEV_MAIL_SEND);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.SM_Dev_Mail_Client);
     public _Null                m_Data     = new _Null();
 }
 
@@ -92,7 +92,7 @@ public class MSGCM_Dev_InfozAll_Reload : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_DEV_INFOZ_ALL_RELOAD);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_Infoz_All_Reload);
     public _Null      m_Data 	= new _Null();
 
     public override Protocol ResponseProtocol()
@@ -107,7 +107,7 @@ public class MSGSM_Dev_InfozAll_Reload : Protocol
     {
     }
 
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.SM_DEV_INFOZ_ALL_RELOAD);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.SM_Dev_Infoz_All_Reload);
     public _Null                m_Data     = new _Null();
 }
 
@@ -120,7 +120,7 @@ public class MSGCM_Dev_Infoz0_Reload : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_DEV_INFOZ_0_RELOAD);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_Infoz0_Reload);
     public _Null      m_Data 	= new _Null();
 
     public override Protocol ResponseProtocol()
@@ -135,7 +135,7 @@ public class MSGSM_Dev_Infoz0_Reload : Protocol
     {
     }
 
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.SM_DEV_INFOZ_0_RELOAD);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.SM_Dev_Infoz0_Reload);
     public _Null                m_Data     = new _Null();
 }
 
@@ -145,7 +145,7 @@ public class MSGCM_Dev_Infoz1_Reload : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_DEV_INFOZ_1_RELOAD);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_Infoz1_Reload);
     public _Null      m_Data 	= new _Null();
 
     public override Protocol ResponseProtocol()
@@ -160,7 +160,7 @@ public class MSGSM_Dev_Infoz1_Reload : Protocol
     {
     }
 
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.SM_DEV_INFOZ_1_RELOAD);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.SM_Dev_Infoz1_Reload);
     public _Null                m_Data     = new _Null();
 }
 
@@ -170,7 +170,7 @@ public class MSGCM_Dev_Infoz2_Reload : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_DEV_INFOZ_2_RELOAD);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_Infoz2_Reload);
     public _Null      m_Data 	= new _Null();
 
     public override Protocol ResponseProtocol()
@@ -185,7 +185,7 @@ public class MSGSM_Dev_Infoz2_Reload : Protocol
     {
     }
 
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.SM_DEV_INFOZ_2_RELOAD);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.SM_Dev_Infoz2_Reload);
     public _Null                m_Data     = new _Null();
 }
 
@@ -212,7 +212,7 @@ public class MSGCM_Dev_SetCash : Protocol
         return new MSGSM_Dev_SetCash();
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_DEV_SET_CASH);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_SetCash);
     public _Data      m_Data 	= new _Data();
 }
 
@@ -222,7 +222,7 @@ public class MSGSM_Dev_SetCash : Protocol
     {
     }
 
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.SM_DEV_SET_CASH);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.SM_Dev_SetCash);
     public _Null                m_Data     = new _Null();
 }
 
@@ -249,7 +249,7 @@ public class MSGCM_Dev_Client_BugReport : Protocol
         return new MSGSM_Dev_Client_BugReport();
     }
 
-    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)EMSG.CM_CLIENT_BUG_REPORT);
+    public _MSGHeader MSGHeader			= new _MSGHeader((Int32)MSG.CM_Dev_Client_BugReport);
     public _Data      m_Data 	= new _Data();
 }
 
@@ -259,6 +259,6 @@ public class MSGSM_Dev_Client_BugReport : Protocol
     {
     }
 
-    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)EMSG.SM_CLIENT_BUG_REPORT);
+    public _MSGHeader           MSGHeader  = new _MSGHeader((Int32)MSG.SM_Dev_Client_BugReport);
     public _Null                m_Data     = new _Null();
 }

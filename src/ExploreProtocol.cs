@@ -38,7 +38,7 @@ public class MSGCM_Explore_Start : Protocol
         return new MSGSM_Explore_Start();
     }
 
-    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)EMSG.CM_EXPLORE_START);
+    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)MSG.CM_Explore_Start);
     public _Data    m_Data              = new _Data();
 }
 
@@ -48,7 +48,7 @@ public class MSGSM_Explore_Start : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)EMSG.SM_EXPLORE_START);
+    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)MSG.SM_Explore_Start);
     public _Null      m_Data            = new _Null();
 }
 
@@ -73,7 +73,7 @@ public class MSGCM_Explore_End : Protocol
         return new MSGSM_Explore_End();
     }
 
-    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)EMSG.CM_EXPLORE_END);
+    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)MSG.CM_Explore_End);
     public _Data    m_Data              = new _Data();
 }
 
@@ -83,6 +83,6 @@ public class MSGSM_Explore_End : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)EMSG.SM_EXPLORE_END);
+    public _MSGHeader MSGHeader         = new _MSGHeader((Int32)MSG.SM_Explore_End);
     public _Null      m_Data            = new _Null();
 }

@@ -117,7 +117,7 @@ public class MSGCM_Fleet_Make : Protocol
         return new MSGSM_Fleet_Make();
     }
 
-    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)EMSG.CM_FLEET_MAKE);
+    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)MSG.CM_Fleet_Make);
     public _Data        m_Data          = new _Data();
 }
 
@@ -136,7 +136,7 @@ public class MSGSM_Fleet_Make : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)EMSG.SM_FLEET_MAKE);
+    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)MSG.SM_Fleet_Make);
     public _Data        m_Data          = new _Data();
 }
 
@@ -154,7 +154,7 @@ public class MSGCM_Fleet_List : Protocol
         return new MSGSM_Fleet_List();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_FLEET_LIST);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_Fleet_List);
     /// <summary>
     /// Empty body; the field is named Data here, not m_Data, so the serialized key differs from
     /// most messages.
@@ -176,7 +176,7 @@ public class MSGSM_Fleet_List : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)EMSG.SM_FLEET_LIST);
+    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)MSG.SM_Fleet_List);
     public _Data        m_Data          = new _Data();
 }
 
@@ -199,7 +199,7 @@ public class MSGCM_Fleet_Join : Protocol
         return new MSGSM_Fleet_Join();
     }
 
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.CM_FLEET_JOIN);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.CM_Fleet_Join);
     public _Data      m_Data    = new _Data();
 }
 
@@ -215,7 +215,7 @@ public class MSGSM_Fleet_Join : Protocol
     /// <summary>
     /// The join reply has no data field; only the header is read.
     /// </summary>
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.SM_FLEET_JOIN);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.SM_Fleet_Join);
 }
 
 /// <summary>
@@ -237,7 +237,7 @@ public class MSGCM_Fleet_Find : Protocol
         return new MSGSM_Fleet_Find();
     }
 
-    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)EMSG.CM_FLEET_FIND);
+    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)MSG.CM_Fleet_Find);
     public _Data        m_Data          = new _Data();
 }
 
@@ -255,7 +255,7 @@ public class MSGSM_Fleet_Find : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_FLEET_FIND);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_Fleet_Find);
     public _Data        m_Data      = new _Data();
 }
 
@@ -276,7 +276,7 @@ public class MSGCM_MyFleet_Info : Protocol
 	/// <summary>
 	/// The request carries only a header and no data field.
 	/// </summary>
-	public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.CM_MYFLEET_INFO);
+	public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.CM_MyFleet_Info);
 }
 
 /// <summary>
@@ -294,7 +294,7 @@ public class MSGSM_MyFleet_Info : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.SM_MYFLEET_INFO);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.SM_MyFleet_Info);
     public _Data      m_Data    = new _Data();
 }
 
@@ -321,7 +321,7 @@ public class MSGCM_Fleet_Appoint : Protocol
         return new MSGSM_Fleet_Appoint();
     }
 
-    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)EMSG.CM_FLEET_APPOINT);
+    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)MSG.CM_Fleet_Appoint);
     public _Data        m_Data          = new _Data();
 }
 
@@ -334,7 +334,7 @@ public class MSGSM_Fleet_Appoint : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.SM_FLEET_APPOINT);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.SM_Fleet_Appoint);
 }
 
 /// <summary>
@@ -356,7 +356,7 @@ public class MSGCM_Fleet_SetNotice : Protocol
         return new MSGSM_Fleet_SetNotice();
     }
 
-    public _MSGHeader MSGHeader   = new _MSGHeader((Int32)EMSG.CM_FLEET_SETNOTICE);
+    public _MSGHeader MSGHeader   = new _MSGHeader((Int32)MSG.CM_Fleet_SetNotice);
     public _Data      m_Data      = new _Data();
 }
 
@@ -374,7 +374,7 @@ public class MSGSM_Fleet_SetNotice : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_FLEET_SETNOTICE);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_Fleet_SetNotice);
     public _Data        m_Data      = new _Data();
 }
 
@@ -401,7 +401,7 @@ public class MSGCM_Fleet_ApplyReqJoin : Protocol
         return new MSGSM_Fleet_ApplyReqJoin();
     }
 
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.CM_FLEET_APPLYREQJOIN);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.CM_Fleet_ApplyReqJoin);
     public _Data      m_Data    = new _Data();
 }
 
@@ -414,7 +414,7 @@ public class MSGSM_Fleet_ApplyReqJoin : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.SM_FLEET_APPLYREQJOIN);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.SM_Fleet_ApplyReqJoin);
 }
 
 /// <summary>
@@ -431,7 +431,7 @@ public class MSGCM_Fleet_Leave : Protocol
         return new MSGSM_Fleet_Leave();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_FLEET_LEAVE);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_Fleet_Leave);
     /// <summary>
     /// Named Data rather than m_Data, like the fleet list request.
     /// </summary>
@@ -447,6 +447,6 @@ public class MSGSM_Fleet_Leave : Protocol
     {
     }
 
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.SM_FLEET_LEAVE);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.SM_Fleet_Leave);
 }
 #endregion

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class FleetLevelGameData : MonoBehaviour {
+public class FleetLevelGameData {
 	FleetLevel infoz;
 	
 	public FleetLevelGameData(FleetLevel infoz) {

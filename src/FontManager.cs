@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FontManager : MonoBehaviour
 {
-    public UIFont Font;
+    public Font Font;
     public UILabel.Effect Effect;
 
     private static FontManager instance = null;

@@ -83,7 +83,7 @@ public class FormationSelectPanel : BasePanel {
         #endregion
         // Each branch fills needSTP, clearCount and missionNull; RVR and PVP leave needSTP as it
         // was, so a previous value can carry over.
-        if (GlobalVariables.Instance.MissionType == MissionType.Normal) {
+        if (GlobalVariables.Instance.MissionType == MissionType.Story) {
            int stageId = GlobalVariables.Instance.StageId;
            int stageIdx = GlobalVariables.Instance.MissionId;
            missionData = GameData.missions.GetMission(stageId, stageIdx);

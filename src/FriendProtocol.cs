@@ -38,7 +38,7 @@ public class MSGCM_Buddyz_Recommend : Protocol
         return new MSGSM_Buddyz_Recommend();
     }
 
-    public _MSGHeader MSGHeader     = new _MSGHeader((Int32)EMSG.CM_BUDDYZ_RECOMMEND);
+    public _MSGHeader MSGHeader     = new _MSGHeader((Int32)MSG.CM_Buddyz_Recommend);
     public _Null      Data          = new _Null();
 }
 
@@ -60,7 +60,7 @@ public class MSGSM_Buddyz_Recommend : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader  = new _MSGHeader((Int32)EMSG.SM_BUDDYZ_RECOMMEND);
+    public _MSGHeader   MSGHeader  = new _MSGHeader((Int32)MSG.SM_Buddyz_Recommend);
     public _Data        m_Data     = new _Data();
 
     List<_Friend>       recommends = new List<_Friend>();
@@ -157,7 +157,7 @@ public class MSGCM_Buddy_Search : Protocol
         return new MSGSM_Buddy_Search();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_BUDDY_SEARCH);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_Buddy_Search);
     public _Data        m_Data      = new _Data();
 }
 
@@ -172,7 +172,7 @@ public class MSGSM_Buddy_Search : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_BUDDY_SEARCH);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_Buddy_Search);
     public _Data        m_Data      = new _Data();
 }
 
@@ -196,7 +196,7 @@ public class MSGCM_Buddy_ReqAdd : Protocol
         return new MSGSM_Buddy_ReqAdd();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_BUDDY_REQADD);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_Buddy_ReqAdd);
     public _Data        m_Data      = new _Data();
 }
 
@@ -206,7 +206,7 @@ public class MSGSM_Buddy_ReqAdd : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_BUDDY_REQADD);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_Buddy_ReqAdd);
     public _Null        m_Data      = new _Null();
 }
 
@@ -227,7 +227,7 @@ public class MSGCM_ReqBuddyCancel : Protocol
         return new MSGSM_ReqBuddyCancel();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_BUDDY_REQCANCEL);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_ReqBuddyCancel);
     public _Data        m_Data      = new _Data();
 }
 
@@ -237,7 +237,7 @@ public class MSGSM_ReqBuddyCancel : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_BUDDY_REQCANCEL);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_ReqBuddyCancel);
     public _Null        m_Data      = new _Null();
 }
 
@@ -259,7 +259,7 @@ public class MSGCM_Buddy_AcceptAdd : Protocol
         return new MSGSM_Buddy_AcceptAdd();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_BUDDY_ACCEPT_ADD);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_Buddy_AcceptAdd);
     public _Data        m_Data      = new _Data();
 }
 
@@ -269,7 +269,7 @@ public class MSGSM_Buddy_AcceptAdd : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_BUDDY_ACCEPT_ADD);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_Buddy_AcceptAdd);
     public _Null        m_Data      = new _Null();
 }
 
@@ -291,7 +291,7 @@ public class MSGCM_Buddy_RejectAdd : Protocol
         return new MSGSM_Buddy_RejectAdd();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_BUDDY_REJECT_ADD);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_Buddy_RejectAdd);
     public _Data        m_Data      = new _Data();
 }
 
@@ -301,7 +301,7 @@ public class MSGSM_Buddy_RejectAdd : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_BUDDY_REJECT_ADD);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_Buddy_RejectAdd);
     public _Null        m_Data      = new _Null();
 }
 
@@ -323,7 +323,7 @@ public class MSGCM_Buddy_Del : Protocol
         return new MSGSM_Buddy_Del();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_BUDDY_DEL);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_Buddy_Del);
     public _Data        m_Data      = new _Data();
 }
 
@@ -333,7 +333,7 @@ public class MSGSM_Buddy_Del : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_BUDDY_DEL);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_Buddy_Del);
     public _Null        m_Data      = new _Null();
 }
 
@@ -348,7 +348,7 @@ public class MSGCM_ReceivedFPInfo : Protocol
         return new MSGSM_ReceivedFPInfo();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_RECEIVED_FP_INFO);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_ReceivedFPInfo);
     public _Null        m_Data      = new _Null();
 }
 
@@ -366,6 +366,6 @@ public class MSGSM_ReceivedFPInfo : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_RECEIVED_FP_INFO);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_ReceivedFPInfo);
     public _Data        m_Data      = new _Data();
 }

@@ -21,7 +21,7 @@ public class MSGCM_GM_GetRaidInfo : Protocol
         return new MSGSM_GM_GetRaidInfo();
     }
 
-    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)EMSG.CM_GM_GET_RAID_INFO);
+    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)MSG.CM_GM_GetRaidInfo);
     public _Data        m_Data          = new _Data();
 }
 
@@ -39,7 +39,7 @@ public class MSGSM_GM_GetRaidInfo : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_GM_GET_RAID_INFO);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_GM_GetRaidInfo);
     public _Data        m_Data      = new _Data();
 }
 
@@ -63,7 +63,7 @@ public class MSGCM_GM_UpdateRaidInfo : Protocol
         return new MSGSM_GM_UpdateRaidInfo();
     }
 
-    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)EMSG.CM_GM_UPDATE_RAID_INFO);
+    public _MSGHeader   MSGHeader       = new _MSGHeader((Int32)MSG.CM_GM_UpdateRaidInfo);
     public _Data        m_Data          = new _Data();
 }
 
@@ -73,7 +73,7 @@ public class MSGSM_GM_UpdateRaidInfo : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_GM_UPDATE_RAID_INFO);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_GM_UpdateRaidInfo);
     public _Null        m_Data      = new _Null();
 }
 
@@ -93,7 +93,7 @@ public class MSGCM_GM_GetRVRInfo : Protocol
         return new MSGSM_GM_GetRVRInfo();
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.CM_GM_GET_RVR_INFO);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.CM_GM_GetRVRInfo);
     public _Data        m_Data      = new _Data();
 }
 
@@ -111,7 +111,7 @@ public class MSGSM_GM_GetRVRInfo : Protocol
     {
     }
 
-    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)EMSG.SM_GM_GET_RVR_INFO);
+    public _MSGHeader   MSGHeader   = new _MSGHeader((Int32)MSG.SM_GM_GetRVRInfo);
     public _Data        m_Data      = new _Data();
 }
 
@@ -135,6 +135,6 @@ public class MSGCM_GM_UpdateRVRInfo : Protocol
         return new MSGSM_GM_UpdateRVRInfo();
     }
 
-    public _MSGHeader MSGHeader = new _MSGHeader((Int32)EMSG.CM_GM_UPDATE_RVR_INFO);
+    public _MSGHeader MSGHeader = new _MSGHeader((Int32)MSG.CM_GM_UpdateRVRInfo);
     public _Data m_Data = new _Data();
 }

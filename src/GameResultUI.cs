@@ -1084,7 +1084,7 @@ public class GameResultUI : MonoBehaviour
     {
         // Special, hard and Arbeit missions all return to the special quest panel. Any other type
         // except normal leaves the screen as is.
-        if(GlobalVariables.Instance.MissionType == MissionType.NormalMission)
+        if(GlobalVariables.Instance.MissionType == MissionType.Story)
         {
             GlobalVariables.Instance.MainMenuPanelName = PanelNames.PANEL_QUEST;
             GameUI.Instance.LoadMainMenu();

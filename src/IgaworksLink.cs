@@ -92,7 +92,7 @@ public class IgaworksLink : MonoBehaviour
 	/// </summary>
 	public static void Init()
 	{
-		IgaworksUnityAOS.IgaworksUnityPluginAOS.Common.setUserId(CDGameProtocol.Protocol.GetLoginId());
+		IgaworksUnityAOS.IgaworksUnityPluginAOS.Common.setUserId(Protocol.Id);
 		IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.resume();
 	}
 	

@@ -150,7 +150,7 @@ public class LAUtils
 	
 	public static string GetMissionName()
 	{
-		if (GlobalVariables.Instance.MissionType == MissionType.CampaignMission)
+		if (GlobalVariables.Instance.MissionType == MissionType.Story)
 		{
 			int stageId = GlobalVariables.Instance.StageId;
 			int missionId = GlobalVariables.Instance.MissionId;

@@ -1,6 +1,6 @@
 public class MSGCM_Change_TeamNum : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Change_TeamNum);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Change_TeamNum);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

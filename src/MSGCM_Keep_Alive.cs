@@ -7,7 +7,7 @@ public class MSGCM_Keep_Alive : Protocol
     /// <summary>
     /// Keeps the connection alive; both request and reply carry no payload.
     /// </summary>
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Keep_Alive);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Keep_Alive);
     public _Null m_Data = new _Null();
 
     public override Protocol ResponseProtocol()
@@ -21,6 +21,6 @@ public class MSGCM_Keep_Alive : Protocol
  */
 public class MSGSM_Keep_Alive : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Keep_Alive);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Keep_Alive);
     public _Null m_Data = new _Null();
 };

@@ -1,7 +1,7 @@
 //  RVR 종료
 public class MSGCM_RVR_End : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_RVR_End);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_RVR_End);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGCM_RVR_REQ_Status : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_RVR_REQ_Status);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_RVR_REQ_Status);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

@@ -1,7 +1,7 @@
 //  RVR 시작
 public class MSGCM_RVR_Start : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_RVR_Start);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_RVR_Start);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

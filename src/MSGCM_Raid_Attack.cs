@@ -1,7 +1,7 @@
 //  유저 공격
 public class MSGCM_Raid_Attack : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Raid_Attack);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Raid_Attack);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

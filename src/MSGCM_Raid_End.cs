@@ -1,6 +1,6 @@
 public class MSGCM_Raid_End : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Raid_End);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Raid_End);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

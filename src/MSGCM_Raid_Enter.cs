@@ -3,7 +3,7 @@ using System.Collections.Generic;
 //  레이드룸 입장
 public class MSGCM_Raid_Enter : Protocol
 {
-	public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Raid_Enter);
+	public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Raid_Enter);
 	public _Data m_Data = new _Data();
 
 	public override Protocol ResponseProtocol()

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGCM_Raid_Info_List : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Raid_Info_List);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Raid_Info_List);
     public _Null m_Data = new _Null();
 
     public override Protocol ResponseProtocol()

@@ -1,6 +1,6 @@
 public class MSGCM_Rank : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Rank);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Rank);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

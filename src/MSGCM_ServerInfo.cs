@@ -4,7 +4,7 @@
  */
 public class MSGCM_ServerInfo : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_ServerInfo);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_ServerInfo);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()

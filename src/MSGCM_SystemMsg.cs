@@ -7,7 +7,7 @@ using Newtonsoft.Json;
  */
 public class MSGCM_SystemMsg : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_SystemMsg);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_SystemMsg);
     public _Data m_Data = new _Data();
 
     public override Protocol ResponseProtocol()
@@ -33,7 +33,7 @@ public class MSGCM_SystemMsg : Protocol
 
 public class MSGSM_SystemMsg : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_SystemMsg);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_SystemMsg);
     public _Data m_Data = new _Data();
 
     #region Protocol_Data

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
  */
 public class MSGCM_Version : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.CM_Version);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.CM_Version);
     public _Null m_Data = new _Null();
 
     public override Protocol ResponseProtocol()
@@ -22,7 +22,7 @@ public class MSGCM_Version : Protocol
  */
 public class MSGSM_Version : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Version);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Version);
     public _Data m_Data = new _Data();
 
     #region Protocol_Data

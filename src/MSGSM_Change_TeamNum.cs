@@ -3,6 +3,6 @@
 /// </summary>
 public class MSGSM_Change_TeamNum : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Change_TeamNum);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Change_TeamNum);
     public _Null m_Data = new _Null();
 }

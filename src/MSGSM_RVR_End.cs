@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGSM_RVR_End : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_RVR_End);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_RVR_End);
     public _Data m_Data = new _Data();
 
     #region Protocol_Data

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class MSGSM_RVR_Info : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_RVR_Info);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_RVR_Info);
     public _Data m_Data = new _Data();
 
     #region Protocol_Data

@@ -1,6 +1,6 @@
 public class MSGSM_Raid_Attack : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Raid_Attack);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Raid_Attack);
     public _Data m_Data = new _Data();
 
     #region Protocol_Data

@@ -1,6 +1,6 @@
 public class MSGSM_Raid_Enter : Protocol
 {
-	public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Raid_Enter);
+	public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Raid_Enter);
 	public _Data m_Data = new _Data();
 
 	#region Protocol_Data

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 public class MSGSM_Raid_Info_List : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Raid_Info_List);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Raid_Info_List);
     public _Data m_Data = new _Data();
 
     #region Protocol_Data

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 public class MSGSM_Rank : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Rank);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Rank);
     public _Data m_Data = new _Data();
 
     #region Protocol_Data

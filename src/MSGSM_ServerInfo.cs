@@ -9,7 +9,7 @@ using Newtonsoft.Json;
  */
 public class MSGSM_ServerInfo : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_ServerInfo);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_ServerInfo);
     public _Data m_Data = new _Data();
 
     /// <summary>

@@ -3,7 +3,7 @@
 /// </summary>
 public class MSGSM_Update_Rank : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(ProtocolID.SM_Update_Rank);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.SM_Update_Rank);
 
     #region Protocol_Data
     public class _Data : Protocol

@@ -60,7 +60,7 @@ public class MissionGameData
 	{
 		for (int i = 0; i < infoz.dataArray.Length; i++)
 		{
-			if(infoz.dataArray[i].nMissionType == (int)MissionType.Daily || infoz.dataArray[i].nMissionType == (int)MissionType.Arbeit)
+			if(infoz.dataArray[i].nMissionType == (int)MissionType.SpecialMission || infoz.dataArray[i].nMissionType == (int)MissionType.Arbeit)
 			{
 				if (infoz.dataArray[i].nStageNum == stageIdx && infoz.dataArray[i].nMissionNum == missionIdx)
 				{
@@ -93,7 +93,7 @@ public class MissionGameData
 	{
 		for (int i = 0; i < infoz.dataArray.Length; i++)
 		{
-			if (infoz.dataArray[i].nMissionType == (int)MissionType.Hard && infoz.dataArray[i].nStageNum == stageIdx && infoz.dataArray[i].nMissionNum == missionIdx)
+			if (infoz.dataArray[i].nMissionType == (int)MissionType.HardMission && infoz.dataArray[i].nStageNum == stageIdx && infoz.dataArray[i].nMissionNum == missionIdx)
 			{
 				return infoz.dataArray[i];
 			}
@@ -215,7 +215,7 @@ public class MissionGameData
 			{
 				continue;
 			}
-			if (infoz.dataArray[i].nMissionType == (int)MissionType.Daily && infoz.dataArray[i].nStageNum == stageIdx)
+			if (infoz.dataArray[i].nMissionType == (int)MissionType.SpecialMission && infoz.dataArray[i].nStageNum == stageIdx)
 			{
 				listMissionInfozData.Add(infoz.dataArray[i]);
 			}
@@ -233,7 +233,7 @@ public class MissionGameData
 			{
 				continue;
 			}
-			if (infoz.dataArray[i].nMissionType == (int)MissionType.Hard && infoz.dataArray[i].nStageNum == stageIdx)
+			if (infoz.dataArray[i].nMissionType == (int)MissionType.HardMission && infoz.dataArray[i].nStageNum == stageIdx)
 			{
 				listMissionInfozData.Add(infoz.dataArray[i]);
 			}
@@ -269,7 +269,7 @@ public class MissionGameData
 			{
 				continue;
 			}
-			if (infoz.dataArray[i].nMissionType == (int)MissionType.PvP && infoz.dataArray[i].nStageNum == stageIdx)
+			if (infoz.dataArray[i].nMissionType == (int)MissionType.PVP && infoz.dataArray[i].nStageNum == stageIdx)
 			{
 				listMissionInfozData.Add(infoz.dataArray[i]);
 			}

@@ -8,7 +8,7 @@ using UnityEngine;
 [Serializable]
 public class MissionInfoz_JP : ScriptableObject
 {
-  public MissionInfoz_JPData[] dataArray;
+  public MissionInfozData[] dataArray;
   [HideInInspector]
   [SerializeField]
   public string sheetName = string.Empty;
@@ -49,6 +49,6 @@ public class MissionInfoz_JP : ScriptableObject
   {
     if (this.dataArray != null)
       return;
-    this.dataArray = new MissionInfoz_JPData[0];
+    this.dataArray = new MissionInfozData[0];
   }
 }

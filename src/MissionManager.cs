@@ -63,7 +63,7 @@ public class MissionManager : MonoBehaviour {
 	{
 		// Each branch sets currentIndex and replaces stage only when loading succeeds, keeping the
 		// inspector list otherwise.
-		if(GlobalVariables.Instance.MissionType == MissionType.Normal)
+		if(GlobalVariables.Instance.MissionType == MissionType.Story)
 		{
 			currentIndex = GlobalVariables.Instance.MissionId;
 

@@ -53,7 +53,7 @@ public class MissionValueGameData
 		for (int i = 0; i < infoz.dataArray.Length; i++)
 		{
 			MissionValueInfozData data = infoz.dataArray[i];
-			if(data.nMissionType == (int)MissionType.Daily || data.nMissionType == (int)MissionType.Arbeit)
+			if(data.nMissionType == (int)MissionType.SpecialMission || data.nMissionType == (int)MissionType.Arbeit)
 			{
 				if (data.nStageNum == stageNum && data.nMissionNum == missionNum && data.nFormationNum == formationNum)
 				{
@@ -88,7 +88,7 @@ public class MissionValueGameData
 		for (int i = 0; i < infoz.dataArray.Length; i++)
 		{
 			MissionValueInfozData data = infoz.dataArray[i];
-			if (data.nMissionType == (int)MissionType.PvP && data.nStageNum == stageNum && data.nMissionNum == missionNum && data.nFormationNum == formationNum)
+			if (data.nMissionType == (int)MissionType.PVP && data.nStageNum == stageNum && data.nMissionNum == missionNum && data.nFormationNum == formationNum)
 			{
 				return data;	
 			}
@@ -101,7 +101,7 @@ public class MissionValueGameData
 		for (int i = 0; i < infoz.dataArray.Length; i++)
 		{
 			MissionValueInfozData data = infoz.dataArray[i];
-			if (data.nMissionType == (int)MissionType.RvR && data.nStageNum == stageNum && data.nMissionNum == missionNum && data.nFormationNum == formationNum)
+			if (data.nMissionType == (int)MissionType.RVR && data.nStageNum == stageNum && data.nMissionNum == missionNum && data.nFormationNum == formationNum)
 			{
 				return data;	
 			}

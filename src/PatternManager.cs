@@ -1027,25 +1027,25 @@ public class PatternManager : MonoBehaviour
     {
         if (tutoIdx == TutorialUI.Tutorial_Ingame_Basic)
             return TutorialUI.TutorialStep == 2 &&
-                GlobalVariables.Instance.MissionType == MissionType.Normal &&
+                GlobalVariables.Instance.MissionType == MissionType.Story &&
                 GlobalVariables.Instance.StageId == 1 &&
                 GlobalVariables.Instance.MissionId == 1;
 
         if (tutoIdx == TutorialUI.Tutorial_Ingame_Bomb)
             return TutorialUI.TutorialStep == 2 &&
-                GlobalVariables.Instance.MissionType == MissionType.Normal &&
+                GlobalVariables.Instance.MissionType == MissionType.Story &&
                 GlobalVariables.Instance.StageId == 1 &&
                 GlobalVariables.Instance.MissionId == 2;
 
         if (tutoIdx == TutorialUI.Tutorial_Ingame_Friend)
             return TutorialUI.TutorialStep == 6 &&
-                GlobalVariables.Instance.MissionType == MissionType.Normal &&
+                GlobalVariables.Instance.MissionType == MissionType.Story &&
                 GlobalVariables.Instance.StageId == 1 &&
                 GlobalVariables.Instance.MissionId == 4;
 
         if (tutoIdx == TutorialUI.Tutorial_Ingame_Boss)
             return TutorialUI.TutorialStep == 6 &&
-                GlobalVariables.Instance.MissionType == MissionType.Normal &&
+                GlobalVariables.Instance.MissionType == MissionType.Story &&
                 GlobalVariables.Instance.StageId == 1 &&
                 GlobalVariables.Instance.MissionId == 5;
         

@@ -174,7 +174,7 @@ public class PlayerBulletLauncher : MonoBehaviour {
 			}
 			// 미사일은 index로 정보를 가져옴.
 
-			if(planeType == PlaneType.NF || planeType == PlaneType.RF || planeType == PlaneType.AC|| planeType == PlaneType.DB) {
+			if(planeType == PlaneType.NF || planeType == PlaneType.SF || planeType == PlaneType.AC|| planeType == PlaneType.DB) {
                 // The shortest array sets the shot count, so arrays of mismatched length never
                 // index out of range. Extra entries are ignored.
                 var count = Mathf.Min(bulletDirections.Length, bulletPositions.Length, bulletIndexz.Length, bulletReflects.Length);
@@ -382,7 +382,7 @@ public class PlayerBulletLauncher : MonoBehaviour {
     /// while the count keeps growing.
     /// </summary>
     private void SetBulletShape(PlaneType type, int bulletLevel) {
-		if(type == PlaneType.RF) {
+		if(type == PlaneType.SF) {
 			if(bulletLevel <= 1) {
 				SetBulletDirections(1, 0, 0.07f);
 			} else if(bulletLevel <= 8) {

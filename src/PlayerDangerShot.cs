@@ -20,7 +20,7 @@ public class PlayerDangerShot : MonoBehaviour
 		AudioManager.Instance.playVoiceSound(clips[Random.Range(0, clips.Length)], 2.0f);
 		if(type == PlaneType.NF) {
 			this.ShootLaser();
-		} else if(type == PlaneType.RF) {
+		} else if(type == PlaneType.SF) {
 			this.ShootLaser();
 		} else if(type == PlaneType.DB) {
 			this.ShootArrow();

@@ -204,7 +204,7 @@ public class PlayingCardItem : MonoBehaviour {
 		}
 	}
 
-  public void Init(int key, PlayingCardInfozData cardData, int exp, bool aLocking=false) 
+  public void Init(int key, PlayingCardInfozData cardData = null, int exp = 0, bool aLocking=false) 
 	{
     this.cardData = cardData;
 

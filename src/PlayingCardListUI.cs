@@ -86,7 +86,7 @@ public class PlayingCardListUI : MonoBehaviour
 			panel = GetComponent<UIPanel>();
 		}
 
-		if (size == CardListSize.default_)
+		if (size == CardListSize.Full)
 		{
 			transform.localPosition = new Vector3(0, 7, 0);
 			panel.clipOffset = new Vector2(0, -7);

@@ -64,7 +64,7 @@ public class PlayingCardListUI2 : MonoBehaviour
 
     public void SetSize(CardListSize size)
     {
-        if (size == CardListSize.Default) {
+        if (size == CardListSize.Full) {
             GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, -55f, 540f, 672f);
         } else if (size == CardListSize.FormationPanel) {
             GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, -162f, 540f, 445f);

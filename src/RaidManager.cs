@@ -61,7 +61,7 @@ public class RaidManager : MonoBehaviour
 
 		// Until the status reply succeeds IsInit stays false and Update does nothing; a failed
 		// reply leaves the fight idle.
-		NetworkManager.RaidReqStatus(GlobalVariables.Instance.RaidRoomIdx, delegate(ProtocolBuffer.Protocol p)
+		NetworkManager.RaidReqStatus(GlobalVariables.Instance.RaidRoomIdx, delegate(Protocol p)
         {
 			MSGSM_Raid_REQ_Status protocol = p as MSGSM_Raid_REQ_Status;
         	if(protocol == null || protocol.MSGHeader.bResult == false)
@@ -187,7 +187,7 @@ public class RaidManager : MonoBehaviour
 		NetworkManager.ShowLog = false;
       	NetworkManager.ShowPopup = false;
 
-		NetworkManager.RaidDamage(GlobalVariables.Instance.RaidRoomIdx, damage, delegate(ProtocolBuffer.Protocol p)
+		NetworkManager.RaidDamage(GlobalVariables.Instance.RaidRoomIdx, damage, delegate(Protocol p)
 		{
 			sendNow = false;
 			NetworkManager.ShowLog = true;

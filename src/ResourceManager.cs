@@ -727,7 +727,7 @@ public class ResourceManager : MonoBehaviour
         {
             LoadingEntity entity = loadingList[i];
 
-            if (entity.loadingType == LoadingType.Bundle)
+            if (entity.loadingType == LoadingType.BundleDownload)
             {
                 // DownloadBundle returns at once when another download is running, and downloadNow
                 // is then still true from that other download. This loop then waits on that
@@ -797,7 +797,7 @@ public class ResourceManager : MonoBehaviour
 
 	private bool alreadyLoaded(LoadingEntity entity)
 	{
-		if(entity.loadingType == LoadingType.Bundle)
+		if(entity.loadingType == LoadingType.BundleDownload)
 		{
 			if(bundleDict.ContainsKey(entity.name))
 				return true;
@@ -1140,7 +1140,7 @@ public class ResourceManager : MonoBehaviour
 		// one. Both bundles are downloaded by DownloadPackagePopupImage.
 		switch (lang)
 		{
-		case Language.KOREAN:
+		case Language.Korean:
 		bundleName = PackagePopupImageBundleName_ko;
 		break;
 		default:
@@ -1160,7 +1160,7 @@ public class ResourceManager : MonoBehaviour
 		Language lang = LanguageData.GetLanguage();
 		switch (lang)
 		{
-		case Language.KOREAN:
+		case Language.Korean:
 			bundleName = PackagePopupImageBundleName_ko;
 			break;
 		default:

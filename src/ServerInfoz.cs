@@ -7,7 +7,7 @@ using UnityEngine;
 [Serializable]
 public class ServerInfoz : ScriptableObject
 {
-	public ServerInfozData[] dataArray;
+	public _ServerInfo[] dataArray;
 
 	[SerializeField]
 	[HideInInspector]
@@ -51,7 +51,7 @@ public class ServerInfoz : ScriptableObject
 	{
 		if (dataArray == null)
 		{
-			dataArray = new ServerInfozData[0];
+			dataArray = new _ServerInfo[0];
 		}
 	}
 }

@@ -691,7 +691,7 @@ public class UI_016_010_FleetMember : BasePanel
         {
             // Members of the ForcedToHealingWithEater type are listed only when the current player
             // is the fleet master. Everyone else sees the list without them.
-            if(member.nMemberType != (int)Fleet_MemberType.Fleet_MemberType_ForcedToHealingWithEater || UserData.Instance.m_FleetInfo.m_Member.m_Master._id == UserData.Instance.PCInfo._id)
+            if(member.nMemberType != (int)Fleet_MemberType.Fleet_MemberType_Waiting || UserData.Instance.m_FleetInfo.m_Member.m_Master._id == UserData.Instance.PCInfo._id)
             {
                 members.Add(member);
             }

@@ -510,7 +510,7 @@ public class UI_016_011_FleetMember_MemberItem : cUIScrollListBase
         lbl_RecentConnet.text = string.Empty;
         // Withdraw is the member type used for a pending join request. Those rows show the Waiting
         // caption, and clicking them opens accept/reject instead of management.
-        if (_info.nMemberType != (int)Fleet_MemberType.Withdraw)
+        if (_info.nMemberType != (int)Fleet_MemberType.Fleet_MemberType_Waiting)
         {
             lbl_ManageBtn.text = LanguageData.UIString(LanguageKey.Fleet_Member_Manage);
         }
@@ -590,7 +590,7 @@ public class UI_016_011_FleetMember_MemberItem : cUIScrollListBase
                     {
                         // On rows that are enabled, pending join requests are tinted green to set
                         // them apart from regular members.
-                        if (_info.nMemberType != (int)Fleet_MemberType.Withdraw)
+                        if (_info.nMemberType != (int)Fleet_MemberType.Fleet_MemberType_Waiting)
                         {
                             spr_Manage.color = GlobalVariables.SelectColor;
                         }
@@ -646,7 +646,7 @@ public class UI_016_011_FleetMember_MemberItem : cUIScrollListBase
     {
         // For a pending request the popup's first callback accepts and the second rejects. Both
         // show a spinner around the network call.
-        if (_info.nMemberType == (int)Fleet_MemberType.Withdraw)
+        if (_info.nMemberType == (int)Fleet_MemberType.Fleet_MemberType_Waiting)
         {
             //  수락 / 거부
             CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.Fleet_Title_JoinRequest), LanguageData.UIString(LanguageKey.Fleet_Allow_JoinRequest, _info.szNickName), new CommonPopup.OnCallBack(() =>

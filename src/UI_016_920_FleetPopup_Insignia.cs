@@ -183,7 +183,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
         }
         else
         {
-            Log.DebugEx.LogWarningF("Missmatch UILabel : Value[{0}] / Object[{1}]" , valList_Label.Count, objList_Label.Count  );
+            DebugEx.LogWarningF("Missmatch UILabel : Value[{0}] / Object[{1}]" , valList_Label.Count, objList_Label.Count  );
         }
         
         if (valList_Button.Count == objList_Button.Count)
@@ -193,7 +193,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
         }
         else
         {
-            Log.DebugEx.LogWarningF("Missmatch UIButton : Value[{0}] / Object[{1}]" , valList_Button.Count, objList_Button.Count  );
+            DebugEx.LogWarningF("Missmatch UIButton : Value[{0}] / Object[{1}]" , valList_Button.Count, objList_Button.Count  );
         }
 
         if (valList_Sprite.Count == objList_Sprite.Count)
@@ -203,7 +203,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
         }
         else
         {
-            Log.DebugEx.LogWarningF("Missmatch UISprite : Value[{0}] / Object[{1}]" , valList_Sprite.Count, objList_Sprite.Count  );
+            DebugEx.LogWarningF("Missmatch UISprite : Value[{0}] / Object[{1}]" , valList_Sprite.Count, objList_Sprite.Count  );
         }
 
         if (valList_Texture.Count == objList_Texture.Count)
@@ -213,7 +213,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
         }
         else
         {
-            Log.DebugEx.LogWarningF("Missmatch UITexture : Value[{0}] / Object[{1}]" , valList_Texture.Count, objList_Texture.Count  );
+            DebugEx.LogWarningF("Missmatch UITexture : Value[{0}] / Object[{1}]" , valList_Texture.Count, objList_Texture.Count  );
         }
 
         if (valList_Toggle.Count == objList_Toggle.Count)
@@ -223,7 +223,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
         }
         else
         {
-            Log.DebugEx.LogWarningF("Missmatch UIToggle : Value[{0}] / Object[{1}]" , valList_Toggle.Count, objList_Toggle.Count  );
+            DebugEx.LogWarningF("Missmatch UIToggle : Value[{0}] / Object[{1}]" , valList_Toggle.Count, objList_Toggle.Count  );
         }
 
         if (valList_Input.Count == objList_Input.Count)
@@ -233,7 +233,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
         }
         else
         {
-            Log.DebugEx.LogWarningF("Missmatch UIInput : Value[{0}] / Object[{1}]" , valList_Input.Count, objList_Input.Count  );
+            DebugEx.LogWarningF("Missmatch UIInput : Value[{0}] / Object[{1}]" , valList_Input.Count, objList_Input.Count  );
         }
 
         if (valList_DragPanel.Count == objList_DragPanel.Count)
@@ -243,7 +243,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
         }
         else
         {
-            Log.DebugEx.LogWarningF("Missmatch DragPanel : Value[{0}] / Object[{1}]", valList_DragPanel.Count, objList_DragPanel.Count);
+            DebugEx.LogWarningF("Missmatch DragPanel : Value[{0}] / Object[{1}]", valList_DragPanel.Count, objList_DragPanel.Count);
         }
     }
 
@@ -282,12 +282,12 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
 
                 if (!isSuccess)
                 {
-                    Log.DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
+                    DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
                 }
             }
             else 
             {
-                Log.DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
+                DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
             }
         }
     }
@@ -312,7 +312,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
                 }
                 component = o.gameObject.AddComponent<UIButton>();
 
-                Log.DebugEx.LogWarningF("Set Components : {0}", o.name);
+                DebugEx.LogWarningF("Set Components : {0}", o.name);
             }
 
             string[] nameObj = o.name.Split('_');
@@ -331,7 +331,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
 
             if (!isSuccess)
             {
-                Log.DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
+                DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
             }
         }
     }
@@ -364,12 +364,12 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
 
                 if (!isSuccess)
                 {
-                    Log.DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
+                    DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
                 }
             }
             else
             {
-                Log.DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
+                DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
             }
         }
     }
@@ -389,7 +389,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
             if (component == null)
             {
                 component = o.gameObject.AddComponent<UITexture>();
-                Log.DebugEx.LogWarningF("Set Components : {0}", o.name);
+                DebugEx.LogWarningF("Set Components : {0}", o.name);
             }
 
 
@@ -409,7 +409,7 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
 
             if (!isSuccess)
             {
-                Log.DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
+                DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
             }
         }
     }
@@ -442,12 +442,12 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
 
                 if (!isSuccess)
                 {
-                    Log.DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
+                    DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
                 }
             }
             else
             {
-                Log.DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
+                DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
             }
         }
     }
@@ -480,12 +480,12 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
 
                 if (!isSuccess)
                 {
-                    Log.DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
+                    DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
                 }
             }
             else
             {
-                Log.DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
+                DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
             }
         }
     }
@@ -518,12 +518,12 @@ public class UI_016_920_FleetPopup_Insignia : MonoBehaviour
 
                 if (!isSuccess)
                 {
-                    Log.DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
+                    DebugEx.LogWarningF("Failed Set Value : {0}", o.name);
                 }
             }
             else
             {
-                Log.DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
+                DebugEx.LogErrorF("Failed Get Component : {0}", o.name);
             }
         }
     }

@@ -330,7 +330,7 @@ public class GiftData
             title = string.Format( LanguageData.UIString( titleLanguageKey ), valueString );
             desc = string.Format( LanguageData.UIString( descLanguageKey ), valueString );
         }
-        else if ( gift.nSourceIdx == (int)GiftType.Exploration )
+        else if ( gift.nSourceIdx == (int)GiftType.Explore )
         {
             string[] valueStrings = gift.szSourceKey.Split( new char[] { '_' } );
             int value = -1;
@@ -390,12 +390,12 @@ public class GiftData
             title = string.Format( LanguageData.UIString( LanguageKey.PVP_Title_Label ) + " " + LanguageData.UIString( LanguageKey.PVP_Reward_Label ) );
             desc = string.Format( LanguageData.UIString( LanguageKey.Gift_PVP ) );
         }
-        else if ( gift.nSourceIdx == (int)GiftType.VIPRewardCash )
+        else if ( gift.nSourceIdx == (int)GiftType.VIPBonusCash )
         {
             title = LanguageData.UIString( LanguageKey.Gift_VIPBonusCash_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_VIPBonusCash_Desc );
         }
-        else if ( gift.nSourceIdx == (int)GiftType.TimedEvent )
+        else if ( gift.nSourceIdx == (int)GiftType.TimeEvent )
         {
             title = LanguageData.UIString( LanguageKey.Gift_TimeEvent_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_TimeEvent_Desc );
@@ -405,7 +405,7 @@ public class GiftData
             title = LanguageData.UIString( LanguageKey.Gift_FixedMonthlyPay_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_FixedMonthlyPay_Desc );
         }
-        else if ( gift.nSourceIdx == (int)GiftType.Coupon )
+        else if ( gift.nSourceIdx == (int)GiftType.SourceIdx_Coupon )
         {
             title = LanguageData.UIString( LanguageKey.Gift_Coupon_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_Coupon_Desc );
@@ -430,7 +430,7 @@ public class GiftData
             title = LanguageData.UIString( LanguageKey.Gift_GameInstall_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_GameInstall_Desc );
         }
-        else if ( gift.nSourceIdx == (int)GiftType.CommandCenter )
+        else if ( gift.nSourceIdx == (int)GiftType.OperationBaseBonus )
         {
             title = LanguageData.UIString( LanguageKey.Command_Center_Supplies );
             desc = LanguageData.UIString( LanguageKey.Command_Center_Supplies_Desc );
@@ -440,27 +440,27 @@ public class GiftData
             title = LanguageData.UIString( LanguageKey.Gift_GM_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_GM_Desc );
         }
-        else if ( gift.nSourceIdx == (int)GiftType.GCP )
+        else if ( gift.nSourceIdx == (int)GiftType.GM2 )
         {
             title = LanguageData.UIString( LanguageKey.Gift_GM_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_GM_Desc );
         }
-        else if ( gift.nSourceIdx == ( int )GiftType.HiddenQuest )
+        else if ( gift.nSourceIdx == ( int )GiftType.HiddenQuestReward )
         {
             title = LanguageData.UIString( LanguageKey.Gift_HiddenQuestReward_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_HiddenQuestReward_Desc );
         }
-        else if ( gift.nSourceIdx == ( int )GiftType.ChallengeAdd )
+        else if ( gift.nSourceIdx == ( int )GiftType.ChallengeAddedReward )
         {
             title = LanguageData.UIString( LanguageKey.Gift_ChallengeAddedReward_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_ChallengeAddedReward_Desc );
         }
-        else if ( gift.nSourceIdx == ( int )GiftType.RaidTeamAdd )
+        else if ( gift.nSourceIdx == ( int )GiftType.RaidTeamReward )
         {
             title = LanguageData.UIString( LanguageKey.Gift_RaidTeamReward_Title );
             desc = LanguageData.UIString( LanguageKey.Gift_RaidTeamReward_Desc );
         }
-        else if ( gift.nSourceIdx == ( int )GiftType.Rank )
+        else if ( gift.nSourceIdx == ( int )GiftType.RankUp )
         {
             title = LanguageData.UIString( LanguageKey.Rank_Compensation );
             desc = LanguageData.UIString( LanguageKey.Rank_Compensation_Desc );

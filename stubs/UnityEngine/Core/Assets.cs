@@ -53,7 +53,8 @@ namespace UnityEngine
         public static AssetBundle OpenBundle(string bundleName)
         {
             string dir = Path.Combine(EngineHost.DataPath, "AssetBundles", bundleName);
-            return Directory.Exists(dir) ? new AssetBundle(dir) { name = bundleName } : null;
+            // A bundle with no folder holds only art: every load from it is a blank placeholder.
+            return new AssetBundle(dir) { name = bundleName };
         }
 
         public Object Load(string name, Type type) { return AssetFiles.Load(folder, name, type, this); }
@@ -62,7 +63,7 @@ namespace UnityEngine
 
         public Object[] LoadAll()
         {
-            return Directory.GetFiles(folder).Select(AssetFiles.AssetName).Distinct()
+            return (Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]).Select(AssetFiles.AssetName).Distinct()
                 .Select(n => Load(n, typeof(Object))).Where(o => o != null).ToArray();
         }
 

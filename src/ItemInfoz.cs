@@ -2,13 +2,13 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Holds the rows of ItemInfoz_JPData in one asset. The sheet and worksheet names record where the
+/// Holds the rows of ItemInfozData in one asset. The sheet and worksheet names record where the
 /// rows were read from.
 /// </summary>
 [Serializable]
-public class ItemInfoz_JP : ScriptableObject
+public class ItemInfoz : ScriptableObject
 {
-  public ItemInfoz_JPData[] dataArray;
+  public ItemInfozData[] dataArray;
   [HideInInspector]
   [SerializeField]
   public string sheetName = string.Empty;
@@ -50,6 +50,6 @@ public class ItemInfoz_JP : ScriptableObject
   {
     if (this.dataArray != null)
       return;
-    this.dataArray = new ItemInfoz_JPData[0];
+    this.dataArray = new ItemInfozData[0];
   }
 }

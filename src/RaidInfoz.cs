@@ -5,7 +5,7 @@ using System;
 /// Asset holding the loaded rows together with the sheet and worksheet names they came from.
 /// </summary>
 [System.Serializable]
-public class RaidInfoz_JP : ScriptableObject
+public class RaidInfoz : ScriptableObject
 {
 	[ExposePropertyAttribute]
 	public string SheetName {
@@ -19,7 +19,7 @@ public class RaidInfoz_JP : ScriptableObject
 		set { worksheetName = value; }
 	}
 	
-	public RaidInfoz_JPData[] dataArray;
+	public RaidInfozData[] dataArray;
 	
 	/// <summary>
 	/// The field starts as an empty string, so a newly created asset never has a null sheet name.
@@ -41,7 +41,7 @@ public class RaidInfoz_JP : ScriptableObject
     {
         if (this.dataArray == null)
         {
-            this.dataArray = new RaidInfoz_JPData[0];
+            this.dataArray = new RaidInfozData[0];
         }
     }
 }

@@ -1,0 +1,6 @@
+// Stand-in for the game's skill cut-in shown over the battle; PlayerPlanes only keeps the reference.
+using UnityEngine;
+
+public class SkillCutScene : MonoBehaviour
+{
+}

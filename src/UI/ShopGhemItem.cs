@@ -1,0 +1,24 @@
+// Stand-in for the game's gem shop row: one gem package, bought with a press.
+using UnityEngine;
+
+public class ShopGhemItem : cUIScrollListBase
+{
+	public UISprite IconSprite;
+
+	public GhemInfozData Data { get; private set; }
+
+	public void Init(GhemInfozData data)
+	{
+		Data = data;
+		IconSprite.spriteName = "ghem_" + data.nIdx;
+	}
+
+	public void OnClick()
+	{
+		LoadingSpinner.Instance.Show();
+		NetworkManager.BuyGhem(Data.nIdx, (Protocol p) =>
+		{
+			LoadingSpinner.Instance.Hide();
+		});
+	}
+}

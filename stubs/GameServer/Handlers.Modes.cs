@@ -1,0 +1,372 @@
+// Stand-in for the game server's modes and battle results: story, special missions, raid rooms, challenge, ranks, PvP, exploration, girls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        readonly Dictionary<int, _RaidRoom> raidRooms = new Dictionary<int, _RaidRoom>();
+        readonly Dictionary<string, int> rewardDraws = new Dictionary<string, int>();
+
+        static _PlayerCard Leader(_PCInfo pc)
+        {
+            List<int> deck;
+            _PlayerCard card;
+            if (pc.m_PlayerCardIdxDeckz.TryGetValue("Deck0", out deck) && deck.Count > 0 && pc.m_PlayerCardInven.TryGetValue(Key(deck[0]), out card))
+                return card;
+            return pc.m_PlayerCardInven.Values.FirstOrDefault() ?? new _PlayerCard();
+        }
+
+        static _RaidFriend RaidMember(_PCInfo pc)
+        {
+            _RaidFriend f = new _RaidFriend();
+            f.nIdx = pc.nIdx;
+            f.szLoginKey = pc.szLoginKey;
+            f.szNickName = pc.szNickName;
+            f.m_Data.nLevel = pc.m_Data.nLevel;
+            f.m_Data.nLastRecvTime = pc.m_Data.nLastRecvTime;
+            f.m_Data.nFinalMissionIdx = pc.m_Data.nFinalMissionIdx;
+            f.m_LeaderCard = Leader(pc);
+            return f;
+        }
+
+        _RaidRoom RoomOf(int idx)
+        {
+            _RaidRoom room;
+            if (!raidRooms.TryGetValue(idx, out room))
+                throw new ServerError(Refused);
+            return room;
+        }
+
+        // Open all day, every day: special/hard/weekday stages are the MissionInfoz rows whose nmissiontype is not 0 (story).
+        static Dictionary<string, _SpecialMissionInfo> SpecialMissions()
+        {
+            Dictionary<string, _SpecialMissionInfo> list = new Dictionary<string, _SpecialMissionInfo>();
+            foreach (Dictionary<string, object> m in Table("MissionInfoz").Where(m => Int(m, "nmissiontype") != 0))
+            {
+                _SpecialMissionInfo info = new _SpecialMissionInfo();
+                info.nIdx = list.Count;
+                info.nMissionType = Int(m, "nmissiontype");
+                info.nStageNum = Int(m, "nstagenum");
+                info.nEnd_Hour = 23;
+                info.nEnd_Minute = info.nEnd_Second = 59;
+                if (!list.Values.Any(i => i.nMissionType == info.nMissionType && i.nStageNum == info.nStageNum))
+                    list[Key(info.nIdx)] = info;
+            }
+            return list;
+        }
+
+        // This month's challenge: key and leaderboard key "yyyyMM", every stage of stage kind 1.
+        static _ChallengeInfo Challenge()
+        {
+            DateTime first = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1), last = first.AddMonths(1).AddDays(-1);
+            _ChallengeInfo info = new _ChallengeInfo();
+            info.szKey = info.szLeaderBoardKey = first.ToString("yyyyMM");
+            info.szPrevLeaderBoardKey = first.AddMonths(-1).ToString("yyyyMM");
+            info.nStartYear = first.Year; info.nStartMonth = first.Month; info.nStartDay = 1;
+            info.nEndYear = last.Year; info.nEndMonth = last.Month; info.nEndDay = last.Day;
+            foreach (System.Reflection.FieldInfo f in typeof(_ChallengeInfo).GetFields().Where(f => f.Name.StartsWith("nStage")))
+                f.SetValue(info, 1);
+            return info;
+        }
+
+        // A reward of a RewardInfoz row: one of its entries (nidxtypeK, nidxK, namountK) by nprobabilityK.
+        _PlayerCard Reward(_PCInfo pc, int rewardIdx, MSGSM_RewardBox r)
+        {
+            Dictionary<string, object> row = Row("RewardInfoz", rewardIdx) ?? Table("RewardInfoz").FirstOrDefault();
+            List<int> entries = Enumerable.Range(0, 10).Where(k => row != null && row.ContainsKey("nidxtype" + k)).ToList();
+            int roll = random.Next(Math.Max(1, entries.Sum(k => Int(row, "nprobability" + k))));
+            foreach (int k in entries)
+            {
+                roll -= Int(row, "nprobability" + k);
+                if (roll >= 0)
+                    continue;
+                r.m_Data.nType = Int(row, "nidxtype" + k);
+                r.m_Data.nAmount = Int(row, "namount" + k);
+                r.m_Data.nGhem = r.m_Data.nType == 2 ? r.m_Data.nAmount : 0;
+                pc.m_Data.nCurrentRewardInfoIdx = Int(row, "nidx");
+                return Grant(pc, r.m_Data.nType, Int(row, "nidx" + k), r.m_Data.nAmount);
+            }
+            return null;
+        }
+
+        void AddModeHandlers()
+        {
+            // Stamina (nneedstp) is spent when the battle starts; the items taken along are used up.
+            On<MSGCM_GAME_START, MSGSM_GAME_START>((q, r) =>
+            {
+                Dictionary<string, object> mission = Row("MissionInfoz", q.m_Data.nMissionIdx);
+                if (mission == null)
+                    throw new ServerError(Refused);
+                q.m_Data.nItemIdxz.ForEach(i => TakeItem(Account(), i, 1));
+                UseStamina(Account(), Int(mission, "nneedstp"));
+            });
+            // A win records the mission (clear count, best grade) and gives its exp and ghem plus what the battle gained; a helper earns FP for both.
+            On<MSGCM_GAME_RESULT, MSGSM_GAME_RESULT>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                Dictionary<string, object> mission = Row("MissionInfoz", q.m_Data.nMissionIdx);
+                if (mission == null)
+                    throw new ServerError(Refused);
+                r.m_Data.nCardPieceIdx = -1;
+                pc.m_Data.Daily_nTotal_KillEnemyPlane += q.m_Data.nKillEnemyPlaneCnt;
+                pc.m_Data.Daily_nTotal_KillBoss += q.m_Data.nKillBossCnt;
+                if (!q.m_Data.bSuccess)
+                    return;
+                _PlayedMission played;
+                if (!pc.m_PlayedMissionz.TryGetValue(Key(q.m_Data.nMissionIdx), out played))
+                    pc.m_PlayedMissionz[Key(q.m_Data.nMissionIdx)] = played = new _PlayedMission { nIdx = q.m_Data.nMissionIdx };
+                played.nClearCount++;
+                played.nGrade = Math.Max(played.nGrade, q.m_Data.nGrade);
+                pc.m_Data.nFinalMissionIdx = Math.Max(pc.m_Data.nFinalMissionIdx, q.m_Data.nMissionIdx);
+                pc.m_Data.nGhem += q.m_Data.nGainGhem + (int)(Int(mission, "nghem") * (1 + q.m_Data.fBonusGhem));
+                AddExp(pc, (int)(Int(mission, "nexp") * (1 + q.m_Data.fBonusExp)));
+                if (Int(mission, "nmissiontype") == 0) pc.m_Data.Daily_nTotal_NormalMissionClear++;
+                else pc.m_Data.Daily_nTotal_SpecialMissionClear++;
+                if (q.m_Data.bIsBuddy && Accounts.Values.Any(a => a._id == q.m_Data.szBuddy_Id))
+                {
+                    int fp;
+                    receivedFP.TryGetValue(q.m_Data.szBuddy_Id, out fp);
+                    receivedFP[q.m_Data.szBuddy_Id] = fp + HelperFP;
+                    pc.m_Data.nFP += HelperFP;
+                    pc.m_Data.Daily_nTotal_BuddyHelp++;
+                }
+            });
+            // The first request (bDefault) draws from the mission's (or raid's) RewardInfoz row; the repeat draws again for its nretrycash.
+            On<MSGCM_RewardBox, MSGSM_RewardBox>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                string draw = pc._id + "/" + q.m_Data.nMissionType + "/" + q.m_Data.nMissionIdx;
+                int rewardIdx = Int(Row(q.m_Data.nMissionType == 1 ? "RaidInfoz" : "MissionInfoz", q.m_Data.nMissionIdx), "nrewardinfoidx");
+                if (q.m_Data.bDefault)
+                    rewardDraws[draw] = rewardIdx;
+                else if (!rewardDraws.Remove(draw))
+                    throw new ServerError(Refused);
+                else
+                    Pay(pc, GachaGameData.BuyTypeCash, Int(Row("RewardInfoz", rewardIdx), "nretrycash"));
+                r.m_Data.Card = Reward(pc, rewardIdx, r) ?? r.m_Data.Card;
+            });
+            On<MSGCM_SpecialMissionInfo, MSGSM_SpecialMissionInfo>((q, r) => r.m_Data.SpecialMissionInfo = SpecialMissions());
+            On<MSGCM_GM_GetSpecialMissionInfo, MSGSM_GM_GetSpecialMissionInfo>((q, r) => r.m_Data.SpecialMissionInfo = SpecialMissions());
+
+            // Every RaidInfoz raid is open today, on this server.
+            On<MSGCM_Raid_Info_List, MSGSM_Raid_Info_List>((q, r) =>
+            {
+                DateTime today = DateTime.Today;
+                foreach (Dictionary<string, object> raid in Table("RaidInfoz"))
+                {
+                    _RaidInfo info = new _RaidInfo();
+                    info.nIdx = info.nRaidInfoIdx = Int(raid, "nidx");
+                    info.nStart_Year = info.nEnd_Year = today.Year;
+                    info.nStart_Month = info.nEnd_Month = today.Month;
+                    info.nStart_Day = info.nEnd_Day = today.Day;
+                    info.nEnd_Hour = 23;
+                    info.nEnd_Minute = info.nEnd_Second = 59;
+                    r.m_Data.RaidInfo[Key(info.nIdx)] = info;
+                }
+            });
+            // A room of an unknown index comes back blank.
+            On<MSGCM_Raid_REQ_Status, MSGSM_Raid_REQ_Status>((q, r) =>
+            {
+                _RaidRoom room;
+                if (raidRooms.TryGetValue(q.m_Data.nRaidRoomIdx, out room))
+                    r.m_Data.RaidRoom = room;
+            });
+            // A new room with the raid's full boss HP, the player in it; costs the raid's stamina.
+            On<MSGCM_Raid_Start, MSGSM_Raid_Start>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                Dictionary<string, object> raid = Row("RaidInfoz", q.m_Data.nRaidInfoIdx);
+                if (raid == null)
+                    throw new ServerError(Refused);
+                UseStamina(pc, Int(raid, "nneedstp"));
+                _RaidRoom room = new _RaidRoom();
+                room.nRaidRoomIdx = raidRooms.Count + 1;
+                room.nRaidInfoIdx = q.m_Data.nRaidInfoIdx;
+                room.nCurrentBossHP = Int(raid, "nbosshp");
+                room.nStartTime = Now();
+                room.szIP = q.m_Data.szIP;
+                room.nPort = q.m_Data.nPort;
+                room.PCInfoz[Key(pc.nIdx)] = RaidMember(pc);
+                room.PCInfoz[Key(pc.nIdx)].nEnterCount = 1;
+                room.nPCCount = 1;
+                raidRooms[room.nRaidRoomIdx] = room;
+                pc.m_Data.RaidRoom = new _SimpleRaidRoom { nRaidInfoIdx = room.nRaidInfoIdx, nRaidRoomIdx = room.nRaidRoomIdx, nStartTime = room.nStartTime, nBroadcast = q.m_Data.nBroadcast };
+                pc.m_PlayedRaidz[Key(room.nRaidRoomIdx)] = new _PlayedRaid { nIdx = room.nRaidRoomIdx, nRaidInfoIdx = room.nRaidInfoIdx };
+                pc.m_Data.Daily_nTotal_CreateRoomRaidMission++;
+                r.m_Data.RaidRoom = room;
+            });
+            // Joining (or re-entering) a room while it is not full, for the raid's stamina and the items taken along.
+            On<MSGCM_Raid_Enter, MSGSM_Raid_Enter>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                _RaidRoom room = RoomOf(q.m_Data.nRaidRoomIdx);
+                Dictionary<string, object> raid = Row("RaidInfoz", room.nRaidInfoIdx);
+                _RaidFriend me;
+                if (!room.PCInfoz.TryGetValue(Key(pc.nIdx), out me))
+                {
+                    if (room.PCInfoz.Count >= Math.Max(1, Int(raid, "nmaxuser")) || room.nCurrentBossHP <= 0)
+                        throw new ServerError(Refused);
+                    room.PCInfoz[Key(pc.nIdx)] = me = RaidMember(pc);
+                    room.nPCCount = room.PCInfoz.Count;
+                    pc.m_PlayedRaidz[Key(room.nRaidRoomIdx)] = new _PlayedRaid { nIdx = room.nRaidRoomIdx, nRaidInfoIdx = room.nRaidInfoIdx };
+                }
+                q.m_Data.nItemIdxz.ForEach(i => TakeItem(pc, i, 1));
+                UseStamina(pc, Int(raid, "nneedstp"));
+                me.nEnterCount++;
+                r.m_Data.RaidRoom = room;
+            });
+            // nDamage is the player's total so far; the boss has its full HP less every member's total.
+            On<MSGCM_Raid_Attack, MSGSM_Raid_Attack>((q, r) =>
+            {
+                _RaidRoom room = RoomOf(q.m_Data.nRaidRoomIdx);
+                _RaidFriend me;
+                if (!room.PCInfoz.TryGetValue(Key(Account().nIdx), out me))
+                    throw new ServerError(Refused);
+                me.nDamage = Math.Max(me.nDamage, q.m_Data.nDamage);
+                room.nCurrentBossHP = Math.Max(0, Int(Row("RaidInfoz", room.nRaidInfoIdx), "nbosshp") - room.PCInfoz.Values.Sum(f => f.nDamage));
+                r.m_Data.RaidRoom = room;
+            });
+            On<MSGCM_Raid_End, MSGSM_Raid_End>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                RoomOf(q.m_Data.nRaidRoomIdx);
+                pc.m_Data.Daily_nTotal_KillEnemyPlane += q.m_Data.nKillEnemyPlaneCnt;
+                if (!q.m_Data.bSuccess)
+                    return;
+                pc.m_Data.nGhem += (int)(q.m_Data.nGainGhem * (1 + q.m_Data.fBonusGhem));
+                pc.m_Data.Daily_nTotal_RaidMissionClear++;
+                pc.m_Data.Weekly_nTotal_RaidMissionClear++;
+            });
+
+            On<MSGCM_ChallengeMission_Info, MSGSM_ChallengeMission_Info>((q, r) => r.m_Data.gInfo_ChallengeMissionInfo[Key(0)] = Challenge());
+            // The player's challenge run as the client sends it.
+            On<MSGCM_ChallengeMissionUpdate, MSGSM_ChallengeMissionUpdate>((q, r) =>
+            {
+                if (q.m_Data.m_ChallengeMission.szChallengeInfoKey != Challenge().szKey)
+                    throw new ServerError(Refused);
+                Account().m_ChallengeMission = q.m_Data.m_ChallengeMission;
+            });
+            // A free reset while nRemainChallengeReset lasts, or one for GlobalInfo nchallengeresetcash cash; the run starts over.
+            On<MSGCM_ChallengeMissionReset, MSGSM_ChallengeMissionReset>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                if (q.m_Data.bIsCash)
+                    Pay(pc, GachaGameData.BuyTypeCash, Global("nchallengeresetcash"));
+                else if (pc.m_Data.nRemainChallengeReset-- <= 0)
+                    throw new ServerError(Refused);
+                _ChallengeMission run = new _ChallengeMission();
+                run.szChallengeInfoKey = Challenge().szKey;
+                run.nBestScore = pc.m_ChallengeMission.nBestScore;
+                pc.m_ChallengeMission = run;
+            });
+            // Every account's best score under the key, highest first ("nRankIdx0".."), and the player's own place (0 based).
+            On<MSGCM_Rank, MSGSM_Rank>((q, r) =>
+            {
+                List<_PCInfo> board = Accounts.Values.Where(a => a.m_ChallengeMission.szChallengeInfoKey == q.m_Data.szKey).OrderByDescending(a => a.m_ChallengeMission.nBestScore).ToList();
+                for (int i = 0; i < board.Count; i++)
+                {
+                    _Rank rank = new _Rank { nIdx = board[i].nIdx, _id = board[i]._id, szNickName = board[i].szNickName, nScore = board[i].m_ChallengeMission.nBestScore, nLeaderCardIdx = Leader(board[i]).nPlayerCardInfoIdx };
+                    r.m_Data.m_Rank["nRankIdx" + i] = rank;
+                }
+                r.m_Data.nMyRank = board.IndexOf(Account());
+                r.m_Data.nMyScore = Me.m_ChallengeMission.nBestScore;
+            });
+            On<MSGCM_Update_Rank, MSGSM_Update_Rank>((q, r) =>
+            {
+                if (q.m_Data.szKey == Account().m_ChallengeMission.szChallengeInfoKey)
+                    Me.m_ChallengeMission.nBestScore = Math.Max(Me.m_ChallengeMission.nBestScore, q.m_Data.nBestScore);
+            });
+
+            // A PvP challenge costs PVPInfoz nneedcash (type 1) or nneedghem (type 0) and waits as a request.
+            On<MSGCM_PVP_Start, MSGSM_PVP_Start>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                Dictionary<string, object> pvp = Row("PVPInfoz", q.m_Data.nPVPIdx) ?? Table("PVPInfoz").FirstOrDefault();
+                _PVPMission mission = q.m_Data.m_PVPMission;
+                if (pc.m_Req_PVP_Mission.ContainsKey(mission._id + "/" + mission.szNickName))
+                    throw new ServerError(240);
+                if (mission.nPVPType == 1)
+                    Pay(pc, GachaGameData.BuyTypeCash, Int(pvp, "nneedcash"));
+                else
+                    Pay(pc, GachaGameData.BuyTypeGhem, Int(pvp, "nneedghem"));
+                q.m_Data.nItemIdxz.ForEach(i => TakeItem(pc, i, 1));
+                mission.nStartTime = Now();
+                pc.m_Req_PVP_Mission[mission._id + "/" + mission.szNickName] = mission;
+            });
+            // The request becomes a result: won when the bosses killed beat the opponent's score.
+            On<MSGCM_PVP_Result, MSGSM_PVP_Result>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                _PVPMission mission = q.m_Data.m_PVPMission;
+                string key = mission._id + "/" + mission.szNickName;
+                pc.m_Req_PVP_Mission.Remove(key);
+                mission.nScore = q.m_Data.nKillBossCnt;
+                mission.nResultType = mission.nScore > mission.nBuddyScore ? 1 : mission.nScore < mission.nBuddyScore ? 2 : 3;
+                mission.nIdx = pc.m_Result_PVP_Mission.Count + 1;
+                pc.m_Result_PVP_Mission[Key(mission.nIdx)] = mission;
+                pc.m_Data.Daily_nTotal_PVPClear++;
+            });
+            // A result's reward goes to the gift box: a win the first RewardInfoz entry, otherwise nothing; the result is then gone.
+            On<MSGCM_PVP_Reward, MSGSM_PVP_Reward>((q, r) =>
+            {
+                _PVPMission mission;
+                if (!Account().m_Result_PVP_Mission.TryGetValue(Key(q.m_Data.nIdx), out mission))
+                    throw new ServerError(241);
+                Me.m_Result_PVP_Mission.Remove(Key(q.m_Data.nIdx));
+                Dictionary<string, object> reward = Table("RewardInfoz").FirstOrDefault();
+                if (mission.nResultType == 1 && reward != null)
+                    AddGift(Me, Int(reward, "nidxtype0"), Int(reward, "nidx0"), Int(reward, "namount0"), "PVP");
+            });
+
+            // A card goes exploring for nTime milliseconds from now, in a free slot.
+            On<MSGCM_Explore_Start, MSGSM_Explore_Start>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                _ExploreMission e = q.m_Data.m_ExploreMission;
+                CardOf(pc, e.nUseCardInvenIdx);
+                if (Row("ExploreInfoz", q.m_Data.nMissionIdx) == null || pc.m_ExploreMission.ContainsKey(Key(q.m_Data.nMissionIdx))
+                    || pc.m_ExploreMission.Count >= pc.m_Data.nExploreSlot || pc.m_ExploreMission.Values.Any(m => m.nUseCardInvenIdx == e.nUseCardInvenIdx))
+                    throw new ServerError(Refused);
+                e.nIdx = q.m_Data.nMissionIdx;
+                e.nStartTime = Now();
+                pc.m_ExploreMission[Key(e.nIdx)] = e;
+            });
+            // When the time is up (or for nquickcashperhour cash per hour left) the card gets the tier's exp and the player its ghem.
+            On<MSGCM_Explore_End, MSGSM_Explore_End>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                _ExploreMission e;
+                if (!pc.m_ExploreMission.TryGetValue(Key(q.m_Data.nMissionIdx), out e))
+                    throw new ServerError(Refused);
+                Dictionary<string, object> info = Row("ExploreInfoz", e.nIdx);
+                long left = e.nStartTime + e.nTime - Now();
+                if (left > 0 && !q.m_Data.bQuickCash)
+                    throw new ServerError(Refused);
+                if (left > 0)
+                    Pay(pc, GachaGameData.BuyTypeCash, (int)((left + 3599999) / 3600000) * Int(info, "nquickcashperhour"));
+                int tier = Enumerable.Range(0, 3).LastOrDefault(t => Int(info, "ntime" + t) * 1000L <= e.nTime);
+                _PlayerCard card;
+                if (pc.m_PlayerCardInven.TryGetValue(Key(e.nUseCardInvenIdx), out card))
+                    card.nExp += Int(info, "ncardexp" + tier);
+                pc.m_Data.nGhem += Int(info, "nghem" + tier);
+                pc.m_ExploreMission.Remove(Key(e.nIdx));
+                pc.m_Data.Daily_nTotal_ExploreClear++;
+            });
+
+            // The girl's record as the client sends it; a date or gift spends nUseGhem ghem.
+            On<MSGCM_Update_Girl, MSGSM_Update_Girl>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                Pay(pc, GachaGameData.BuyTypeGhem, Math.Max(0, q.m_Data.nUseGhem));
+                q.m_Data.GirlData.nGirlIdx = q.m_Data.nGirlIdx;
+                q.m_Data.GirlData.nLastDate = Now();
+                pc.m_Girlz[Key(q.m_Data.nGirlIdx)] = q.m_Data.GirlData;
+                if (q.m_Data.nUpdateType == 1) pc.m_Data.Daily_nTotal_GirlDate++;
+                if (q.m_Data.nUpdateType == 2) pc.m_Data.Daily_nTotal_GirlPresent++;
+            });
+        }
+    }
+}
