@@ -2,7 +2,7 @@ using UnityEngine;
 
 // The scenes that the code loads, as the host would build them from its scene files:
 // each scene's root objects with the game's components they hold.
-public static class Scenes
+public static partial class Scenes
 {
     public const string First = "Login";
 
@@ -10,5 +10,7 @@ public static class Scenes
     {
         EngineHost.RegisterScene(First, () => new GameObject("LoginUI", typeof(LoginUI)));
         EngineHost.RegisterScene("MainMenu", () => new GameObject("MainMenuPanelManager", typeof(MainMenuPanelManager)));
+        RegisterGame();
+        RegisterDev();
     }
 }

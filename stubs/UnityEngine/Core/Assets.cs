@@ -355,12 +355,15 @@ namespace UnityEngine
 
         static void FillBlanks(object target, Transform host, int depth)
         {
-            if (depth > 3) return;
+            // Past the depth limit no more blank children are made (that stops cycles), but arrays, lists and strings
+            // are still given their empty values.
+            bool deep = depth > 3;
             foreach (FieldInfo f in Fields(target.GetType()))
             {
                 if (f.GetValue(target) != null || f.IsDefined(typeof(HideInInspector), true)) continue;
                 Type t = f.FieldType;
                 object value = null;
+                if (deep && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) continue;
                 if (t == typeof(GameObject) || t == typeof(Transform) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract
                     && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour))
                 {
@@ -382,7 +385,7 @@ namespace UnityEngine
                 else if (t.IsClass)
                 {
                     value = Activator.CreateInstance(t, true);
-                    if (!(value is IList)) FillBlanks(value, host, depth + 1);
+                    if (!(value is IList) && !deep) FillBlanks(value, host, depth + 1);
                 }
                 if (value != null) f.SetValue(target, value);
             }
