@@ -62,12 +62,12 @@ public partial class GlobalVariables
             loadCompletedHandlers.Add(handler);
     }
 
-    // A prefab from a downloaded bundle, cached; null when the bundle has no such asset.
+    // A prefab from a downloaded bundle, cached (until the bundle's assets are gone); null when the bundle has no such asset.
     private Transform Prefab(string bundleName, string assetName)
     {
         string key = bundleName + ":" + assetName;
         Transform prefab;
-        if (!prefabs.TryGetValue(key, out prefab))
+        if (!prefabs.TryGetValue(key, out prefab) || prefab == null)
         {
             GameObject go = ResourceManager.Instance.LoadAsset(bundleName, assetName, typeof(GameObject)) as GameObject;
             prefab = go != null ? go.transform : null;

@@ -109,11 +109,10 @@ public partial class GlobalVariables
         });
     }
 
-    // Re-enters the player's open room of this raid, else starts a new room; the reply names the room.
+    // Enters the room chosen (RaidRoomIdx, a friend's or the player's own), else starts a new room; the reply names the room.
     private void StartRaid()
     {
         RaidInfozData raid = GameData.raids.GetRaid(RaidInfoIdx);
-        SimpleRaidRoomData room = UserData.Instance.RaidRoom;
         NetworkManager.EventHandler onReply = delegate(Protocol p)
         {
             _RaidRoom raidRoom = null;
@@ -131,12 +130,18 @@ public partial class GlobalVariables
             if (Accepted(ok && raidRoom != null))
             {
                 RaidRoomIdx = raidRoom.nRaidRoomIdx;
+                // The battle's raid requests (status, attack, end) go to the room's raid server.
+                if (!string.IsNullOrEmpty(raidRoom.szIP))
+                {
+                    IP = raidRoom.szIP;
+                    Port = raidRoom.nPort;
+                }
                 ResourceManager.Instance.LoadRaidMission(raid.nIdx);
             }
         };
 
-        if (room != null && room.RaidInfoIdx == RaidInfoIdx && room.RaidRoomIdx >= 0)
-            NetworkManager.RaidEnter(RaidInfoIdx, room.RaidRoomIdx, IngameItems, 0, IP, Port, onReply);
+        if (RaidRoomIdx > 0)
+            NetworkManager.RaidEnter(RaidInfoIdx, RaidRoomIdx, IngameItems, 0, IP, Port, onReply);
         else
             NetworkManager.RaidStart(RaidInfoIdx, IP, Port, 0, onReply);
     }

@@ -8,7 +8,9 @@ using UnityEngine;
 // Starts the program the way its users do: the first scene (LoginUI) on the engine stand-in's frame
 // loop, against the game-server stand-in on 127.0.0.1 unless --server host:port is given.
 // A line such as "LoginUI.LoginGuest" on standard input calls that public method of the live
-// component, as an NGUI button would; "wait N" waits N seconds before the next line; "quit" ends.
+// component, as an NGUI button would; "type Component text" sets the value of the first UIInput under that
+// component's object, as typing would; "key KeyCode" presses that key for one frame (e.g. "key Escape", the
+// back key, or "key UpArrow"); "wait N" waits N seconds before the next line; "quit" ends.
 public static class Program
 {
     public static int Main(string[] args)
@@ -36,19 +38,36 @@ public static class Program
         Scenes.Register();
         EngineHost.LoadScene(scene);
 
+        // Standard input is read on its own thread; at its end the game keeps running until it quits or Ctrl+C.
         var lines = new BlockingCollection<string>();
-        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); }) { IsBackground = true }.Start();
+        new Thread(() =>
+        {
+            string l;
+            while ((l = Console.ReadLine()) != null) lines.Add(l);
+            Console.WriteLine("(standard input closed: the game runs on until it quits; Ctrl+C ends it)");
+        }) { IsBackground = true }.Start();
+        bool interrupted = false;
+        Console.CancelKeyPress += (s, e) => { e.Cancel = true; interrupted = true; };
 
         double resumeAt = 0;
-        while (!EngineHost.QuitRequested)
+        string scene_shown = null, panel_shown = null;
+        while (!EngineHost.QuitRequested && !interrupted)
         {
             var started = DateTime.UtcNow;
             EngineHost.Step();
+            Input.PressedKeys.Clear(); Input.HeldKeys.Clear();
+            // The log names each scene and main-menu panel as it comes up.
+            if (EngineHost.CurrentScene != scene_shown) Console.WriteLine("Scene: " + (scene_shown = EngineHost.CurrentScene));
+            string panel = MainMenuPanelManager.Instance != null ? MainMenuPanelManager.Instance.CurrentPanel : null;
+            if (!string.IsNullOrEmpty(panel) && panel != panel_shown) Console.WriteLine("Panel: " + (panel_shown = panel));
             if (Time.realtimeSinceStartup >= resumeAt && lines.TryTake(out string line))
             {
                 line = line.Trim();
                 if (line == "quit") break;
-                if (line.StartsWith("wait ")) resumeAt = Time.realtimeSinceStartup + double.Parse(line.Substring(5));
+                if (line.StartsWith("wait ") && double.TryParse(line.Substring(5), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double seconds))
+                    resumeAt = Time.realtimeSinceStartup + seconds;
+                else if (line.StartsWith("key ") && Enum.TryParse(line.Substring(4).Trim(), true, out KeyCode key)) { Input.PressedKeys.Add(key); Input.HeldKeys.Add(key); }
+                else if (line.StartsWith("type ")) TypeText(line.Substring(5));
                 else if (line.Length > 0) Press(line);
             }
             var left = TimeSpan.FromSeconds(EngineHost.FrameTime) - (DateTime.UtcNow - started);
@@ -58,6 +77,15 @@ public static class Program
         return 0;
     }
 
+    static void TypeText(string rest)
+    {
+        int space = rest.IndexOf(' ');
+        Component target = EngineHost.FindComponent(space > 0 ? rest.Substring(0, space) : rest);
+        UIInput input = target != null ? target.GetComponentInChildren<UIInput>() : null;
+        if (input == null) { Console.WriteLine("No live UIInput under " + rest); return; }
+        input.value = space > 0 ? rest.Substring(space + 1) : "";
+    }
+
     static void Press(string line)
     {
         int dot = line.LastIndexOf('.');
@@ -65,7 +93,9 @@ public static class Program
         MethodInfo method = target?.GetType().GetMethod(line.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
         if (method == null) { Console.WriteLine("No live public method " + line); return; }
         Console.WriteLine("> " + line);
-        object result = method.Invoke(target, null);
+        object result;
+        try { result = method.Invoke(target, null); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return; }
         if (result is System.Collections.IEnumerator routine && target is MonoBehaviour behaviour) behaviour.StartCoroutine(routine);
     }
 }

@@ -45,7 +45,7 @@ public class Enemy : EnemyBase
 
 	void Update()
 	{
-		if (Killed || (PatternManager.Instance != null && PatternManager.Instance.NowPause)) return;
+		if (Killed || Leaving || (PatternManager.Instance != null && PatternManager.Instance.NowPause)) return;
 		float dt = Time.deltaTime;
 		elapsed += dt;
 
@@ -80,7 +80,7 @@ public class Enemy : EnemyBase
 	/// </summary>
 	public void Damaged(Elemental attacker, float damage, float ignoreDefense, float armorPen, bool isDot)
 	{
-		if (Killed || IsDummy || !gameObject.activeSelf) return;
+		if (Killed || Leaving || IsDummy || !gameObject.activeSelf) return;
 		float def = ignoreDefense > 0 ? 0f : defence * Mathf.Clamp01(1f - armorPen);
 		int dmg = Mathf.Max(1, Mathf.RoundToInt(damage - def));
 		CurHP -= dmg;

@@ -22,15 +22,27 @@ public class EnemyBase : MonoBehaviour
 		this.wave = wave;
 		IsBoss = isBoss;
 		Killed = false;
+		Leaving = false;
 		EnemyInfozData row = GameData.enemies != null ? GameData.enemies.GetEnemy(enemyName) : null;
 		MaxHP = row != null ? row.nHp : defaultHP;
 		defence = row != null ? row.nDefence : 0;
 		CurHP = MaxHP;
 	}
 
-	//! Swept off by the pattern manager: leaves without counting as a kill
+	//! Swept off by the pattern manager: leaves without counting as a kill, at the end of the frame (the sweep walks
+	//! the pool by index, so the pool keeps its count until then)
 	public void Remove()
 	{
+		if (gameObject.activeSelf) Leaving = true;
+	}
+
+	//! Removed, going back to the pool at the end of this frame
+	public bool Leaving { get; private set; }
+
+	void LateUpdate()
+	{
+		if (!Leaving) return;
+		Leaving = false;
 		Despawn();
 	}
 

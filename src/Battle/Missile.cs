@@ -1,9 +1,12 @@
 // Stand-in for the game's homing missile/laser of the evade skill: a Bullet that turns toward the nearest
-// live enemy at an angular speed picked in SetAngleVel's range.
+// live enemy at an angular speed picked in SetAngleVel's range. The laser (isLaser) also burns through the
+// enemy fragments it stays in contact with (SplittedBullet.HitLaser, each frame of the contact).
 using UnityEngine;
 
 public class Missile : Bullet
 {
+	public bool isLaser;
+
 	float angleVel = 180f;		// degrees per second
 	Transform target;
 
@@ -51,5 +54,13 @@ public class Missile : Bullet
 			}
 		}
 		return best;
+	}
+
+	void OnTriggerStay(Collider collider)
+	{
+		if (!isLaser || !gameObject.activeSelf) return;
+		SplittedBullet fragment = collider.GetComponent<SplittedBullet>();
+		if (fragment != null && fragment.gameObject.activeSelf)
+			fragment.HitLaser(Time.deltaTime);
 	}
 }

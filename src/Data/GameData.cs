@@ -130,11 +130,12 @@ public static class GameData
 	}
 
 	/// <summary>
-	/// A string table from the Infoz bundle, or null when the bundle or the table is missing.
+	/// A string table from the Infoz bundle; a table the bundle does not carry (the UI strings, shipped once under
+	/// Resources) comes from Resources; null when neither has it.
 	/// </summary>
 	public static StringInfoz LoadStringInfoz(string assetName)
 	{
-		return LoadAsset<StringInfoz>(assetName);
+		return LoadAsset<StringInfoz>(assetName) ?? LoadStringInfozFromResource(assetName);
 	}
 
 	/// <summary>

@@ -39,7 +39,8 @@ public class ExploreTimePanel : BasePanel
 		if (data == null)
 			return;
 		LoadingSpinner.Instance.Show();
-		NetworkManager.ExploreStart(exploreIdx, cardKey, data.time, (Protocol p) =>
+		// The table gives seconds; the explore's length goes to the server (and comes back) in milliseconds.
+		NetworkManager.ExploreStart(exploreIdx, cardKey, data.time * 1000L, (Protocol p) =>
 		{
 			LoadingSpinner.Instance.Hide();
 			MSGSM_Explore_Start msg = p as MSGSM_Explore_Start;

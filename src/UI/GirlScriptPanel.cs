@@ -1,5 +1,5 @@
 // Stand-in for the game's girl story panel: the scenario set by SetScenario, one script line of the girl per tap;
-// after the last line it goes back.
+// after the last line the scenario is recorded on the server (MSGCM_Update_Girl) and the panel goes back.
 using UnityEngine;
 
 public class GirlScriptPanel : BasePanel
@@ -37,9 +37,36 @@ public class GirlScriptPanel : BasePanel
 		string text = LanguageData.GirlScriptString(girlIdx, line);
 		if (string.IsNullOrEmpty(text))
 		{
-			MainMenuPanelManager.Instance.ChangePrevPanel();
+			Finish();
 			return;
 		}
 		ScriptLabel.text = text;
+	}
+
+	// The scenario seen is recorded in the girl's record ("nIdx{n}", as UserData.GirlScenarioData looks it up) and
+	// sent whole with MSGCM_Update_Girl (type 0: event); once the server accepts it the record is the player's and
+	// the panel goes back.
+	void Finish()
+	{
+		_Girl girl;
+		if (!UserData.Instance.Girls.TryGetValue(girlIdx, out girl))
+			girl = new _Girl { nGirlIdx = girlIdx };
+		string key = string.Format("nIdx{0}", eventData.nIdx);
+		_GirlEvent seen;
+		if (!girl.GirlEvent.TryGetValue(key, out seen))
+			girl.GirlEvent[key] = seen = new _GirlEvent { nEventIdx = eventData.nIdx };
+		seen.nCount++;
+		girl.nLastEventIdx = eventData.nIdx;
+
+		LoadingSpinner.Instance.Show();
+		NetworkManager.UpdateGirl(0, girlIdx, 0, false, girl, delegate(Protocol p)
+		{
+			LoadingSpinner.Instance.Hide();
+			MSGSM_Update_Girl msg = p as MSGSM_Update_Girl;
+			if (msg == null || !msg.MSGHeader.bResult)
+				return;
+			UserData.Instance.Girls[girlIdx] = girl;
+			MainMenuPanelManager.Instance.ChangePrevPanel();
+		});
 	}
 }

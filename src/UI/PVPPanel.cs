@@ -14,13 +14,13 @@ public class PVPPanel : BasePanel
 		MainMenuPanelManager.Instance.CommonTitle.SetTitle(LanguageData.UIString(LanguageKey.PVP_Title_Label), string.Empty, true);
 		MainMenuPanelManager.Instance.CommonTitle.Show(true);
 
-		// Row 0 is the anonymous opponent; the friends follow.
+		// Row 0 is the anonymous opponent (a blank friend the server matches); the friends follow.
 		List<FriendData> friends = UserData.Instance.Friends;
 		opponentDragPanel.Init(friends.Count + 1, (UIListItem item, int index) =>
 		{
 			FriendListItem_PVP row = item.Target.GetComponent<FriendListItem_PVP>();
 			if (index == 0)
-				row.InitMode(null, 0, true);
+				row.InitMode(new FriendData(-1, string.Empty, 0, string.Empty, 0, -1, 0), 0, true);
 			else
 				row.InitMode(friends[index - 1], index, false);
 		});

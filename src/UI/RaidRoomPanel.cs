@@ -28,6 +28,12 @@ public class RaidRoomPanel : BasePanel
 		GlobalVariables.Instance.MissionType = MissionType.Raid;
 		GlobalVariables.Instance.RaidInfoIdx = room.nRaidInfoIdx;
 		GlobalVariables.Instance.RaidRoomIdx = room.nRaidRoomIdx;
+		// The room is entered on its own raid server.
+		if (!string.IsNullOrEmpty(room.szIP))
+		{
+			GlobalVariables.IP = room.szIP;
+			GlobalVariables.Port = room.nPort;
+		}
 		MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_INGAME_SHOP);
 	}
 }

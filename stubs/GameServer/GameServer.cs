@@ -87,6 +87,7 @@ namespace GameServer
             AddAccountHandlers();
             AddEconomyHandlers();
             AddModeHandlers();
+            AddBattleHandlers();
             AddSocialHandlers();
         }
 

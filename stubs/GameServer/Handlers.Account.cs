@@ -17,9 +17,16 @@ namespace GameServer
 
         /// <summary>
         /// What a new account starts with; the cards are the first PlayingCardInfoz rows, the first one leads deck 0.
+        /// A new account has no cards, as in the game (the element choice gives the starter card); tests may set some.
         /// </summary>
-        public int StartGhem = 5000, StartCash = 100, StartFP = 200, StartCards = 2, StartDeckSlots = 2;
+        public int StartGhem = 5000, StartCash = 100, StartFP = 200, StartCards = 0, StartDeckSlots = 2;
+        // The exp a new account starts with (its rank follows from it); the game modes open at ranks 10, 15 and 20.
+        public int StartExp = 0;
         public int HelperFP = 10;
+        /// <summary>
+        /// A new account's nickname: empty, as the game's first run expects (the title leads it to the nickname input).
+        /// </summary>
+        public string StartNickname = "";
 
         readonly Dictionary<string, int> attendDay = new Dictionary<string, int>();
         readonly Dictionary<string, int> receivedFP = new Dictionary<string, int>();
@@ -75,10 +82,12 @@ namespace GameServer
 
         void Starter(_PCInfo pc)
         {
+            pc.szNickName = StartNickname;
             pc.m_Data.nGhem = StartGhem;
             pc.m_Data.nCash = StartCash;
             pc.m_Data.nFP = StartFP;
             pc.m_Data.nDeckSlot = StartDeckSlots;
+            pc.m_Data.nExp = StartExp;
             pc.m_Data.nExploreSlot = 1;
             pc.m_Data.nRaidReset = 1;
             pc.m_Data.nRemainChallengeReset = 1;

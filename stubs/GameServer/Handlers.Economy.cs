@@ -159,6 +159,29 @@ namespace GameServer
                 Pay(pc, GachaGameData.BuyTypeGhem, Int(info, "ntranscendcost"));
                 r.m_Data.nCardIdx = Replace(pc, q.m_Data.nSourceCardIdx, Int(info, "ntranscend"), q.m_Data.nFromIdxz).nIdx;
             });
+            // Special upgrades: the card's active skill, evade skill or wingman goes up one level (nRandLevel) for 100 ghem
+            // a level (nUpgradeType 0) or 10 cash a level (other types); the reply carries the account's cards.
+            On<MSGCM_UpgradeActiveSkill, MSGSM_UpgradeActiveSkill>((q, r) =>
+            {
+                _PlayerCard card = CardOf(Account(), q.m_Data.nCardIdx);
+                r.m_Data.nRandLevel = card.nActiveSkillLevel = SpecialUpgrade(q.m_Data.nUpgradeType, card.nActiveSkillLevel);
+                r.m_Data.m_PlayerCardInven = Me.m_PlayerCardInven;
+            });
+            On<MSGCM_UpgradeEvadeSkill, MSGSM_UpgradeEvadeSkill>((q, r) =>
+            {
+                _PlayerCard card = CardOf(Account(), q.m_Data.nCardIdx);
+                r.m_Data.nRandLevel = card.nEvadeSkillLevel = SpecialUpgrade(q.m_Data.nUpgradeType, card.nEvadeSkillLevel);
+                r.m_Data.m_PlayerCardInven = Me.m_PlayerCardInven;
+            });
+            // A card without a wingman is refused.
+            On<MSGCM_UpgradeWingman, MSGSM_UpgradeWingman>((q, r) =>
+            {
+                _PlayerCard card = CardOf(Account(), q.m_Data.nCardIdx);
+                if (card.m_WingManInfo == null || card.m_WingManInfo.nIdx < 0)
+                    throw new ServerError(Refused);
+                r.m_Data.nRandLevel = card.m_WingManInfo.nLevel = SpecialUpgrade(q.m_Data.nUpgradeType, card.m_WingManInfo.nLevel);
+                r.m_Data.m_PlayerCardInven = Me.m_PlayerCardInven;
+            });
             // The five decks as sent; a card index of 0 or more must be owned.
             On<MSGCM_Cardz_Set, MSGSM_Cardz_Set>((q, r) =>
             {
@@ -319,6 +342,13 @@ namespace GameServer
                 if (!q.m_Data.bdefault)
                     Me.m_GiftBox.Remove(Key(gift.nIdx));
             });
+        }
+
+        // The next level of a special upgrade, paid before it is given.
+        int SpecialUpgrade(int upgradeType, int level)
+        {
+            Pay(Me, upgradeType == 0 ? GachaGameData.BuyTypeGhem : GachaGameData.BuyTypeCash, upgradeType == 0 ? 100 * level : 10 * level);
+            return level + 1;
         }
 
         _Gift GiftOf(int idx)

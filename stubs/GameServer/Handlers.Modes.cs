@@ -1,4 +1,4 @@
-// Stand-in for the game server's modes and battle results: story, special missions, raid rooms, challenge, ranks, PvP, exploration, girls.
+// Stand-in for the game server's modes: story, special missions, raid rooms, challenge, ranks, PvP, exploration, girls (battle results are in Handlers.Battle.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,6 @@ namespace GameServer
     public partial class Server
     {
         readonly Dictionary<int, _RaidRoom> raidRooms = new Dictionary<int, _RaidRoom>();
-        readonly Dictionary<string, int> rewardDraws = new Dictionary<string, int>();
 
         static _PlayerCard Leader(_PCInfo pc)
         {
@@ -72,26 +71,6 @@ namespace GameServer
             return info;
         }
 
-        // A reward of a RewardInfoz row: one of its entries (nidxtypeK, nidxK, namountK) by nprobabilityK.
-        _PlayerCard Reward(_PCInfo pc, int rewardIdx, MSGSM_RewardBox r)
-        {
-            Dictionary<string, object> row = Row("RewardInfoz", rewardIdx) ?? Table("RewardInfoz").FirstOrDefault();
-            List<int> entries = Enumerable.Range(0, 10).Where(k => row != null && row.ContainsKey("nidxtype" + k)).ToList();
-            int roll = random.Next(Math.Max(1, entries.Sum(k => Int(row, "nprobability" + k))));
-            foreach (int k in entries)
-            {
-                roll -= Int(row, "nprobability" + k);
-                if (roll >= 0)
-                    continue;
-                r.m_Data.nType = Int(row, "nidxtype" + k);
-                r.m_Data.nAmount = Int(row, "namount" + k);
-                r.m_Data.nGhem = r.m_Data.nType == 2 ? r.m_Data.nAmount : 0;
-                pc.m_Data.nCurrentRewardInfoIdx = Int(row, "nidx");
-                return Grant(pc, r.m_Data.nType, Int(row, "nidx" + k), r.m_Data.nAmount);
-            }
-            return null;
-        }
-
         void AddModeHandlers()
         {
             // Stamina (nneedstp) is spent when the battle starts; the items taken along are used up.
@@ -103,55 +82,10 @@ namespace GameServer
                 q.m_Data.nItemIdxz.ForEach(i => TakeItem(Account(), i, 1));
                 UseStamina(Account(), Int(mission, "nneedstp"));
             });
-            // A win records the mission (clear count, best grade) and gives its exp and ghem plus what the battle gained; a helper earns FP for both.
-            On<MSGCM_GAME_RESULT, MSGSM_GAME_RESULT>((q, r) =>
-            {
-                _PCInfo pc = Account();
-                Dictionary<string, object> mission = Row("MissionInfoz", q.m_Data.nMissionIdx);
-                if (mission == null)
-                    throw new ServerError(Refused);
-                r.m_Data.nCardPieceIdx = -1;
-                pc.m_Data.Daily_nTotal_KillEnemyPlane += q.m_Data.nKillEnemyPlaneCnt;
-                pc.m_Data.Daily_nTotal_KillBoss += q.m_Data.nKillBossCnt;
-                if (!q.m_Data.bSuccess)
-                    return;
-                _PlayedMission played;
-                if (!pc.m_PlayedMissionz.TryGetValue(Key(q.m_Data.nMissionIdx), out played))
-                    pc.m_PlayedMissionz[Key(q.m_Data.nMissionIdx)] = played = new _PlayedMission { nIdx = q.m_Data.nMissionIdx };
-                played.nClearCount++;
-                played.nGrade = Math.Max(played.nGrade, q.m_Data.nGrade);
-                pc.m_Data.nFinalMissionIdx = Math.Max(pc.m_Data.nFinalMissionIdx, q.m_Data.nMissionIdx);
-                pc.m_Data.nGhem += q.m_Data.nGainGhem + (int)(Int(mission, "nghem") * (1 + q.m_Data.fBonusGhem));
-                AddExp(pc, (int)(Int(mission, "nexp") * (1 + q.m_Data.fBonusExp)));
-                if (Int(mission, "nmissiontype") == 0) pc.m_Data.Daily_nTotal_NormalMissionClear++;
-                else pc.m_Data.Daily_nTotal_SpecialMissionClear++;
-                if (q.m_Data.bIsBuddy && Accounts.Values.Any(a => a._id == q.m_Data.szBuddy_Id))
-                {
-                    int fp;
-                    receivedFP.TryGetValue(q.m_Data.szBuddy_Id, out fp);
-                    receivedFP[q.m_Data.szBuddy_Id] = fp + HelperFP;
-                    pc.m_Data.nFP += HelperFP;
-                    pc.m_Data.Daily_nTotal_BuddyHelp++;
-                }
-            });
-            // The first request (bDefault) draws from the mission's (or raid's) RewardInfoz row; the repeat draws again for its nretrycash.
-            On<MSGCM_RewardBox, MSGSM_RewardBox>((q, r) =>
-            {
-                _PCInfo pc = Account();
-                string draw = pc._id + "/" + q.m_Data.nMissionType + "/" + q.m_Data.nMissionIdx;
-                int rewardIdx = Int(Row(q.m_Data.nMissionType == 1 ? "RaidInfoz" : "MissionInfoz", q.m_Data.nMissionIdx), "nrewardinfoidx");
-                if (q.m_Data.bDefault)
-                    rewardDraws[draw] = rewardIdx;
-                else if (!rewardDraws.Remove(draw))
-                    throw new ServerError(Refused);
-                else
-                    Pay(pc, GachaGameData.BuyTypeCash, Int(Row("RewardInfoz", rewardIdx), "nretrycash"));
-                r.m_Data.Card = Reward(pc, rewardIdx, r) ?? r.m_Data.Card;
-            });
             On<MSGCM_SpecialMissionInfo, MSGSM_SpecialMissionInfo>((q, r) => r.m_Data.SpecialMissionInfo = SpecialMissions());
             On<MSGCM_GM_GetSpecialMissionInfo, MSGSM_GM_GetSpecialMissionInfo>((q, r) => r.m_Data.SpecialMissionInfo = SpecialMissions());
 
-            // Every RaidInfoz raid is open today, on this server.
+            // Every RaidInfoz raid is open today, on this server (its address given as the raid server).
             On<MSGCM_Raid_Info_List, MSGSM_Raid_Info_List>((q, r) =>
             {
                 DateTime today = DateTime.Today;
@@ -164,6 +98,8 @@ namespace GameServer
                     info.nStart_Day = info.nEnd_Day = today.Day;
                     info.nEnd_Hour = 23;
                     info.nEnd_Minute = info.nEnd_Second = 59;
+                    info.szIP = "127.0.0.1";
+                    info.nPort = Port;
                     r.m_Data.RaidInfo[Key(info.nIdx)] = info;
                 }
             });
@@ -187,8 +123,9 @@ namespace GameServer
                 room.nRaidInfoIdx = q.m_Data.nRaidInfoIdx;
                 room.nCurrentBossHP = Int(raid, "nbosshp");
                 room.nStartTime = Now();
-                room.szIP = q.m_Data.szIP;
-                room.nPort = q.m_Data.nPort;
+                // The room lives on the raid server the client names, else on this one.
+                room.szIP = string.IsNullOrEmpty(q.m_Data.szIP) ? "127.0.0.1" : q.m_Data.szIP;
+                room.nPort = q.m_Data.nPort != 0 ? q.m_Data.nPort : Port;
                 room.PCInfoz[Key(pc.nIdx)] = RaidMember(pc);
                 room.PCInfoz[Key(pc.nIdx)].nEnterCount = 1;
                 room.nPCCount = 1;
@@ -229,18 +166,6 @@ namespace GameServer
                 room.nCurrentBossHP = Math.Max(0, Int(Row("RaidInfoz", room.nRaidInfoIdx), "nbosshp") - room.PCInfoz.Values.Sum(f => f.nDamage));
                 r.m_Data.RaidRoom = room;
             });
-            On<MSGCM_Raid_End, MSGSM_Raid_End>((q, r) =>
-            {
-                _PCInfo pc = Account();
-                RoomOf(q.m_Data.nRaidRoomIdx);
-                pc.m_Data.Daily_nTotal_KillEnemyPlane += q.m_Data.nKillEnemyPlaneCnt;
-                if (!q.m_Data.bSuccess)
-                    return;
-                pc.m_Data.nGhem += (int)(q.m_Data.nGainGhem * (1 + q.m_Data.fBonusGhem));
-                pc.m_Data.Daily_nTotal_RaidMissionClear++;
-                pc.m_Data.Weekly_nTotal_RaidMissionClear++;
-            });
-
             On<MSGCM_ChallengeMission_Info, MSGSM_ChallengeMission_Info>((q, r) => r.m_Data.gInfo_ChallengeMissionInfo[Key(0)] = Challenge());
             // The player's challenge run as the client sends it.
             On<MSGCM_ChallengeMissionUpdate, MSGSM_ChallengeMissionUpdate>((q, r) =>
@@ -295,19 +220,6 @@ namespace GameServer
                 q.m_Data.nItemIdxz.ForEach(i => TakeItem(pc, i, 1));
                 mission.nStartTime = Now();
                 pc.m_Req_PVP_Mission[mission._id + "/" + mission.szNickName] = mission;
-            });
-            // The request becomes a result: won when the bosses killed beat the opponent's score.
-            On<MSGCM_PVP_Result, MSGSM_PVP_Result>((q, r) =>
-            {
-                _PCInfo pc = Account();
-                _PVPMission mission = q.m_Data.m_PVPMission;
-                string key = mission._id + "/" + mission.szNickName;
-                pc.m_Req_PVP_Mission.Remove(key);
-                mission.nScore = q.m_Data.nKillBossCnt;
-                mission.nResultType = mission.nScore > mission.nBuddyScore ? 1 : mission.nScore < mission.nBuddyScore ? 2 : 3;
-                mission.nIdx = pc.m_Result_PVP_Mission.Count + 1;
-                pc.m_Result_PVP_Mission[Key(mission.nIdx)] = mission;
-                pc.m_Data.Daily_nTotal_PVPClear++;
             });
             // A result's reward goes to the gift box: a win the first RewardInfoz entry, otherwise nothing; the result is then gone.
             On<MSGCM_PVP_Reward, MSGSM_PVP_Reward>((q, r) =>

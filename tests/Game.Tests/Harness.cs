@@ -11,16 +11,23 @@ public static class Harness
 {
     public static GameServer.Server Server { get; private set; }
 
-    public static void Boot()
+    // persistentDataPath: the PlayerPrefs folder of an earlier start (a second run); by default a fresh one.
+    public static void Boot(string persistentDataPath = null)
     {
         EngineHost.Reset();
+        // A fresh start has the request queue open (an earlier test's battle may have held it).
+        NetworkManager.PopAllSendState();
+        // A new process starts without the flags a battle result leaves to route the main menu's reload.
+        GameResultUI.reStartCheck = GameResultUI.reStartCheck_Raid = GameResultUI.nextStageCheck = GameResultUI.challengeCheck = GameResultUI.questCheck = false;
         EngineHost.DataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
-        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        EngineHost.PersistentDataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         if (Server == null)
         {
             Server = new GameServer.Server();
             Server.Start();
         }
+        // A test's new account has the 2 starter cards (a new account of the start program has none).
+        Server.StartCards = 2;
         WWW.HostMap["api-host.example:22300"] = "127.0.0.1:" + Server.Port;
         Scenes.Register();
     }
@@ -36,14 +43,22 @@ public static class Harness
     // Runs frames until the condition holds; false when it never did.
     public static bool Run(Func<bool> until, int maxFrames = 3000) { return EngineHost.RunUntil(until, maxFrames); }
 
-    // The start chain as a user takes it: the first scene, the EULA accepted, a guest login, until MainMenu runs.
-    public static void LoginToMainMenu()
+    // The first scene after its first frames (the EULA shown on a first start).
+    public static LoginUI OpenLogin(string persistentDataPath = null)
     {
-        Boot();
+        Boot(persistentDataPath);
         EngineHost.LoadScene(Scenes.First);
         Run(() => Find<LoginUI>() != null);
         EngineHost.RunFrames(5);
-        Find<LoginUI>().OnClickAgree();
+        return Find<LoginUI>();
+    }
+
+    // The start chain as a user takes it: the first scene, the EULA accepted, a guest login, until MainMenu runs.
+    // startCards: the cards a new account is given (an account already on the server keeps its own).
+    public static void LoginToMainMenu(int startCards = 2)
+    {
+        OpenLogin().OnClickAgree();
+        Server.StartCards = startCards;
         Run(() => Field<bool>(Find<LoginUI>(), "versionCheck"));
         Find<LoginUI>().LoginGuest();
         if (!Run(() => EngineHost.CurrentScene == "MainMenu" && Find<MainMenuPanelManager>() != null, 6000))

@@ -123,8 +123,10 @@ public class UIToggle : UIWidgetContainer
 public class UIInput : MonoBehaviour
 {
     [SerializeField] string mValue = "";
+    public UILabel label;
 
-    public string value { get { return mValue; } set { mValue = value ?? ""; } }
+    // As NGUI does, the typed text is shown on the input's label.
+    public string value { get { return mValue; } set { mValue = value ?? ""; if (label != null) label.text = mValue; } }
 }
 
 public class UIPopupList : UIWidgetContainer

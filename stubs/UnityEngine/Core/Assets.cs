@@ -124,6 +124,9 @@ namespace UnityEngine
                         return Placeholder(folder, name, art);
             if (type != typeof(Object) && !Wants(type, typeof(GameObject)) && !componentAsked && !typeof(ScriptableObject).IsAssignableFrom(type) && !Wants(type, typeof(TextAsset)))
                 return Placeholder(folder, name, type);
+            // An art-only bundle (no folder) holds models: a model asked for is a blank object named after it.
+            if (bundle != null && !Directory.Exists(folder) && (type == typeof(Object) || Wants(type, typeof(GameObject))))
+                return Cached(folder, name, "prefab", () => new GameObject(Path.GetFileName(name)) { isAsset = true });
             return null;
         }
 

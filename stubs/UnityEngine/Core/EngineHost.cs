@@ -75,6 +75,7 @@ namespace UnityEngine
                 Call("FixedUpdate");
                 Coroutine.Resume(Coroutine.Phase.Fixed);
             }
+            Triggers();
             Call("Update");
             MonoBehaviour.RunInvokes();
             Coroutine.Resume(Coroutine.Phase.Frame);
@@ -103,6 +104,34 @@ namespace UnityEngine
             frameCount++;
         }
 
+        // Trigger contacts, once a frame after the fixed steps: where the world bounds of two active, enabled colliders
+        // meet and either is a trigger, both objects' behaviours get OnTriggerEnter(other) on the first frame of the
+        // contact and OnTriggerStay(other) on each frame of it. No other physics runs.
+        static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+
+        static void Triggers()
+        {
+            Collider[] all = LiveObjects().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    Collider a = all[i], b = all[j];
+                    if (!(a.isTrigger || b.isTrigger) || a.owner == b.owner || !a.bounds.Intersects(b.bounds)) continue;
+                    now.Add((a, b));
+                    bool enter = !contacts.Contains((a, b));
+                    foreach (var (self, other) in new[] { (a, b), (b, a) })
+                        foreach (MonoBehaviour mb in self.owner.components.OfType<MonoBehaviour>().ToArray())
+                        {
+                            if (!Runs(mb) || !other.owner.live || !self.owner.live) continue;
+                            if (enter) Messages.Send(mb, "OnTriggerEnter", other);
+                            if (Runs(mb) && other.owner.live) Messages.Send(mb, "OnTriggerStay", other);
+                        }
+                }
+            contacts.Clear();
+            contacts.UnionWith(now);
+        }
+
         public static void RunFrames(int count) { for (int i = 0; i < count; i++) Step(); }
 
         public static bool RunUntil(Func<bool> condition, int maxFrames)
@@ -125,12 +154,15 @@ namespace UnityEngine
         // registry stays.
         public static void Reset()
         {
-            foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToArray()) DestroyNow(go);
+            // Objects made by an OnDisable/OnDestroy during the teardown (a singleton asked for again) go too.
+            for (int pass = 0; pass < 3 && objects.Any(g => g.transform.parent == null); pass++)
+                foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToArray()) DestroyNow(go);
             objects.Clear();
             behaviours.Clear();
             Coroutine.running.Clear();
             MonoBehaviour.invocations.Clear();
             pendingDestroys.Clear();
+            contacts.Clear();
             pendingLevel = null;
             pendingLevelOp = null;
             Resources.ClearCache();

@@ -95,13 +95,46 @@ namespace UnityEngine
         public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
     }
 
+    // Colliders only report trigger contacts (EngineHost's trigger pass); no physics step moves anything.
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        public bool isTrigger;
+        // World-space box: the transform's position (plus a box's center), its size scaled by the lossy scale.
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 size { get; set; } = Vector3.one;
+        // Fields (not properties), so a prefab file can set them by name.
+        public Vector3 size = Vector3.one;
+        public Vector3 center;
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.position + center, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+            }
+        }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+        public Vector3 extents { get { return size * 0.5f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+
+        public bool Intersects(Bounds other)
+        {
+            return min.x <= other.max.x && max.x >= other.min.x && min.y <= other.max.y && max.y >= other.min.y
+                && min.z <= other.max.z && max.z >= other.min.z;
+        }
     }
 }

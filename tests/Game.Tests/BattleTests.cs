@@ -1,0 +1,156 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 30-34: the "Game" scene from a story mission's start to the result screen and back to the main menu.
+public class BattleTests
+{
+    // The squad as FormationSelectPanel hands it over (owned cards in the open slots, -1 open, -2 locked, then the
+    // friend's slot), then StartGame; returns once the first wave's transition is over and the player has control.
+    static void StartStoryMission(int mission)
+    {
+        Harness.Boot();
+        Harness.Server.Accounts.Clear();    // a new account with the starter cards, whatever an earlier test left
+        Harness.LoginToMainMenu();
+        GlobalVariables gv = GlobalVariables.Instance;
+        gv.MissionType = MissionType.Story;
+        gv.StageId = 1;
+        gv.MissionId = mission;
+        int n = GlobalVariables.CardMaxInGame;
+        gv.BaseCardIdxz = new int[n]; gv.CardIdxz = new int[n]; gv.CardLevelz = new int[n]; gv.CardLuckz = new int[n];
+        gv.CardWingmanz = new _CardWingman[n]; gv.UserCards = new UserCardData[n];
+        for (int i = 0; i < n; i++)
+        {
+            UserCardData card = i < n - 1 && i < UserData.Instance.CardInDeck && i < UserData.Instance.Cards.Count ? UserData.Instance.Cards[i] : null;
+            gv.CardIdxz[i] = gv.BaseCardIdxz[i] = card != null ? card.cardInfoIdx : i < UserData.Instance.CardInDeck || i == n - 1 ? -1 : -2;
+            gv.CardLevelz[i] = 1;
+            gv.UserCards[i] = card;
+        }
+        gv.StartGame();
+        Assert.True(Harness.Run(() => EngineHost.CurrentScene == "Game" && PatternManager.Instance != null, 3000));
+        Assert.True(Harness.Run(() => PatternManager.Instance.NowNextWave));
+        Assert.True(Harness.Run(() => !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause));
+    }
+
+    static GameServer.Server Server { get { return Harness.Server; } }
+    static _PCInfo Account { get { return Server.Accounts[Protocol.LoginKey]; } }
+    static int Clears(int missionIdx) { return Account.m_PlayedMissionz.Values.Where(m => m.nIdx == missionIdx).Sum(m => m.nClearCount); }
+
+    // Jobs 30, 33, 34: the planes fire, the wave's enemies die, the mission ends, the server's answer is shown and the
+    // confirm button goes back to the quest panel.
+    [Fact]
+    public void StoryMissionPlaysToTheResultAndBackToTheMenu()
+    {
+        StartStoryMission(1);
+        int kills = Account.m_Data.Daily_nTotal_KillEnemyPlane, clears = Clears(0);
+        Assert.True(Harness.Run(() => Player.Instance.IsClear(), 30 * 60));
+        Assert.True(GameUI.Instance.KillCount > 0);
+        GameResultUI result = GameUI.Instance.ResultUI;
+        Assert.True(Harness.Run(() => result.TreasureBoxs_Quest.activeSelf && result.ReDrawPriceLabel_Quest.text != ""));
+        Assert.Equal(kills + GameUI.Instance.KillCount, Account.m_Data.Daily_nTotal_KillEnemyPlane);
+        Assert.Equal(clears + 1, Clears(0));
+        Assert.Contains(result.RankSprite_Quest.spriteName, new[] { "MissionGrade1", "MissionGrade2", "MissionGrade3" });
+        Assert.Equal("5", result.ReDrawPriceLabel_Quest.text);      // the nretrycash of the reward the server drew
+        result.OnClickedSelectTreasureBox_Quest();
+        EngineHost.RunFrames(60);
+        result.OnClickedConfirmBtn_Quest();
+        Assert.True(Harness.Run(() => EngineHost.CurrentScene == "MainMenu" && MainMenuPanelManager.Instance != null && MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_QUEST));
+    }
+
+    // Job 30: a boss kill is checked before the all-dead check, so it also sweeps the others and stops spawning.
+    [Fact]
+    public void BossKillEndsTheWaveAndSweepsTheRest()
+    {
+        StartStoryMission(3);
+        int bosses = Account.m_Data.Daily_nTotal_KillBoss;
+        Enemy boss = null;
+        Assert.True(Harness.Run(() => (boss = Object.FindObjectsOfType<Enemy>().FirstOrDefault(e => e.IsBoss)) != null));
+        boss.Damaged(Elemental.None, 1e6f, 1, 0, false);
+        EngineHost.RunFrames(1);
+        Assert.True(PatternManager.Instance.IsEnd);
+        Assert.True(PatternManager.Instance.StopSpawn);
+        Assert.Equal(0, PoolManager.Pools[ReadOnlyValues.ENEMY_POOL_NAME].Count);
+        Assert.True(Harness.Run(() => Account.m_Data.Daily_nTotal_KillBoss == bosses + 1));
+    }
+
+    // Job 31: a squad button changes the flying plane (with a cool time); empty and locked slots show their marks.
+    [Fact]
+    public void SquadButtonChangesPlaneAndSlotsShowTheirMarks()
+    {
+        StartStoryMission(1);
+        PlayerPlanes squad = PlayerPlanes.Instance;
+        Assert.True(squad.btns[2].LockObj.activeSelf && !squad.btns[2].EmptyObj.activeSelf);     // -2: past the open deck slots
+        Assert.True(squad.btns[5].EmptyObj.activeSelf && !squad.btns[5].LockObj.activeSelf);     // -1: the friend's slot of a story mission
+        squad.btns[1].OnBtnClicked();
+        EngineHost.RunFrames(10);
+        Assert.Equal(1, squad.SelectedPlaneIdx);
+        Assert.Equal(1, squad.ChangeCount);
+        Assert.Same(squad.planes[1].launcher, Player.Instance.bulletLauncher);
+        Assert.Equal(Player.Instance.transform, squad.planes[1].transform.parent);
+        squad.btns[0].OnBtnClicked();                       // still cooling down
+        EngineHost.RunFrames(2);
+        Assert.Equal(1, squad.SelectedPlaneIdx);
+    }
+
+    // Job 33: a wave enemy starts at its curve's first point (plus its spawn offset) and follows the curve's bend.
+    [Fact]
+    public void WaveEnemyFollowsItsCurve()
+    {
+        StartStoryMission(1);
+        Enemy enemy = null;
+        Assert.True(Harness.Run(() => (enemy = Object.FindObjectsOfType<Enemy>().FirstOrDefault()) != null, 60));
+        Vector3 start = enemy.transform.position;
+        EngineHost.RunFrames(20);
+        Assert.True(enemy.transform.position.z > start.z);        // down the screen
+        Assert.True(enemy.transform.position.x > start.x);        // the S-curve first bends to +x
+    }
+
+    // Job 32: damage rules. An enemy takes the hit less its defence (lowered by armour penetration, skipped by
+    // ignore-defence); the bomb's damage is fixed at its start from the plane's shot; a laser burns a fragment only
+    // after 0.15 s of contact.
+    [Fact]
+    public void DamageRulesAndLaserContact()
+    {
+        StartStoryMission(3);
+        Enemy boss = null;
+        Assert.True(Harness.Run(() => (boss = Object.FindObjectsOfType<Enemy>().FirstOrDefault(e => e.IsBoss)) != null));
+        Player.Instance.bulletLauncher.Stop();
+        int hp = boss.CurHP;
+        boss.Damaged(Elemental.None, 100, 0, 0, false);        // defence 10
+        boss.Damaged(Elemental.None, 100, 0, 0.5f, false);
+        boss.Damaged(Elemental.None, 100, 1, 0, false);
+        Assert.Equal(hp - 90 - 95 - 100, boss.CurHP);
+
+        Player.Instance.GetItem(ItemType.Bomb);
+        Assert.Equal(Player.Instance.playerPlane.Damage * 30f, Harness.Field<float>(BombManager.Instance.bombAction, "damage"));
+
+        BulletPattern still = new GameObject("Still", typeof(BulletPattern)).GetComponent<BulletPattern>();
+        still.initSpeedSplitter = still.endSpeedSplitter = 0;
+        Transform fragment = PoolManager.Pools[ReadOnlyValues.BULLET_POOL_NAME].Spawn(GlobalVariables.Instance.SplittedBullet(), new Vector3(1.8f, 0, -1f), Quaternion.identity);
+        fragment.GetComponent<SplittedBullet>().Init(still, 0, Elemental.None, 1);
+        PoolManager.Pools[ReadOnlyValues.BULLET_POOL_NAME].Spawn(GlobalVariables.Instance.Missile2(), new Vector3(1.8f, 0, -1f), Quaternion.identity);
+        EngineHost.RunFrames(4);                                // 0.133 s of contact
+        Assert.True(fragment.gameObject.activeSelf);
+        EngineHost.RunFrames(1);                                // 0.167 s
+        Assert.False(fragment.gameObject.activeSelf);
+    }
+
+    // Job 34: the reward box is drawn by the first request (bDefault) as the result shows; each repeat (redraw) is paid
+    // with the reward's retry cash and takes one box away.
+    [Fact]
+    public void RewardBoxRedrawIsTheRepeatRequestAndCostsCash()
+    {
+        StartStoryMission(1);
+        Assert.True(Harness.Run(() => Player.Instance.IsClear(), 30 * 60));
+        GameResultUI result = GameUI.Instance.ResultUI;
+        Assert.True(Harness.Run(() => result.ReDrawPriceLabel_Quest.text != ""));
+        int cash = Account.m_Data.nCash;
+        result.OnClickedRedReDraw_Quest();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Assert.True(Harness.Run(() => UserData.Instance.Cash == cash - 5));
+        Assert.True(Harness.Run(() => !result.CardItems_Quest[5].activeSelf));   // one box fewer after the redraw
+        result.OnClickedRedReDraw_Quest();                                          // a second redraw is paid again
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Assert.True(Harness.Run(() => UserData.Instance.Cash == cash - 10 && !result.CardItems_Quest[4].activeSelf));
+    }
+}

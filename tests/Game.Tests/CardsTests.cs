@@ -1,0 +1,179 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 10-16: hangar, card upgrade, evolve, decks, card and item inventories, from the main menu as a user presses.
+public class CardsTests
+{
+    static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }
+
+    static void Reach(string panel)
+    {
+        Assert.True(Harness.Run(() => Menu.CurrentPanel == panel && !Menu.IsLock, 600), "panel " + panel + " not reached (at " + Menu.CurrentPanel + ")");
+    }
+
+    // The stand-in's account outlives a test: each test starts it over with two 1-star cards, keys 1 and 2 (1 leading
+    // deck 0), 2 deck slots, VIP 0 and 5000 ghem, then its own setUp.
+    static void OpenHangar(System.Action<_PCInfo> setUp = null)
+    {
+        EconomyTests.LoginWith(pc =>
+        {
+            pc.m_PlayerCardInven.Clear();
+            GameServer.Server.AddCard(pc, 0);
+            GameServer.Server.AddCard(pc, 1);
+            for (int i = 0; i < 5; i++)
+                pc.m_PlayerCardIdxDeckz["Deck" + i] = new System.Collections.Generic.List<int> { i == 0 ? 1 : -1, -1, -1, -1, -1 };
+            pc.m_Data.nDeckSlot = 2;
+            pc.m_Data.nVIPLevel = 0;
+            pc.m_Data.nGhem = 5000;
+            if (setUp != null)
+                setUp(pc);
+        });
+        Reach(PanelNames.PANEL_TITLE);
+        Menu.OnClickHangarTab();
+        Reach(PanelNames.PANEL_HANGAR);
+    }
+
+    [Fact]
+    public void UpgradeWithAMaterialSendsTheRequestAndShowsTheNewLevel()
+    {
+        OpenHangar();
+        Assert.Equal(UserData.Instance.Cards.Count + " / " + UserData.Instance.CardMax, Harness.Find<HangarPanel>().CardInvenCountLabel.text);
+        Harness.Find<HangarPanel>().OnClickedCardUpgradeBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE_SELECT);
+        PlayingCardItem base_ = Menu.cardList.Item(0), material = Menu.cardList.Item(1);
+        Assert.Equal(UserData.Instance.Cards.Count, Menu.cardList.GetComponentsInChildren<PlayingCardItem>().Length);
+        base_.OnClickCard();
+        Menu.simpleCardInfo.OnClickBasicUpgradeBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE);
+        CardUpgradePanel upgrade = CardUpgradePanel.Instance;
+        int key = base_.Key, materialKey = material.Key, expBefore = UserData.Instance.GetCard(key).exp;
+        upgrade.OnClickedSelectAllBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE_SELECT_MATERIAL_ALL);
+        Menu.cardList.Foreach(i => { if (i.Key == materialKey) i.OnClickCard(); });
+        Harness.Find<CardUpgradeSelectMaterialAllPanel>().OnClickedOKBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE);
+        upgrade.OnClickedStartUpgradeBtn();
+        Assert.True(Harness.Run(() => UserData.Instance.GetCard(materialKey) == null));
+        Assert.True(UserData.Instance.GetCard(key).exp > expBefore);
+        Assert.True(Harness.Run(() => upgrade.upgradePopup.descLevelLabel.text == GameData.levels.GetLevel(UserData.Instance.GetCard(key).exp, 10).ToString()));
+    }
+
+    static int[] ServerDeck(int i) { return Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardIdxDeckz["Deck" + i].ToArray(); }
+
+    [Fact]
+    public void ADeckChangeIsKeptByTheServer()
+    {
+        OpenHangar();
+        UserData.Instance.SelectedDeck = 0;
+        Harness.Find<HangarPanel>().OnClickedCardDeckBtn();
+        Reach(PanelNames.PANEL_SET_DECK);
+        Harness.Find<SetDeckPanel>().dragPanel.List[0].Target.GetComponent<SetDeckItem>().OnClick();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Reach(PanelNames.PANEL_FORMATIONFLIGHT);
+        Assert.True(Harness.Run(() => !LoadingSpinner.Instance.obj.activeSelf && ServerDeck(0).SequenceEqual(new[] { 1, 2 })));
+        Menu.formationList.formations[0].Cards[1].OnClickCard();
+        Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });
+        Menu.OnClickHangarTab();
+        Reach(PanelNames.PANEL_HANGAR);
+        Assert.True(Harness.Run(() => ServerDeck(0).SequenceEqual(new[] { 2, 1 })));
+    }
+
+    [Fact]
+    public void EvolveReplacesTheCardInAllFiveDecks()
+    {
+        OpenHangar(pc => { for (int i = 0; i < 5; i++) pc.m_PlayerCardIdxDeckz["Deck" + i] = new System.Collections.Generic.List<int> { -1, 1 }; });
+        var set = Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)];
+        MSGCM_Cardz_Set._Data sent = null;
+        Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)] = (q, r) => { sent = ((MSGCM_Cardz_Set)q).m_Data; set(q, r); };
+        try
+        {
+            CardEvolvePanel.SetKey(1);
+            Harness.Find<HangarPanel>().OnClickedCardEvolveBtn();
+            Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
+            CardEvolvePanel evolve = Harness.Find<CardEvolvePanel>();
+            evolve.materialItems[0].OnClickCard();
+            Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT_MATERIAL);
+            Menu.cardList.Foreach(i => { if (i.Key == 2) i.OnClickCard(); });
+            Menu.simpleCardInfo.OnClickSelectBtn();
+            Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
+            evolve.OnClickedStartEvolveBtn();
+            Assert.True(Harness.Run(() => sent != null && Menu.CurrentPanel == PanelNames.PANEL_CARD_EVLOVE_RESULT));
+        }
+        finally { Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)] = set; }
+        int evolved = UserData.Instance.Cards.Single().invenIdx;
+        Assert.All(new[] { sent.Deckz.Deck0, sent.Deckz.Deck1, sent.Deckz.Deck2, sent.Deckz.Deck3, sent.Deckz.Deck4 }, d => Assert.Equal(new[] { evolved }, d));
+        Assert.Equal(2, GameData.playingCards.GetPlayingCard(UserData.Instance.GetCard(evolved).cardInfoIdx).nIdx);
+    }
+
+    // Checks run in order: max level, no materials, then money, the cost cut by the VIP upgrade discount (VIP 2: 10%).
+    [Fact]
+    public void UpgradeIsRefusedAtMaxLevelThenWithoutMaterialsThenWithoutMoney()
+    {
+        OpenHangar(pc => { pc.m_Data.nVIPLevel = 2; pc.m_Data.nGhem = 90; });
+        Harness.Find<HangarPanel>().OnClickedCardUpgradeBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE_SELECT);
+        Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });
+        Menu.simpleCardInfo.OnClickBasicUpgradeBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE);
+        CardUpgradePanel upgrade = CardUpgradePanel.Instance;
+        UserCardData card = UserData.Instance.GetCard(1);
+        System.Action<string> refused = k => { upgrade.OnClickedStartUpgradeBtn(); Assert.Equal(LanguageData.UIString(k), CommonPopup.Instance.Desc); CommonPopup.Instance.ClickedConfirmBtn(); };
+        card.exp = GameData.levels.GetExp(9);
+        UserData.Instance.SetMoney(0);
+        refused(LanguageKey.Upgrade_Error_MaxLevelDesc);
+        card.exp = 0;
+        refused(LanguageKey.Upgrade_Error_MaterialDesc);
+        upgrade.OnClickedSelectAllBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE_SELECT_MATERIAL_ALL);
+        Menu.cardList.Foreach(i => { if (i.Key == 2) i.OnClickCard(); });
+        Harness.Find<CardUpgradeSelectMaterialAllPanel>().OnClickedOKBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE);
+        UserData.Instance.SetMoney(89);
+        refused(LanguageKey.Upgrade_Error_MoneyDesc);
+        Assert.NotNull(UserData.Instance.GetCard(2));
+        UserData.Instance.SetMoney(90);
+        upgrade.OnClickedStartUpgradeBtn();
+        Assert.True(Harness.Run(() => UserData.Instance.GetCard(2) == null));
+        Assert.Equal(0, UserData.Instance.Money);
+    }
+
+    // Job 13: the active skill upgrade asked from the card's special upgrade; the answer's level shows on the panel.
+    [Fact]
+    public void SpecialUpgradeRaisesTheActiveSkillLevel()
+    {
+        OpenHangar();
+        Harness.Find<HangarPanel>().OnClickedCardUpgradeBtn();
+        Reach(PanelNames.PANEL_CARD_UPGRADE_SELECT);
+        Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });
+        Menu.simpleCardInfo.OnClickSpecialUpgradeBtn();
+        Reach(PanelNames.PANEL_SPECIAL_UPGRADE);
+        SpecialUpgradePanel panel = Harness.Find<SpecialUpgradePanel>();
+        Assert.Equal("1", panel.ActiveSkillLevelLabel.text);
+        panel.OnClickActiveSkillBtn();
+        Assert.True(Harness.Run(() => panel.ActiveSkillLevelLabel.text == "2"));
+        Assert.Equal(2, GlobalVariables.UpgradeResult);
+        Assert.Equal(4900, UserData.Instance.Money);
+    }
+
+    // Job 15: a gacha with a full hangar opens the hangar-full popup, whose expand button buys room for more cards.
+    [Fact]
+    public void AFullHangarOffersToExpandTheInventory()
+    {
+        int max = 0;
+        OpenHangar(pc => { max = pc.m_Data.nMaxHaveCard; pc.m_Data.nMaxHaveCard = 2; pc.m_Data.nAdditionalCard = 0; pc.m_Data.nCash = 100; });
+        try
+        {
+            Menu.OnClickGachaTab();
+            Reach(PanelNames.PANEL_GACHA);
+            Harness.Find<GachaPanel>().OnClickedRareOnceBtn();
+            Assert.True(Menu.HangarFullPopup.isShow);
+            Menu.HangarFullPopup.OnClickExpandBtn();
+            CommonPopup.Instance.ClickedConfirmBtn();
+            Assert.True(Harness.Run(() => !LoadingSpinner.Instance.obj.activeSelf));
+            Assert.True(UserData.Instance.CardMax > 2);
+            Assert.Equal(string.Format(LanguageData.UIString(LanguageKey.Shop_ExpandInventory_ResultDesc), UserData.Instance.CardMax), CommonPopup.Instance.Desc);
+        }
+        finally { Harness.Server.Accounts[Protocol.LoginKey].m_Data.nMaxHaveCard = max; }
+    }
+}

@@ -1,0 +1,170 @@
+using UnityEngine;
+using Xunit;
+
+// Jobs 5-9: the main menu's panel manager, first-run profile, home panel badges and the account popups.
+public class MainMenuTests
+{
+    static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }
+
+    static void Open(string panel)
+    {
+        Assert.True(Harness.Run(() => Menu.CurrentPanel == panel && !Menu.IsLock, 600), "panel " + panel + " not shown, at " + Menu.CurrentPanel);
+        EngineHost.RunFrames(5);
+    }
+
+    // Logs a new account in (this machine's login key names one account on the server) and waits for the title.
+    static void NewAccount(string nickname, int cards)
+    {
+        Harness.Boot();
+        Harness.Server.Accounts.Clear();
+        Harness.Server.StartNickname = nickname;
+        try { Harness.LoginToMainMenu(cards); } finally { Harness.Server.StartNickname = ""; }
+    }
+
+    // Runs frames until the request in flight has been answered.
+    static void Settle()
+    {
+        EngineHost.RunFrames(2);
+        Assert.True(Harness.Run(() => !LoadingSpinner.Instance.obj.activeSelf, 600));
+        EngineHost.RunFrames(5);
+    }
+
+    static void TypeNickname(InputUI input, string text)
+    {
+        input.GetComponentInChildren<UIInput>().value = text;
+        input.OnClickOkNickBtn();
+        Settle();
+    }
+
+    [Fact]
+    public void NewAccountChoosesNicknameAndElementThenFliesTheTutorial()
+    {
+        NewAccount("", 0);
+        Open(PanelNames.PANEL_TITLE);
+        Harness.Find<TitlePanel>().OnClicked();
+        Open(PanelNames.PANEL_INPUT);
+        InputUI input = Harness.Find<InputUI>();
+        Assert.Equal(0, TutorialUI.TutorialStep);
+
+        TypeNickname(input, "");
+        Assert.True(CommonPopup.Instance.Show);
+        CommonPopup.Instance.ClosePopup();
+        TypeNickname(input, "ThirteenChars");
+        Assert.True(CommonPopup.Instance.Show);
+        CommonPopup.Instance.ClosePopup();
+        Assert.Equal("", Harness.Server.Accounts[Protocol.LoginKey].szNickName);
+
+        TypeNickname(input, " Ace \t Pilot");
+        Assert.Equal("Ace Pilot", Harness.Server.Accounts[Protocol.LoginKey].szNickName);
+        Assert.Equal("Ace Pilot", UserData.Instance.Nickname);
+        Assert.Equal(1, TutorialUI.TutorialStep);
+
+        input.OnClickBlueElementl();
+        input.OnClickBlueElementl();        // a double tap sends the element once
+        Open(PanelNames.PANEL_MAIN);
+        Assert.Single(Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven);
+        Assert.Equal(1, UserData.Instance.Cards.Count);
+
+        // Step 30: home starts the scripted tutorial battle in "Game" with its fixed squad.
+        Assert.True(Harness.Run(() => EngineHost.CurrentScene == "Game", 3000));
+        Assert.Equal(MissionType.Tutorial, GlobalVariables.Instance.MissionType);
+        Assert.Equal(new[] { 63, 91, -2, -2, -2, 75 }, GlobalVariables.Instance.CardIdxz);
+        // Its first text closes itself after 2 s; then the tutorial waits for the player to drag the fighter.
+        string drag = LanguageData.UIString(LanguageKey.Tutorial_New_12);
+        Assert.True(Harness.Run(() => TutorialUI.Instance.TopTextLabel.text == drag, 3000));
+        Assert.True(TutorialUI.Instance.FingerSprite.gameObject.activeSelf);
+    }
+
+    // An account that has played before (a nickname and its starter cards) taps the title into the home panel.
+    static MainPanel Home()
+    {
+        NewAccount("Pilot", 2);
+        Open(PanelNames.PANEL_TITLE);
+        Harness.Find<TitlePanel>().OnClicked();
+        Open(PanelNames.PANEL_MAIN);
+        Settle();
+        return Harness.Find<MainPanel>();
+    }
+
+    static void Back()
+    {
+        Input.PressedKeys.Add(KeyCode.Escape);
+        try { EngineHost.RunFrames(1); } finally { Input.PressedKeys.Remove(KeyCode.Escape); }
+    }
+
+    [Fact]
+    public void HomeShowsTheAccountsBadgesAndTodaysLoginStamp()
+    {
+        MainPanel home = Home();
+        // The day's attendance reward waits unread in the gift box; 200 FP buy one friend gacha.
+        Assert.Equal("1", home.noticeGift.numLabel.text);
+        Assert.True(home.noticeGift.gameObject.activeSelf);
+        Assert.True(home.noticeStory.activeSelf);
+        Assert.True(Menu.noticeGachaObj.gameObject.activeSelf);
+        Assert.Equal("1", Menu.noticeGachaObj.numLabel.text);
+        Assert.True(Menu.TabBtns[(int)MainMenuTab.Main].IsSelected);
+        // The first home visit of the login fetches the login events and stamps today.
+        Assert.True(home.loginEventPopup.IsShow);
+        Assert.Equal(90, UserData.Instance.GotLoginEvent.Count);
+        Assert.True(home.loginEventPopup.todayItem.StampObj.activeSelf);
+        Assert.False(home.loginEventPopup.tomorrowItem.StampObj.activeSelf);
+        // Back closes the login event popup before anything else on home.
+        Back();
+        Assert.True(Harness.Run(() => !home.loginEventPopup.IsShow, 30));
+        Assert.True(System.Array.Exists(Menu.PackagePopupObjs, p => p.activeSelf));
+    }
+
+    [Fact]
+    public void TabsAndTheBackKeyFollowTheBackStack()
+    {
+        MainPanel home = Home();
+        home.OnClickStoryBtn();
+        Menu.OnClickMainTab();              // dropped: a switch is running
+        Open(PanelNames.PANEL_QUEST);
+        Back();
+        Open(PanelNames.PANEL_MAIN);
+        Assert.True(Menu.TabBtns[(int)MainMenuTab.Main].IsSelected);
+        // On home, back first closes the open package offers one by one, then, with nothing behind home, asks to quit.
+        System.Func<int> offers = () => System.Array.FindAll(Menu.PackagePopupObjs, p => p.activeSelf).Length;
+        int open = offers();
+        Assert.True(open > 0);
+        Back();
+        Assert.Equal(open - 1, offers());
+        while (offers() > 0) Back();
+        Assert.False(CommonPopup.Instance.Show);
+        Back();
+        Settle();
+        Assert.True(CommonPopup.Instance.Show);
+        Assert.Equal(PanelNames.PANEL_MAIN, Menu.CurrentPanel);
+    }
+
+    [Fact]
+    public void AccountAndProfilePopupsShowTheAccount()
+    {
+        Home();
+        Menu.ShowMyAccount();
+        EngineHost.RunFrames(2);
+        MyAccountPopup account = Menu.myAccountPopup;
+        Assert.True(account.IsShow);
+        Assert.Equal("Pilot", account.labelNickname.text);
+        Assert.True(account.btnFacebookLink.gameObject.activeSelf);   // a guest may link an account
+        account.OnClickedCloseBtn();
+        Assert.Null(Menu.myAccountPopup);
+
+        Menu.OnClickedRank();
+        Assert.True(Menu.myInfoPopup.IsShow);
+        Assert.Equal("Pilot", Menu.myInfoPopup.NickNameLabel.text);
+        Back();
+        Assert.False(Menu.myInfoPopup.IsShow);
+
+        // The supply base opens at once; the server's answer (one reward an hour, three hours stored) fills it in.
+        Harness.Server.Accounts[Protocol.LoginKey].m_OperationBaseInfo.OperationBaseTime -= 3 * 3600 * 1000L + 1000;
+        Menu.ShowOperationBase();
+        Assert.True(Menu.operationBasePopup.IsShow);
+        Settle();
+        Assert.Equal("1", Menu.operationBasePopup.LevelLabel.text);
+        Assert.Equal("3", Menu.operationBasePopup.RewardNumLabel.text);
+        Back();
+        Assert.False(Menu.operationBasePopup.IsShow);
+    }
+}

@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 23-29: the game modes' set-up screens, from the home panel to the start request and the "Game" scene.
+public class ModesTests
+{
+    static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }
+    static GlobalVariables G { get { return GlobalVariables.Instance; } }
+    static GameServer.Server Server { get { return Harness.Server; } }
+    static _PCInfo Account { get { return Server.Accounts[Protocol.LoginKey]; } }
+    static string PopupTitle { get { return CommonPopup.Instance.titleLabel.text; } }
+    static string UI(string key) { return LanguageData.UIString(key); }
+
+    // A new account (of the given exp, so of its rank), logged in, on the home panel as a tap on the title opens it.
+    static MainPanel Home(int exp = 0, bool newAccount = true)
+    {
+        Harness.Boot();
+        if (newAccount)
+            Server.Accounts.Clear();
+        Server.StartExp = exp;
+        try { Harness.LoginToMainMenu(); } finally { Server.StartExp = 0; }
+        Assert.True(Harness.Run(() => Menu.CurrentPanel == PanelNames.PANEL_TITLE && !Harness.Field<bool>(Menu, "lockChangePanel")));
+        Menu.ChangePanel(PanelNames.PANEL_MAIN);
+        return Shown<MainPanel>(PanelNames.PANEL_MAIN);
+    }
+
+    // The panel the manager shows once its switch has finished.
+    static T Shown<T>(string name) where T : BasePanel
+    {
+        Assert.True(Harness.Run(() => Menu.CurrentPanel == name && Harness.Find<T>() != null && !Harness.Field<bool>(Menu, "lockChangePanel")), "panel " + name + " not shown");
+        return Harness.Find<T>();
+    }
+
+    static T Row<T>(CustomDraggablePanel list, int index) where T : Component
+    {
+        Assert.True(Harness.Run(() => list.List.Count > index), "no row " + index);
+        return list.List[index].Target.GetComponent<T>();
+    }
+
+    static bool GameLoaded() { return Harness.Run(() => EngineHost.CurrentScene == "Game"); }
+
+    static void Set(object target, string name, object value)
+    {
+        var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+        var field = target.GetType().GetField(name, flags);
+        if (field != null) field.SetValue(target, value);
+        else target.GetType().GetProperty(name, flags).SetValue(target, value);
+    }
+
+    // Replaces the stand-in's answer to a request type for the test; gives back the former one.
+    static Action<Protocol, Protocol> Intercept<TRequest>(Action<Protocol, Protocol> handler)
+    {
+        Action<Protocol, Protocol> former = Server.Handlers[typeof(TRequest)];
+        Server.Handlers[typeof(TRequest)] = handler ?? former;
+        return former;
+    }
+
+    static FormationSelectPanel StoryFormation(int mission, int exp = 0)
+    {
+        QuestPanel.SetStage(1, 1);
+        G.MissionType = MissionType.Story;
+        Home(exp).OnClickStoryBtn();
+        QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
+        quest.MissionItems[mission - 1].OnClickListItem();
+        quest.OnClickStartBtn();
+        return Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+    }
+
+    // Job 23.
+    [Fact]
+    public void StoryMissionStartsTheGameWithTheSquadAndAnOpenFriendSlot()
+    {
+        FormationSelectPanel formation = StoryFormation(2);
+        int stamina = Account.m_Data.nSTP;
+        formation.OnClickedStartBtn();
+        Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).OnClickStartBtn();
+        Assert.True(GameLoaded());
+        Assert.Equal(2, G.MissionId);
+        Assert.Equal(stamina - 5, Account.m_Data.nSTP);
+        int slots = GlobalVariables.CardCountInDeck, open = UserData.Instance.CardInDeck;
+        Assert.Equal(UserData.Instance.LeaderCard.cardInfoIdx, G.CardIdxz[0]);
+        // Slots past the unlocked deck size are locked (-2); the friend's extra slot stays open (-1).
+        Assert.All(G.CardIdxz.Skip(open).Take(slots - open), i => Assert.Equal(-2, i));
+        Assert.Equal(-1, G.CardIdxz[slots]);
+    }
+
+    // The squad checks run in order (stamina, hangar cap, leader card) and the first failure shows its popup.
+    [Fact]
+    public void SquadChecksRefuseInOrderAndEqualStaminaIsEnough()
+    {
+        FormationSelectPanel formation = StoryFormation(1);
+        UserData user = UserData.Instance;
+        int[] deck = user.Formations[user.SelectedDeck];
+        int leader = deck[0], cardMax = user.CardMax;
+        deck[0] = -1;
+        Set(user, "CardMaxLevel", 0);
+        Set(user, "CardMaxBuy", 0);
+        Set(user, "StaminaNow", 4);
+        formation.OnClickedStartBtn();
+        Assert.Equal(UI(LanguageKey.MissionStart_Error_StaminaTitle), PopupTitle);
+        Assert.False(Menu.HangarFullPopup.isShow);
+
+        Set(user, "StaminaNow", 5);
+        formation.OnClickedStartBtn();
+        Assert.True(Menu.HangarFullPopup.isShow);
+
+        Set(user, "CardMaxLevel", cardMax);
+        formation.OnClickedStartBtn();
+        Assert.Equal(UI(LanguageKey.MissionStart_Error_CardDeckTitle), PopupTitle);
+        Assert.Equal(PanelNames.PANEL_FORMATION_SELECT, Menu.CurrentPanel);
+
+        deck[0] = leader;
+        formation.OnClickedStartBtn();
+        Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST);
+    }
+
+    // After the last mission of a stage comes mission 1 of the next; a stage with no data shows the mission-data error.
+    [Fact]
+    public void NextMissionWrapsToTheNextStage()
+    {
+        Home();
+        G.MissionType = MissionType.Story;
+        G.StageId = 1;
+        G.MissionId = 2;
+        Menu.ChangePanelToNextMission();
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+        Assert.Equal(3, G.MissionId);
+
+        Menu.ChangePanelToNextMission();
+        Assert.Equal(2, G.StageId);
+        Assert.Equal(1, G.MissionId);
+        Assert.Equal(UI(LanguageKey.MissionStart_Error_MissionDataTitle), PopupTitle);
+    }
+
+    // Job 24: an open hard dungeon leads through its missions to the squad set-up of that mission.
+    [Fact]
+    public void OpenHardDungeonLeadsToItsMissionSetUp()
+    {
+        Home();
+        Menu.ChangePanel(PanelNames.PANEL_HARDDUNGEON_LIST);
+        HardDungeonList list = Shown<HardDungeonList>(PanelNames.PANEL_HARDDUNGEON_LIST);
+        Assert.True(Harness.Run(() => GameData.specialMissionInfoList.Any(i => i.nMissionType == (int)MissionType.HardMission)));
+        // Button 3 is stage 4, the stage of the table's hard mission.
+        list.OnClickButton(3);
+        SpecialQuestPanel quest = Shown<SpecialQuestPanel>(PanelNames.PANEL_SPECIAL_QUEST);
+        quest.OnClickStartBtn();
+        FormationSelectPanel formation = Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+        Assert.Equal(MissionType.HardMission, G.MissionType);
+        Assert.Equal(4, G.StageId);
+        Assert.Equal("8", formation.MissionInfoLabel.text);
+    }
+
+    // Job 25: a raid room is made from the new-room list, then entered again from the raid list after the next login.
+    [Fact]
+    public void RaidRoomIsMadeThenEntered()
+    {
+        Home(140000).OnClickRaidBtn();
+        Shown<RaidPanel>(PanelNames.PANEL_RAID).OnNewRoomBtnClicked();
+        RaidNewRoomPanel newRoom = Shown<RaidNewRoomPanel>(PanelNames.PANEL_RAID_NEWROOM);
+        Row<RaidRoomItem>(newRoom.dragPanel, 0).OnClickItem();
+        Shown<IngameShopPanel>(PanelNames.PANEL_INGAME_SHOP).OnClickStartBtn();
+        Assert.True(GameLoaded());
+        int room = G.RaidRoomIdx;
+        Assert.True(room > 0);
+        // The battle's raid requests go to the room's raid server: the stand-in on 127.0.0.1.
+        Assert.Equal("127.0.0.1", GlobalVariables.IP);
+        Assert.Equal(Server.Port, GlobalVariables.Port);
+
+        Home(newAccount: false).OnClickRaidBtn();
+        Row<RaidRoomItem>(Shown<RaidPanel>(PanelNames.PANEL_RAID).dragPanel, 0).OnClickItem();
+        Shown<RaidRoomPanel>(PanelNames.PANEL_RAID_ROOM).OnClickEnterBtn();
+        int stamina = Account.m_Data.nSTP;
+        Shown<IngameShopPanel>(PanelNames.PANEL_INGAME_SHOP).OnClickStartBtn();
+        Assert.True(GameLoaded());
+        Assert.Equal(room, G.RaidRoomIdx);
+        Assert.Equal(stamina - 10, Account.m_Data.nSTP);
+    }
+
+    // Friends' raid rooms are listed until 30 minutes past the raid's end.
+    [Fact]
+    public void FriendsRaidRoomsAreListedForThirtyMinutesPastTheirEnd()
+    {
+        MainPanel main = Home(140000);
+        foreach (int minutesAgo in new[] { 29, 31 })
+        {
+            FriendData friend = new FriendData(900 + minutesAgo, "friend" + minutesAgo, 10, string.Empty, 0, 0, 0);
+            friend.RaidRoom = new SimpleRaidRoomData(new _SimpleRaidRoom { nRaidInfoIdx = 0, nRaidRoomIdx = 900 + minutesAgo,
+                nStartTime = DateTimeOffset.UtcNow.AddMinutes(-minutesAgo).ToUnixTimeMilliseconds() - (long)NetworkManager.ServerTimeOffset.TotalMilliseconds });
+            UserData.Instance.Friends.Add(friend);
+        }
+        List<int> asked = new List<int>();
+        Action<Protocol, Protocol> status = null;
+        status = Intercept<MSGCM_Raid_REQ_Status>((q, r) => { asked.Add(((MSGCM_Raid_REQ_Status)q).m_Data.nRaidRoomIdx); status(q, r); });
+        try
+        {
+            main.OnClickRaidBtn();
+            Shown<RaidPanel>(PanelNames.PANEL_RAID);
+            Assert.True(Harness.Run(() => asked.Count > 0));
+            EngineHost.RunFrames(30);
+            Assert.Equal(new[] { 929 }, asked);
+        }
+        finally { Intercept<MSGCM_Raid_REQ_Status>(status); }
+    }
+
+    // Job 26: a challenge stage starts only once the server accepts the progress update.
+    [Fact]
+    public void ChallengeStageStartsAfterTheServerAcceptsTheProgress()
+    {
+        MainPanel main = Home(140000);
+        PlayerPrefs.SetInt(string.Format(ChallengeDeckPanel.DeckPrefsKey, 0), UserData.Instance.LeaderCard.invenIdx);
+        main.OnClickChallengeBtn();
+        ChallengePanel challenge = Shown<ChallengePanel>(PanelNames.PANEL_CHALLENGE);
+        Assert.True(Harness.Run(() => ChallengePanel.ChallengeMissions != null));
+        challenge.stages[0].OnClicked();
+        challenge.challengePopup.OnClickedOKBtn();
+        ChallengeDeckPanel deck = Shown<ChallengeDeckPanel>(PanelNames.PANEL_CHALLENGE_DECK);
+
+        Action<Protocol, Protocol> update = Intercept<MSGCM_ChallengeMissionUpdate>((q, r) => { throw new GameServer.ServerError(GameServer.Server.Refused); });
+        try
+        {
+            deck.OnClickStartBtn();
+            Assert.False(Harness.Run(() => EngineHost.CurrentScene == "Game", 300));
+        }
+        finally { Intercept<MSGCM_ChallengeMissionUpdate>(update); }
+
+        deck.OnClickStartBtn();
+        Assert.True(GameLoaded());
+        Assert.Equal(MissionType.Challenge, G.MissionType);
+        Assert.Equal(ChallengeInfoData.Instance.TodayInfo().szKey, Account.m_ChallengeMission.szChallengeInfoKey);
+        Assert.Equal(UserData.Instance.LeaderCard.invenIdx, Account.m_ChallengeMission.UsedCards.Single().nIdx);
+    }
+
+    // Challenge dates compare at day precision with both ends inclusive.
+    [Fact]
+    public void ChallengeOfTodayIncludesBothEndDays()
+    {
+        DateTime today = DateTime.Now + NetworkManager.ServerTimeOffset;
+        foreach (var days in new[] { new { from = 0, to = 0, open = true }, new { from = -3, to = -1, open = false }, new { from = 1, to = 3, open = false } })
+        {
+            DateTime from = today.AddDays(days.from), to = today.AddDays(days.to);
+            MSGSM_ChallengeMission_Info reply = new MSGSM_ChallengeMission_Info();
+            reply.m_Data.gInfo_ChallengeMissionInfo["0"] = new _ChallengeInfo { szKey = "k", nStartYear = from.Year, nStartMonth = from.Month, nStartDay = from.Day, nEndYear = to.Year, nEndMonth = to.Month, nEndDay = to.Day };
+            ChallengeInfoData data = new ChallengeInfoData();
+            data.UpdateInfo(reply);
+            Assert.Equal(days.open, data.TodayInfo() != null);
+        }
+    }
+
+    // Job 27: the anonymous opponent is chosen for 5 cash and the PvP battle starts without a friend.
+    [Fact]
+    public void PvPOpponentIsChosenAndTheBattleStarts()
+    {
+        Home(140000).OnClickPVPBtn();
+        PVPPanel pvp = Shown<PVPPanel>(PanelNames.PANEL_PVP);
+        int cash = Account.m_Data.nCash;
+        Row<FriendListItem_PVP>(pvp.opponentDragPanel, 0).OnClickedMidBtn();
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT).OnClickedStartBtn();
+        Assert.True(GameLoaded());
+        Assert.Equal(MissionType.PVP, G.MissionType);
+        Assert.Equal(cash - 5, Account.m_Data.nCash);
+        Assert.Single(Account.m_Req_PVP_Mission);
+        // PvP marks the friend's extra slot -2: no friend comes along.
+        Assert.Equal(-2, G.CardIdxz[GlobalVariables.CardCountInDeck]);
+    }
+
+    // A finished PvP mission: the first tap on its row shows the result, the next claims the reward into the gift box.
+    [Fact]
+    public void PvPResultIsShownThenItsRewardIsClaimed()
+    {
+        Home(140000);
+        Account.m_Result_PVP_Mission["nIdx1"] = new _PVPMission { nIdx = 1, szNickName = "Rival", nPVPType = 1, nResultType = 1, nScore = 900 };
+        int gifts = Account.m_GiftBox.Count;
+        Home(newAccount: false).OnClickPVPBtn();
+        FriendListItem_PVP row = Row<FriendListItem_PVP>(Shown<PVPPanel>(PanelNames.PANEL_PVP).resultDragPanel, 0);
+        row.OnClickedResultBtn();
+        Assert.True(PVPResultPopup.Instance.IsShow);
+        Assert.Equal("Rival", PVPResultPopup.Instance.NickNameLabel.text);
+        row.OnClickedResultBtn();
+        Assert.True(Harness.Run(() => Account.m_Result_PVP_Mission.Count == 0));
+        Assert.Equal(gifts + 1, Account.m_GiftBox.Count);
+    }
+
+    // Job 28: a card not in the squad is sent exploring, then brought back at once for cash.
+    [Fact]
+    public void ExplorationIsStartedAndEnded()
+    {
+        Home().OnClickExploreBtn();
+        ExplorePanel explore = Shown<ExplorePanel>(PanelNames.PANEL_EXPLORE);
+        explore.items[0].OnClickedExploreStartBtn();
+        Shown<ExploreCardPanel>(PanelNames.PANEL_EXPLORE_CARD);
+        UserCardData card = UserData.Instance.Cards.First(c => !UserData.Instance.IsCardInFormation(c.invenIdx));
+        PlayingCardItem item = Menu.cardList.GetComponentsInChildren<PlayingCardItem>(true).First(i => i.Key == card.invenIdx);
+        Menu.cardList.onClickItem(item);
+        Menu.simpleCardInfo.onClickSelectBtn();
+        Shown<ExploreTimePanel>(PanelNames.PANEL_EXPLORE_TIME).OnClickTimeBtn(0);
+        explore = Shown<ExplorePanel>(PanelNames.PANEL_EXPLORE);
+        Assert.Equal(card.invenIdx, Account.m_ExploreMission.Values.Single().nUseCardInvenIdx);
+
+        int cash = Account.m_Data.nCash;
+        explore.items[0].OnClickedExploreClearNowBtn();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Assert.True(Harness.Run(() => explore.ResultObj.activeSelf));
+        Assert.Empty(Account.m_ExploreMission);
+        Assert.Equal(cash - 5, Account.m_Data.nCash);
+    }
+
+    // Job 29: the girl's pending scenario plays line by line from the home panel, is recorded on the server with
+    // MSGCM_Update_Girl, and the home panel then offers her next unseen scenario.
+    [Fact]
+    public void GirlScenarioPlaysAndIsRecordedThenTheNextIsOffered()
+    {
+        Home();
+        Account.m_Girlz["nIdx2"] = new _Girl { nGirlIdx = 2 };
+        MainPanel main = Home(newAccount: false);
+        Assert.True(main.noticeGirlEvent.activeSelf);
+        main.OnClickGirlsEventBtn();
+        GirlScriptPanel script = Shown<GirlScriptPanel>(PanelNames.PANEL_GIRL_SCRIPT);
+        Assert.Equal("Commander, you came.", script.ScriptLabel.text);
+        script.OnClickScreen();
+        Assert.Equal("Shall we fly together?", script.ScriptLabel.text);
+        script.OnClickScreen();
+        main = Shown<MainPanel>(PanelNames.PANEL_MAIN);
+        Assert.Equal(1, Account.m_Girlz["nIdx2"].GirlEvent["nIdx0"].nCount);
+        Assert.Equal(3, Harness.Field<GirlEventInfozData>(main, "eventData").nIdx);
+    }
+
+    // With no scenario pending the girls' panel opens: a date is recorded on the server, and only the date whose try
+    // count her table names (the second here) plays the location's event.
+    [Fact]
+    public void GirlDateIsRecordedAndItsSecondTryPlaysTheLocationEvent()
+    {
+        Home();
+        _Girl seen = new _Girl { nGirlIdx = 2 };
+        foreach (int e in new[] { 0, 3 }) seen.GirlEvent["nIdx" + e] = new _GirlEvent { nEventIdx = e, nCount = 1 };
+        Account.m_Girlz["nIdx2"] = seen;
+        Home(newAccount: false).OnClickGirlsEventBtn();
+        GirlEventPanel girls = Shown<GirlEventPanel>(PanelNames.PANEL_GIRL_EVENT);
+        Assert.Equal(new[] { 2 }, girls.Girls);
+        girls.OnClickDateBtn(1);
+        Assert.True(Harness.Run(() => Account.m_Girlz["nIdx2"].GirlDate.ContainsKey("nIdx1")));
+        EngineHost.RunFrames(10);
+        Assert.Equal(PanelNames.PANEL_GIRL_EVENT, Menu.CurrentPanel);
+        girls.OnClickDateBtn(1);
+        GirlScriptPanel script = Shown<GirlScriptPanel>(PanelNames.PANEL_GIRL_SCRIPT);
+        Assert.Equal("Here again? I like this place.", script.ScriptLabel.text);
+        Assert.Equal(2, Account.m_Girlz["nIdx2"].GirlDate["nIdx1"].nCount);
+    }
+}

@@ -1,0 +1,94 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 39 and 40: the options screens (language, sound) reached from the Etc tab, and the Steam start's licence check.
+public class OptionsTests
+{
+    static WorldPanel OpenWorldPanel()
+    {
+        Harness.LoginToMainMenu();
+        Harness.Run(() => !MainMenuPanelManager.Instance.IsLock);
+        MainMenuPanelManager.Instance.OnClickEtcTab();
+        Assert.True(Harness.Run(() => Harness.Find<WorldPanel>() != null && !MainMenuPanelManager.Instance.IsLock));
+        return Harness.Find<WorldPanel>();
+    }
+
+    // Job 39: the picked language reloads the strings, refreshes the live labels and is kept in PlayerPrefs.
+    [Fact]
+    public void LanguageConfirmReloadsTheLabelsAndKeepsTheChoice()
+    {
+        WorldPanel world = OpenWorldPanel();
+        world.OnClickLanguageBtn();
+        LanguageSelectPopup popup = world.languageSelectPopup;
+        Assert.True(Harness.Run(() => popup.AnimObj.activeSelf));
+        Assert.Equal("言語設定", popup.TitleLabel.text);
+        try
+        {
+            popup.OnClickedENBtn();
+            popup.OnClickedConfirmBtn();
+            Assert.Equal((int)Language.English, PlayerPrefs.GetInt(GameOptionKey.Language, -1));
+            Assert.Equal("GameOption Language Title", popup.TitleLabel.text);
+            Assert.Equal("Common Confirm Btn", popup.ConfirmBtnLabel.text);
+            Assert.Equal("flag_" + Language.English, world.volumeSettingPopup.FlagSprite.spriteName);
+            Assert.True(Harness.Run(() => !popup.AnimObj.activeSelf));
+        }
+        finally { LanguageData.ChangeLanguage(Language.Japanese); }
+    }
+
+    // Job 39: the Etc panel keeps at most one button group open, and its game-option button opens the sound settings.
+    [Fact]
+    public void EtcPanelOpensOneGroupAtATimeAndTheSoundSettings()
+    {
+        Harness.LoginToMainMenu();
+        Harness.Run(() => !MainMenuPanelManager.Instance.IsLock);
+        MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_ETC);
+        Assert.True(Harness.Run(() => Harness.Find<EtcPanel>() != null && !MainMenuPanelManager.Instance.IsLock));
+        EtcPanel etc = Harness.Find<EtcPanel>();
+        Assert.Equal(NetworkManager.Instance.serverIndex.ToString(), etc.labelServerIndex.text);
+        etc.OnClickedOptionBtn();
+        etc.OnClickedSupportBtn();
+        Assert.True(etc.SupportChildBtns.activeSelf);
+        Assert.False(etc.OptionChildBtns.activeSelf);
+        Assert.Equal("ms_option_bt1", etc.SupportBtnSprite.spriteName);
+        Assert.Equal("ms_training_bt1", etc.OptionBtnSprite.spriteName);
+        etc.OnClickedGameOptionBtn();
+        Assert.True(etc.volumeSettingPopup.PopupObj.activeSelf);
+    }
+
+    // Job 39: the sound settings closed in the popup are applied at the next start from the same PlayerPrefs file.
+    [Fact]
+    public void VolumeSettingsSurviveARestart()
+    {
+        VolumeSettingPopup volume = OpenWorldPanel().volumeSettingPopup;
+        volume.ShowPopup();
+        volume.BGMSlider.value = 0.2f;
+        volume.EffectSlider.value = 0.3f;
+        volume.VoiceSlider.value = 0.7f;
+        volume.HidePopup();
+
+        // A restart: a fresh engine reading a copy of the saved PlayerPrefs file.
+        string saved = Path.Combine(EngineHost.PersistentDataPath, "playerprefs.json");
+        EngineHost.Reset();
+        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(EngineHost.PersistentDataPath);
+        File.Copy(saved, Path.Combine(EngineHost.PersistentDataPath, "playerprefs.json"));
+        EngineHost.LoadScene("MainMenu");
+        Assert.Equal(0.2f, AudioManager.Instance.BackGroundMusicVolume);
+        Assert.Equal(0.3f, AudioManager.Instance.SoundEffectVolume);
+        Assert.Equal(0.7f, AudioManager.Instance.CharacterVoiceVolume);
+    }
+
+    // Job 40: with no Steam client the check shows its error popup, whose button quits the program.
+    [Fact]
+    public void SteamStartWithoutSteamEndsInQuit()
+    {
+        Harness.Boot();
+        EngineHost.LoadScene("SteamLogin");
+        EngineHost.RunFrames(3);
+        Assert.False(EngineHost.QuitRequested);
+        Assert.True(CommonPopup.Instance.Show && CommonPopup.Instance.confirmBtnObj.activeSelf);
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Assert.True(EngineHost.QuitRequested);
+    }
+}
