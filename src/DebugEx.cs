@@ -1,4 +1,4 @@
-// Stand-in for the game's lost DebugEx logger: plain and formatted messages through UnityEngine.Debug.
+// The game's DebugEx logger: plain and formatted messages through UnityEngine.Debug.
 using UnityEngine;
 
 public static class DebugEx

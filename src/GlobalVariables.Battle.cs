@@ -1,4 +1,4 @@
-// Stand-in for the game's GlobalVariables, battle part: Load builds the battle's pools and caches its prefabs from the downloaded bundles; the getters hand the prefabs to the launchers and skills.
+// The game's GlobalVariables, battle part: Load builds the battle's pools and caches its prefabs from the downloaded bundles; the getters hand the prefabs to the launchers and skills.
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's GlobalVariables, mode part: what the next battle plays (mode, mission, formation, friend, raid/PvP/challenge state) and StartGame, which asks the server and loads the battle.
+// The game's GlobalVariables, mode part: what the next battle plays (mode, mission, formation, friend, raid/PvP/challenge state) and StartGame, which asks the server and loads the battle.
 using UnityEngine;
 using System.Collections.Generic;
 

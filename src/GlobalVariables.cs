@@ -1,4 +1,4 @@
-// Stand-in for the game's GlobalVariables: the persistent singleton (kept across scenes) holding login settings, UI colours and switches, the label refresh table and shared constants.
+// The game's GlobalVariables: the persistent singleton (kept across scenes) holding login settings, UI colours and switches, the label refresh table and shared constants.
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's lost message base: reflection (de)serialisation of message fields, the reply step and the session values.
+// The game's message base: reflection (de)serialisation of message fields, the reply step and the session values.
 using System;
 using System.Collections;
 using System.Collections.Generic;

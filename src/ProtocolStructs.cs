@@ -1,4 +1,4 @@
-// Stand-in for the game's lost message data structs (_PCInfo, _PlayerCard, _Gift ...): fields as the game's scripts read and write them.
+// The game's message data structs (_PCInfo, _PlayerCard, _Gift ...): fields as the game's scripts read and write them.
 using System;
 using System.Collections.Generic;
 

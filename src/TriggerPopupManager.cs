@@ -1,4 +1,4 @@
-// Stand-in for the game's TriggerPopupManager: keeps the server's trigger popups (offers shown when the player runs short) and shows the one that fits a trigger, within its daily limit and chance.
+// The game's TriggerPopupManager: keeps the server's trigger popups (offers shown when the player runs short) and shows the one that fits a trigger, within its daily limit and chance.
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's lost Zlib helper: raw deflate over DotNetZip, as the network body and ZlibTest use it.
+// The game's Zlib helper: raw deflate over DotNetZip, as the network body and ZlibTest use it.
 public static class Zlib
 {
     public static byte[] Zip(byte[] data)

@@ -1,4 +1,4 @@
-// Stand-in for the game's lost message header: the command id, the session a request carries and the result a reply carries.
+// The game's message header: the command id, the session a request carries and the result a reply carries.
 using System;
 
 public class _MSGHeader

@@ -21,10 +21,16 @@ public static partial class Scenes
     static PlaneCardBtnUI CardButton(Transform parent, string name)
     {
         PlaneCardBtnUI btn = Child(parent, name, typeof(PlaneCardBtnUI)).GetComponent<PlaneCardBtnUI>();
-        GameObject card = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/PlayingCardItem"));
-        card.transform.parent = btn.transform;
-        btn.CardItem = card.GetComponent<PlayingCardItem>();
+        btn.CardItem = CardView(btn.transform);
         return btn;
+    }
+
+    // An instance of the shared card item prefab under parent.
+    static PlayingCardItem CardView(Transform parent)
+    {
+        GameObject card = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/PlayingCardItem"));
+        card.transform.parent = parent;
+        return card.GetComponent<PlayingCardItem>();
     }
 
     static AudioClipName Sound(string clipName)
@@ -122,9 +128,7 @@ public static partial class Scenes
     static DictionaryCardItem DictionaryCard(Transform parent, string name)
     {
         DictionaryCardItem item = Child(parent, name, typeof(DictionaryCardItem)).GetComponent<DictionaryCardItem>();
-        GameObject card = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/PlayingCardItem"));
-        card.transform.parent = item.transform;
-        item.CardItem = card.GetComponent<PlayingCardItem>();
+        item.CardItem = CardView(item.transform);
         return item;
     }
 }

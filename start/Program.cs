@@ -10,7 +10,9 @@ using UnityEngine;
 // A line such as "LoginUI.LoginGuest" on standard input calls that public method of the live
 // component, as an NGUI button would; "type Component text" sets the value of the first UIInput under that
 // component's object, as typing would; "key KeyCode" presses that key for one frame (e.g. "key Escape", the
-// back key, or "key UpArrow"); "wait N" waits N seconds before the next line; "quit" ends.
+// back key, or "key UpArrow"); "press Name" sends OnClick to the live object of that name, as NGUI delivers a click
+// (UICamera.Notify); "wait N" waits N seconds before the next line; "quit" ends. --device id makes the device
+// report another id (GAME_DEVICE_ID), so a second run logs in as another player.
 public static class Program
 {
     public static int Main(string[] args)
@@ -23,6 +25,7 @@ public static class Program
             if (args[i] == "--server") server = args[i + 1];
             else if (args[i] == "--data") EngineHost.PersistentDataPath = args[i + 1];
             else if (args[i] == "--scene") scene = args[i + 1];
+            else if (args[i] == "--device") Environment.SetEnvironmentVariable("GAME_DEVICE_ID", args[i + 1]);
         }
 
         GameServer.Server stand_in = null;
@@ -68,6 +71,7 @@ public static class Program
                     resumeAt = Time.realtimeSinceStartup + seconds;
                 else if (line.StartsWith("key ") && Enum.TryParse(line.Substring(4).Trim(), true, out KeyCode key)) { Input.PressedKeys.Add(key); Input.HeldKeys.Add(key); }
                 else if (line.StartsWith("type ")) TypeText(line.Substring(5));
+                else if (line.StartsWith("press ")) PressObject(line.Substring(6).Trim());
                 else if (line.Length > 0) Press(line);
             }
             var left = TimeSpan.FromSeconds(EngineHost.FrameTime) - (DateTime.UtcNow - started);
@@ -84,6 +88,14 @@ public static class Program
         UIInput input = target != null ? target.GetComponentInChildren<UIInput>() : null;
         if (input == null) { Console.WriteLine("No live UIInput under " + rest); return; }
         input.value = space > 0 ? rest.Substring(space + 1) : "";
+    }
+
+    static void PressObject(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null) { Console.WriteLine("No live object " + name); return; }
+        Console.WriteLine("> press " + name);
+        UICamera.Notify(go, "OnClick", null);
     }
 
     static void Press(string line)

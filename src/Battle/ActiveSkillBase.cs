@@ -1,4 +1,4 @@
-// Stand-in for the game's active skill object (spawned from GlobalVariables.ActiveSkill by the skill
+// The game's active skill object (spawned from GlobalVariables.ActiveSkill by the skill
 // button): for its duration it hits every enemy on screen each tick with the skill's table damage, then
 // removes itself.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for one of the game's three scrolling background sections: shows its BackgroundData texture
+// One of the game's three scrolling background sections: shows its BackgroundData texture
 // and moves down the screen (+z); past the bottom it jumps back behind the other two and takes the next
 // data from the BackgroundManager.
 using UnityEngine;

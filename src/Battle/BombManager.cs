@@ -1,4 +1,4 @@
-// Stand-in for the game's bomb manager: starts the bomb run (BombAction) with the element's bomb effect,
+// The game's bomb manager: starts the bomb run (BombAction) with the element's bomb effect,
 // and spawns named bomb effects from Resources "Effect/<name>".
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's player bullet: flies along its direction, speeding up from its initial to its
+// The game's player bullet: flies along its direction, speeding up from its initial to its
 // top speed, hits enemies and breakable enemy bullets through OnTriggerEnter, and goes back to the bullet
 // pool off-screen or once its pierce count is used up.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's leveled bullet look: one child model per element (child i = Elemental i), shown
+// The game's leveled bullet look: one child model per element (child i = Elemental i), shown
 // by SetElemental; SetLevel keeps the launcher's bullet level for the look.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's enemy bullet pattern: one fire entry of an enemy (a row of the bullet pattern
+// The game's enemy bullet pattern: one fire entry of an enemy (a row of the bullet pattern
 // sheet), in table units (30 = 1 world unit). From startTime it shoots a SplittingBullet every interval
 // (shotCount times, 0 = no limit); that bullet reads its flight, split and guidance values from here.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's enemy plane: flies its wave's Bezier curve (or straight down the screen), fires
+// The game's enemy plane: flies its wave's Bezier curve (or straight down the screen), fires
 // its BulletPattern children on their timers, takes damage from the player's bullets and bomb, and on
 // death counts the kill, drops its items and goes back to the enemy pool.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's enemy base: hit points and defence from its EnemyInfoz row (by name), the
+// The game's enemy base: hit points and defence from its EnemyInfoz row (by name), the
 // wave that spawned it, and leaving the enemy pool either killed (Despawn after death) or swept (Remove).
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's formation wave (the prefab a mission's WavePatternAsset points at): a timed list
+// The game's formation wave (the prefab a mission's WavePatternAsset points at): a timed list
 // of enemy spawns, each with its start position, Bezier curve and boss flag. The wave is over when every
 // entry has spawned and all its enemies are gone; the boss part is over when every boss is killed.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's in-battle UI ("Game" scene): HUD (coins, HP, raid boss bar, raid score and
+// The game's in-battle UI ("Game" scene): HUD (coins, HP, raid boss bar, raid score and
 // timer), the pause and continue panels, the tutorial buttons and boss text frames, the mission result
 // (reported to the server, then shown by GameResultUI), and the way back to the main menu.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's homing missile/laser of the evade skill: a Bullet that turns toward the nearest
+// The game's homing missile/laser of the evade skill: a Bullet that turns toward the nearest
 // live enemy at an angular speed picked in SetAngleVel's range. The laser (isLaser) also burns through the
 // enemy fragments it stays in contact with (SplittedBullet.HitLaser, each frame of the contact).
 using UnityEngine;

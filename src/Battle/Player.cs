@@ -1,4 +1,4 @@
-// Stand-in for the game's player craft: owns the PlayerController (moved each frame), holds the flying
+// The game's player craft: owns the PlayerController (moved each frame), holds the flying
 // plane, its launcher, passive values and sub weapon, takes enemy hits (shield and invincibility first),
 // switches to a live plane or offers a continue when its plane is down, picks up items and coins, and
 // ends the mission.

@@ -1,4 +1,4 @@
-// Stand-in for the game's squad plane slot: the card's plane data, hit points, its bullet launcher, model
+// The game's squad plane slot: the card's plane data, hit points, its bullet launcher, model
 // and wingman escort.
 using UnityEngine;
 

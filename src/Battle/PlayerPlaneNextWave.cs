@@ -1,4 +1,4 @@
-// Stand-in for the game's wave-change flight of a resting squad plane: during the transition window the
+// The game's wave-change flight of a resting squad plane: during the transition window the
 // plane dips back from its slot and returns to it, in step with the faster scroll.
 using System.Collections;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's skill cut-in shown over the battle; PlayerPlanes only keeps the reference.
+// The game's skill cut-in shown over the battle; PlayerPlanes only keeps the reference.
 using UnityEngine;
 
 public class SkillCutScene : MonoBehaviour

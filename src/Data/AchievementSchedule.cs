@@ -1,4 +1,4 @@
-// Stand-in for the game's schedule of today's daily and this week's weekly achievements: every row of the
+// The game's schedule of today's daily and this week's weekly achievements: every row of the
 // daily/weekly achievement table is on today (daily) or this Monday-to-Sunday week (weekly), as the
 // server-side _DailyAchievement/_WeeklyAchievement entries that AchievementHelper keeps.
 using System;

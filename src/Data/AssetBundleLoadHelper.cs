@@ -1,4 +1,4 @@
-// Stand-in for the game's asset bundle address helper: the bundle url is a plain url whose last path
+// The game's asset bundle address helper: the bundle url is a plain url whose last path
 // segment is the bundle name, which the engine stand-in's WWW.LoadFromCacheOrDownload opens from
 // AssetBundles/<name>/. The version travels as a query, as a cache-busting version would.
 public static class AssetBundleLoadHelper

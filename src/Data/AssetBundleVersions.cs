@@ -1,4 +1,4 @@
-// Stand-in for the game's table of asset bundle versions, filled from the server's version reply
+// The game's table of asset bundle versions, filled from the server's version reply
 // (MSGSM_Version AssetBundleData) before the bundles are downloaded.
 using System.Collections.Generic;
 

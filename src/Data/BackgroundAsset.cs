@@ -1,4 +1,4 @@
-// Stand-in for the game's scrolling background asset: the textures of a stage background in order, with
+// The game's scrolling background asset: the textures of a stage background in order, with
 // the scroll speed and how many times the sequence repeats.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's bullet model: a bullet prefab with one child model per element; Init shows the
+// The game's bullet model: a bullet prefab with one child model per element; Init shows the
 // child of the given element (child i = Elemental i) and hides the others.
 using UnityEngine;
 

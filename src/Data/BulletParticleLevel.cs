@@ -1,4 +1,4 @@
-// Stand-in for the game's bullet particle set: one child effect per bullet level; SetLevel shows the
+// The game's bullet particle set: one child effect per bullet level; SetLevel shows the
 // child of that level (the last one past the end), SetElemental records the element and sub type.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's element sprite helper: the element ball sprite is named after the element's
+// The game's element sprite helper: the element ball sprite is named after the element's
 // initial, as the card frame sprites are ("card_R_1" -> "elemental_ball_R"); no element gives "elemental_ball_none".
 public static class ElementalHelper
 {

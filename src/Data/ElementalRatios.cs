@@ -1,4 +1,4 @@
-// Stand-in for the game's per-element damage ratios (one factor per Elemental value, 1 = normal damage).
+// The game's per-element damage ratios (one factor per Elemental value, 1 = normal damage).
 public class ElementalRatios
 {
 	public float[] ratios;

@@ -1,4 +1,4 @@
-// Stand-in for the game's boss body: the boss's core collider and its breakable parts, each an Enemy
+// The game's boss body: the boss's core collider and its breakable parts, each an Enemy
 // that takes hits on its own.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's shared enums and constant holders that the scripts use but src/Enum_.cs lacks.
+// The game's shared enums and constant holders that the scripts use but src/Enum_.cs lacks.
 // Values are those the callers use; where the code compares them with table numbers, they match the
 // numbers that the src tables and wrappers already use (ItemGameData, GachaGameData, Elemental, PlaneType).
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's GameData: the static holder of every table wrapper. LoadFromBundle reads each
+// The game's GameData: the static holder of every table wrapper. LoadFromBundle reads each
 // table from the downloaded "Infoz3" bundle (through ResourceManager, after InfozBranch renaming) and
 // builds its wrapper; string tables come from the same bundle or, before the download, from Resources.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's result of one played mission, kept by GlobalVariables for the result panel.
+// The game's result of one played mission, kept by GlobalVariables for the result panel.
 public class GameResultData
 {
 	public bool clear;

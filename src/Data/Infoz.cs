@@ -1,4 +1,4 @@
-// Stand-in for the game's Infoz data tables (ScriptableObject assets made from the design sheets): each table
+// The game's Infoz data tables (ScriptableObject assets made from the design sheets): each table
 // holds the rows of its sheet in dataArray, filled from <AssetName>.asset.json by the engine stand-in; a string
 // column missing from a row reads as empty, as Unity serializes it.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's key holders: the UI string keys (LanguageKey, looked up in the UIStringInfoz table),
+// The game's key holders: the UI string keys (LanguageKey, looked up in the UIStringInfoz table),
 // the main-menu panel keys (PanelNames, whose values name the panel prefabs in the MainMenuPrefabs bundle) and
 // the PlayerPrefs keys of the game options (GameOptionKey).
 
@@ -26,6 +26,8 @@ public static class LanguageKey
 	public const string Buy_Success_Message = "Buy_Success_Message";
 	public const string COLORTEXT_Orange = "COLORTEXT_Orange";
 	public const string COLOR_VIP = "COLOR_VIP";
+	public const string CardPiece_Use_Desc = "CardPiece_Use_Desc";
+	public const string CardSale_Popup_Desc = "CardSale_Popup_Desc";
 	public const string CardPopup_Back_Btn = "CardPopup_Back_Btn";
 	public const string CardPopup_Select_Btn = "CardPopup_Select_Btn";
 	public const string Card_ExploreNow_Label = "Card_ExploreNow_Label";
@@ -699,6 +701,7 @@ public static class PanelNames
 {
 	public const string PANEL_ACHIEVEMENT = "AchievementPanel";
 	public const string PANEL_CARD_DICTIONARY = "CardDictionaryPanel";
+	public const string PANEL_CARD_PIECE_RESULT = "CardPieceResultPanel";
 	public const string PANEL_CARD_EVLOVE_RESULT = "CardEvolveResultPanel";
 	public const string PANEL_CARD_EVOLVE_SELECT = "CardEvolvePanel";
 	public const string PANEL_CARD_EVOLVE_SELECT_MATERIAL = "CardEvolveSelectMaterialPanel";

@@ -1,4 +1,4 @@
-// Stand-in for the game's mission asset lists (Resources "MissionAssets" / "RaidMissionAssets"): one
+// The game's mission asset lists (Resources "MissionAssets" / "RaidMissionAssets"): one
 // MissionData per MissionInfoz/RaidInfoz row, indexed by the row's nIdx.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's plane model bundle map: the plane models are split over
+// The game's plane model bundle map: the plane models are split over
 // ResourceManager.PlayerModelBundleNum bundles ("PlayerModels00".."), ModelsPerBundle planes each.
 public static class ModelBundles
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's reward box table wrapper over src/RewardBoxInfoz.cs: a box is the rows with its nRewardBoxIdx.
+// The game's reward box table wrapper over src/RewardBoxInfoz.cs: a box is the rows with its nRewardBoxIdx.
 using System.Collections.Generic;
 
 public class RewardBoxGameData

@@ -1,4 +1,4 @@
-// Stand-in for the game's reward entry shown by reward widgets: a reward type (RewardType/ItemClass
+// The game's reward entry shown by reward widgets: a reward type (RewardType/ItemClass
 // numbers), the item or card idx, the amount, and the item info idx (-1 when none).
 public class RewardData
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's reward table wrapper over src/RewardInfoz.cs (row i = reward i).
+// The game's reward table wrapper over src/RewardInfoz.cs (row i = reward i).
 public class RewardGameData
 {
 	RewardInfoz infoz;

@@ -1,4 +1,4 @@
-// Stand-in for the game's set deck skills: a skill (SetDeckInfoz row) is active when every base card it
+// The game's set deck skills: a skill (SetDeckInfoz row) is active when every base card it
 // lists (nCardIdx0..4, -1 = none) is in the deck. Names and descriptions come from the SetDeckName and
 // SetDeckType string tables, by skill idx.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop table wrapper: ShopInfoz rows in nIdx order, plus the nIdx of the shop items
+// The game's shop table wrapper: ShopInfoz rows in nIdx order, plus the nIdx of the shop items
 // that the code buys directly (stamina, inventory, friend slot, deck slots).
 public class ShopGameData
 {

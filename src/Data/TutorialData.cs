@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial step that the panels queue on TutorialUI: its type, two display
+// The game's tutorial step that the panels queue on TutorialUI: its type, two display
 // flags, the text, the object it points at (or null) with the arrow offset, the action run when the step
 // ends, a second action, and whether the pointed object is highlighted.
 using UnityEngine;

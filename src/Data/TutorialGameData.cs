@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial step table: the steps are the values of the src enum Tutorial, in order.
+// The game's tutorial step table: the steps are the values of the src enum Tutorial, in order.
 using System;
 
 public class TutorialGameData

@@ -1,4 +1,4 @@
-// Stand-in for the game's card upgrade material cost: each material costs the base card's upgrade money
+// The game's card upgrade material cost: each material costs the base card's upgrade money
 // (PlayingCardGameData.GetUpgradeNeedMoney of its level) once per star of the base card.
 public class UpgradeMaterialCostGameData
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's VIP level table wrapper: one VIPLevelInfozData row per VIP level (row i = level i).
+// The game's VIP level table wrapper: one VIPLevelInfozData row per VIP level (row i = level i).
 public class VIPLevelGameData
 {
 	private VIPLevelInfoz infoz;

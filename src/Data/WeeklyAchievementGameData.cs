@@ -1,4 +1,4 @@
-// Stand-in for the game's weekly achievement table wrapper (as src/DailyAchievementGameData.cs for the daily one).
+// The game's weekly achievement table wrapper (as src/DailyAchievementGameData.cs for the daily one).
 public class WeeklyAchievementGameData
 {
 	WeeklyAchievementInfoz infoz;

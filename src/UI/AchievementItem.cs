@@ -1,4 +1,4 @@
-// Stand-in for the game's achievement row: one basic, daily or weekly achievement with its progress and the
+// The game's achievement row: one basic, daily or weekly achievement with its progress and the
 // button that takes its reward once met; a taken reward rebuilds the list through the callback it was given.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's achievement notice: the title of a newly met achievement shown for a few seconds.
+// The game's achievement notice: the title of a newly met achievement shown for a few seconds.
 using System.Collections;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's card info panel: the card set by UpdateInfo (its picture, name, level, attack and text);
+// The game's card info panel: the card set by UpdateInfo (its picture, name, level, attack and text);
 // from the gacha results its skip button ends the reveal of the remaining cards.
 using UnityEngine;
 

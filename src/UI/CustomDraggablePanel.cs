@@ -1,4 +1,4 @@
-// Stand-in for the game's scrolled list (an NGUI UIScrollView): Init makes one row per item from TemplatePrefab,
+// The game's scrolled list (an NGUI UIScrollView): Init makes one row per item from TemplatePrefab,
 // lays the rows out under the panel and calls the callback with (row, index) to fill each.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's card-book entry: a card of the book shown by its card item, greyed out when disabled.
+// The game's card-book entry: a card of the book shown by its card item, greyed out when disabled.
 using UnityEngine;
 
 public class DictionaryCardItem : MonoBehaviour

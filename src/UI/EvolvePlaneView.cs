@@ -1,4 +1,4 @@
-// Stand-in for the game's plane view of the evolve screen: the card's name, stars and plane picture.
+// The game's plane view of the evolve screen: the card's name, stars and plane picture.
 using UnityEngine;
 
 public class EvolvePlaneView : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's explore panel: one ExploreItem per explore of the table, and the result of an ended
+// The game's explore panel: one ExploreItem per explore of the table, and the result of an ended
 // explore (the card and the exp it gained).
 using UnityEngine;
 

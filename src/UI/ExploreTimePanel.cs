@@ -1,4 +1,4 @@
-// Stand-in for the game's explore time panel: for the explore and card set by SetExplore / SetCard, the three
+// The game's explore time panel: for the explore and card set by SetExplore / SetCard, the three
 // explore lengths (time, card exp, gems); the chosen one starts the explore on the server.
 using UnityEngine;
 

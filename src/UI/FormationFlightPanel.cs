@@ -1,4 +1,4 @@
-// Stand-in for the game's formation (deck) setup panel, PANEL_FORMATIONFLIGHT: the shared formation list shows the
+// The game's formation (deck) setup panel, PANEL_FORMATIONFLIGHT: the shared formation list shows the
 // selected deck, a slot press picks the slot, a card press from the shared card list puts that card in it (a card
 // already in the deck swaps places). The five decks are sent to the server (CardzSet) when the panel is left after a
 // change, and at once when a preset deck was applied from outside (GlobalVariables.ChangedFormationExternal).

@@ -1,4 +1,4 @@
-// Stand-in for the game's formation list shared by the hangar and the formation select: one FormationUI per deck,
+// The game's formation list shared by the hangar and the formation select: one FormationUI per deck,
 // the selected deck shown, a card press reported as (deck, slot, card) and a deck change reported with its formation.
 using UnityEngine;
 

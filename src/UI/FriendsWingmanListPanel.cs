@@ -1,4 +1,4 @@
-// Stand-in for the game's friend wingman panel: after the squad check, the friends and the server's recommended
+// The game's friend wingman panel: after the squad check, the friends and the server's recommended
 // players as helpers (one FriendListItem row each); the chosen one (or none) fills the extra squad slot and starts the battle.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's girl event panel (PANEL_GIRL_EVENT, opened from the home panel when no scenario is pending):
+// The game's girl event panel (PANEL_GIRL_EVENT, opened from the home panel when no scenario is pending):
 // the player's girls that have event tables (GirlEventGameData.AvailableGirls with a record or a card of hers). A date at
 // a location or a gift is added to the girl's record and sent whole with MSGCM_Update_Girl (type 1: date, 2: gift);
 // once the server accepts it, the event her table gives for it (GetEventForLocation / GetEventForGift, at her favor

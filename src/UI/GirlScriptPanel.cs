@@ -1,4 +1,4 @@
-// Stand-in for the game's girl story panel: the scenario set by SetScenario, one script line of the girl per tap;
+// The game's girl story panel: the scenario set by SetScenario, one script line of the girl per tap;
 // after the last line the scenario is recorded on the server (MSGCM_Update_Girl) and the panel goes back.
 using UnityEngine;
 

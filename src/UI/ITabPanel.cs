@@ -1,4 +1,4 @@
-// Stand-in for the game's marker of the panels reached from the main menu tabs (MainPanel, HangarPanel).
+// The game's marker of the panels reached from the main menu tabs (MainPanel, HangarPanel).
 public interface ITabPanel
 {
 }

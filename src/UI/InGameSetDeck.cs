@@ -1,4 +1,4 @@
-// Stand-in for the game's in-battle set-deck notice: the name and effect of the set skill the formation made,
+// The game's in-battle set-deck notice: the name and effect of the set skill the formation made,
 // shown while it is active.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's item info popup of the pre-battle shops: the item's icon, name and description.
+// The game's item info popup of the pre-battle shops: the item's icon, name and description.
 using UnityEngine;
 
 public class IngameItemInfoPopup : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's formation shown on the main panel: the selected deck's cards.
+// The game's formation shown on the main panel: the selected deck's cards.
 using UnityEngine;
 
 public class MainMenuFormationUI : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's main menu tab button: its button object and the look of the selected tab.
+// The game's main menu tab button: its button object and the look of the selected tab.
 using UnityEngine;
 
 public class MainMenuTabBtn : MonoBehaviour

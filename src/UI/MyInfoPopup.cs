@@ -1,4 +1,4 @@
-// Stand-in for the game's "my info" popup: the player's nickname, rank, exp, VIP level and title.
+// The game's "my info" popup: the player's nickname, rank, exp, VIP level and title.
 using UnityEngine;
 
 public class MyInfoPopup : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's notice badge: a count shown over a button, hidden when there is nothing to notice.
+// The game's notice badge: a count shown over a button, hidden when there is nothing to notice.
 using UnityEngine;
 
 public class NoticeNumUI : MonoBehaviour

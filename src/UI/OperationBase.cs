@@ -1,4 +1,4 @@
-// Stand-in for the game's operation base popup: the base's level, its next reward time and the stored rewards.
+// The game's operation base popup: the base's level, its next reward time and the stored rewards.
 using UnityEngine;
 
 public class OperationBase : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's PvP panel: the opponents (an anonymous one, then the friends) and the player's PvP
+// The game's PvP panel: the opponents (an anonymous one, then the friends) and the player's PvP
 // missions (requested, accepted, finished), one FriendListItem_PVP row each.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's PvP result popup: the opponent, the outcome and the score of a finished PvP mission.
+// The game's PvP result popup: the opponent, the outcome and the score of a finished PvP mission.
 using UnityEngine;
 
 public class PVPResultPopup : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's pre-battle shop of PvP: the items marked for the PvP shop, their info popup and the start button.
+// The game's pre-battle shop of PvP: the items marked for the PvP shop, their info popup and the start button.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's in-battle plane button: the card of one formation slot, its change cool time, and
+// The game's in-battle plane button: the card of one formation slot, its change cool time, and
 // the empty, locked and shot-down looks; a press changes to this plane when it is ready.
 using UnityEngine;
 

@@ -1,16 +1,12 @@
-// Stand-in for the game's story quest panel: the missions of the stage set by SetStage (or chosen with the stage
+// The game's story quest panel: the missions of the stage set by SetStage (or chosen with the stage
 // buttons); the chosen mission goes on to the formation select.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class QuestPanel : BasePanel
+public class QuestPanel : MissionStagePanel
 {
-	public UILabel StageLabel;
-	public MissionListItem[] MissionItems;
-
 	static int stageId = 1;
 	static int missionId = 1;
-	MissionListItem.OnSelectedCallback unselectPrev;
 
 	public static void SetStage(int stage, int mission)
 	{
@@ -24,19 +20,11 @@ public class QuestPanel : BasePanel
 		GlobalVariables.Instance.MissionType = MissionType.Story;
 		List<MissionInfozData> missions = GameData.missions.GetStoryStageWithoutHidden(stageId);
 		StageLabel.text = stageId.ToString();
-		for (int i = 0; i < MissionItems.Length; i++)
-		{
-			MissionItems[i].gameObject.SetActive(i < missions.Count);
-			MissionItems[i].Init(i + 1);
-			MissionItems[i].OnChange = OnSelectMission;
-		}
+		ShowMissions(missions.Count);
 	}
 
-	void OnSelectMission(int mission, MissionListItem.OnSelectedCallback unselect)
+	protected override void SelectMission(int mission)
 	{
-		if (unselectPrev != null)
-			unselectPrev();
-		unselectPrev = unselect;
 		missionId = mission;
 	}
 

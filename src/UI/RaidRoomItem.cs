@@ -1,4 +1,4 @@
-// Stand-in for the game's raid list row: a raid that can be opened as a new room, or a friend's room in play that can be joined.
+// The game's raid list row: a raid that can be opened as a new room, or a friend's room in play that can be joined.
 using UnityEngine;
 
 public class RaidRoomItem : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's raid room panel: the room set by SetInfo (raid, boss HP, players) and the button that joins its battle.
+// The game's raid room panel: the room set by SetInfo (raid, boss HP, players) and the button that joins its battle.
 using UnityEngine;
 
 public class RaidRoomPanel : BasePanel

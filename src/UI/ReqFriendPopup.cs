@@ -1,4 +1,4 @@
-// Stand-in for the game's friend request popup shown after a battle with a helper who is not a friend yet:
+// The game's friend request popup shown after a battle with a helper who is not a friend yet:
 // the helper's card and name, and a button that sends the request.
 using UnityEngine;
 

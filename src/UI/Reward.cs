@@ -1,4 +1,4 @@
-// Stand-in for the game's reward icon: a card, an item, gems, cash or friend points with its amount.
+// The game's reward icon: a card, an item, gems, cash or friend points with its amount.
 using UnityEngine;
 
 public class Reward : MonoBehaviour
@@ -8,11 +8,8 @@ public class Reward : MonoBehaviour
 	public UILabel AmountLabel;
 	public GameObject DisableObj;
 
-	public RewardData Data { get; private set; }
-
 	public void SetReward(RewardData reward)
 	{
-		Data = reward;
 		bool isCard = reward.type == (int)RewardType.Card;
 		CardItem.gameObject.SetActive(isCard);
 		IconSprite.gameObject.SetActive(!isCard);

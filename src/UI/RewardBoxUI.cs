@@ -1,4 +1,4 @@
-// Stand-in for the game's reward box screen after a battle: the boxes (the won card in one of them, the other
+// The game's reward box screen after a battle: the boxes (the won card in one of them, the other
 // cards of the reward table in the rest), the pick that reveals them, a paid redraw, and the OK button.
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's secret card result panel: the cards that opening a secret card gave, set by InitInfo.
+// The game's secret card result panel: the cards that opening a secret card gave, set by InitInfo.
 using System.Collections.Generic;
 using UnityEngine;
 

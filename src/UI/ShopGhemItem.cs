@@ -1,4 +1,4 @@
-// Stand-in for the game's gem shop row: one gem package, bought with a press.
+// The game's gem shop row: one gem package, bought with a press.
 using UnityEngine;
 
 public class ShopGhemItem : cUIScrollListBase

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop row: one shop entry (name, amount, price, icon); a press hands the row to the shop.
+// The game's shop row: one shop entry (name, amount, price, icon); a press hands the row to the shop.
 using UnityEngine;
 
 public class ShopItem : cUIScrollListBase

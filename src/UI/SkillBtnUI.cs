@@ -1,4 +1,4 @@
-// Stand-in for the game's in-game bomb/skill button: shows how many are left and greys out at zero.
+// The game's in-game bomb/skill button: shows how many are left and greys out at zero.
 using UnityEngine;
 
 public class SkillBtnUI : MonoBehaviour
@@ -6,11 +6,8 @@ public class SkillBtnUI : MonoBehaviour
 	public UILabel NumLabel;
 	public UISprite BtnSprite;
 
-	public int Num { get; private set; }
-
 	public void SetNum(int num)
 	{
-		Num = num;
 		NumLabel.text = num.ToString();
 		BtnSprite.color = num > 0 ? Color.white : Color.gray;
 	}

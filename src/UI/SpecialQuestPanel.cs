@@ -1,15 +1,11 @@
-// Stand-in for the game's special quest panel: the missions of the special, hard or side (Arbeit) stage chosen on the
+// The game's special quest panel: the missions of the special, hard or side (Arbeit) stage chosen on the
 // dungeon lists (GlobalVariables MissionType, StageId, SpecialQuestStageName); the chosen one goes on to the formation select.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SpecialQuestPanel : BasePanel
+public class SpecialQuestPanel : MissionStagePanel
 {
-	public UILabel StageLabel;
-	public MissionListItem[] MissionItems;
-
 	int missionId = 1;
-	MissionListItem.OnSelectedCallback unselectPrev;
 
 	public override void ShowPanel()
 	{
@@ -21,19 +17,11 @@ public class SpecialQuestPanel : BasePanel
 		else missions = GameData.missions.GetSpecialStage(g.StageId);
 		StageLabel.text = g.SpecialQuestStageName;
 		missionId = 1;
-		for (int i = 0; i < MissionItems.Length; i++)
-		{
-			MissionItems[i].gameObject.SetActive(i < missions.Count);
-			MissionItems[i].Init(i + 1);
-			MissionItems[i].OnChange = OnSelectMission;
-		}
+		ShowMissions(missions.Count);
 	}
 
-	void OnSelectMission(int mission, MissionListItem.OnSelectedCallback unselect)
+	protected override void SelectMission(int mission)
 	{
-		if (unselectPrev != null)
-			unselectPrev();
-		unselectPrev = unselect;
 		missionId = mission;
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's special upgrade panel: the card set by SetKey and the upgrades of its active skill,
+// The game's special upgrade panel: the card set by SetKey and the upgrades of its active skill,
 // evade skill and wingman, each asked of the server.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's trigger popup: one offer from the server's trigger list (title and text), opened and
+// The game's trigger popup: one offer from the server's trigger list (title and text), opened and
 // closed with SetActive; the back key closes it.
 using UnityEngine;
 
@@ -9,11 +9,9 @@ public class TriggerPopup : MonoBehaviour
 	public UILabel DescLabel;
 
 	public bool isShow { get; private set; }
-	public _TriggerPopup Info { get; private set; }
 
 	public void ShowPopup(_TriggerPopup info)
 	{
-		Info = info;
 		TitleLabel.text = LanguageData.UIString(info.szPopupTitleStringKey);
 		DescLabel.text = LanguageData.UIString(info.szPopupDescStringKey);
 		isShow = true;

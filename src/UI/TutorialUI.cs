@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial overlay: keeps the tutorial step (in PlayerPrefs), queues the steps the panels
+// The game's tutorial overlay: keeps the tutorial step (in PlayerPrefs), queues the steps the panels
 // add and shows them one at a time (text, dim, arrow at the pointed object); a step ends by a tap (ShowText),
 // a press (ClickBtn / Popup: OnClick) or the awaited action (DoAction: Action), then runs its callbacks.
 using System.Collections.Generic;

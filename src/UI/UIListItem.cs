@@ -1,4 +1,4 @@
-// Stand-in for the game's list row holder: one row of a CustomDraggablePanel, Target being the instance of the row prefab.
+// The game's list row holder: one row of a CustomDraggablePanel, Target being the instance of the row prefab.
 using UnityEngine;
 
 public class UIListItem

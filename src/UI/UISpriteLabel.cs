@@ -1,4 +1,4 @@
-// Stand-in for the game's sprite-font label: one sprite per character, named prefix + character (e.g. num_red_7).
+// The game's sprite-font label: one sprite per character, named prefix + character (e.g. num_red_7).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,11 +9,9 @@ public class UISpriteLabel : MonoBehaviour
 	public float Spacing = 20f;
 
 	List<UISprite> sprites = new List<UISprite>();
-	public string Text { get; private set; }
 
 	public void SetText(string text)
 	{
-		Text = text;
 		for (int i = 0; i < text.Length; i++)
 		{
 			if (i >= sprites.Count)

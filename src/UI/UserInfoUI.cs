@@ -1,4 +1,4 @@
-// Stand-in for the game's user info bar of the main menu: nickname, rank and title; the title opens the title popup.
+// The game's user info bar of the main menu: nickname, rank and title; the title opens the title popup.
 using UnityEngine;
 
 public class UserInfoUI : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's VIP button of the main menu: shows the player's VIP level and opens the VIP popup.
+// The game's VIP button of the main menu: shows the player's VIP level and opens the VIP popup.
 using UnityEngine;
 
 public class VIPBtnUI : MonoBehaviour

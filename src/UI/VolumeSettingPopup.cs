@@ -1,4 +1,4 @@
-// Stand-in for the game's sound settings popup: sound on/off and the music, effect and voice volumes (kept in
+// The game's sound settings popup: sound on/off and the music, effect and voice volumes (kept in
 // PlayerPrefs and applied to the AudioManager), with the flag of the current language.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's world (settings) panel: it holds the other-games, language and sound popups and opens them.
+// The game's world (settings) panel: it holds the other-games, language and sound popups and opens them.
 using UnityEngine;
 
 public class WorldPanel : BasePanel

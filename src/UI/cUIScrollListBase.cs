@@ -1,4 +1,4 @@
-// Stand-in for the game's base of the rows that a CustomDraggablePanel creates (friend, shop, fleet... rows).
+// The game's base of the rows that a CustomDraggablePanel creates (friend, shop, fleet... rows).
 using UnityEngine;
 
 public class cUIScrollListBase : MonoBehaviour

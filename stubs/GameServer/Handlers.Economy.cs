@@ -204,6 +204,30 @@ namespace GameServer
                 RemoveCard(pc, q.m_Data.nCardIdx);
                 r.m_Data.Cardz = Draw(pc, Int(gacha, "nidx"), 1);
             });
+            // The sold cards go for the sum of their nresaleprice in ghem; a card in a deck is refused, a locked one gets 278.
+            On<MSGCM_SHOP_SELL_Card, MSGSM_SHOP_SELL_Card>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                if (q.m_Data.nCardIdxz.Count == 0 || q.m_Data.nCardIdxz.Any(i => pc.m_PlayerCardIdxDeckz.Values.Any(d => d.Contains(i))))
+                    throw new ServerError(Refused);
+                int price = q.m_Data.nCardIdxz.Sum(i => Int(Row("PlayingCardInfoz", CardOf(pc, i).nPlayerCardInfoIdx), "nresaleprice"));
+                foreach (int idx in q.m_Data.nCardIdxz)
+                    RemoveCard(pc, idx);
+                pc.m_Data.nGhem += price;
+            });
+            // nCardPieceIdx names the card (its PlayingCardInfoz nidx): its ncompletepiece pieces make one card.
+            On<MSGCM_UseCardPiece, MSGSM_UseCardPiece>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                _CardPiece piece;
+                int need = Int(Row("PlayingCardInfoz", q.m_Data.nCardPieceIdx), "ncompletepiece");
+                if (need <= 0 || !pc.m_CardPieceMgr.TryGetValue(Key(q.m_Data.nCardPieceIdx), out piece) || piece.nAmount < need)
+                    throw new ServerError(Refused);
+                piece.nAmount -= need;
+                if (piece.nAmount == 0)
+                    pc.m_CardPieceMgr.Remove(Key(q.m_Data.nCardPieceIdx));
+                r.m_Data.Card = AddCard(pc, q.m_Data.nCardPieceIdx);
+            });
             // A ShopInfoz row bought with its buy type: deck slots 3-5 open, others give the item (used at once when asked).
             On<MSGCM_SHOP_BUY_ITEM, MSGSM_SHOP_BUY_ITEM>((q, r) =>
             {

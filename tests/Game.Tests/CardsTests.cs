@@ -176,4 +176,71 @@ public class CardsTests
         }
         finally { Harness.Server.Accounts[Protocol.LoginKey].m_Data.nMaxHaveCard = max; }
     }
+    // Job 15: a secret card (tag 3) from the card inventory opens its gacha for its item and shows the card it gave.
+    [Fact]
+    public void ASecretCardOpensItsGachaForItsItem()
+    {
+        OpenHangar(pc => { GameServer.Server.AddCard(pc, 92); GameServer.Server.AddItem(pc, 7, 1); });
+        Harness.Find<HangarPanel>().OnClickedInventoryBtn();
+        Reach(PanelNames.PANEL_INVENTORY);
+        Menu.cardList.Foreach(i => { if (i.Key == 3) i.OnClickCard(); });
+        Assert.Equal(string.Format(LanguageData.UIString(LanguageKey.SecretCard_Check_Desc), 1), CommonPopup.Instance.Desc);
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Reach(PanelNames.PANEL_SECRET_CARD_RESULT);
+        Assert.Null(UserData.Instance.GetItem(7));
+        Assert.Equal(63, Harness.Find<SecretCardResultPanel>().cardItems[0].CardData.nIdx);
+        Assert.Equal(new[] { 0, 1, 63 }, UserData.Instance.Cards.Select(c => c.cardInfoIdx).OrderBy(i => i));
+    }
+
+    // Without the item the secret card asks nothing of the server and offers the shop's item tab.
+    [Fact]
+    public void ASecretCardWithoutItsItemOffersTheShop()
+    {
+        OpenHangar(pc => { GameServer.Server.AddCard(pc, 92); pc.m_Inven.Clear(); });
+        Harness.Find<HangarPanel>().OnClickedInventoryBtn();
+        Reach(PanelNames.PANEL_INVENTORY);
+        Menu.cardList.Foreach(i => { if (i.Key == 3) i.OnClickCard(); });
+        Assert.Equal(string.Format(LanguageData.UIString(LanguageKey.SecretCard_Shop_Move_Desc), 1), CommonPopup.Instance.Desc);
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Reach(PanelNames.PANEL_SHOP);
+        Assert.NotNull(UserData.Instance.GetCard(3));
+    }
+
+    // Job 15: the sale panel leaves deck cards out, sells the picked ones for their sale price.
+    [Fact]
+    public void CardSaleSellsThePickedCardsForTheirPrice()
+    {
+        OpenHangar();
+        Harness.Find<HangarPanel>().OnClickedCardSaleBtn();
+        Reach(PanelNames.PANEL_CARD_SALE);
+        CardSalePanel sale = Harness.Find<CardSalePanel>();
+        Menu.cardList.Foreach(i => { Assert.Equal(i.Key == 2, i.GetComponent<Collider>().enabled); if (i.Key == 2) i.OnClickCard(); });
+        Assert.Equal("100", sale.PriceLabel.text);
+        sale.OnClickSellBtn();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Assert.True(Harness.Run(() => UserData.Instance.GetCard(2) == null && sale.PriceLabel.text == "0"));
+        Assert.Equal(5100, UserData.Instance.Money);
+        Assert.Single(Menu.cardList.GetComponentsInChildren<PlayingCardItem>());
+    }
+
+    // Card book: each card with its pieces; a card whose pieces are complete is made from them and shown.
+    [Fact]
+    public void TheCardBookMakesACardFromItsPieces()
+    {
+        OpenHangar(pc => { pc.m_CardPieceMgr.Clear(); pc.m_CardPieceMgr["nIdx2"] = new _CardPiece { nPlayerCardInfoIdx = 2, nAmount = 10 }; });
+        Harness.Find<HangarPanel>().OnClickedCardDictionaryBtn();
+        Reach(PanelNames.PANEL_CARD_DICTIONARY);
+        DictionaryCardItem entry = Harness.Find<CardDictionaryPanel>().Items.Single(i => i.CardData.nIdx == 2);
+        Assert.Equal("10 / 10", entry.transform.Find("Piece").GetComponent<UILabel>().text);
+        entry.CardItem.OnClickCard();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Reach(PanelNames.PANEL_CARD_PIECE_RESULT);
+        Assert.Equal(2, UserData.Instance.GetCard(3).cardInfoIdx);
+        Assert.Equal(0, UserData.Instance.GetNumCardPiece(2));
+        Assert.True(Harness.Run(() => Harness.Find<CardPieceResultPanel>().bigCardItem.gameObject.activeSelf));
+        Harness.Find<CardPieceResultPanel>().OnClickBackBtn();
+        Reach(PanelNames.PANEL_CARD_DICTIONARY);
+        entry = Harness.Find<CardDictionaryPanel>().Items.Single(i => i.CardData.nIdx == 2);
+        Assert.Equal("0 / 10", entry.transform.Find("Piece").GetComponent<UILabel>().text);
+    }
 }

@@ -19,6 +19,8 @@ public static class Harness
         NetworkManager.PopAllSendState();
         // A new process starts without the flags a battle result leaves to route the main menu's reload.
         GameResultUI.reStartCheck = GameResultUI.reStartCheck_Raid = GameResultUI.nextStageCheck = GameResultUI.challengeCheck = GameResultUI.questCheck = false;
+        // A new process has no UserData yet (an earlier test's shop left its UpdateVIPInfo in OnChangeDelegate, run on the next login).
+        typeof(UserData).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         EngineHost.DataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
         EngineHost.PersistentDataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         if (Server == null)

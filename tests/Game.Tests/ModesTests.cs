@@ -280,6 +280,7 @@ public class ModesTests
         Assert.Equal("Rival", PVPResultPopup.Instance.NickNameLabel.text);
         row.OnClickedResultBtn();
         Assert.True(Harness.Run(() => Account.m_Result_PVP_Mission.Count == 0));
+        Harness.Run(() => !NetworkManager.Instance.waitingRecv);    // the stand-in drops the result before it adds the gift: its reply ends both
         Assert.Equal(gifts + 1, Account.m_GiftBox.Count);
     }
 

@@ -72,14 +72,15 @@ namespace UnityEngine
     {
         static string uniqueId;
 
-        // A hex digest of this machine's id, stable across runs.
+        // A hex digest of this machine's id (or of the GAME_DEVICE_ID setting, to stand in for another device), stable across runs.
         public static string deviceUniqueIdentifier
         {
             get
             {
                 if (uniqueId == null)
                 {
-                    string seed = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
+                    string seed = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+                    if (string.IsNullOrEmpty(seed)) seed = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
                     uniqueId = Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(seed))).ToLowerInvariant();
                 }
                 return uniqueId;
