@@ -42,7 +42,16 @@ public static partial class Scenes
 
     static void BuildGame()
     {
-        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        // The game camera looks down on the x-z play field (screen right is -x, screen up is -z), over the Touch-layer
+        // plane that the player's drag rays hit.
+        GameObject cam = new GameObject("Main Camera", typeof(Camera));
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 10, 0);
+        cam.transform.rotation = Quaternion.Euler(90, 180, 0);
+        GameObject touchPlane = new GameObject("TouchPlane", typeof(BoxCollider));
+        touchPlane.layer = LayerMask.NameToLayer("Touch");
+        touchPlane.transform.position = new Vector3(0, -20, 0);
+        touchPlane.GetComponent<BoxCollider>().size = new Vector3(40, 0.01f, 40);
 
         // Three scrolling sections, each with its renderer.
         BackgroundManager background = new GameObject("BackgroundManager", typeof(BackgroundManager)).GetComponent<BackgroundManager>();

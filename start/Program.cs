@@ -11,7 +11,8 @@ using UnityEngine;
 // component, as an NGUI button would; "type Component text" sets the value of the first UIInput under that
 // component's object, as typing would; "key KeyCode" presses that key for one frame (e.g. "key Escape", the
 // back key, or "key UpArrow"); "press Name" sends OnClick to the live object of that name, as NGUI delivers a click
-// (UICamera.Notify); "wait N" waits N seconds before the next line; "quit" ends. --device id makes the device
+// (UICamera.Notify); "drag dx dy" puts a finger down mid-screen, moves it by (dx, dy) pixels (y up) over 10 frames,
+// holds it 20 frames and lifts it, through Input's touches; "wait N" waits N seconds before the next line; "quit" ends. --device id makes the device
 // report another id (GAME_DEVICE_ID), so a second run logs in as another player.
 public static class Program
 {
@@ -53,16 +54,24 @@ public static class Program
         Console.CancelKeyPress += (s, e) => { e.Cancel = true; interrupted = true; };
 
         double resumeAt = 0;
-        string scene_shown = null, panel_shown = null;
+        string scene_shown = null, panel_shown = null, tutorial_shown = null;
         while (!EngineHost.QuitRequested && !interrupted)
         {
             var started = DateTime.UtcNow;
+            if (touchFrames.Count > 0)
+            {
+                Vector2? finger = touchFrames.Dequeue();
+                Input.Touches.Clear();
+                if (finger != null) Input.Touches.Add(new Touch { position = finger.Value });
+            }
             EngineHost.Step();
             Input.PressedKeys.Clear(); Input.HeldKeys.Clear();
-            // The log names each scene and main-menu panel as it comes up.
+            // The log names each scene, main-menu panel and tutorial prompt as it comes up.
             if (EngineHost.CurrentScene != scene_shown) Console.WriteLine("Scene: " + (scene_shown = EngineHost.CurrentScene));
             string panel = MainMenuPanelManager.Instance != null ? MainMenuPanelManager.Instance.CurrentPanel : null;
             if (!string.IsNullOrEmpty(panel) && panel != panel_shown) Console.WriteLine("Panel: " + (panel_shown = panel));
+            string tutorial = TutorialUI.TutorialNow() ? (TutorialUI.Instance.TopTextBox.activeSelf ? TutorialUI.Instance.TopTextLabel : TutorialUI.Instance.BottomTextLabel).text : null;
+            if (tutorial != tutorial_shown && (tutorial_shown = tutorial) != null) Console.WriteLine("Tutorial: " + tutorial);
             if (Time.realtimeSinceStartup >= resumeAt && lines.TryTake(out string line))
             {
                 line = line.Trim();
@@ -72,6 +81,7 @@ public static class Program
                 else if (line.StartsWith("key ") && Enum.TryParse(line.Substring(4).Trim(), true, out KeyCode key)) { Input.PressedKeys.Add(key); Input.HeldKeys.Add(key); }
                 else if (line.StartsWith("type ")) TypeText(line.Substring(5));
                 else if (line.StartsWith("press ")) PressObject(line.Substring(6).Trim());
+                else if (line.StartsWith("drag ")) Drag(line.Substring(5));
                 else if (line.Length > 0) Press(line);
             }
             var left = TimeSpan.FromSeconds(EngineHost.FrameTime) - (DateTime.UtcNow - started);
@@ -79,6 +89,20 @@ public static class Program
         }
         stand_in?.Stop();
         return 0;
+    }
+
+    static readonly System.Collections.Generic.Queue<Vector2?> touchFrames = new System.Collections.Generic.Queue<Vector2?>();
+
+    static void Drag(string rest)
+    {
+        string[] parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var inv = System.Globalization.CultureInfo.InvariantCulture;
+        if (parts.Length != 2 || !float.TryParse(parts[0], System.Globalization.NumberStyles.Float, inv, out float dx) || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, inv, out float dy))
+        { Console.WriteLine("drag needs dx dy"); return; }
+        Console.WriteLine("> drag " + rest);
+        Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        for (int i = 0; i <= 30; i++) touchFrames.Enqueue(from + new Vector2(dx, dy) * Math.Min(i, 10) / 10f);
+        touchFrames.Enqueue(null);
     }
 
     static void TypeText(string rest)

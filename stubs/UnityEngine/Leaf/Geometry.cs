@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rect, Ray, Plane, RaycastHit, Physics and LayerMask: plain geometry; there is no physics scene, so no ray hits.
+// Stand-in for Unity's Rect, Ray, Plane, RaycastHit, Physics and LayerMask: plain geometry; a ray hits colliders' world bounds.
 using System;
 
 namespace UnityEngine
@@ -62,12 +62,33 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // No colliders take part in a physics scene here, so a ray never hits.
+        // The ray hits the nearest world bounds (within maxDistance) of a live, enabled collider on a layer in the mask.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
-            return false;
+            float best = maxDistance;
+            foreach (GameObject go in EngineHost.LiveObjects())
+                foreach (Collider c in go.GetComponents<Collider>())
+                {
+                    if (!c.enabled || (layerMask & (1 << go.layer)) == 0) continue;
+                    Bounds b = c.bounds;
+                    float near = 0f, far = best;
+                    for (int a = 0; a < 3 && near <= far; a++)
+                    {
+                        float o = Axis(ray.origin, a), d = Axis(ray.direction, a), lo = Axis(b.min, a), hi = Axis(b.max, a);
+                        if (Math.Abs(d) < 1E-06f) { if (o < lo || o > hi) near = far + 1f; continue; }
+                        float t1 = (lo - o) / d, t2 = (hi - o) / d;
+                        near = Math.Max(near, Math.Min(t1, t2));
+                        far = Math.Min(far, Math.Max(t1, t2));
+                    }
+                    if (near > far) continue;
+                    best = near;
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, collider = c };
+                }
+            return hitInfo.collider != null;
         }
+
+        static float Axis(Vector3 v, int a) { return a == 0 ? v.x : a == 1 ? v.y : v.z; }
     }
 
     public struct LayerMask
