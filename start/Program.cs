@@ -122,10 +122,21 @@ public static class Program
         UICamera.Notify(go, "OnClick", null);
     }
 
+    // "Type" is the first live component of that type, "Type#n" the n-th (from 0), e.g. a list's second row.
+    static Component Live(string spec)
+    {
+        int hash = spec.IndexOf('#');
+        if (hash < 0) return EngineHost.FindComponent(spec);
+        Type type = typeof(LoginUI).Assembly.GetType(spec.Substring(0, hash));
+        UnityEngine.Object[] live = type != null ? UnityEngine.Object.FindObjectsOfType(type) : new UnityEngine.Object[0];
+        int n = int.Parse(spec.Substring(hash + 1));
+        return n < live.Length ? (Component)live[n] : null;
+    }
+
     static void Press(string line)
     {
         int dot = line.LastIndexOf('.');
-        Component target = dot > 0 ? EngineHost.FindComponent(line.Substring(0, dot)) : null;
+        Component target = dot > 0 ? Live(line.Substring(0, dot)) : null;
         MethodInfo method = target?.GetType().GetMethod(line.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
         if (method == null) { Console.WriteLine("No live public method " + line); return; }
         Console.WriteLine("> " + line);
