@@ -1,49 +1,60 @@
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// Issue 11 from the start program: a new account's scripted tutorial battle, played with the finger (Input's touches,
+// as the start program's "drag" gives them) and the tutorial's own presses, back to the home panel.
 public class TutorialBattleTests
 {
-    readonly ITestOutputHelper o;
-    public TutorialBattleTests(ITestOutputHelper o) { this.o = o; }
-
+    // A finger down mid-screen, moved by (dx, dy) pixels over 10 frames, held 20 frames, lifted.
     static void Drag(float dx, float dy)
     {
         Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        for (int i = 0; i <= 30; i++) { Input.Touches.Clear(); Input.Touches.Add(new Touch { position = from + new Vector2(dx, dy) * Mathf.Min(i, 10) / 10f }); EngineHost.Step(); }
-        Input.Touches.Clear(); EngineHost.Step();
+        for (int i = 0; i <= 30; i++)
+        {
+            Input.Touches.Clear();
+            Input.Touches.Add(new Touch { position = from + new Vector2(dx, dy) * Mathf.Min(i, 10) / 10f });
+            EngineHost.Step();
+        }
+        Input.Touches.Clear();
+        EngineHost.Step();
     }
 
-    string State()
-    {
-        var t = TutorialUI.Instance;
-        var cur = t == null ? null : Harness.Field<TutorialData>(t, "current");
-        return $"scene={EngineHost.CurrentScene} step={TutorialUI.TutorialStep} now={TutorialUI.TutorialNow()} cur={(cur == null ? "-" : cur.type + ":" + cur.text)} player={(Player.Instance != null ? Player.Instance.Position.ToString() : "-")}";
-    }
+    static TutorialData Current { get { return Harness.Field<TutorialData>(TutorialUI.Instance, "current"); } }
 
     [Fact]
-    public void Scratch()
+    public void NewAccountDragsThroughTheTutorialBattleBackToHome()
     {
         Harness.Boot();
         Harness.Server.Accounts.Clear();
         Harness.LoginToMainMenu(0);
-        o.WriteLine(State());
-        EngineHost.RunFrames(200);
-        Harness.Find<TitlePanel>().OnClicked(); EngineHost.RunFrames(120); o.WriteLine(State());
+        Assert.True(Harness.Run(() => Harness.Find<TitlePanel>() != null && MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_TITLE, 600));
+        Harness.Find<TitlePanel>().OnClicked();
+        Assert.True(Harness.Run(() => Harness.Find<InputUI>() != null, 600));
+        EngineHost.RunFrames(30);
         Harness.Find<InputUI>().GetComponentInChildren<UIInput>().value = "Ace";
-        Harness.Find<InputUI>().OnClickOkNickBtn(); EngineHost.RunFrames(90); o.WriteLine(State());
-        Harness.Find<InputUI>().OnClickBlueElementl(); 
-        for (int k = 0; k < 10; k++) { EngineHost.RunFrames(60); o.WriteLine(State()); }
-        foreach (var pl in PlayerPlanes.Instance.planes) if (pl != null && pl.launcher != null && pl.launcher.bulletIndexz != null) o.WriteLine(pl.name + " idx=" + string.Join(",", pl.launcher.bulletIndexz) + " type=" + pl.launcher.planeType);
-        foreach (var d in new[] { (0, -100), (0, 100), (0, -100), (0, 100) }) { Drag(d.Item1, d.Item2); o.WriteLine(State()); }
-        for (int k = 0; k < 150 && !(EngineHost.CurrentScene == "MainMenu"); k++)
+        Harness.Find<InputUI>().OnClickOkNickBtn();
+        Assert.True(Harness.Run(() => TutorialUI.TutorialStep == 1, 600));
+        Harness.Find<InputUI>().OnClickBlueElementl();
+
+        // The drag step: the craft follows the finger (screen down is +z), down, up, down, up.
+        string drag = LanguageData.UIString(LanguageKey.Tutorial_New_12);
+        Assert.True(Harness.Run(() => EngineHost.CurrentScene == "Game" && TutorialUI.Instance.TopTextLabel.text == drag, 6000));
+        float z = Player.Instance.Position.z;
+        Drag(0, -100);
+        Assert.True(Player.Instance.Position.z > z + 0.5f);
+        Drag(0, 100); Drag(0, -100); Drag(0, 100);
+        Assert.NotEqual(TutorialType.DoAction, Current?.type);
+
+        // Bomb, helper, second unit and skill prompts are pressed; the last text is tapped; the battle goes home.
+        int presses = 0;
+        Assert.True(Harness.Run(() =>
         {
-            EngineHost.RunFrames(30); o.WriteLine(State() + " boss=" + (GameUI.Instance != null && GameUI.Instance.TutorialNow()) + " hp=" + (Player.Instance != null ? PlayerPlanes.Instance.SelectedPlane().CurHP.ToString() : "-"));
-            var cur = TutorialUI.Instance == null ? null : Harness.Field<TutorialData>(TutorialUI.Instance, "current");
-            if (cur != null && cur.type == TutorialType.ClickBtn) TutorialUI.Instance.OnClick();
-            else if (cur != null && cur.type == TutorialType.ShowText) TutorialUI.Instance.OnClickedScreen();
-            else if (GameUI.Instance != null && GameUI.Instance.TutorialNow()) GameUI.Instance.OnClickBossTextFrame();
-        }
-        EngineHost.RunFrames(300); o.WriteLine(State() + " panel=" + (MainMenuPanelManager.Instance != null ? MainMenuPanelManager.Instance.CurrentPanel : "-"));
+            if (Current != null && Current.type == TutorialType.ClickBtn) { presses++; TutorialUI.Instance.OnClick(); }
+            else if (Current != null && Current.text == LanguageData.UIString(LanguageKey.Tutorial_New_13)) TutorialUI.Instance.OnClickedScreen();
+            return EngineHost.CurrentScene == "MainMenu";
+        }, 30 * 150));
+        Assert.Equal(4, presses);
+        Assert.Equal(3, TutorialUI.TutorialStep);
+        Assert.True(Harness.Run(() => MainMenuPanelManager.Instance != null && MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_MAIN, 600));
     }
 }
