@@ -6,9 +6,10 @@
 //     "position": [x,y,z], "rotation": [x,y,z] (euler), "scale": [x,y,z],       (all optional, local)
 //     "components": [{"$type": "UILabel", "$enabled": true, "text": "Hi", "target": "Panel/Icon"}, ...],
 //     "children": [ <same shape> ]}
-//   Component fields are the serialized ones (public or [SerializeField]). A value for a UnityEngine.Object field is a
-//   string: a path inside the prefab ("" = the root, "A/B" = a descendant; gives the GameObject, or its component of
-//   the field's type) or else the name of an asset in the same bundle or under Resources.
+//   Component fields are the serialized ones (public or [SerializeField]); null leaves one unassigned (no blank child
+//   is made for it). A value for a UnityEngine.Object field is a string: a path inside the prefab ("" = the root,
+//   "A/B" = a descendant; gives the GameObject, or its component of the field's type) or else the name of an asset in
+//   the same bundle or under Resources.
 //   Loading gives an inactive template (no life cycle); Instantiate gives live copies.
 // - <name>.asset.json — a ScriptableObject (data table): {"$type": "ClassName", <serialized fields>}. Without "$type"
 //   the requested type is used, else the class named like the file. Filled with Newtonsoft (PopulateObject).
@@ -184,6 +185,8 @@ namespace UnityEngine
                 root = BuildNode(JObject.Parse(File.ReadAllText(file)), null, fills);
                 var refs = new ReferenceConverter(root, bundle);
                 foreach (var pair in fills) Serialization.Populate(pair.Value, pair.Key, refs);
+                // A field the prefab gives as null stays unassigned, as in Unity, in the prefab and its copies.
+                foreach (var pair in fills) pair.Key.unassigned = pair.Value.Properties().Where(f => f.Value.Type == JTokenType.Null).Select(f => f.Name).ToArray();
                 foreach (GameObject go in GameObject.Walk(root, true).ToArray())
                     foreach (Component c in go.components.ToArray()) Serialization.FillBlanks(c, 0);
                 foreach (GameObject go in GameObject.Walk(root, true)) go.isAsset = true;
@@ -353,17 +356,17 @@ namespace UnityEngine
         // and lists, "" for strings, new instances of serializable classes ----
         internal static void FillBlanks(Component c, int depth)
         {
-            if (!IsEngine(c.GetType())) FillBlanks(c, c.transform, depth);
+            if (!IsEngine(c.GetType())) FillBlanks(c, c.transform, depth, c.unassigned);
         }
 
-        static void FillBlanks(object target, Transform host, int depth)
+        static void FillBlanks(object target, Transform host, int depth, ICollection<string> unassigned = null)
         {
             // Past the depth limit no more blank children are made (that stops cycles), but arrays, lists and strings
             // are still given their empty values.
             bool deep = depth > 3;
             foreach (FieldInfo f in Fields(target.GetType()))
             {
-                if (f.GetValue(target) != null || f.IsDefined(typeof(HideInInspector), true)) continue;
+                if (f.GetValue(target) != null || f.IsDefined(typeof(HideInInspector), true) || unassigned != null && unassigned.Contains(f.Name)) continue;
                 Type t = f.FieldType;
                 object value = null;
                 if (deep && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) continue;

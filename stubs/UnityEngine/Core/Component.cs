@@ -7,6 +7,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject owner;
+        internal string[] unassigned;   // serialized fields the scene file leaves unassigned (no blank child)
 
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner?.transform; } }

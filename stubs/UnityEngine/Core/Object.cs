@@ -99,6 +99,7 @@ namespace UnityEngine
             {
                 if (c is Transform) continue;
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.unassigned = c.unassigned;
                 if (c is Behaviour b) ((Behaviour)copy).SetEnabledFlag(b.enabled);
                 go.Attach(copy);
                 map[c] = copy;
