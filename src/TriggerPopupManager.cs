@@ -67,15 +67,19 @@ public static class TriggerPopupManager
         }
 
         PlayerPrefs.SetInt(ShownKey(popup), ShownToday(popup) + 1);
-        CommonPopup.Instance.SetPopup(LanguageData.UIString(popup.szPopupTitleStringKey), LanguageData.UIString(popup.szPopupDescStringKey),
-            delegate
-            {
-                if (popup.nShopInfoIdx > 0)
-                    GlobalVariables.Instance.BuyItem(popup.nShopInfoIdx, delegate { if (onEnd != null) onEnd(); });
-                else if (onEnd != null)
-                    onEnd();
-            },
-            delegate { if (onEnd != null) onEnd(); });
+        System.Action close = delegate { if (onEnd != null) onEnd(); };
+        System.Action confirm = delegate
+        {
+            if (popup.nShopInfoIdx > 0)
+                GlobalVariables.Instance.BuyItem(popup.nShopInfoIdx, delegate { close(); });
+            else
+                close();
+        };
+        // The main menu has its own trigger popup (the back key closes it); elsewhere the common popup shows the offer.
+        if (MainMenuPanelManager.Instance != null)
+            MainMenuPanelManager.Instance.TriggerPopup.ShowPopup(popup, confirm, close);
+        else
+            CommonPopup.Instance.SetPopup(LanguageData.UIString(popup.szPopupTitleStringKey), LanguageData.UIString(popup.szPopupDescStringKey), () => confirm(), () => close());
     }
 
     // Times the popup was shown today, kept in PlayerPrefs under a key of the popup and the date.

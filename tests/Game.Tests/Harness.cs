@@ -21,6 +21,8 @@ public static class Harness
         GameResultUI.reStartCheck = GameResultUI.reStartCheck_Raid = GameResultUI.nextStageCheck = GameResultUI.challengeCheck = GameResultUI.questCheck = false;
         // A new process has no UserData yet (an earlier test's shop left its UpdateVIPInfo in OnChangeDelegate, run on the next login).
         typeof(UserData).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        // Nor the server's trigger popups (an earlier test's offer).
+        ((System.Collections.IList)typeof(TriggerPopupManager).GetField("popups", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         EngineHost.DataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
         EngineHost.PersistentDataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         if (Server == null)

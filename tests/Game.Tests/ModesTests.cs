@@ -87,6 +87,35 @@ public class ModesTests
         Assert.Equal(-1, G.CardIdxz[slots]);
     }
 
+    // Short of stamina: closing the shortage popup shows the server's stamina offer in the menu's trigger popup,
+    // which the back key declines; past its daily limit of one the next shortage shows no offer.
+    [Fact]
+    public void AStaminaShortageShowsTheServersOfferOncePerDay()
+    {
+        Harness.Boot();
+        var offer = new _TriggerPopup { nApply = 1, nType = (int)TriggerPopupType.Stamina, nProbability = 100, nMaxShowPerDay = 1, szPopupTitleStringKey = "Shop_StaminaCharge_PopupTitle", szPopupDescStringKey = "Shop_BuyItem_PopupDesc" };
+        bool listed = false;
+        Server.Handlers[typeof(MSGCM_Trigger_Popup)] = (q, r) => { ((MSGSM_Trigger_Popup)r).m_Data.gInfo_TriggerPopUpz["1"] = offer; listed = true; };
+        MainPanel home;
+        try { home = Home(); Assert.True(Harness.Run(() => listed)); EngineHost.RunFrames(3); }
+        finally { Server.Handlers.Remove(typeof(MSGCM_Trigger_Popup)); }
+        home.OnClickStoryBtn();
+        QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
+        quest.OnClickStartBtn();
+        FormationSelectPanel formation = Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+        Set(UserData.Instance, "StaminaNow", 0);
+        formation.OnClickedStartBtn();
+        CommonPopup.Instance.ClickedCancelBtn();
+        Assert.True(Menu.TriggerPopup.isShow);
+        Assert.Equal(UI("Shop_StaminaCharge_PopupTitle"), Menu.TriggerPopup.TitleLabel.text);
+        Input.PressedKeys.Add(KeyCode.Escape);
+        try { EngineHost.RunFrames(1); } finally { Input.PressedKeys.Remove(KeyCode.Escape); }
+        Assert.False(Menu.TriggerPopup.isShow);
+        formation.OnClickedStartBtn();
+        CommonPopup.Instance.ClickedCancelBtn();
+        Assert.False(Menu.TriggerPopup.isShow);
+    }
+
     // The squad checks run in order (stamina, hangar cap, leader card) and the first failure shows its popup.
     [Fact]
     public void SquadChecksRefuseInOrderAndEqualStaminaIsEnough()
