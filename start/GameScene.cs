@@ -131,6 +131,15 @@ public static partial class Scenes
         result.TreasureBoxSelected_Quest = Child(result.transform, "TreasureBoxSelected", typeof(Animation));
         result.CardItemSelected_Quest = Child(result.transform, "CardItemSelected", typeof(Animation));
         result.CardPieceAnim = Child(result.transform, "CardPieceAnim", typeof(Animation));
+
+        // The clear banner before the result: its animated parts start hidden.
+        GameClearUI clear = Child(ui.transform, "ClearUI", typeof(GameClearUI)).GetComponent<GameClearUI>();
+        ui.ClearUI = clear;
+        clear.VictoryEffect = Child(clear.transform, "VictoryEffect", typeof(Animation));
+        clear.DetailObj = Child(clear.transform, "Detail", typeof(Animation));
+        clear.GradeObj = Child(clear.transform, "Grade", typeof(Animation));
+        foreach (GameObject part in new[] { clear.VictoryEffect, clear.DetailObj, clear.GradeObj })
+            part.SetActive(false);
     }
 
     // A card-book entry with its card view (the shared card item prefab).

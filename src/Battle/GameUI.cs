@@ -1,6 +1,7 @@
 // The game's in-battle UI ("Game" scene): HUD (coins, HP, raid boss bar, raid score and
 // timer), the pause and continue panels, the tutorial buttons and boss text frames, the mission result
 // (reported to the server, then shown by GameResultUI), and the way back to the main menu.
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -60,6 +61,7 @@ public class GameUI : MonoBehaviour
 	public BossHPBar RaidBossHPBar;
 	public ScoreUI RaidScoreUI;
 	public GameResultUI ResultUI;
+	public GameClearUI ClearUI;
 
 	public bool iSContinue { get; set; }
 	public bool IsPause { get; private set; }
@@ -70,6 +72,7 @@ public class GameUI : MonoBehaviour
 	float bossTextTime;
 	float startTime;
 	bool ended;
+	int continueCount;
 
 	static readonly float BossTextDuration = 3f;
 
@@ -95,6 +98,7 @@ public class GameUI : MonoBehaviour
 		BossTextFrame.SetActive(false);
 		WaveCloudEffect.SetActive(false);
 		ResultUI.gameObject.SetActive(false);
+		ClearUI.gameObject.SetActive(false);
 		SetCoin(0);
 	}
 
@@ -227,16 +231,42 @@ public class GameUI : MonoBehaviour
 			return;
 		}
 		PauseGame();
+		ShopInfozData price = ContinuePrice();
 		ContinuePanel.UserCashLabel.text = UserData.Instance.Cash.ToString("#,##0");
+		ContinuePanel.ContinueBtnLabel.text = price != null ? price.nBuyValue.ToString("#,##0") : string.Empty;
 		ContinuePanel.gameObject.SetActive(true);
 	}
 
+	//! The shop row of the next continue: GameContinue_1 for the first, up to GameContinue_5 for the fifth and later
+	ShopInfozData ContinuePrice()
+	{
+		return GameData.shops.GetShopItem((int)ShopItemType.GameContinue_1 + Mathf.Min(continueCount, 4));
+	}
+
+	//! A continue is bought (and used at once) with cash; the squad comes back when the server takes the payment.
+	//! The battle holds the request queue, so this one request is let through.
 	public void OnClickContinue()
 	{
-		ContinuePanel.gameObject.SetActive(false);
-		iSContinue = false;
-		PlayerPlanes.Instance.ContinueStart();
-		ResumeGame();
+		ShopInfozData price = ContinuePrice();
+		if (!GameData.shops.CanBuyItem(price))
+		{
+			CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.Shop_InsufficientCash_PopupTitle), LanguageData.UIString(LanguageKey.Shop_InsufficientCash_PopupDesc));
+			return;
+		}
+		LoadingSpinner.Instance.Show();
+		NetworkManager.PushSendState(true);
+		NetworkManager.BuyItem(price.nIdx, true, delegate(Protocol p)
+		{
+			LoadingSpinner.Instance.Hide();
+			NetworkManager.PopSendState();
+			MSGSM_SHOP_BUY_ITEM reply = p as MSGSM_SHOP_BUY_ITEM;
+			if (reply == null || !reply.MSGHeader.bResult) return;		// the menu stays up
+			continueCount++;
+			ContinuePanel.gameObject.SetActive(false);
+			iSContinue = false;
+			ResumeGame();
+			PlayerPlanes.Instance.ContinueStart();
+		});
 	}
 
 	public void OnClickEnd()
@@ -258,6 +288,8 @@ public class GameUI : MonoBehaviour
 		PauseGame();
 		if (!clear && !PatternManager.Instance.IsEnd)
 			PatternManager.Instance.StopFail();
+		// The battle held the request queue (one hold per pattern, so per round in PvP); its end lets the result through.
+		NetworkManager.PopAllSendState();
 
 		float playTime = Time.time - startTime;
 		int hour = (int)(playTime / 3600f);
@@ -290,11 +322,7 @@ public class GameUI : MonoBehaviour
 				});
 				break;
 			case MissionType.Challenge:
-				ResultUI.InitChalllenge();
-				if (clear)
-					StartCoroutine(ResultUI.ShowClearChallengePreStep(coins, coins, gv.ChallengeMissionIdx, Grade(true, playTime, null)));
-				else
-					StartCoroutine(ResultUI.ShowDefeatChallenge(coins));
+				StartCoroutine(ChallengeEnd(clear, coins, Grade(clear, playTime, null)));
 				break;
 			default:
 				MissionInfozData mission = gv.MissionType == MissionType.Story
@@ -311,14 +339,69 @@ public class GameUI : MonoBehaviour
 					MSGSM_GAME_RESULT msg = p as MSGSM_GAME_RESULT;
 					ResultUI.InitQuest();
 					if (clear)
-						StartCoroutine(ResultUI.ShowClearPreQuest(mission.nIdx, UserData.Instance.ClearCount(mission.nIdx), grade, hour, minute, killAll, noChange, bossTime, exp, coins,
-							msg != null ? msg.m_Data.nCardPieceIdx : -1, msg != null ? msg.m_Data.nCardPieceAmount : 0));
+						StartCoroutine(ShowClearThen(grade, killAll, noChange, bossTime, mission.nBossClearTime,
+							ResultUI.ShowClearPreQuest(mission.nIdx, UserData.Instance.ClearCount(mission.nIdx), grade, hour, minute, killAll, noChange, bossTime, exp, coins,
+							msg != null ? msg.m_Data.nCardPieceIdx : -1, msg != null ? msg.m_Data.nCardPieceAmount : 0)));
 					else
 						StartCoroutine(ResultUI.ShowDeafeatQuest(mission.nIdx, grade, hour, minute, killAll, noChange, bossTime));
 				});
 				break;
 		}
 	}
+
+	//! The clear banner and its grade rows (GameClearUI) play before the result screen
+	IEnumerator ShowClearThen(int grade, bool killAll, bool noChange, bool bossTime, int bossTimeMax, IEnumerator result)
+	{
+		ClearUI.gameObject.SetActive(true);
+		yield return StartCoroutine(ClearUI.ShowClear());
+		yield return StartCoroutine(ClearUI.ShowClearWithGrade(grade, killAll, noChange, bossTime, bossTimeMax));
+		ClearUI.gameObject.SetActive(false);
+		yield return StartCoroutine(result);
+	}
+
+	/// <summary>
+	/// A challenge stage's end: a clear shows its score rows (kills, planes alive, stars; the total is their sum) and the
+	/// result, a loss the result with the kill score; then the run's progress goes to the server: after a clear the next
+	/// stage and the stage's best score, after a loss the same stage; the squad's cards keep HP 1 alive, 0 down.
+	/// </summary>
+	IEnumerator ChallengeEnd(bool clear, int coins, int grade)
+	{
+		GlobalVariables gv = GlobalVariables.Instance;
+		PlayerPlanes squad = PlayerPlanes.Instance;
+		int kill = KillCount * ChallengeKillScore, live = 0;
+		for (int i = 0; i < GlobalVariables.CardCountInDeck; i++)
+			if (gv.CardIdxz[i] >= 0 && squad.planes[i].CurHP > 0)
+				live += ChallengeLiveScore;
+		int star = grade * ChallengeStarScore, total = kill + live + star;
+		if (clear)
+		{
+			ClearUI.gameObject.SetActive(true);
+			yield return StartCoroutine(ClearUI.ShoeClearChallengeScore(kill, live, star));
+			ClearUI.gameObject.SetActive(false);
+			yield return StartCoroutine(ResultUI.ShowClearChallengePreStep(total, coins, gv.ChallengeStageIdx, grade));
+		}
+		else
+			yield return StartCoroutine(ResultUI.ShowDefeatChallenge(kill));
+
+		UserData user = UserData.Instance;
+		List<int> scores = new List<int>(user.ChallengeScores);
+		if (clear)
+			scores[gv.ChallengeStageIdx - 1] = Mathf.Max(scores[gv.ChallengeStageIdx - 1], total);
+		int best = 0;
+		scores.ForEach(score => best += score);
+		List<_ChallengeCard> cards = new List<_ChallengeCard>();
+		foreach (ChallengeCardData card in user.ChallengeUserCards.Values)
+		{
+			int slot = System.Array.IndexOf(gv.CardIdxz, card.CardInfoIdx);
+			bool flew = slot >= 0 && slot < GlobalVariables.CardCountInDeck;
+			cards.Add(new _ChallengeCard { nIdx = card.Idx, nPlayerCardInfoIdx = card.CardInfoIdx, nSP = card.SP, nHP = flew ? (squad.planes[slot].CurHP > 0 ? 1 : 0) : card.HP });
+		}
+		NetworkManager.ChallengeUpdate(user.ChallengeInfoKey, clear ? gv.ChallengeStageIdx + 1 : gv.ChallengeStageIdx, 0, Mathf.Max(user.ChallengeBestScore, best), scores, cards, null);
+	}
+
+	static readonly int ChallengeKillScore = 100;
+	static readonly int ChallengeLiveScore = 1000;
+	static readonly int ChallengeStarScore = 1000;
 
 	bool KillAll()
 	{
@@ -337,10 +420,14 @@ public class GameUI : MonoBehaviour
 		return Mathf.Max(grade, 1);
 	}
 
-	//! Leaves the battle for the main menu, which opens GlobalVariables.MainMenuPanelName
+	//! Leaves the battle for the main menu, which opens GlobalVariables.MainMenuPanelName; what the battle left spawned
+	//! (coins, items, bullets) goes back to the pools, which live on across scenes.
 	public void LoadMainMenu()
 	{
 		Time.timeScale = 1f;
+		foreach (string pool in new[] { ReadOnlyValues.BULLET_POOL_NAME, ReadOnlyValues.ENEMY_POOL_NAME, ReadOnlyValues.ITEM_POOL_NAME, ReadOnlyValues.SKILL_POOL_NAME })
+			if (PoolManager.Pools.ContainsKey(pool))
+				PoolManager.Pools[pool].DespawnAll();
 		ResourceManager.Instance.LoadMainMenuScene();
 	}
 	#endregion

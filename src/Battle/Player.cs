@@ -243,7 +243,15 @@ public class Player : MonoBehaviour
 		if (clear) return;
 		clear = true;
 		bulletLauncher.Stop();
-		GameUI.Instance.GameEnd(RaidManager.Instance != null ? RaidManager.Instance.IsClear : !IsDead());
+		GameUI.Instance.GameEnd(RaidManager.Instance != null ? RaidWon() : !IsDead());
+	}
+
+	//! A raid is won once its boss is down. RaidManager marks that in its own Update, which can come after the
+	//! mission's end check of the same frame, so the wave's boss kill counts as well.
+	bool RaidWon()
+	{
+		EnemyFormationWave wave = PatternManager.Instance.formationWave;
+		return RaidManager.Instance.IsClear || (wave != null && wave.AllBossDead());
 	}
 
 	// Enemy fragments and enemy bodies hit the player; the fragment handles its own despawn.

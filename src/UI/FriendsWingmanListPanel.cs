@@ -1,5 +1,5 @@
 // The game's friend wingman panel: after the squad check, the friends and the server's recommended
-// players as helpers (one FriendListItem row each); the chosen one (or none) fills the extra squad slot and starts the battle.
+// players as helpers (one FriendListItem row each); the chosen one (or none) fills the extra squad slot and starts the battle (a raid's after the pre-battle shop).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -57,6 +57,10 @@ public class FriendsWingmanListPanel : BasePanel
 			g.BaseCardIdxz[slot] = card.nBaseCardIdx;
 			g.CardLevelz[slot] = GameData.levels.GetLevel(helper.leaderCardExp, card.nMaxLevel);
 		}
-		g.StartGame();
+		// A raid (its enter request takes the items along) goes on to the pre-battle shop, whose start button starts it.
+		if (g.MissionType == MissionType.Raid)
+			MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_INGAME_SHOP);
+		else
+			g.StartGame();
 	}
 }

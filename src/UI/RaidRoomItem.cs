@@ -32,11 +32,11 @@ public class RaidRoomItem : MonoBehaviour
 	{
 		if (room == null)
 		{
-			// A new room: the raid is chosen and its battle starts from the pre-battle shop.
+			// A new room: the raid is chosen; the squad, a helper and the pre-battle shop come before its battle.
 			GlobalVariables.Instance.MissionType = MissionType.Raid;
 			GlobalVariables.Instance.RaidInfoIdx = raid.nIdx;
 			GlobalVariables.Instance.RaidRoomIdx = -1;
-			MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_INGAME_SHOP);
+			MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_FORMATION_SELECT);
 			return;
 		}
 

@@ -1,4 +1,4 @@
-// The game's raid room panel: the room set by SetInfo (raid, boss HP, players) and the button that joins its battle.
+// The game's raid room panel: the room set by SetInfo (raid, boss HP, players) and the button that joins its battle (squad, helper, pre-battle shop, then the battle).
 using UnityEngine;
 
 public class RaidRoomPanel : BasePanel
@@ -34,6 +34,6 @@ public class RaidRoomPanel : BasePanel
 			GlobalVariables.IP = room.szIP;
 			GlobalVariables.Port = room.nPort;
 		}
-		MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_INGAME_SHOP);
+		MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_FORMATION_SELECT);
 	}
 }

@@ -81,13 +81,15 @@ namespace GameServer
                 pc.m_Data.CurrentRewardBoxz = Enumerable.Range(0, boxes.Count == 0 ? 0 : 5)
                     .Select(i => new RewardBoxInfozData { nIdx = Int(boxes[i % boxes.Count], "nidx"), nPlayingCardIdx = Int(boxes[i % boxes.Count], "nplayingcardidx"), nRewardBoxIdx = Int(boxes[i % boxes.Count], "nrewardboxidx") }).ToList();
             });
+            // A won raid (the boss down) leaves its room cleared: no boss HP left, no one joins it any more.
             On<MSGCM_Raid_End, MSGSM_Raid_End>((q, r) =>
             {
                 _PCInfo pc = Account();
-                RoomOf(q.m_Data.nRaidRoomIdx);
+                _RaidRoom room = RoomOf(q.m_Data.nRaidRoomIdx);
                 pc.m_Data.Daily_nTotal_KillEnemyPlane += q.m_Data.nKillEnemyPlaneCnt;
                 if (!q.m_Data.bSuccess)
                     return;
+                room.nCurrentBossHP = 0;
                 pc.m_Data.nGhem += (int)(q.m_Data.nGainGhem * (1 + q.m_Data.fBonusGhem));
                 pc.m_Data.Daily_nTotal_RaidMissionClear++;
                 pc.m_Data.Weekly_nTotal_RaidMissionClear++;

@@ -50,6 +50,9 @@ public class BattleTests
         Assert.Equal(kills + GameUI.Instance.KillCount, Account.m_Data.Daily_nTotal_KillEnemyPlane);
         Assert.Equal(clears + 1, Clears(0));
         Assert.Contains(result.RankSprite_Quest.spriteName, new[] { "MissionGrade1", "MissionGrade2", "MissionGrade3" });
+        GameClearUI banner = GameUI.Instance.ClearUI;              // played before the result: the same grade, no plane change
+        Assert.Equal(new[] { "LAreward_ta", "LAreward_ts", "LAreward_tss" }[result.RankSprite_Quest.spriteName[^1] - '1'], banner.GradeSprite.spriteName);
+        Assert.True(banner.NoChangeCheck.activeSelf && !banner.NoChangeX.activeSelf);
         Assert.Equal("5", result.ReDrawPriceLabel_Quest.text);      // the nretrycash of the reward the server drew
         result.OnClickedSelectTreasureBox_Quest();
         EngineHost.RunFrames(60);
@@ -152,5 +155,46 @@ public class BattleTests
         result.OnClickedRedReDraw_Quest();                                          // a second redraw is paid again
         CommonPopup.Instance.ClickedConfirmBtn();
         Assert.True(Harness.Run(() => UserData.Instance.Cash == cash - 10 && !result.CardItems_Quest[4].activeSelf));
+    }
+    // Every live plane of the squad shot down through the player's own damage path, until the continue menu shows.
+    static ContinueMenu DownTheSquad()
+    {
+        ContinueMenu menu = GameUI.Instance.ContinuePanel;
+        Assert.True(Harness.Run(() => { if (!Player.Instance.NowPause) Player.Instance.Damaged(1e6f, Elemental.None); return menu.gameObject.activeSelf; }, 300));
+        Assert.True(GameUI.Instance.iSContinue);
+        return menu;
+    }
+
+    // Job 31: the continue is bought with cash (the shop row of the n-th continue) and brings every plane back with
+    // 1 HP on slot 0; play goes on, and the next continue costs the second row's price.
+    [Fact]
+    public void ContinueIsPaidAndRevivesTheSquad()
+    {
+        StartStoryMission(1);
+        int cash = Account.m_Data.nCash;
+        ContinueMenu menu = DownTheSquad();
+        Assert.Equal("10", menu.ContinueBtnLabel.text);
+        GameUI.Instance.OnClickContinue();
+        Assert.True(Harness.Run(() => !menu.gameObject.activeSelf && !Player.Instance.NowPause));
+        Assert.Equal(cash - 10, Account.m_Data.nCash);
+        Assert.Equal(0, PlayerPlanes.Instance.SelectedPlaneIdx);
+        Assert.Equal(new[] { 1, 1 }, PlayerPlanes.Instance.planes.Take(2).Select(p => p.CurHP));
+        Assert.False(PatternManager.Instance.IsEnd);
+        Assert.Equal("20", DownTheSquad().ContinueBtnLabel.text);
+    }
+
+    // Jobs 31, 34: declining the continue ends the mission in defeat: reported as not cleared, the defeat screen shows.
+    [Fact]
+    public void DecliningTheContinueEndsInDefeat()
+    {
+        StartStoryMission(1);
+        int clears = Clears(0);
+        DownTheSquad();
+        GameUI.Instance.OnClickEnd();
+        GameResultUI result = GameUI.Instance.ResultUI;
+        Assert.True(Harness.Run(() => result.ReTryBtn_Quest.transform.localPosition.x == 95f));    // the defeat's last step
+        Assert.Equal("ms_result_bg3", result.ResultSprite_Quest.spriteName);
+        Assert.Equal("0", result.ObtainEXPLabelInLabel_Quest.text);
+        Assert.Equal(clears, Clears(0));
     }
 }

@@ -42,6 +42,24 @@ public class ModesTests
 
     static bool GameLoaded() { return Harness.Run(() => EngineHost.CurrentScene == "Game"); }
 
+    // Plays the started battle to its end, won (the boss shot down through the game's damage path) or lost (every
+    // plane of the squad shot down); gives back the result screen.
+    static GameResultUI PlayToEnd(bool win)
+    {
+        Assert.True(Harness.Run(() => PatternManager.Instance != null && !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause));
+        Enemy boss = null;
+        if (win)
+        {
+            Assert.True(Harness.Run(() => (boss = UnityEngine.Object.FindObjectsOfType<Enemy>().FirstOrDefault(e => e.IsBoss && e.IsOn)) != null));
+            boss.Damaged(Elemental.None, 1e9f, 1, 0, false);
+        }
+        else
+            Assert.True(Harness.Run(() => { if (!Player.Instance.NowPause) Player.Instance.Damaged(1e9f, Elemental.None); return PlayerPlanes.Instance.IsAllDie(); }));
+        return GameUI.Instance.ResultUI;
+    }
+
+    static bool MenuShows(string panel) { return Harness.Run(() => EngineHost.CurrentScene == "MainMenu" && Menu != null && Menu.CurrentPanel == panel); }
+
     static void Set(object target, string name, object value)
     {
         var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
@@ -182,16 +200,29 @@ public class ModesTests
         Assert.Equal("8", formation.MissionInfoLabel.text);
     }
 
+    // A raid's sortie once its room is chosen: the squad, no helper, the pre-battle shop's start.
+    static void RaidSortie()
+    {
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT).OnClickedStartBtn();
+        Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).OnClickStartBtn();
+        Shown<IngameShopPanel>(PanelNames.PANEL_INGAME_SHOP).OnClickStartBtn();
+        Assert.True(GameLoaded());
+    }
+
+    static void NewRaidRoom()
+    {
+        Home(140000).OnClickRaidBtn();
+        Shown<RaidPanel>(PanelNames.PANEL_RAID).OnNewRoomBtnClicked();
+        Row<RaidRoomItem>(Shown<RaidNewRoomPanel>(PanelNames.PANEL_RAID_NEWROOM).dragPanel, 0).OnClickItem();
+        RaidSortie();
+    }
+
     // Job 25: a raid room is made from the new-room list, then entered again from the raid list after the next login.
     [Fact]
     public void RaidRoomIsMadeThenEntered()
     {
-        Home(140000).OnClickRaidBtn();
-        Shown<RaidPanel>(PanelNames.PANEL_RAID).OnNewRoomBtnClicked();
-        RaidNewRoomPanel newRoom = Shown<RaidNewRoomPanel>(PanelNames.PANEL_RAID_NEWROOM);
-        Row<RaidRoomItem>(newRoom.dragPanel, 0).OnClickItem();
-        Shown<IngameShopPanel>(PanelNames.PANEL_INGAME_SHOP).OnClickStartBtn();
-        Assert.True(GameLoaded());
+        NewRaidRoom();
+        Assert.Equal(UserData.Instance.LeaderCard.cardInfoIdx, G.CardIdxz[0]);
         int room = G.RaidRoomIdx;
         Assert.True(room > 0);
         // The battle's raid requests go to the room's raid server: the stand-in on 127.0.0.1.
@@ -202,10 +233,36 @@ public class ModesTests
         Row<RaidRoomItem>(Shown<RaidPanel>(PanelNames.PANEL_RAID).dragPanel, 0).OnClickItem();
         Shown<RaidRoomPanel>(PanelNames.PANEL_RAID_ROOM).OnClickEnterBtn();
         int stamina = Account.m_Data.nSTP;
-        Shown<IngameShopPanel>(PanelNames.PANEL_INGAME_SHOP).OnClickStartBtn();
-        Assert.True(GameLoaded());
+        RaidSortie();
         Assert.Equal(room, G.RaidRoomIdx);
         Assert.Equal(stamina - 10, Account.m_Data.nSTP);
+    }
+
+    // Job 34, raid: the boss shot down ends the raid with Raid_End (counted as a raid clear) and the damage ranking;
+    // the confirm goes back to the raid list.
+    [Fact]
+    public void WonRaidIsReportedAndItsConfirmReturnsToTheRaidList()
+    {
+        NewRaidRoom();
+        int clears = Account.m_Data.Daily_nTotal_RaidMissionClear;
+        GameResultUI result = PlayToEnd(true);
+        Assert.True(Harness.Run(() => Account.m_Data.Daily_nTotal_RaidMissionClear == clears + 1));
+        Assert.True(Harness.Run(() => result.ResultLabel_Raid.text == "1,000M"));     // the player's damage, shortened
+        result.OnClickedConfirmBtn2_Raid();
+        Assert.True(MenuShows(PanelNames.PANEL_RAID));
+    }
+
+    // A lost raid shows the boss HP left; its retry (reStartCheck_Raid) opens the room again.
+    [Fact]
+    public void LostRaidsRetryOpensItsRoomAgain()
+    {
+        NewRaidRoom();
+        int clears = Account.m_Data.Daily_nTotal_RaidMissionClear;
+        GameResultUI result = PlayToEnd(false);
+        Assert.True(Harness.Run(() => result.BossHPLabel_Raid.text.EndsWith(" / 50000")));
+        Assert.Equal(clears, Account.m_Data.Daily_nTotal_RaidMissionClear);
+        result.OnClickedReTryBtn_Raid();
+        Assert.True(MenuShows(PanelNames.PANEL_RAID_ROOM));
     }
 
     // Friends' raid rooms are listed until 30 minutes past the raid's end.
@@ -234,9 +291,8 @@ public class ModesTests
         finally { Intercept<MSGCM_Raid_REQ_Status>(status); }
     }
 
-    // Job 26: a challenge stage starts only once the server accepts the progress update.
-    [Fact]
-    public void ChallengeStageStartsAfterTheServerAcceptsTheProgress()
+    // The first challenge stage's deck, with the leader card in it.
+    static ChallengeDeckPanel ChallengeDeck()
     {
         MainPanel main = Home(140000);
         PlayerPrefs.SetInt(string.Format(ChallengeDeckPanel.DeckPrefsKey, 0), UserData.Instance.LeaderCard.invenIdx);
@@ -245,7 +301,14 @@ public class ModesTests
         Assert.True(Harness.Run(() => ChallengePanel.ChallengeMissions != null));
         challenge.stages[0].OnClicked();
         challenge.challengePopup.OnClickedOKBtn();
-        ChallengeDeckPanel deck = Shown<ChallengeDeckPanel>(PanelNames.PANEL_CHALLENGE_DECK);
+        return Shown<ChallengeDeckPanel>(PanelNames.PANEL_CHALLENGE_DECK);
+    }
+
+    // Job 26: a challenge stage starts only once the server accepts the progress update.
+    [Fact]
+    public void ChallengeStageStartsAfterTheServerAcceptsTheProgress()
+    {
+        ChallengeDeckPanel deck = ChallengeDeck();
 
         Action<Protocol, Protocol> update = Intercept<MSGCM_ChallengeMissionUpdate>((q, r) => { throw new GameServer.ServerError(GameServer.Server.Refused); });
         try
@@ -260,6 +323,28 @@ public class ModesTests
         Assert.Equal(MissionType.Challenge, G.MissionType);
         Assert.Equal(ChallengeInfoData.Instance.TodayInfo().szKey, Account.m_ChallengeMission.szChallengeInfoKey);
         Assert.Equal(UserData.Instance.LeaderCard.invenIdx, Account.m_ChallengeMission.UsedCards.Single().nIdx);
+    }
+
+    // Job 34, challenge: a cleared stage shows its score rows (kills, planes alive, stars; the total their sum) and the
+    // result, then ChallengeUpdate records the next stage and the stage's score; the confirms go back to the challenge.
+    [Fact]
+    public void ClearedChallengeStageRecordsTheNextStageAndItsScore()
+    {
+        ChallengeDeck().OnClickStartBtn();
+        Assert.True(GameLoaded());
+        GameResultUI result = PlayToEnd(true);
+        Assert.True(Harness.Run(() => Account.m_ChallengeMission.nStage == 2));
+        GameClearUI rows = GameUI.Instance.ClearUI;
+        int total = new[] { rows.KillScoreValueLabel, rows.LiveScoreValueLabel, rows.StarScoreValueLabel }.Sum(l => int.Parse(l.text));
+        Assert.Equal(total.ToString(), rows.TotalScoreValueLabel.text);
+        Assert.Equal(total.ToString("#,##0"), result.ResultLabel_Challenge.text);
+        Assert.Equal("NEW!!!", result.BestRecordLabelInLabel_Challenge.text);
+        Assert.Equal(total, Account.m_ChallengeMission.BestScores[0]);
+        result.OnClickedConfirmBtn2_Challenge();
+        EngineHost.RunFrames(30);
+        result.OnClickedConfirmBtn_Challenge();
+        Assert.True(MenuShows(PanelNames.PANEL_CHALLENGE));
+        Assert.Equal(2, UserData.Instance.ChallengeStage);
     }
 
     // Challenge dates compare at day precision with both ends inclusive.
@@ -293,6 +378,15 @@ public class ModesTests
         Assert.Single(Account.m_Req_PVP_Mission);
         // PvP marks the friend's extra slot -2: no friend comes along.
         Assert.Equal(-2, G.CardIdxz[GlobalVariables.CardCountInDeck]);
+
+        // Job 34: the rounds go on until the squad is down; PVP_Result makes the challenge a result, listed back on the
+        // PvP panel that the confirm opens.
+        GameResultUI result = PlayToEnd(false);
+        Assert.True(Harness.Run(() => Account.m_Result_PVP_Mission.Count == 1 && result.PlayTimeLabelInLabel_PVP.text != ""));
+        Assert.Empty(Account.m_Req_PVP_Mission);
+        result.OnClickedConfirmBtn_PVP();
+        Assert.True(MenuShows(PanelNames.PANEL_PVP));
+        Row<FriendListItem_PVP>(Harness.Find<PVPPanel>().resultDragPanel, 0);
     }
 
     // A finished PvP mission: the first tap on its row shows the result, the next claims the reward into the gift box.
