@@ -258,8 +258,9 @@ namespace GameServer
             // Polls: -1 all-server lines, 5 the fleet's lines, 0 the ticker's system lines; newest first, from the cursor nIdx on.
             On<MSGCM_SystemMsg, MSGSM_SystemMsg>((q, r) => r.m_Data.Log_Chat_All = ChatsFrom(q.m_Data.nChatKind, q.m_Data.nIdx));
 
-            // A basic achievement (category 0) is kept once its condition is met on the client, and gives the title of the same
-            // number when the title strings name one (title 0 is "none"); daily (1) and weekly (2) ones are marked clear.
+            // A basic achievement (category 0) is kept once its condition is met on the client, and gives the title of the next
+            // number when the title strings name one (title 0 is "none"; the tutorial's achievement 1 gives the title 2 that
+            // TitlePopup points at); daily (1) and weekly (2) ones are marked clear.
             On<MSGCM_Req_Achievement, MSGSM_Req_Achievement>((q, r) =>
             {
                 _PCInfo pc = Account();
@@ -272,8 +273,8 @@ namespace GameServer
                     if (pc.m_Achievementz.ContainsKey(Key(idx)))
                         throw new ServerError(Refused);
                     pc.m_Achievementz[Key(idx)] = new _Achievement { nIdx = idx };
-                    if (idx > 0 && Table("PlayerTitleStringInfoz").Any(t => t.TryGetValue("szkey", out object k) && (k as string) == "PlayerTitle_" + idx))
-                        pc.m_PlayerTitlez[Key(idx)] = new _PlayerTitle { nIdx = idx };
+                    if (Table("PlayerTitleStringInfoz").Any(t => t.TryGetValue("szkey", out object k) && (k as string) == "PlayerTitle_" + (idx + 1)))
+                        pc.m_PlayerTitlez[Key(idx + 1)] = new _PlayerTitle { nIdx = idx + 1 };
                     return;
                 }
                 Dictionary<string, _UserDailyWeeklyAchievement> list = q.m_Data.nCategory == 1 ? pc.m_DailyAchievementz : pc.m_WeeklyAchievementz;

@@ -156,6 +156,7 @@ public class BattleTests
         CommonPopup.Instance.ClickedConfirmBtn();
         Assert.True(Harness.Run(() => UserData.Instance.Cash == cash - 10 && !result.CardItems_Quest[4].activeSelf));
     }
+
     // Every live plane of the squad shot down through the player's own damage path, until the continue menu shows.
     static ContinueMenu DownTheSquad()
     {

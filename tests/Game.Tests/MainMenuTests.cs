@@ -167,4 +167,32 @@ public class MainMenuTests
         Back();
         Assert.False(Menu.operationBasePopup.IsShow);
     }
+
+    // Job 6: the guided tutorial's achievement and title steps (7, 8), each prompt tapped and each highlighted button
+    // pressed: the tutorial achievement is claimed, its title (2) chosen and set, and the tutorial goes on to the gacha (12).
+    [Fact]
+    public void GuidedTutorialClaimsTheAchievementAndSetsItsTitle()
+    {
+        NewAccount("Ace", 2);
+        Harness.Server.Accounts[Protocol.LoginKey].m_Data.nTotal_InviteBuddy = 1;
+        NetworkManager.Login(Protocol.LoginKey, "", p => { });
+        Settle();
+        TutorialUI.TutorialStep = 7;
+        Open(PanelNames.PANEL_TITLE);
+        Harness.Find<TitlePanel>().OnClicked();
+        Assert.True(Harness.Run(() =>
+        {
+            TutorialData step = Harness.Field<TutorialData>(TutorialUI.Instance, "current");
+            if (step != null && !Menu.IsLock && !LoadingSpinner.Instance.obj.activeSelf)
+            {
+                if (step.type == TutorialType.ShowText) TutorialUI.Instance.OnClickedScreen();
+                else TutorialUI.Instance.OnClick();
+            }
+            return TutorialUI.TutorialStep == 12;
+        }));
+        Settle();
+        Assert.Contains(1, UserData.Instance.Achievements);
+        Assert.Equal(2, UserData.Instance.PlayerTitleIdx);
+        Assert.Equal(2, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nPlayerTitleInfoIdx);
+    }
 }

@@ -192,15 +192,15 @@ public class SocialTests
         item.OnClickTakeRewardBtn();
         Settle();
         Assert.Contains(1, UserData.Instance.Achievements);
-        Assert.Contains(1, UserData.Instance.PlayerTitles);
+        Assert.Contains(2, UserData.Instance.PlayerTitles);
 
         Menu.TitlePopup.Show();     // what the profile's title button calls
         Harness.Run(() => Menu.TitlePopup.dragPanel.List.Count == 2);
         Menu.TitlePopup.dragPanel.List[1].Target.GetComponent<TitleItem>().OnClicked();
         Menu.TitlePopup.OnClickConfirmBtn();
         Settle();
-        Assert.Equal(1, UserData.Instance.PlayerTitleIdx);
-        Assert.Equal(1, Harness.Server.Accounts[key].m_Data.nPlayerTitleInfoIdx);
+        Assert.Equal(2, UserData.Instance.PlayerTitleIdx);
+        Assert.Equal(2, Harness.Server.Accounts[key].m_Data.nPlayerTitleInfoIdx);
 
         // Daily entries: only the day of the month is compared, so one dated this day of another month is listed
         // and one dated another day is not.

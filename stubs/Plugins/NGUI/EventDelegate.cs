@@ -1,17 +1,25 @@
-// Replacement for NGUI's EventDelegate: a callback kept in a list (UIButton.onClick, UITweener.onFinished...) and run by Execute.
+// Replacement for NGUI's EventDelegate: a callback kept in a list (UIButton.onClick, UITweener.onFinished...) and run by Execute;
+// one set in a scene or prefab names its target component and the public method to call (mTarget, mMethodName).
 using System.Collections.Generic;
+using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
+
+    public EventDelegate() { }
 
     public EventDelegate(Callback call) { mCallback = call; }
 
     public void Execute()
     {
         if (mCallback != null) mCallback();
+        else if (mTarget != null && !string.IsNullOrEmpty(mMethodName)) mTarget.GetType().GetMethod(mMethodName, System.Type.EmptyTypes).Invoke(mTarget, null);
     }
 
     // Runs the delegates of the list in order; a callback may change the list (Clear, Add) while it runs.
