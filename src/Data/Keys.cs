@@ -703,7 +703,8 @@ public static class PanelNames
 	public const string PANEL_CARD_DICTIONARY = "CardDictionaryPanel";
 	public const string PANEL_CARD_PIECE_RESULT = "CardPieceResultPanel";
 	public const string PANEL_CARD_EVLOVE_RESULT = "CardEvolveResultPanel";
-	public const string PANEL_CARD_EVOLVE_SELECT = "CardEvolvePanel";
+	public const string PANEL_CARD_EVOLVE = "CardEvolvePanel";
+	public const string PANEL_CARD_EVOLVE_SELECT = "CardEvolveSelectPanel";
 	public const string PANEL_CARD_EVOLVE_SELECT_MATERIAL = "CardEvolveSelectMaterialPanel";
 	public const string PANEL_CARD_INFO = "CardInfoPanel";
 	public const string PANEL_CARD_SALE = "CardSalePanel";

@@ -88,15 +88,17 @@ public class CardsTests
         Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)] = (q, r) => { sent = ((MSGCM_Cardz_Set)q).m_Data; set(q, r); };
         try
         {
-            CardEvolvePanel.SetKey(1);
             Harness.Find<HangarPanel>().OnClickedCardEvolveBtn();
             Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
+            Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });
+            Menu.simpleCardInfo.OnClickSelectBtn();
+            Reach(PanelNames.PANEL_CARD_EVOLVE);
             CardEvolvePanel evolve = Harness.Find<CardEvolvePanel>();
             evolve.materialItems[0].OnClickCard();
             Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT_MATERIAL);
             Menu.cardList.Foreach(i => { if (i.Key == 2) i.OnClickCard(); });
             Menu.simpleCardInfo.OnClickSelectBtn();
-            Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
+            Reach(PanelNames.PANEL_CARD_EVOLVE);
             evolve.OnClickedStartEvolveBtn();
             Assert.True(Harness.Run(() => sent != null && Menu.CurrentPanel == PanelNames.PANEL_CARD_EVLOVE_RESULT));
         }

@@ -195,4 +195,48 @@ public class MainMenuTests
         Assert.Equal(2, UserData.Instance.PlayerTitleIdx);
         Assert.Equal(2, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nPlayerTitleInfoIdx);
     }
+
+    // Job 6: the guided tutorial from step 3 on home, each prompt tapped: hangar, upgrade (the starter card fed the
+    // tutorial's material card 444), back home at step 4, hangar, evolve (the base card picked as a user picks it), and
+    // home again at step 7 with the achievement prompt.
+    [Fact]
+    public void GuidedTutorialUpgradesAndEvolvesByTapsUpToTheAchievementPrompt()
+    {
+        NewAccount("Ace", 2);
+        _PCInfo pc = Harness.Server.Accounts[Protocol.LoginKey];
+        GameServer.Server.AddCard(pc, 444);
+        NetworkManager.Login(Protocol.LoginKey, "", p => { });
+        Settle();
+        TutorialUI.TutorialStep = 3;
+        Open(PanelNames.PANEL_TITLE);
+        Harness.Find<TitlePanel>().OnClicked();
+        TutorialData step = null;
+        Assert.True(Harness.Run(() =>
+        {
+            step = Harness.Field<TutorialData>(TutorialUI.Instance, "current");
+            if (Menu.CurrentPanel == PanelNames.PANEL_CARD_EVOLVE_SELECT && !Menu.IsLock) return true;
+            if (step == null || Menu.IsLock || LoadingSpinner.Instance.obj.activeSelf) return false;
+            if (step.type == TutorialType.ShowText) TutorialUI.Instance.OnClickedScreen();
+            else TutorialUI.Instance.OnClick();
+            return false;
+        }));
+        Assert.Equal(4, TutorialUI.TutorialStep);
+        int evolved = GameData.playingCards.GetPlayingCard(UserData.Instance.GetCard(1).cardInfoIdx).nEvolveIdx;
+        Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });
+        Menu.simpleCardInfo.OnClickSelectBtn();
+        Assert.True(Harness.Run(() =>
+        {
+            step = Harness.Field<TutorialData>(TutorialUI.Instance, "current");
+            if (TutorialUI.TutorialStep == 7) return Menu.CurrentPanel == PanelNames.PANEL_CARD_INFO && !Menu.IsLock;
+            if (step != null && !Menu.IsLock) TutorialUI.Instance.OnClick();
+            return false;
+        }));
+        // The evolved card's info is shown; the home tab brings step 7's first prompt.
+        Menu.OnClickMainTab();
+        Assert.True(Harness.Run(() => Harness.Field<TutorialData>(TutorialUI.Instance, "current") != null));
+        Assert.Equal(LanguageData.TutorialString(LanguageKey.Tutor_27_0), Harness.Field<TutorialData>(TutorialUI.Instance, "current").text);
+        // The material card went into the upgrade; the evolved card took the picked card's place in the squad.
+        Assert.DoesNotContain(pc.m_PlayerCardInven.Values, c => c.nPlayerCardInfoIdx == 444);
+        Assert.Contains(UserData.Instance.Formations[0], key => UserData.Instance.GetCard(key)?.cardInfoIdx == evolved);
+    }
 }
