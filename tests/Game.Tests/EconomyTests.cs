@@ -132,8 +132,8 @@ public class EconomyTests
         Assert.Equal(Harness.Server.Accounts[Protocol.LoginKey].m_Data.nCash, UserData.Instance.Cash);
     }
 
-    // Job 22: the gift box as NetworkManager's wrappers run it (the gift panel is not in the game's code): take, keep,
-    // delete, delete all (a kept gift stays), take all; each answer refreshes the user's gifts and money.
+    // Job 22: the gift box from the home panel, its buttons pressed (rows newest first): take, keep, delete, delete all
+    // (the kept gift stays), take all; each answer rebuilds the rows from the refreshed gifts; back leads home.
     [Fact]
     public void GiftBoxTakesKeepsAndDeletesGifts()
     {
@@ -141,21 +141,20 @@ public class EconomyTests
         {
             pc.m_GiftBox.Clear();
             for (int i = 1; i <= 4; i++)
-                pc.m_GiftBox["nIdx" + i] = new _Gift { nIdx = i, nType = 2, nRewardItemAmount = 10 * i };
+                pc.m_GiftBox["nIdx" + i] = new _Gift { nIdx = i, nType = 2, nRewardItemAmount = 10 * i, RecvDate = i };
         });
-        int ghem = UserData.Instance.Money, answers = 0;
-        NetworkManager.EventHandler answered = p => answers++;
-        NetworkManager.GiftTake(1, answered);
-        NetworkManager.GiftSaveOnOff(3, true, answered);
-        NetworkManager.GiftDel(2, answered);
-        NetworkManager.GiftAllDel(answered);
-        Assert.True(Harness.Run(() => answers == 4));
-        Assert.Equal(ghem + 10, UserData.Instance.Money);
-        Assert.Equal(new[] { 3 }, UserData.Instance.Gifts.Select(g => g.giftIdx));
-        NetworkManager.GiftAllTake(answered);
-        Assert.True(Harness.Run(() => answers == 5));
-        Assert.Empty(UserData.Instance.Gifts);
+        int ghem = UserData.Instance.Money;
+        Open(Menu.OnClickMainTab, PanelNames.PANEL_MAIN);
+        Open(Harness.Find<MainPanel>().OnClickGiftBtn, PanelNames.PANEL_GIFT);
+        GiftPanel panel = Harness.Find<GiftPanel>();
+        foreach (var (button, left) in new[] { ("DragPanel/003/TakeBtn", "432"), ("DragPanel/001/SaveBtn", "432"), ("DragPanel/002/DelBtn", "43"), ("AllDelBtn", "3"), ("AllTakeBtn", "") })
+        {
+            panel.transform.Find("UI/" + button).GetComponent<UIButton>().OnClick();
+            Assert.True(Harness.Run(() => !LoadingSpinner.Instance.obj.activeSelf
+                && left == string.Concat(panel.dragPanel.List.Select(r => r.Target.GetComponent<GiftItem>().Gift.giftIdx))), button);
+        }
         Assert.Equal(ghem + 40, UserData.Instance.Money);
+        Open(Menu.ChangePrevPanel, PanelNames.PANEL_MAIN);
     }
 
     // Job 20: ads are never ready, yet the main panel's video button asks the reward straight away: 10 cash pieces.
