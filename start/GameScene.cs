@@ -109,6 +109,14 @@ public static partial class Scenes
         // The HUD and, under it, the result screen: its six reward boxes with their cards, the raid's five member rows,
         // and the animated parts its reveal waits on.
         GameUI ui = new GameObject("GameUI", typeof(GameUI)).GetComponent<GameUI>();
+        // The active-skill button (pulse tween, cooldown fill, shine): a press fires the flying plane's active skill.
+        ActiveSkillBtnUI skill = Child(ui.transform, "SkillBtn", typeof(ActiveSkillBtnUI), typeof(UIButton), typeof(BoxCollider)).GetComponent<ActiveSkillBtnUI>();
+        skill.tweener = Child(skill.transform, "Icon", typeof(TweenScale)).GetComponent<TweenScale>();
+        skill.foreground = Child(skill.transform, "Foreground", typeof(UISprite)).GetComponent<UISprite>();
+        skill.shineAnim = Child(skill.transform, "Shine", typeof(Animation)).GetComponent<Animation>();
+        EventDelegate.Add(skill.GetComponent<UIButton>().onClick, skill.OnClickedBtn);
+        ui.SkillBtn = skill.gameObject;
+        ui.SkillCollider = skill.GetComponent<BoxCollider>();
         GameResultUI result = Child(ui.transform, "ResultUI", typeof(GameResultUI)).GetComponent<GameResultUI>();
         ui.ResultUI = result;
         result.CardItems_Quest = new GameObject[6];

@@ -157,6 +157,28 @@ public class BattleTests
         Assert.True(Harness.Run(() => UserData.Instance.Cash == cash - 10 && !result.CardItems_Quest[4].activeSelf));
     }
 
+    // Jobs 31, 33: the HUD's skill button fires the flying plane's active skill, which hits the enemies on screen with
+    // the skill's table damage; a second press inside the shared cooldown fires nothing.
+    [Fact]
+    public void SkillButtonFiresTheActiveSkillOncePerCooldown()
+    {
+        StartStoryMission(3);
+        Enemy boss = null;
+        Assert.True(Harness.Run(() => (boss = Object.FindObjectsOfType<Enemy>().FirstOrDefault(e => e.IsBoss)) != null));
+        Player.Instance.bulletLauncher.Stop();
+        PlayerPlaneData plane = Player.Instance.playerPlane.PlaneData;
+        int hp = boss.CurHP, hit = Mathf.RoundToInt(GameData.activeSkills.GetDamage(0, plane.BaseLevel, plane.activeSkillLevel)) - 10;
+        UIButton button = GameUI.Instance.SkillBtn.GetComponent<UIButton>();
+        button.OnClick();
+        EngineHost.RunFrames(1);
+        Assert.Single(Object.FindObjectsOfType<ActiveSkillBase>());
+        Assert.True(boss.CurHP <= hp - hit);
+        button.OnClick();                                   // cooling down
+        EngineHost.RunFrames(1);
+        Assert.Single(Object.FindObjectsOfType<ActiveSkillBase>());
+        Assert.Equal(0f, GameUI.Instance.SkillBtn.GetComponent<ActiveSkillBtnUI>().foreground.fillAmount, 1);
+    }
+
     // Every live plane of the squad shot down through the player's own damage path, until the continue menu shows.
     static ContinueMenu DownTheSquad()
     {
