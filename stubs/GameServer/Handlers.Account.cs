@@ -353,13 +353,15 @@ namespace GameServer
                 if (!r.m_Data.bOverlap && !r.m_Data.bProhibition)
                     Account().szNickName = name;
             });
-            // The chosen element's starting card (GlobalInfo n{fire,water,tree}begincardinfoidx4) leads deck 0.
+            // The chosen element's starting card (GlobalInfo n{fire,water,tree}begincardinfoidx4) leads deck 0; card 444 comes
+            // with it, the material that the guided tutorial's upgrade step asks for (CardUpgradeSelectMaterialAllPanel).
             On<MSGCM_InitUserInfo, MSGSM_InitUserInfo>((q, r) =>
             {
                 string[] keys = { "nfirebegincardinfoidx4", "nwaterbegincardinfoidx4", "ntreebegincardinfoidx4" };
                 if (q.m_Data.nInitElement < 0 || q.m_Data.nInitElement >= keys.Length)
                     throw new ServerError(Refused);
                 SetLeader(Account(), AddCard(Me, Global(keys[q.m_Data.nInitElement])).nIdx);
+                AddCard(Me, 444);
             });
             On<MSGCM_GM_GetLoginEventInfo, MSGSM_GM_GetLoginEventInfo>((q, r) =>
             {

@@ -62,8 +62,8 @@ public class MainMenuTests
         input.OnClickBlueElementl();
         input.OnClickBlueElementl();        // a double tap sends the element once
         Open(PanelNames.PANEL_MAIN);
-        Assert.Single(Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven);
-        Assert.Equal(1, UserData.Instance.Cards.Count);
+        Assert.Equal(2, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Count);     // the element's card and the tutorial's material
+        Assert.Equal(2, UserData.Instance.Cards.Count);
 
         // Step 30: home starts the scripted tutorial battle in "Game" with its fixed squad.
         Assert.True(Harness.Run(() => EngineHost.CurrentScene == "Game", 3000));
@@ -174,7 +174,7 @@ public class MainMenuTests
     public void GuidedTutorialClaimsTheAchievementAndSetsItsTitle()
     {
         NewAccount("Ace", 2);
-        Harness.Server.Accounts[Protocol.LoginKey].m_Data.nTotal_InviteBuddy = 1;
+        Harness.Server.Accounts[Protocol.LoginKey].m_Data.nTotal_Evolution = 1;     // the tutorial achievement: one evolve
         NetworkManager.Login(Protocol.LoginKey, "", p => { });
         Settle();
         TutorialUI.TutorialStep = 7;

@@ -178,7 +178,7 @@ public class SocialTests
     {
         Harness.LoginToMainMenu();
         Harness.Run(() => !Menu.IsLock);
-        // A player who has asked five friends (achievement 1) logs in on this device and goes home.
+        // A player who has asked five friends (achievement 2) logs in on this device and goes home.
         string key = OtherPlayer("Charlie");
         Harness.Server.Accounts[key].m_Data.nTotal_InviteBuddy = 5;
         for (int i = 0; i < 2; i++)
@@ -191,16 +191,16 @@ public class SocialTests
         AchievementItem item = panel.dragPanel.List.Select(r => r.Target.GetComponent<AchievementItem>()).Single(i => i.TakeRewardBtnObj.activeSelf);
         item.OnClickTakeRewardBtn();
         Settle();
-        Assert.Contains(1, UserData.Instance.Achievements);
-        Assert.Contains(2, UserData.Instance.PlayerTitles);
+        Assert.Contains(2, UserData.Instance.Achievements);
+        Assert.Contains(3, UserData.Instance.PlayerTitles);
 
         Menu.TitlePopup.Show();     // what the profile's title button calls
         Harness.Run(() => Menu.TitlePopup.dragPanel.List.Count == 2);
         Menu.TitlePopup.dragPanel.List[1].Target.GetComponent<TitleItem>().OnClicked();
         Menu.TitlePopup.OnClickConfirmBtn();
         Settle();
-        Assert.Equal(2, UserData.Instance.PlayerTitleIdx);
-        Assert.Equal(2, Harness.Server.Accounts[key].m_Data.nPlayerTitleInfoIdx);
+        Assert.Equal(3, UserData.Instance.PlayerTitleIdx);
+        Assert.Equal(3, Harness.Server.Accounts[key].m_Data.nPlayerTitleInfoIdx);
 
         // Daily entries: only the day of the month is compared, so one dated this day of another month is listed
         // and one dated another day is not.
