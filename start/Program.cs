@@ -11,7 +11,7 @@ using UnityEngine;
 // component, as an NGUI button would; "type Component text" sets the value of the first UIInput under that
 // component's object, as typing would; "key KeyCode" presses that key for one frame (e.g. "key Escape", the
 // back key, or "key UpArrow"); "press Name" sends OnClick to the live object of that name, as NGUI delivers a click
-// (UICamera.Notify); "drag dx dy" puts a finger down mid-screen, moves it by (dx, dy) pixels (y up) over 10 frames,
+// (UICamera.Notify); "list Type" prints the live ones of a type as Type#n with their object paths; "drag dx dy" puts a finger down mid-screen, moves it by (dx, dy) pixels (y up) over 10 frames,
 // holds it 20 frames and lifts it, through Input's touches; "wait N" waits N seconds before the next line; "quit" ends. --device id makes the device
 // report another id (GAME_DEVICE_ID), so a second run logs in as another player.
 public static class Program
@@ -82,6 +82,7 @@ public static class Program
                 else if (line.StartsWith("type ")) TypeText(line.Substring(5));
                 else if (line.StartsWith("press ")) PressObject(line.Substring(6).Trim());
                 else if (line.StartsWith("drag ")) Drag(line.Substring(5));
+                else if (line.StartsWith("list ")) List(line.Substring(5).Trim());
                 else if (line.Length > 0) Press(line);
             }
             var left = TimeSpan.FromSeconds(EngineHost.FrameTime) - (DateTime.UtcNow - started);
@@ -120,6 +121,19 @@ public static class Program
         if (go == null) { Console.WriteLine("No live object " + name); return; }
         Console.WriteLine("> press " + name);
         UICamera.Notify(go, "OnClick", null);
+    }
+
+    // Prints the live components of a type as "Type#n" with their object's path, for picking one by number.
+    static void List(string typeName)
+    {
+        Type type = typeof(LoginUI).Assembly.GetType(typeName);
+        UnityEngine.Object[] live = type != null ? UnityEngine.Object.FindObjectsOfType(type) : new UnityEngine.Object[0];
+        for (int i = 0; i < live.Length; i++)
+        {
+            string path = "";
+            for (Transform t = ((Component)live[i]).transform; t != null; t = t.parent) path = "/" + t.name + path;
+            Console.WriteLine(typeName + "#" + i + " " + path);
+        }
     }
 
     // "Type" is the first live component of that type, "Type#n" the n-th (from 0), e.g. a list's second row.
