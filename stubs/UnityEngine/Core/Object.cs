@@ -129,7 +129,8 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+            // As in Unity, only a root object is kept; on a child it does nothing.
+            if (go != null && go.transform.parent == null) go.keepOnLoad = true;
         }
 
         // ---- Find ----
