@@ -25,9 +25,27 @@ public class GiftItem : cUIScrollListBase
 		SaveObj.SetActive(gift.bSave);
 	}
 
-	public void OnClickTakeBtn() { if (onClickedTakeBtn != null) onClickedTakeBtn(this); }
+	public void OnClickTakeBtn()
+	{
+		if (onClickedTakeBtn != null)
+		{
+			onClickedTakeBtn(this);
+		}
+	}
 
-	public void OnClickSaveBtn() { if (onClickedSaveBtn != null) onClickedSaveBtn(this); }
+	public void OnClickSaveBtn()
+	{
+		if (onClickedSaveBtn != null)
+		{
+			onClickedSaveBtn(this);
+		}
+	}
 
-	public void OnClickDelBtn() { if (onClickedDelBtn != null) onClickedDelBtn(this); }
+	public void OnClickDelBtn()
+	{
+		if (onClickedDelBtn != null)
+		{
+			onClickedDelBtn(this);
+		}
+	}
 }
