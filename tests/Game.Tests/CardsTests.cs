@@ -56,7 +56,7 @@ public class CardsTests
         upgrade.OnClickedStartUpgradeBtn();
         Assert.True(Harness.Run(() => UserData.Instance.GetCard(materialKey) == null));
         Assert.True(UserData.Instance.GetCard(key).exp > expBefore);
-        Assert.True(Harness.Run(() => upgrade.upgradePopup.descLevelLabel.text == GameData.levels.GetLevel(UserData.Instance.GetCard(key).exp, 10).ToString()));
+        Assert.True(Harness.Run(() => upgrade.upgradePopup.descLevelLabel.text == GameData.levels.GetLevel(UserData.Instance.GetCard(key).exp, 20).ToString()));
     }
 
     static int[] ServerDeck(int i) { return Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardIdxDeckz["Deck" + i].ToArray(); }
@@ -121,7 +121,7 @@ public class CardsTests
         CardUpgradePanel upgrade = CardUpgradePanel.Instance;
         UserCardData card = UserData.Instance.GetCard(1);
         System.Action<string> refused = k => { upgrade.OnClickedStartUpgradeBtn(); Assert.Equal(LanguageData.UIString(k), CommonPopup.Instance.Desc); CommonPopup.Instance.ClickedConfirmBtn(); };
-        card.exp = GameData.levels.GetExp(9);
+        card.exp = GameData.levels.GetExp(20);
         UserData.Instance.SetMoney(0);
         refused(LanguageKey.Upgrade_Error_MaxLevelDesc);
         card.exp = 0;
