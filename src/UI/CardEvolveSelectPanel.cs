@@ -21,8 +21,10 @@ public class CardEvolveSelectPanel : BasePanel
 		cardList.ResetCard(false);
 		cardList.SetSize(CardListSize.SelectPanel);
 		cardList.onClickItem = OnClickItem;
-		// As in the upgrade picker: exploring cards and special cards (nTag other than 0) cannot be picked.
-		cardList.SetEnableCards(item => !UserData.Instance.ExploreCards.Contains(item.Key) && item.CardData != null && item.CardData.nTag == 0);
+		// As in the upgrade picker: exploring cards and special cards (nTag other than 0) cannot be picked; nor can a card
+		// that neither evolves nor transcends (CardEvolvePanel.Init: nEvolveIdx and nTranscend below 0 mean none).
+		cardList.SetEnableCards(item => !UserData.Instance.ExploreCards.Contains(item.Key) && item.CardData != null && item.CardData.nTag == 0
+			&& (item.CardData.nEvolveIdx >= 0 || item.CardData.nTranscend >= 0));
 		simpleCardInfo.onClickSelectBtn = OnClickSelectBtn;
 	}
 
