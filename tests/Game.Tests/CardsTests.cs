@@ -82,7 +82,11 @@ public class CardsTests
     [Fact]
     public void EvolveReplacesTheCardInAllFiveDecks()
     {
-        OpenHangar(pc => { for (int i = 0; i < 5; i++) pc.m_PlayerCardIdxDeckz["Deck" + i] = new System.Collections.Generic.List<int> { -1, 1 }; });
+        OpenHangar(pc =>
+        {
+            for (int i = 0; i < 5; i++) pc.m_PlayerCardIdxDeckz["Deck" + i] = new System.Collections.Generic.List<int> { -1, 1 };
+            pc.m_PlayerCardInven.Values.Single(c => c.nIdx == 2).nExp = GameData.levels.GetExp(20);
+        });
         var set = Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)];
         MSGCM_Cardz_Set._Data sent = null;
         Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)] = (q, r) => { sent = ((MSGCM_Cardz_Set)q).m_Data; set(q, r); };
@@ -106,6 +110,29 @@ public class CardsTests
         int evolved = UserData.Instance.Cards.Single().invenIdx;
         Assert.All(new[] { sent.Deckz.Deck0, sent.Deckz.Deck1, sent.Deckz.Deck2, sent.Deckz.Deck3, sent.Deckz.Deck4 }, d => Assert.Equal(new[] { evolved }, d));
         Assert.Equal(2, GameData.playingCards.GetPlayingCard(UserData.Instance.GetCard(evolved).cardInfoIdx).nIdx);
+    }
+
+    // Job 12: a 1-star base takes one 1-star material at its max level (20): a level-1 card is not offered, and a start
+    // without the material is refused by the server (251: the spinner goes, the base card stays).
+    [Fact]
+    public void EvolveWantsAMaxLevelMaterialOfEachStar()
+    {
+        OpenHangar(pc => pc.m_Data.nTotal_Evolution = 1);
+        Harness.Find<HangarPanel>().OnClickedCardEvolveBtn();
+        Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
+        Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });
+        Menu.simpleCardInfo.OnClickSelectBtn();
+        Reach(PanelNames.PANEL_CARD_EVOLVE);
+        CardEvolvePanel evolve = Harness.Find<CardEvolvePanel>();
+        evolve.materialItems[0].OnClickCard();
+        Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT_MATERIAL);
+        Assert.False(Menu.cardList.GetComponentsInChildren<PlayingCardItem>().Single(i => i.Key == 2).GetComponent<Collider>().enabled);
+        Menu.ChangePrevPanel();
+        Reach(PanelNames.PANEL_CARD_EVOLVE);
+        evolve.OnClickedStartEvolveBtn();
+        Assert.True(Harness.Run(() => !LoadingSpinner.Instance.obj.activeSelf));
+        Assert.Equal(0, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Values.Single(c => c.nIdx == 1).nPlayerCardInfoIdx);
+        Assert.Equal(PanelNames.PANEL_CARD_EVOLVE, Menu.CurrentPanel);
     }
 
     // Checks run in order: max level, no materials, then money, the cost cut by the VIP upgrade discount (VIP 2: 10%).
