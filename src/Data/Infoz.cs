@@ -448,8 +448,12 @@ public class GhemInfozData
 {
 	[SerializeField] private int nidx;
 	[SerializeField] private int nused;
+	[SerializeField] private int nbuyvalue;
+	[SerializeField] private int namount;
 	[ExposeProperty] public int nIdx { get { return nidx; } set { nidx = value; } }
 	[ExposeProperty] public int nUsed { get { return nused; } set { nused = value; } }
+	[ExposeProperty] public int nBuyValue { get { return nbuyvalue; } set { nbuyvalue = value; } }
+	[ExposeProperty] public int nAmount { get { return namount; } set { namount = value; } }
 }
 
 [Serializable]

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class ShopGhemItem : cUIScrollListBase
 {
+	public UILabel AmountLabel;
+	public UILabel PriceLabel;
 	public UISprite IconSprite;
 
 	public GhemInfozData Data { get; private set; }
@@ -10,6 +12,8 @@ public class ShopGhemItem : cUIScrollListBase
 	public void Init(GhemInfozData data)
 	{
 		Data = data;
+		AmountLabel.text = data.nAmount.ToString();
+		PriceLabel.text = data.nBuyValue.ToString();
 		IconSprite.spriteName = "ghem_" + data.nIdx;
 	}
 

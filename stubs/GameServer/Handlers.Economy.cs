@@ -245,6 +245,16 @@ namespace GameServer
                 else
                     AddItem(pc, Int(shop, "niteminfoidx"), Int(shop, "namount"));
             });
+            // A GhemInfoz row: its nbuyvalue in cash for its namount of ghem.
+            On<MSGCM_Shop_Buy_Ghem, MSGSM_Shop_Buy_Ghem>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                Dictionary<string, object> ghem = Row("GhemInfoz", q.m_Data.nIdx);
+                if (ghem == null)
+                    throw new ServerError(Refused);
+                Pay(pc, GachaGameData.BuyTypeCash, Int(ghem, "nbuyvalue"));
+                pc.m_Data.nGhem += Int(ghem, "namount");
+            });
             // Cards drawn from the gacha for its cost: eleven for the eleven-draw gachas (GachaGameData 11 and 12), else one.
             On<MSGCM_SHOP_BUY_GOTCHA, MSGSM_SHOP_BUY_GOTCHA>((q, r) =>
             {

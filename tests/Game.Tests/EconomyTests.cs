@@ -46,6 +46,23 @@ public class EconomyTests
         Assert.Equal(5, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nCash);
     }
 
+    // The ghem tab's rows cost their nbuyvalue in cash for their namount of ghem; one the account can't pay is refused.
+    [Fact]
+    public void GhemRowIsBoughtWithCashAndRefusedWhenUnaffordable()
+    {
+        LoginWith(pc => pc.m_Data.nCash = 60);
+        Open(Menu.OnClickShopTab, PanelNames.PANEL_SHOP);
+        Harness.Find<ShopPanel>().OnClickGhemShop();
+        int ghem = UserData.Instance.Money;
+        ShopGhemItem[] rows = Harness.Find<ShopPanel>().DragPanel.List.Select(i => i.Target.GetComponent<ShopGhemItem>()).ToArray();
+        rows[0].OnClick();
+        Assert.True(Harness.Run(() => UserData.Instance.Money == ghem + rows[0].Data.nAmount));
+        Assert.Equal(60 - rows[0].Data.nBuyValue, UserData.Instance.Cash);
+        rows[1].OnClick();
+        Assert.True(Harness.Run(() => Popup.Desc == LanguageData.UIString(LanguageKey.Shop_InsufficientCash_PopupDesc)));
+        Assert.Equal(ghem + rows[0].Data.nAmount, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nGhem);
+    }
+
     [Fact]
     public void GachaDrawAddsTheDrawnCards()
     {
