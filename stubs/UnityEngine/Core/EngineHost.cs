@@ -81,6 +81,7 @@ namespace UnityEngine
             Coroutine.Resume(Coroutine.Phase.Frame);
             Call("LateUpdate");
             Coroutine.Resume(Coroutine.Phase.EndOfFrame);
+            Input.EndFrame();
 
             foreach (var pair in pendingDestroys.ToArray())
             {

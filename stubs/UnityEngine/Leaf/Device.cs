@@ -40,24 +40,37 @@ namespace UnityEngine
         public Vector2 position { get; set; }
     }
 
-    // No input device: keys, buttons and touches are only those a test puts in the public sets and list.
+    // No input device: keys, buttons and touches are only those a test puts in the public sets and list. A key held
+    // in one frame and not in the next is released in that next frame; as in Unity, the first touch is also mouse
+    // button 0 (down in the frame it begins, up in the frame it ends) and the mouse position.
     public static class Input
     {
         public static readonly HashSet<KeyCode> HeldKeys = new HashSet<KeyCode>();
         public static readonly HashSet<KeyCode> PressedKeys = new HashSet<KeyCode>();
         public static readonly HashSet<KeyCode> ReleasedKeys = new HashSet<KeyCode>();
         public static readonly List<Touch> Touches = new List<Touch>();
+        static readonly HashSet<KeyCode> heldBefore = new HashSet<KeyCode>();
+        static int touchesBefore;
+        static Vector3 mouse;
 
-        public static Vector3 mousePosition { get; set; }
+        public static Vector3 mousePosition { get { return Touches.Count > 0 ? (Vector3)Touches[0].position : mouse; } set { mouse = value; } }
         public static int touchCount { get { return Touches.Count; } }
+
+        // The host's frame ends: what is held and touched now is what the next frame compares with.
+        internal static void EndFrame()
+        {
+            heldBefore.Clear();
+            heldBefore.UnionWith(HeldKeys);
+            touchesBefore = Touches.Count;
+        }
 
         public static Touch GetTouch(int index) { return Touches[index]; }
         public static bool GetKey(KeyCode key) { return HeldKeys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return PressedKeys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return ReleasedKeys.Contains(key); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+        public static bool GetKeyUp(KeyCode key) { return ReleasedKeys.Contains(key) || heldBefore.Contains(key) && !HeldKeys.Contains(key); }
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button) || button == 0 && Touches.Count > 0; }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button) || button == 0 && Touches.Count > 0 && touchesBefore == 0; }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button) || button == 0 && Touches.Count == 0 && touchesBefore > 0; }
 
         // No mouse moves, so every axis rests at 0.
         public static float GetAxis(string axisName) { return 0f; }
