@@ -9,8 +9,12 @@ namespace GameServer
     {
         /// <summary>
         /// Coupon codes the server accepts, each with its gift {reward type, index, amount}; an unknown code is refused with 256.
+        /// WELCOME gives 500 ghem, CASH50 50 cash, BOMB5 five bombs (item 4).
         /// </summary>
-        public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>();
+        public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>
+        {
+            { "WELCOME", new[] { 2, 0, 500 } }, { "CASH50", new[] { 4, 0, 50 } }, { "BOMB5", new[] { 0, 4, 5 } },
+        };
         readonly HashSet<string> usedCoupons = new HashSet<string>();
         readonly HashSet<string> receipts = new HashSet<string>();
 

@@ -80,13 +80,12 @@ public class EconomyTests
     public void CouponIsSentAndAnUnknownOneShowsItsError()
     {
         LoginWith(pc => { });
-        Harness.Server.Coupons["WELCOME"] = new[] { 2, 0, 50 };
         Open(() => Menu.ChangePanel(PanelNames.PANEL_SERIAL_NUMBER), PanelNames.PANEL_SERIAL_NUMBER);
         SerialNumberPanel serial = Harness.Find<SerialNumberPanel>();
-        serial.InputLabel.text = "NOSUCHCODE";
+        serial.GetComponentInChildren<UIInput>().value = "NOSUCHCODE";
         serial.OnClickedOkBtn();
         Assert.True(Harness.Run(() => Popup.Desc == LanguageData.UIString(LanguageKey.Coupon_Use_Fail_Desc_1)));
-        serial.InputLabel.text = "WELCOME";
+        serial.GetComponentInChildren<UIInput>().value = "WELCOME";
         serial.OnClickedOkBtn();
         Assert.True(Harness.Run(() => Popup.Desc == LanguageData.UIString(LanguageKey.Coupon_Use_Success_Desc)));
         Assert.Contains(Harness.Server.Accounts[Protocol.LoginKey].m_GiftBox.Values, g => g.szTitle == "WELCOME");
