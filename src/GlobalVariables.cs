@@ -29,7 +29,7 @@ public partial class GlobalVariables : MonoBehaviour
     }
 
     /// <summary>
-    /// Reuses an object named "GlobalVariables" already in the scene, else builds one with its FontManager.
+    /// Reuses an object named "GlobalVariables" already in the scene, else builds one with its FontManager and the run's one NetworkManager (kept with it across scenes).
     /// </summary>
     public static void CheckExist()
     {
@@ -40,6 +40,7 @@ public partial class GlobalVariables : MonoBehaviour
             {
                 obj = new GameObject(objectName);
                 obj.AddComponent<FontManager>();
+                obj.AddComponent<NetworkManager>();
                 obj.AddComponent<GlobalVariables>();
             }
             instance = obj.GetComponent<GlobalVariables>();

@@ -107,6 +107,7 @@ public class DevSceneLoader : MonoBehaviour
     IEnumerator Start()
     {
         int infozVersion = -1;
+        GlobalVariables.CheckExist(); // the kept object with the run's NetworkManager, as LoginUI.Awake makes it
         NetworkManager.Version(p => { var v = p as MSGSM_Version; infozVersion = v != null ? v.m_Data.GlobalData.nInfozVersion : 0; });
         while (infozVersion < 0) yield return null;
 

@@ -59,6 +59,28 @@ public class NetworkTests
         }
     }
 
+    // Job 2: the server picked from the list serves the whole run; a refusal finds its string.
+    [Fact]
+    public void TheChosenServerIsKeptAfterLoginAndARefusalFindsItsString()
+    {
+        Harness.LoginToMainMenu();
+        Assert.Same(GlobalVariables.Instance.gameObject, NetworkManager.Instance.gameObject);
+        Assert.Equal("127.0.0.1:" + Harness.Server.Port, NetworkManager.Instance.Url + ":" + NetworkManager.Instance.Port);
+        var log = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            NetworkManager.UpgradeActiveSkill(-5, 0, p => { });
+            Assert.True(Harness.Run(() => log.ToString().Contains("Error: " + GameServer.Server.Refused)));
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("can't find string", log.ToString());
+    }
+
     [Fact]
     public void ProcessFillsNestedClassesListsAndStringKeyedDictionaries()
     {
