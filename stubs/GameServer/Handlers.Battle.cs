@@ -93,6 +93,7 @@ namespace GameServer
                 pc.m_Data.nGhem += (int)(q.m_Data.nGainGhem * (1 + q.m_Data.fBonusGhem));
                 pc.m_Data.Daily_nTotal_RaidMissionClear++;
                 pc.m_Data.Weekly_nTotal_RaidMissionClear++;
+                SystemLine(pc, 5, c => { c.nRaidInfoIdx = room.nRaidInfoIdx; c.szRoomHostNickName = room.PCInfoz.Values.Select(f => f.szNickName).DefaultIfEmpty(pc.szNickName).First(); });
             });
             // The request becomes a result: won when the bosses killed beat the opponent's score.
             On<MSGCM_PVP_Result, MSGSM_PVP_Result>((q, r) =>

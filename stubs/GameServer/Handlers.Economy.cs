@@ -146,6 +146,7 @@ namespace GameServer
                 q.m_Data.nFromIdxz.ForEach(i => CardOf(pc, i));
                 Pay(pc, GachaGameData.BuyTypeGhem, Int(info, "nevolutioncost"));
                 r.m_Data.nCardIdx = Replace(pc, q.m_Data.nSourceCardIdx, Int(info, "nevolveidx"), q.m_Data.nFromIdxz).nIdx;
+                SystemLine(pc, 2, c => c.nCardIdx = Int(info, "nevolveidx"));
             });
             // The base card becomes its ntranscend card for ntranscendcost ghem, using the cards nmaterialidx0..4 name.
             On<MSGCM_Card_Transcend, MSGSM_Card_Transcend>((q, r) =>
@@ -259,6 +260,8 @@ namespace GameServer
                 if (Int(gacha, "nbuytype") == GachaGameData.BuyTypeFP) pc.m_Data.Daily_nTotal_FPGacha++;
                 else pc.m_Data.Daily_nTotal_PremiumGacha++;
                 r.m_Data.Cardz = Draw(pc, q.m_Data.nGachaIdx, q.m_Data.nGachaIdx == 11 || q.m_Data.nGachaIdx == 12 ? 11 : 1);
+                if (r.m_Data.Cardz.Count > 0)
+                    SystemLine(pc, 1, c => c.nCardIdx = r.m_Data.Cardz.Select(d => d.nPlayerCardInfoIdx).OrderByDescending(i => Int(Row("PlayingCardInfoz", i), "nstar")).First());
             });
             On<MSGCM_Check_IAP, MSGSM_Check_IAP>((q, r) =>
             {

@@ -102,6 +102,16 @@ namespace GameServer
                 .OrderByDescending(c => c.nIdx).Take(30).ToList();
         }
 
+        // A system line for the main menu's ticker (kind 0; AutoScrollMessage.UpdateMsg reads nSysTemMsgInfozIdx: 1 gacha,
+        // 2 evolve, 5 raid, 6 achievement), about the player's event.
+        void SystemLine(_PCInfo pc, int msg, Action<_Chat> fill)
+        {
+            _Chat chat = new _Chat { nIdx = ++chatCount, nChatKind = 0, nSysTemMsgInfozIdx = msg, nFromGameUserIdx = pc.nIdx, szFrom_id = pc._id,
+                szFromGameUserName = pc.szNickName, nLevel = pc.m_Data.nLevel, nVIPLevel = pc.m_Data.nVIPLevel };
+            fill(chat);
+            chats.Add(chat);
+        }
+
         void AddSocialHandlers()
         {
             // Up to ten other accounts that are not friends yet, each as a _Friend in JSON.
@@ -273,6 +283,7 @@ namespace GameServer
                     if (pc.m_Achievementz.ContainsKey(Key(idx)))
                         throw new ServerError(Refused);
                     pc.m_Achievementz[Key(idx)] = new _Achievement { nIdx = idx };
+                    SystemLine(pc, 6, c => c.nAchievementInfoIdx = idx);
                     if (Table("PlayerTitleStringInfoz").Any(t => t.TryGetValue("szkey", out object k) && (k as string) == "PlayerTitle_" + (idx + 1)))
                         pc.m_PlayerTitlez[Key(idx + 1)] = new _PlayerTitle { nIdx = idx + 1 };
                     return;

@@ -81,6 +81,22 @@ public class NetworkTests
         Assert.DoesNotContain("can't find string", log.ToString());
     }
 
+    // Job 37: a gacha draw reaches the main menu's ticker as the stand-in's system line (kind 0).
+    [Fact]
+    public void AGachaDrawShowsOnTheTicker()
+    {
+        EconomyTests.LoginWith(pc => pc.m_Data.nCash = 100);
+        MainMenuPanelManager menu = MainMenuPanelManager.Instance;
+        Assert.True(Harness.Run(() => menu.CurrentPanel != "" && !menu.IsLock, 600));
+        menu.OnClickGachaTab();
+        Assert.True(Harness.Run(() => menu.CurrentPanel == PanelNames.PANEL_GACHA && !menu.IsLock, 600));
+        Harness.Find<GachaPanel>().OnClickedRareOnceBtn();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        AutoScrollMessage ticker = Harness.Find<AutoScrollMessage>();
+        string line = LanguageData.UIString(LanguageKey.SystemMsg_Gacha).Split('{')[0];
+        Assert.True(Harness.Run(() => ticker.label_1.text.Contains(line) || ticker.label_2.text.Contains(line), 3000));
+    }
+
     [Fact]
     public void ProcessFillsNestedClassesListsAndStringKeyedDictionaries()
     {
