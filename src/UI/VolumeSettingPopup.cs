@@ -1,5 +1,6 @@
 // The game's sound settings popup: sound on/off and the music, effect and voice volumes (kept in
-// PlayerPrefs and applied to the AudioManager), with the flag of the current language.
+// PlayerPrefs and applied to the AudioManager), the touch sensitivity and vibration (kept in PlayerPrefs,
+// read by PlayerController and LAUtils), with the flag of the current language.
 using UnityEngine;
 
 public class VolumeSettingPopup : MonoBehaviour
@@ -9,6 +10,8 @@ public class VolumeSettingPopup : MonoBehaviour
 	public UISlider BGMSlider;
 	public UISlider EffectSlider;
 	public UISlider VoiceSlider;
+	public UISlider SensitiveSlider;
+	public UIToggle VibrateToggle;
 	public UISprite FlagSprite;
 
 	public bool IsShow { get; private set; }
@@ -17,8 +20,11 @@ public class VolumeSettingPopup : MonoBehaviour
 	{
 		AllVolumeToggle.value = PlayerPrefs.GetInt(GameOptionKey.AllVolume, 1) == 1;
 		BGMSlider.value = PlayerPrefs.GetFloat(GameOptionKey.BGMVolume, 0.5f);
-		EffectSlider.value = PlayerPrefs.GetFloat(GameOptionKey.EffectVolume, 0.5f);
-		VoiceSlider.value = PlayerPrefs.GetFloat(GameOptionKey.VoiceVolume, 0.5f);
+		// The defaults are MainMenuPanelManager's, so opening and closing the popup keeps the volumes.
+		EffectSlider.value = PlayerPrefs.GetFloat(GameOptionKey.EffectVolume, 0.4f);
+		VoiceSlider.value = PlayerPrefs.GetFloat(GameOptionKey.VoiceVolume, 0.4f);
+		SensitiveSlider.value = PlayerPrefs.GetFloat(GameOptionKey.Sensitive, 0f);
+		VibrateToggle.value = PlayerPrefs.GetInt(GameOptionKey.Vibrate, 1) == 1;
 		UpdateFlag();
 		IsShow = true;
 		PopupObj.SetActive(true);
@@ -32,6 +38,8 @@ public class VolumeSettingPopup : MonoBehaviour
 		PlayerPrefs.SetFloat(GameOptionKey.BGMVolume, BGMSlider.value);
 		PlayerPrefs.SetFloat(GameOptionKey.EffectVolume, EffectSlider.value);
 		PlayerPrefs.SetFloat(GameOptionKey.VoiceVolume, VoiceSlider.value);
+		PlayerPrefs.SetFloat(GameOptionKey.Sensitive, SensitiveSlider.value);
+		PlayerPrefs.SetInt(GameOptionKey.Vibrate, VibrateToggle.value ? 1 : 0);
 		PlayerPrefs.Save();
 
 		AudioManager.Instance.BackGroundMusicVolume = on ? BGMSlider.value : 0f;

@@ -79,6 +79,21 @@ public class OptionsTests
         Assert.Equal(0.7f, AudioManager.Instance.CharacterVoiceVolume);
     }
 
+    // Job 39: the option popup saves sensitivity and vibration; opened and closed, it keeps the menu's volume defaults.
+    [Fact]
+    public void OptionPopupSavesSensitivityAndVibrationAndKeepsTheVolumes()
+    {
+        VolumeSettingPopup volume = OpenWorldPanel().volumeSettingPopup;
+        volume.ShowPopup();
+        volume.SensitiveSlider.value = 0.6f;
+        volume.VibrateToggle.OnClick();
+        volume.HidePopup();
+        Assert.Equal(0.6f, PlayerPrefs.GetFloat(GameOptionKey.Sensitive, 0f));
+        Assert.Equal(0, PlayerPrefs.GetInt(GameOptionKey.Vibrate, 1));
+        Assert.Equal(0.4f, AudioManager.Instance.SoundEffectVolume);
+        Assert.Equal(0.4f, AudioManager.Instance.CharacterVoiceVolume);
+    }
+
     // Job 40: with no Steam client the check shows its error popup, whose button quits the program.
     [Fact]
     public void SteamStartWithoutSteamEndsInQuit()
