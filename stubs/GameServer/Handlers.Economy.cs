@@ -9,8 +9,12 @@ namespace GameServer
     {
         /// <summary>
         /// Coupon codes the server accepts, each with its gift {reward type, index, amount}; an unknown code is refused with 256.
+        /// WELCOME gives 500 ghem, CASH50 50 cash, BOMB5 five bombs (item 4).
         /// </summary>
-        public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>();
+        public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>
+        {
+            { "WELCOME", new[] { 2, 0, 500 } }, { "CASH50", new[] { 4, 0, 50 } }, { "BOMB5", new[] { 0, 4, 5 } },
+        };
         readonly HashSet<string> usedCoupons = new HashSet<string>();
         readonly HashSet<string> receipts = new HashSet<string>();
 
@@ -152,6 +156,7 @@ namespace GameServer
                 q.m_Data.nFromIdxz.ForEach(i => CardOf(pc, i));
                 Pay(pc, GachaGameData.BuyTypeGhem, Int(info, "nevolutioncost"));
                 r.m_Data.nCardIdx = Replace(pc, q.m_Data.nSourceCardIdx, Int(info, "nevolveidx"), q.m_Data.nFromIdxz).nIdx;
+                SystemLine(pc, 2, c => c.nCardIdx = Int(info, "nevolveidx"));
             });
             // The base card becomes its ntranscend card for ntranscendcost ghem, using the cards nmaterialidx0..4 name.
             On<MSGCM_Card_Transcend, MSGSM_Card_Transcend>((q, r) =>
@@ -251,6 +256,16 @@ namespace GameServer
                 else
                     AddItem(pc, Int(shop, "niteminfoidx"), Int(shop, "namount"));
             });
+            // A GhemInfoz row: its nbuyvalue in cash for its namount of ghem.
+            On<MSGCM_Shop_Buy_Ghem, MSGSM_Shop_Buy_Ghem>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                Dictionary<string, object> ghem = Row("GhemInfoz", q.m_Data.nIdx);
+                if (ghem == null)
+                    throw new ServerError(Refused);
+                Pay(pc, GachaGameData.BuyTypeCash, Int(ghem, "nbuyvalue"));
+                pc.m_Data.nGhem += Int(ghem, "namount");
+            });
             // Cards drawn from the gacha for its cost: eleven for the eleven-draw gachas (GachaGameData 11 and 12), else one.
             On<MSGCM_SHOP_BUY_GOTCHA, MSGSM_SHOP_BUY_GOTCHA>((q, r) =>
             {
@@ -265,6 +280,8 @@ namespace GameServer
                 if (Int(gacha, "nbuytype") == GachaGameData.BuyTypeFP) pc.m_Data.Daily_nTotal_FPGacha++;
                 else pc.m_Data.Daily_nTotal_PremiumGacha++;
                 r.m_Data.Cardz = Draw(pc, q.m_Data.nGachaIdx, q.m_Data.nGachaIdx == 11 || q.m_Data.nGachaIdx == 12 ? 11 : 1);
+                if (r.m_Data.Cardz.Count > 0)
+                    SystemLine(pc, 1, c => c.nCardIdx = r.m_Data.Cardz.Select(d => d.nPlayerCardInfoIdx).OrderByDescending(i => Int(Row("PlayingCardInfoz", i), "nstar")).First());
             });
             On<MSGCM_Check_IAP, MSGSM_Check_IAP>((q, r) =>
             {

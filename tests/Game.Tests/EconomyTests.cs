@@ -46,6 +46,23 @@ public class EconomyTests
         Assert.Equal(5, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nCash);
     }
 
+    // The ghem tab's rows cost their nbuyvalue in cash for their namount of ghem; one the account can't pay is refused.
+    [Fact]
+    public void GhemRowIsBoughtWithCashAndRefusedWhenUnaffordable()
+    {
+        LoginWith(pc => pc.m_Data.nCash = 60);
+        Open(Menu.OnClickShopTab, PanelNames.PANEL_SHOP);
+        Harness.Find<ShopPanel>().OnClickGhemShop();
+        int ghem = UserData.Instance.Money;
+        ShopGhemItem[] rows = Harness.Find<ShopPanel>().DragPanel.List.Select(i => i.Target.GetComponent<ShopGhemItem>()).ToArray();
+        rows[0].OnClick();
+        Assert.True(Harness.Run(() => UserData.Instance.Money == ghem + rows[0].Data.nAmount));
+        Assert.Equal(60 - rows[0].Data.nBuyValue, UserData.Instance.Cash);
+        rows[1].OnClick();
+        Assert.True(Harness.Run(() => Popup.Desc == LanguageData.UIString(LanguageKey.Shop_InsufficientCash_PopupDesc)));
+        Assert.Equal(ghem + rows[0].Data.nAmount, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nGhem);
+    }
+
     [Fact]
     public void GachaDrawAddsTheDrawnCards()
     {
@@ -63,13 +80,12 @@ public class EconomyTests
     public void CouponIsSentAndAnUnknownOneShowsItsError()
     {
         LoginWith(pc => { });
-        Harness.Server.Coupons["WELCOME"] = new[] { 2, 0, 50 };
         Open(() => Menu.ChangePanel(PanelNames.PANEL_SERIAL_NUMBER), PanelNames.PANEL_SERIAL_NUMBER);
         SerialNumberPanel serial = Harness.Find<SerialNumberPanel>();
-        serial.InputLabel.text = "NOSUCHCODE";
+        serial.GetComponentInChildren<UIInput>().value = "NOSUCHCODE";
         serial.OnClickedOkBtn();
         Assert.True(Harness.Run(() => Popup.Desc == LanguageData.UIString(LanguageKey.Coupon_Use_Fail_Desc_1)));
-        serial.InputLabel.text = "WELCOME";
+        serial.GetComponentInChildren<UIInput>().value = "WELCOME";
         serial.OnClickedOkBtn();
         Assert.True(Harness.Run(() => Popup.Desc == LanguageData.UIString(LanguageKey.Coupon_Use_Success_Desc)));
         Assert.Contains(Harness.Server.Accounts[Protocol.LoginKey].m_GiftBox.Values, g => g.szTitle == "WELCOME");
