@@ -354,13 +354,18 @@ namespace GameServer
                     Account().szNickName = name;
             });
             // The chosen element's starting card (GlobalInfo n{fire,water,tree}begincardinfoidx4) leads deck 0; card 444 comes
-            // with it, the material that the guided tutorial's upgrade step asks for (CardUpgradeSelectMaterialAllPanel).
+            // with it, the material that the guided tutorial's upgrade step asks for (CardUpgradeSelectMaterialAllPanel). Before
+            // it come the free max-level cards that the evolve step takes (CardEvolvePanel.CheckTutorial), one of each star up to
+            // the starting card's: card 444 (1 star), card 3 (2 stars).
             On<MSGCM_InitUserInfo, MSGSM_InitUserInfo>((q, r) =>
             {
                 string[] keys = { "nfirebegincardinfoidx4", "nwaterbegincardinfoidx4", "ntreebegincardinfoidx4" };
                 if (q.m_Data.nInitElement < 0 || q.m_Data.nInitElement >= keys.Length)
                     throw new ServerError(Refused);
-                SetLeader(Account(), AddCard(Me, Global(keys[q.m_Data.nInitElement])).nIdx);
+                _PlayerCard start = AddCard(Account(), Global(keys[q.m_Data.nInitElement]));
+                SetLeader(Me, start.nIdx);
+                foreach (int idx in new[] { 444, 3 }.Take(Int(Row("PlayingCardInfoz", start.nPlayerCardInfoIdx), "nstar")))
+                    AddCard(Me, idx).nExp = AccExp(Int(Row("PlayingCardInfoz", idx), "nmaxlevel"));
                 AddCard(Me, 444);
             });
             On<MSGCM_GM_GetLoginEventInfo, MSGSM_GM_GetLoginEventInfo>((q, r) =>

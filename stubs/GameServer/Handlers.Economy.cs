@@ -142,8 +142,7 @@ namespace GameServer
             });
             // The base card becomes its nevolveidx card for nevolutioncost ghem. The materials are the client's
             // (CardEvolveSelectMaterialPanel): one unlocked card of each star from 1 to the base card's, each at its max
-            // level; else 251, which the client's ShowErrorPopup answers by hiding its spinner. The account's first evolve is
-            // the guided tutorial's (CardEvolvePanel.CheckTutorial sends the free max-level cards it finds, maybe none).
+            // level; else 251, which the client's ShowErrorPopup answers by hiding its spinner.
             On<MSGCM_Player_Evolution, MSGSM_Player_Evolution>((q, r) =>
             {
                 _PCInfo pc = Account();
@@ -151,7 +150,7 @@ namespace GameServer
                 if (Int(info, "nevolveidx") < 0 || q.m_Data.nFromIdxz.Contains(q.m_Data.nSourceCardIdx))
                     throw new ServerError(Refused);
                 Func<_PlayerCard, int> star = m => m.bLocking || LevelOf(m.nExp) < Int(Row("PlayingCardInfoz", m.nPlayerCardInfoIdx), "nmaxlevel") ? 0 : Int(Row("PlayingCardInfoz", m.nPlayerCardInfoIdx), "nstar");
-                if (pc.m_Data.nTotal_Evolution > 0 && !q.m_Data.nFromIdxz.Select(i => star(CardOf(pc, i))).OrderBy(i => i).SequenceEqual(Enumerable.Range(1, Int(info, "nstar"))))
+                if (!q.m_Data.nFromIdxz.Select(i => star(CardOf(pc, i))).OrderBy(i => i).SequenceEqual(Enumerable.Range(1, Int(info, "nstar"))))
                     throw new ServerError(251);
                 q.m_Data.nFromIdxz.ForEach(i => CardOf(pc, i));
                 Pay(pc, GachaGameData.BuyTypeGhem, Int(info, "nevolutioncost"));

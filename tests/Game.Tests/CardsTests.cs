@@ -117,7 +117,7 @@ public class CardsTests
     [Fact]
     public void EvolveWantsAMaxLevelMaterialOfEachStar()
     {
-        OpenHangar(pc => pc.m_Data.nTotal_Evolution = 1);
+        OpenHangar();
         Harness.Find<HangarPanel>().OnClickedCardEvolveBtn();
         Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
         Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });

@@ -62,8 +62,8 @@ public class MainMenuTests
         input.OnClickBlueElementl();
         input.OnClickBlueElementl();        // a double tap sends the element once
         Open(PanelNames.PANEL_MAIN);
-        Assert.Equal(2, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Count);     // the element's card and the tutorial's material
-        Assert.Equal(2, UserData.Instance.Cards.Count);
+        Assert.Equal(4, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Count);     // the element's 2-star card, the tutorial's materials
+        Assert.Equal(4, UserData.Instance.Cards.Count);
 
         // Step 30: home starts the scripted tutorial battle in "Game" with its fixed squad.
         Assert.True(Harness.Run(() => EngineHost.CurrentScene == "Game", 3000));
@@ -204,6 +204,7 @@ public class MainMenuTests
     {
         NewAccount("Ace", 2);
         _PCInfo pc = Harness.Server.Accounts[Protocol.LoginKey];
+        GameServer.Server.AddCard(pc, 444).nExp = GameData.levels.GetExp(20);     // the evolve step's material, as the element choice gives it
         GameServer.Server.AddCard(pc, 444);
         NetworkManager.Login(Protocol.LoginKey, "", p => { });
         Settle();
