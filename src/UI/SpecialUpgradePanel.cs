@@ -49,6 +49,9 @@ public class SpecialUpgradePanel : BasePanel
 
 	public void OnClickWingmanBtn()
 	{
+		UserCardData card = UserData.Instance.GetCard(key);
+		if (card == null || card.wingman == null || card.wingman.nIdx < 0)
+			return;
 		LoadingSpinner.Instance.Show();
 		NetworkManager.UpgradeWingman(key, UpgradeCostType, OnReply);
 	}

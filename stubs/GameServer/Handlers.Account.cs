@@ -131,6 +131,10 @@ namespace GameServer
             card.nLuck = Int(Row("PlayingCardInfoz", cardInfoIdx), "ninitluck");
             card.nActiveSkillLevel = 1;
             card.nEvadeSkillLevel = 1;
+            // The wingman tables (WingmanName/DescStringInfoz) hold one wingman, 0: each card flies with it, of its element.
+            card.m_WingManInfo.nIdx = 0;
+            card.m_WingManInfo.nLevel = 1;
+            card.m_WingManInfo.nElementalType = Int(Row("PlayingCardInfoz", cardInfoIdx), "nelementaltype");
             pc.m_PlayerCardInven[Key(card.nIdx)] = card;
             _CardBook book = new _CardBook();
             book.nPlayerCardInfoIdx = cardInfoIdx;
