@@ -62,12 +62,13 @@ namespace GameServer
             return card;
         }
 
-        // Cards a gacha gives: those naming it in ngachainfozidx, else every card that is not a secret card (ntag 3).
+        // Cards a gacha gives: those naming it in ngachainfozidx, else every whole card row (one with its stars) that is not
+        // a secret card (ntag 3).
         static List<_PlayerCard> Draw(_PCInfo pc, int gachaIdx, int count)
         {
             List<Dictionary<string, object>> pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "ngachainfozidx") == gachaIdx && Int(r, "ntag") != 3);
             if (pool.Count == 0)
-                pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "ntag") != 3);
+                pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "nstar") > 0 && Int(r, "ntag") != 3);
             List<_PlayerCard> cards = new List<_PlayerCard>();
             for (int i = 0; i < count && pool.Count > 0; i++)
                 cards.Add(AddCard(pc, Int(pool[random.Next(pool.Count)], "nidx")));
