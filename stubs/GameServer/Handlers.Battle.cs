@@ -53,6 +53,18 @@ namespace GameServer
                 AddExp(pc, (int)(Int(mission, "nexp") * (1 + q.m_Data.fBonusExp)));
                 if (Int(mission, "nmissiontype") == 0) pc.m_Data.Daily_nTotal_NormalMissionClear++;
                 else pc.m_Data.Daily_nTotal_SpecialMissionClear++;
+                // A hard mission's clear gives one piece of the card its RewardInfoz row names (an entry of type 1), for the card book.
+                Dictionary<string, object> reward = Row("RewardInfoz", Int(mission, "nrewardinfoidx"));
+                int piece = Enumerable.Range(0, 6).Where(k => reward != null && reward.ContainsKey("nidxtype" + k) && Int(reward, "nidxtype" + k) == 1).Select(k => Int(reward, "nidx" + k)).FirstOrDefault(-1);
+                if (Int(mission, "nmissiontype") == (int)MissionType.HardMission && piece >= 0)
+                {
+                    _CardPiece got;
+                    if (!pc.m_CardPieceMgr.TryGetValue(Key(piece), out got))
+                        pc.m_CardPieceMgr[Key(piece)] = got = new _CardPiece { nPlayerCardInfoIdx = piece };
+                    got.nAmount++;
+                    r.m_Data.nCardPieceIdx = piece;
+                    r.m_Data.nCardPieceAmount = 1;
+                }
                 if (q.m_Data.bIsBuddy && Accounts.Values.Any(a => a._id == q.m_Data.szBuddy_Id))
                 {
                     int fp;
