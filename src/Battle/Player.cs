@@ -113,10 +113,12 @@ public class Player : MonoBehaviour
 		controller.Pause();
 	}
 
+	//! Also starts the flying plane's gun (its launcher's own Start stops it) while the plane lives and the mission runs
 	public void Resume()
 	{
 		NowPause = false;
 		controller.Resume();
+		if (bulletLauncher != null && !clear && !IsDead()) bulletLauncher.Play();
 	}
 
 	public void ResumeController()

@@ -60,6 +60,15 @@ public class BattleTests
         Assert.True(Harness.Run(() => EngineHost.CurrentScene == "MainMenu" && MainMenuPanelManager.Instance != null && MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_QUEST));
     }
 
+    // Job 31: the plane a story mission starts with fires its main gun once the first wave gives control.
+    [Fact]
+    public void FirstPlaneFiresItsMainGun()
+    {
+        StartStoryMission(1);
+        string shot = GlobalVariables.Instance.Bullet(Player.Instance.bulletLauncher.bulletIndexz[0]).name + "(Clone)";
+        Assert.True(Harness.Run(() => Object.FindObjectsOfType<Bullet>().Any(b => b.name == shot), 60));
+    }
+
     // Job 30: a boss kill is checked before the all-dead check, so it also sweeps the others and stops spawning.
     [Fact]
     public void BossKillEndsTheWaveAndSweepsTheRest()

@@ -46,7 +46,7 @@ public class ModesTests
     // plane of the squad shot down); gives back the result screen.
     static GameResultUI PlayToEnd(bool win)
     {
-        Assert.True(Harness.Run(() => PatternManager.Instance != null && !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause));
+        Assert.True(Harness.Run(() => PatternManager.Instance != null && !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause && Player.Instance.playerPlane != null));
         Enemy boss = null;
         if (win)
         {
