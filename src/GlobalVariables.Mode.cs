@@ -20,6 +20,8 @@ public partial class GlobalVariables
     public _CardWingman[] CardWingmanz { get; set; }
     public UserCardData[] UserCards { get; set; }
     public FriendData FriendHelper { get; set; }
+    // The chosen helper's row type (friend, recommended, ...), reported with the battle result.
+    public FriendHelperType FriendHelperType { get; set; }
     public bool ChangedFormationExternal { get; set; }
 
     // In-game shop items the player holds when the battle starts (item info indexes).

@@ -298,6 +298,8 @@ public class GameUI : MonoBehaviour
 		float bonusGhem = PlayerPlanes.Instance.PassiveBonusGhem;
 		float bonusExp = PlayerPlanes.Instance.PassiveBonusExp;
 		GlobalVariables gv = GlobalVariables.Instance;
+		// The helper chosen on the friend wingman panel (none when the battle was set up without it).
+		FriendData helper = gv.FriendHelper ?? new FriendData(-1, string.Empty, 0, string.Empty, 0, -1, 0);
 		ResultUI.gameObject.SetActive(true);
 
 		switch (gv.MissionType)
@@ -308,7 +310,7 @@ public class GameUI : MonoBehaviour
 				break;
 			case MissionType.Raid:
 				int score = (int)RaidManager.Instance.GetCurrentScore();
-				NetworkManager.RaidEnd(gv.RaidInfoIdx, gv.RaidRoomIdx, KillCount, coins, bonusGhem, bonusExp, clear, PlayerPlanes.Instance.IsAllDie(), -1, delegate(Protocol p)
+				NetworkManager.RaidEnd(gv.RaidInfoIdx, gv.RaidRoomIdx, KillCount, coins, bonusGhem, bonusExp, clear, PlayerPlanes.Instance.IsAllDie(), helper.idx, delegate(Protocol p)
 				{
 					ResultUI.InitRaid();
 					StartCoroutine(clear ? ResultUI.ShowClearRaid(score, coins) : ResultUI.ShowDefeatRaid(score));
@@ -334,7 +336,7 @@ public class GameUI : MonoBehaviour
 				int grade = Grade(clear, playTime, mission);
 				bool first = !UserData.Instance.IsClearedMission(mission.nIdx);
 				int exp = clear ? (first ? mission.nExp : mission.nExpRepeat) : 0;
-				NetworkManager.GameResult(mission.nIdx, grade, KillCount, BossKillCount, coins, bonusGhem, bonusExp, clear, -1, -1, string.Empty, delegate(Protocol p)
+				NetworkManager.GameResult(mission.nIdx, grade, KillCount, BossKillCount, coins, bonusGhem, bonusExp, clear, helper.idx, (int)gv.FriendHelperType, helper.id, delegate(Protocol p)
 				{
 					MSGSM_GAME_RESULT msg = p as MSGSM_GAME_RESULT;
 					ResultUI.InitQuest();

@@ -15,9 +15,10 @@ public class FriendsWingmanListPanel : BasePanel
 		MainMenuPanelManager.Instance.CommonTitle.SetTitle(LanguageData.UIString(LanguageKey.FormationSelect_Title_Label), string.Empty, true);
 		MainMenuPanelManager.Instance.CommonTitle.Show(true);
 
-		int friendCount = UserData.Instance.Friends.Count;
-		helpers = new List<FriendData>(UserData.Instance.Friends);
-		helpers.AddRange(UserData.Instance.FriendRecommend);
+		// A helper used within the cooldown is left out.
+		helpers = UserData.Instance.Friends.FindAll(UserData.Instance.CheckCooltime);
+		int friendCount = helpers.Count;
+		helpers.AddRange(UserData.Instance.FriendRecommend.FindAll(UserData.Instance.CheckCooltime));
 		dragPanel.Init(helpers.Count, (UIListItem item, int index) =>
 		{
 			FriendListItem row = item.Target.GetComponent<FriendListItem>();
@@ -36,19 +37,20 @@ public class FriendsWingmanListPanel : BasePanel
 
 	void OnClickedHelper(FriendListItem item)
 	{
-		StartWith(item.FriendData);
+		StartWith(item.FriendData, item.HelperType);
 	}
 
 	// Starts without a helper: the extra slot stays open (-1).
 	public void OnClickStartBtn()
 	{
-		StartWith(new FriendData(-1, string.Empty, 0, string.Empty, 0, -1, 0));
+		StartWith(new FriendData(-1, string.Empty, 0, string.Empty, 0, -1, 0), FriendHelperType.None);
 	}
 
-	void StartWith(FriendData helper)
+	void StartWith(FriendData helper, FriendHelperType type)
 	{
 		GlobalVariables g = GlobalVariables.Instance;
 		g.FriendHelper = helper;
+		g.FriendHelperType = type;
 		int slot = GlobalVariables.CardCountInDeck;
 		PlayingCardInfozData card = GameData.playingCards.GetPlayingCard(helper.leaderCardIdx);
 		if (card != null && g.CardIdxz != null && g.CardIdxz.Length > slot)

@@ -30,6 +30,8 @@ namespace GameServer
 
         readonly Dictionary<string, int> attendDay = new Dictionary<string, int>();
         readonly Dictionary<string, int> receivedFP = new Dictionary<string, int>();
+        // When each account last used each helper (helper _id to ms epoch): the helper list's cooldown.
+        readonly Dictionary<string, Dictionary<string, long>> helperUses = new Dictionary<string, Dictionary<string, long>>();
         static readonly Dictionary<string, List<Dictionary<string, object>>> tables = new Dictionary<string, List<Dictionary<string, object>>>();
         static readonly Random random = new Random();
 

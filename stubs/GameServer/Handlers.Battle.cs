@@ -60,6 +60,8 @@ namespace GameServer
                     receivedFP[q.m_Data.szBuddy_Id] = fp + HelperFP;
                     pc.m_Data.nFP += HelperFP;
                     pc.m_Data.Daily_nTotal_BuddyHelp++;
+                    if (!helperUses.ContainsKey(pc._id)) helperUses[pc._id] = new Dictionary<string, long>();
+                    helperUses[pc._id][q.m_Data.szBuddy_Id] = Now();
                 }
             });
             // The first request (bDefault) draws from the mission's (or raid's) RewardInfoz row; each repeat (only after a first) draws again for its nretrycash.

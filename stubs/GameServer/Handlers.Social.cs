@@ -104,12 +104,16 @@ namespace GameServer
 
         void AddSocialHandlers()
         {
-            // Up to ten other accounts that are not friends yet, each as a _Friend in JSON.
+            // Up to ten other accounts that are not friends yet, each as a _Friend in JSON; the helpers this account used, with when.
             On<MSGCM_Buddyz_Recommend, MSGSM_Buddyz_Recommend>((q, r) =>
             {
                 List<string> list = Accounts.Values.Where(a => a != Account() && !Me.m_Friendz.ContainsKey(a._id))
                     .Take(10).Select(a => MiniJSON.Json.Serialize(FriendOf(a).SerializeField())).ToList();
                 r.m_Data.Buddyz[Key(0)] = list;
+                Dictionary<string, long> used;
+                if (helperUses.TryGetValue(Me._id, out used))
+                    foreach (var use in used)
+                        r.m_Data.m_Friend_Helpz[Key(r.m_Data.m_Friend_Helpz.Count)] = new _FriendHelpz { nIdx = r.m_Data.m_Friend_Helpz.Count, _id = use.Key, nCoolTimeTick = use.Value };
             });
             // By nickname or index (nType 0) or login key (nType 2); nobody found leaves PCInfo blank (nIdx 0).
             On<MSGCM_Buddy_Search, MSGSM_Buddy_Search>((q, r) =>

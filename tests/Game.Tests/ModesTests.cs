@@ -105,6 +105,33 @@ public class ModesTests
         Assert.Equal(-1, G.CardIdxz[slots]);
     }
 
+    // Job 23 with a helper: the result reports the chosen helper (who earns the player FP), the quest panel comes back with
+    // the friend request for the helper, and the helper is left out of the next list while cooling down.
+    [Fact]
+    public void HelperIsReportedOfferedAsFriendThenCoolsDown()
+    {
+        FormationSelectPanel formation = StoryFormation(1);
+        Server.Answer(new MSGCM_Login { m_Data = { szLoginKey = "Helper" + Guid.NewGuid().ToString("N") } }.SerializeField());
+        int fp = Account.m_Data.nFP;
+        formation.OnClickedStartBtn();
+        Row<FriendListItem>(Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).dragPanel, 0).OnClickedMidBtn();
+        Assert.True(GameLoaded());
+        Assert.True(Harness.Run(() => Player.Instance.IsClear(), 30 * 60));
+        GameResultUI result = GameUI.Instance.ResultUI;
+        Assert.True(Harness.Run(() => result.TreasureBoxs_Quest.activeSelf && result.ReDrawPriceLabel_Quest.text != ""));
+        Assert.Equal(fp + Server.HelperFP, Account.m_Data.nFP);
+        result.OnClickedSelectTreasureBox_Quest();
+        EngineHost.RunFrames(60);
+        result.OnClickedConfirmBtn_Quest();
+        Assert.True(MenuShows(PanelNames.PANEL_QUEST));
+        Assert.True(Menu.reqFriendPopup.isShow);
+        Shown<QuestPanel>(PanelNames.PANEL_QUEST).OnClickStartBtn();
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT).OnClickedStartBtn();
+        FriendsWingmanListPanel helpers = Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST);
+        Assert.True(Harness.Run(() => !NetworkManager.Instance.waitingRecv));
+        Assert.Empty(helpers.dragPanel.List);
+    }
+
     // Short of stamina: closing the shortage popup shows the server's stamina offer in the menu's trigger popup,
     // which the back key declines; past its daily limit of one the next shortage shows no offer.
     [Fact]
