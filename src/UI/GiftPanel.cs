@@ -74,14 +74,23 @@ public class GiftPanel : BasePanel
 			NetworkManager.GiftAllDel(Send());
 	}
 
-	// Shows the spinner until the reply, then rebuilds the rows if this panel is still the one shown.
+	// Shows the spinner until the reply, then rebuilds the rows if this panel is still the one shown; a card that a
+	// card or reward-box gift gave is revealed first on the gacha result panel as a gift draw (its back returns here).
 	NetworkManager.EventHandler Send()
 	{
 		LoadingSpinner.Instance.Show();
 		return (Protocol p) =>
 		{
 			LoadingSpinner.Instance.Hide();
-			if (p != null && this != null && MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_GIFT)
+			if (p == null || this == null || MainMenuPanelManager.Instance.CurrentPanel != PanelNames.PANEL_GIFT)
+				return;
+			_PlayerCard card = p is MSGSM_Gift_Take ? ((MSGSM_Gift_Take)p).m_Data.Card : p is MSGSM_Gift_RewardBox ? ((MSGSM_Gift_RewardBox)p).m_Data.Card : null;
+			if (card != null && card.nIdx > 0)
+			{
+				GachaResultPanel.InitResultInfo(new List<_PlayerCard> { card }, 0);
+				MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_GACHA_RESULT);
+			}
+			else
 				ResetDragPanel();
 		};
 	}

@@ -108,6 +108,15 @@ namespace GameServer
                 while (pc.m_PlayerCardIdxDeckz["Deck" + i].Count < 5)
                     pc.m_PlayerCardIdxDeckz["Deck" + i].Add(-1);
             }
+            // The gifts of a new account, newest first: the game install's 1000 ghem, 30 cash and 5 bombs, then the
+            // first arrivals' reward box.
+            int[,] gifts = { { 2, 0, 1000 }, { 4, 0, 30 }, { 0, 4, 5 }, { 3, 0, 1 } };
+            for (int i = 0; i < 4; i++)
+            {
+                _Gift gift = AddGift(pc, gifts[i, 0], gifts[i, 1], gifts[i, 2], "");
+                gift.nSourceIdx = (int)(i < 3 ? GiftType.GameInstall : GiftType.OrderOfArrival);
+                gift.RecvDate -= 1 + i;
+            }
             Refresh(pc);
             pc.m_Data.nSTP = MaxStamina(pc);
         }

@@ -74,6 +74,14 @@ public class EconomyTests
         Assert.True(Harness.Run(() => Menu.CurrentPanel == PanelNames.PANEL_GACHA_RESULT));
         Assert.Equal(cards + 1, UserData.Instance.Cards.Count);
         Assert.Equal(cards + 1, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Count);
+        // A tap (the mouse key held one frame, released the next) pulls the lever: the card is revealed.
+        Assert.True(Harness.Run(() => Harness.Field<bool>(Harness.Find<GachaResultPanel>(), "stickOn")));
+        Input.PressedKeys.Add(KeyCode.Mouse0);
+        Input.HeldKeys.Add(KeyCode.Mouse0);
+        EngineHost.RunFrames(1);
+        Input.PressedKeys.Clear();
+        Input.HeldKeys.Clear();
+        Assert.True(Harness.Run(() => Menu.EnableChangePrevPanel));
     }
 
     [Fact]

@@ -96,8 +96,8 @@ public class MainMenuTests
     public void HomeShowsTheAccountsBadgesAndTodaysLoginStamp()
     {
         MainPanel home = Home();
-        // The day's attendance reward waits unread in the gift box; 200 FP buy one friend gacha.
-        Assert.Equal("1", home.noticeGift.numLabel.text);
+        // The day's attendance reward and a new account's four gifts wait unread in the gift box; 200 FP buy one friend gacha.
+        Assert.Equal("5", home.noticeGift.numLabel.text);
         Assert.True(home.noticeGift.gameObject.activeSelf);
         Assert.True(home.noticeStory.activeSelf);
         Assert.True(Menu.noticeGachaObj.gameObject.activeSelf);
