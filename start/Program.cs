@@ -143,8 +143,7 @@ public static class Program
         if (hash < 0) return EngineHost.FindComponent(spec);
         Type type = typeof(LoginUI).Assembly.GetType(spec.Substring(0, hash));
         UnityEngine.Object[] live = type != null ? UnityEngine.Object.FindObjectsOfType(type) : new UnityEngine.Object[0];
-        int n = int.Parse(spec.Substring(hash + 1));
-        return n < live.Length ? (Component)live[n] : null;
+        return int.TryParse(spec.Substring(hash + 1), out int n) && n >= 0 && n < live.Length ? (Component)live[n] : null;
     }
 
     static void Press(string line)
