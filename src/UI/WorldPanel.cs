@@ -27,4 +27,10 @@ public class WorldPanel : BasePanel
 	{
 		volumeSettingPopup.ShowPopup();
 	}
+
+	// The Etc panel (EtcPanel: help, serial, rank, inventory, invite).
+	public void OnClickEtcBtn()
+	{
+		MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_ETC);
+	}
 }

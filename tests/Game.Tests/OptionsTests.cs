@@ -36,13 +36,12 @@ public class OptionsTests
         finally { LanguageData.ChangeLanguage(Language.Japanese); }
     }
 
-    // Job 39: the Etc panel keeps at most one button group open, and its game-option button opens the sound settings.
+    // Job 39: the world panel opens the Etc panel; it keeps at most one button group open, its help button shows the help
+    // page and its game-option button opens the sound settings.
     [Fact]
-    public void EtcPanelOpensOneGroupAtATimeAndTheSoundSettings()
+    public void EtcPanelOpensOneGroupAtATimeTheHelpAndTheSoundSettings()
     {
-        Harness.LoginToMainMenu();
-        Harness.Run(() => !MainMenuPanelManager.Instance.IsLock);
-        MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_ETC);
+        OpenWorldPanel().OnClickEtcBtn();
         Assert.True(Harness.Run(() => Harness.Find<EtcPanel>() != null && !MainMenuPanelManager.Instance.IsLock));
         EtcPanel etc = Harness.Find<EtcPanel>();
         Assert.Equal(NetworkManager.Instance.serverIndex.ToString(), etc.labelServerIndex.text);
@@ -52,6 +51,8 @@ public class OptionsTests
         Assert.False(etc.OptionChildBtns.activeSelf);
         Assert.Equal("ms_option_bt1", etc.SupportBtnSprite.spriteName);
         Assert.Equal("ms_training_bt1", etc.OptionBtnSprite.spriteName);
+        etc.OnClickedHelpBtn();
+        Assert.True(WebView.Instance.IsShown && WebView.Instance.Page == 2);
         etc.OnClickedGameOptionBtn();
         Assert.True(etc.volumeSettingPopup.PopupObj.activeSelf);
     }
