@@ -9,8 +9,12 @@ namespace GameServer
     {
         /// <summary>
         /// Coupon codes the server accepts, each with its gift {reward type, index, amount}; an unknown code is refused with 256.
+        /// WELCOME gives 500 ghem, CASH50 50 cash, BOMB5 five bombs (item 4).
         /// </summary>
-        public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>();
+        public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>
+        {
+            { "WELCOME", new[] { 2, 0, 500 } }, { "CASH50", new[] { 4, 0, 50 } }, { "BOMB5", new[] { 0, 4, 5 } },
+        };
         readonly HashSet<string> usedCoupons = new HashSet<string>();
         readonly HashSet<string> receipts = new HashSet<string>();
 
@@ -245,6 +249,16 @@ namespace GameServer
                     Apply(pc, Int(shop, "niteminfoidx"), Int(shop, "namount"));
                 else
                     AddItem(pc, Int(shop, "niteminfoidx"), Int(shop, "namount"));
+            });
+            // A GhemInfoz row: its nbuyvalue in cash for its namount of ghem.
+            On<MSGCM_Shop_Buy_Ghem, MSGSM_Shop_Buy_Ghem>((q, r) =>
+            {
+                _PCInfo pc = Account();
+                Dictionary<string, object> ghem = Row("GhemInfoz", q.m_Data.nIdx);
+                if (ghem == null)
+                    throw new ServerError(Refused);
+                Pay(pc, GachaGameData.BuyTypeCash, Int(ghem, "nbuyvalue"));
+                pc.m_Data.nGhem += Int(ghem, "namount");
             });
             // Cards drawn from the gacha for its cost: eleven for the eleven-draw gachas (GachaGameData 11 and 12), else one.
             On<MSGCM_SHOP_BUY_GOTCHA, MSGSM_SHOP_BUY_GOTCHA>((q, r) =>
