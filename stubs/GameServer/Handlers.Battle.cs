@@ -60,6 +60,8 @@ namespace GameServer
                     receivedFP[q.m_Data.szBuddy_Id] = fp + HelperFP;
                     pc.m_Data.nFP += HelperFP;
                     pc.m_Data.Daily_nTotal_BuddyHelp++;
+                    if (!helperUses.ContainsKey(pc._id)) helperUses[pc._id] = new Dictionary<string, long>();
+                    helperUses[pc._id][q.m_Data.szBuddy_Id] = Now();
                 }
             });
             // The first request (bDefault) draws from the mission's (or raid's) RewardInfoz row; each repeat (only after a first) draws again for its nretrycash.
@@ -93,6 +95,7 @@ namespace GameServer
                 pc.m_Data.nGhem += (int)(q.m_Data.nGainGhem * (1 + q.m_Data.fBonusGhem));
                 pc.m_Data.Daily_nTotal_RaidMissionClear++;
                 pc.m_Data.Weekly_nTotal_RaidMissionClear++;
+                SystemLine(pc, 5, c => { c.nRaidInfoIdx = room.nRaidInfoIdx; c.szRoomHostNickName = room.PCInfoz.Values.Select(f => f.szNickName).DefaultIfEmpty(pc.szNickName).First(); });
             });
             // The request becomes a result: won when the bosses killed beat the opponent's score.
             On<MSGCM_PVP_Result, MSGSM_PVP_Result>((q, r) =>

@@ -102,14 +102,28 @@ namespace GameServer
                 .OrderByDescending(c => c.nIdx).Take(30).ToList();
         }
 
+        // A system line for the main menu's ticker (kind 0; AutoScrollMessage.UpdateMsg reads nSysTemMsgInfozIdx: 1 gacha,
+        // 2 evolve, 5 raid, 6 achievement), about the player's event.
+        void SystemLine(_PCInfo pc, int msg, Action<_Chat> fill)
+        {
+            _Chat chat = new _Chat { nIdx = ++chatCount, nChatKind = 0, nSysTemMsgInfozIdx = msg, nFromGameUserIdx = pc.nIdx, szFrom_id = pc._id,
+                szFromGameUserName = pc.szNickName, nLevel = pc.m_Data.nLevel, nVIPLevel = pc.m_Data.nVIPLevel };
+            fill(chat);
+            chats.Add(chat);
+        }
+
         void AddSocialHandlers()
         {
-            // Up to ten other accounts that are not friends yet, each as a _Friend in JSON.
+            // Up to ten other accounts that are not friends yet, each as a _Friend in JSON; the helpers this account used, with when.
             On<MSGCM_Buddyz_Recommend, MSGSM_Buddyz_Recommend>((q, r) =>
             {
                 List<string> list = Accounts.Values.Where(a => a != Account() && !Me.m_Friendz.ContainsKey(a._id))
                     .Take(10).Select(a => MiniJSON.Json.Serialize(FriendOf(a).SerializeField())).ToList();
                 r.m_Data.Buddyz[Key(0)] = list;
+                Dictionary<string, long> used;
+                if (helperUses.TryGetValue(Me._id, out used))
+                    foreach (var use in used)
+                        r.m_Data.m_Friend_Helpz[Key(r.m_Data.m_Friend_Helpz.Count)] = new _FriendHelpz { nIdx = r.m_Data.m_Friend_Helpz.Count, _id = use.Key, nCoolTimeTick = use.Value };
             });
             // By nickname or index (nType 0) or login key (nType 2); nobody found leaves PCInfo blank (nIdx 0).
             On<MSGCM_Buddy_Search, MSGSM_Buddy_Search>((q, r) =>
@@ -273,6 +287,7 @@ namespace GameServer
                     if (pc.m_Achievementz.ContainsKey(Key(idx)))
                         throw new ServerError(Refused);
                     pc.m_Achievementz[Key(idx)] = new _Achievement { nIdx = idx };
+                    SystemLine(pc, 6, c => c.nAchievementInfoIdx = idx);
                     if (Table("PlayerTitleStringInfoz").Any(t => t.TryGetValue("szkey", out object k) && (k as string) == "PlayerTitle_" + (idx + 1)))
                         pc.m_PlayerTitlez[Key(idx + 1)] = new _PlayerTitle { nIdx = idx + 1 };
                     return;

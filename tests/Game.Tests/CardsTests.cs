@@ -56,7 +56,7 @@ public class CardsTests
         upgrade.OnClickedStartUpgradeBtn();
         Assert.True(Harness.Run(() => UserData.Instance.GetCard(materialKey) == null));
         Assert.True(UserData.Instance.GetCard(key).exp > expBefore);
-        Assert.True(Harness.Run(() => upgrade.upgradePopup.descLevelLabel.text == GameData.levels.GetLevel(UserData.Instance.GetCard(key).exp, 10).ToString()));
+        Assert.True(Harness.Run(() => upgrade.upgradePopup.descLevelLabel.text == GameData.levels.GetLevel(UserData.Instance.GetCard(key).exp, 20).ToString()));
     }
 
     static int[] ServerDeck(int i) { return Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardIdxDeckz["Deck" + i].ToArray(); }
@@ -82,7 +82,11 @@ public class CardsTests
     [Fact]
     public void EvolveReplacesTheCardInAllFiveDecks()
     {
-        OpenHangar(pc => { for (int i = 0; i < 5; i++) pc.m_PlayerCardIdxDeckz["Deck" + i] = new System.Collections.Generic.List<int> { -1, 1 }; });
+        OpenHangar(pc =>
+        {
+            for (int i = 0; i < 5; i++) pc.m_PlayerCardIdxDeckz["Deck" + i] = new System.Collections.Generic.List<int> { -1, 1 };
+            pc.m_PlayerCardInven.Values.Single(c => c.nIdx == 2).nExp = GameData.levels.GetExp(20);
+        });
         var set = Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)];
         MSGCM_Cardz_Set._Data sent = null;
         Harness.Server.Handlers[typeof(MSGCM_Cardz_Set)] = (q, r) => { sent = ((MSGCM_Cardz_Set)q).m_Data; set(q, r); };
@@ -108,6 +112,29 @@ public class CardsTests
         Assert.Equal(2, GameData.playingCards.GetPlayingCard(UserData.Instance.GetCard(evolved).cardInfoIdx).nIdx);
     }
 
+    // Job 12: a 1-star base takes one 1-star material at its max level (20): a level-1 card is not offered, and a start
+    // without the material is refused by the server (251: the spinner goes, the base card stays).
+    [Fact]
+    public void EvolveWantsAMaxLevelMaterialOfEachStar()
+    {
+        OpenHangar(pc => pc.m_Data.nTotal_Evolution = 1);
+        Harness.Find<HangarPanel>().OnClickedCardEvolveBtn();
+        Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
+        Menu.cardList.Foreach(i => { if (i.Key == 1) i.OnClickCard(); });
+        Menu.simpleCardInfo.OnClickSelectBtn();
+        Reach(PanelNames.PANEL_CARD_EVOLVE);
+        CardEvolvePanel evolve = Harness.Find<CardEvolvePanel>();
+        evolve.materialItems[0].OnClickCard();
+        Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT_MATERIAL);
+        Assert.False(Menu.cardList.GetComponentsInChildren<PlayingCardItem>().Single(i => i.Key == 2).GetComponent<Collider>().enabled);
+        Menu.ChangePrevPanel();
+        Reach(PanelNames.PANEL_CARD_EVOLVE);
+        evolve.OnClickedStartEvolveBtn();
+        Assert.True(Harness.Run(() => !LoadingSpinner.Instance.obj.activeSelf));
+        Assert.Equal(0, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Values.Single(c => c.nIdx == 1).nPlayerCardInfoIdx);
+        Assert.Equal(PanelNames.PANEL_CARD_EVOLVE, Menu.CurrentPanel);
+    }
+
     // Checks run in order: max level, no materials, then money, the cost cut by the VIP upgrade discount (VIP 2: 10%).
     [Fact]
     public void UpgradeIsRefusedAtMaxLevelThenWithoutMaterialsThenWithoutMoney()
@@ -121,7 +148,7 @@ public class CardsTests
         CardUpgradePanel upgrade = CardUpgradePanel.Instance;
         UserCardData card = UserData.Instance.GetCard(1);
         System.Action<string> refused = k => { upgrade.OnClickedStartUpgradeBtn(); Assert.Equal(LanguageData.UIString(k), CommonPopup.Instance.Desc); CommonPopup.Instance.ClickedConfirmBtn(); };
-        card.exp = GameData.levels.GetExp(9);
+        card.exp = GameData.levels.GetExp(20);
         UserData.Instance.SetMoney(0);
         refused(LanguageKey.Upgrade_Error_MaxLevelDesc);
         card.exp = 0;

@@ -59,6 +59,44 @@ public class NetworkTests
         }
     }
 
+    // Job 2: the server picked from the list serves the whole run; a refusal finds its string.
+    [Fact]
+    public void TheChosenServerIsKeptAfterLoginAndARefusalFindsItsString()
+    {
+        Harness.LoginToMainMenu();
+        Assert.Same(GlobalVariables.Instance.gameObject, NetworkManager.Instance.gameObject);
+        Assert.Equal("127.0.0.1:" + Harness.Server.Port, NetworkManager.Instance.Url + ":" + NetworkManager.Instance.Port);
+        var log = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            NetworkManager.UpgradeActiveSkill(-5, 0, p => { });
+            Assert.True(Harness.Run(() => log.ToString().Contains("Error: " + GameServer.Server.Refused)));
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("can't find string", log.ToString());
+    }
+
+    // Job 37: a gacha draw reaches the main menu's ticker as the stand-in's system line (kind 0).
+    [Fact]
+    public void AGachaDrawShowsOnTheTicker()
+    {
+        EconomyTests.LoginWith(pc => pc.m_Data.nCash = 100);
+        MainMenuPanelManager menu = MainMenuPanelManager.Instance;
+        Assert.True(Harness.Run(() => menu.CurrentPanel != "" && !menu.IsLock, 600));
+        menu.OnClickGachaTab();
+        Assert.True(Harness.Run(() => menu.CurrentPanel == PanelNames.PANEL_GACHA && !menu.IsLock, 600));
+        Harness.Find<GachaPanel>().OnClickedRareOnceBtn();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        AutoScrollMessage ticker = Harness.Find<AutoScrollMessage>();
+        string line = LanguageData.UIString(LanguageKey.SystemMsg_Gacha).Split('{')[0];
+        Assert.True(Harness.Run(() => ticker.label_1.text.Contains(line) || ticker.label_2.text.Contains(line), 3000));
+    }
+
     [Fact]
     public void ProcessFillsNestedClassesListsAndStringKeyedDictionaries()
     {

@@ -36,13 +36,12 @@ public class OptionsTests
         finally { LanguageData.ChangeLanguage(Language.Japanese); }
     }
 
-    // Job 39: the Etc panel keeps at most one button group open, and its game-option button opens the sound settings.
+    // Job 39: the world panel opens the Etc panel; it keeps at most one button group open, its help button shows the help
+    // page and its game-option button opens the sound settings.
     [Fact]
-    public void EtcPanelOpensOneGroupAtATimeAndTheSoundSettings()
+    public void EtcPanelOpensOneGroupAtATimeTheHelpAndTheSoundSettings()
     {
-        Harness.LoginToMainMenu();
-        Harness.Run(() => !MainMenuPanelManager.Instance.IsLock);
-        MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_ETC);
+        OpenWorldPanel().OnClickEtcBtn();
         Assert.True(Harness.Run(() => Harness.Find<EtcPanel>() != null && !MainMenuPanelManager.Instance.IsLock));
         EtcPanel etc = Harness.Find<EtcPanel>();
         Assert.Equal(NetworkManager.Instance.serverIndex.ToString(), etc.labelServerIndex.text);
@@ -52,6 +51,8 @@ public class OptionsTests
         Assert.False(etc.OptionChildBtns.activeSelf);
         Assert.Equal("ms_option_bt1", etc.SupportBtnSprite.spriteName);
         Assert.Equal("ms_training_bt1", etc.OptionBtnSprite.spriteName);
+        etc.OnClickedHelpBtn();
+        Assert.True(WebView.Instance.IsShown && WebView.Instance.Page == 2);
         etc.OnClickedGameOptionBtn();
         Assert.True(etc.volumeSettingPopup.PopupObj.activeSelf);
     }
@@ -77,6 +78,21 @@ public class OptionsTests
         Assert.Equal(0.2f, AudioManager.Instance.BackGroundMusicVolume);
         Assert.Equal(0.3f, AudioManager.Instance.SoundEffectVolume);
         Assert.Equal(0.7f, AudioManager.Instance.CharacterVoiceVolume);
+    }
+
+    // Job 39: the option popup saves sensitivity and vibration; opened and closed, it keeps the menu's volume defaults.
+    [Fact]
+    public void OptionPopupSavesSensitivityAndVibrationAndKeepsTheVolumes()
+    {
+        VolumeSettingPopup volume = OpenWorldPanel().volumeSettingPopup;
+        volume.ShowPopup();
+        volume.SensitiveSlider.value = 0.6f;
+        volume.VibrateToggle.OnClick();
+        volume.HidePopup();
+        Assert.Equal(0.6f, PlayerPrefs.GetFloat(GameOptionKey.Sensitive, 0f));
+        Assert.Equal(0, PlayerPrefs.GetInt(GameOptionKey.Vibrate, 1));
+        Assert.Equal(0.4f, AudioManager.Instance.SoundEffectVolume);
+        Assert.Equal(0.4f, AudioManager.Instance.CharacterVoiceVolume);
     }
 
     // Job 40: with no Steam client the check shows its error popup, whose button quits the program.
