@@ -44,13 +44,14 @@ namespace GameServer
                 if (!q.m_Data.bSuccess)
                     return;
                 _PlayedMission played;
-                if (!pc.m_PlayedMissionz.TryGetValue(Key(q.m_Data.nMissionIdx), out played))
+                bool repeat = pc.m_PlayedMissionz.TryGetValue(Key(q.m_Data.nMissionIdx), out played);     // a mission cleared before gives its repeat values
+                if (!repeat)
                     pc.m_PlayedMissionz[Key(q.m_Data.nMissionIdx)] = played = new _PlayedMission { nIdx = q.m_Data.nMissionIdx };
                 played.nClearCount++;
                 played.nGrade = Math.Max(played.nGrade, q.m_Data.nGrade);
                 pc.m_Data.nFinalMissionIdx = Math.Max(pc.m_Data.nFinalMissionIdx, q.m_Data.nMissionIdx);
-                pc.m_Data.nGhem += q.m_Data.nGainGhem + (int)(Int(mission, "nghem") * (1 + q.m_Data.fBonusGhem));
-                AddExp(pc, (int)(Int(mission, "nexp") * (1 + q.m_Data.fBonusExp)));
+                pc.m_Data.nGhem += q.m_Data.nGainGhem + (int)(Int(mission, repeat ? "nghemrepeat" : "nghem") * (1 + q.m_Data.fBonusGhem));
+                AddExp(pc, (int)(Int(mission, repeat ? "nexprepeat" : "nexp") * (1 + q.m_Data.fBonusExp)));
                 if (Int(mission, "nmissiontype") == 0) pc.m_Data.Daily_nTotal_NormalMissionClear++;
                 else pc.m_Data.Daily_nTotal_SpecialMissionClear++;
                 if (q.m_Data.bIsBuddy && Accounts.Values.Any(a => a._id == q.m_Data.szBuddy_Id))

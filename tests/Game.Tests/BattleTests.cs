@@ -7,7 +7,7 @@ public class BattleTests
 {
     // The squad as FormationSelectPanel hands it over (owned cards in the open slots, -1 open, -2 locked, then the
     // friend's slot), then StartGame; returns once the first wave's transition is over and the player has control.
-    static void StartStoryMission(int mission)
+    static void StartStoryMission(int mission, bool clearedBefore = false)
     {
         Harness.Boot();
         Harness.Server.Accounts.Clear();    // a new account with the starter cards, whatever an earlier test left
@@ -26,6 +26,8 @@ public class BattleTests
             gv.CardLevelz[i] = 1;
             gv.UserCards[i] = card;
         }
+        if (clearedBefore)      // the start's reply carries the account to the client
+            Account.m_PlayedMissionz["nIdx" + (mission - 1)] = new _PlayedMission { nIdx = mission - 1, nClearCount = 1 };
         gv.StartGame();
         Assert.True(Harness.Run(() => EngineHost.CurrentScene == "Game" && PatternManager.Instance != null, 3000));
         Assert.True(Harness.Run(() => PatternManager.Instance.NowNextWave));
@@ -67,6 +69,18 @@ public class BattleTests
         StartStoryMission(1);
         string shot = GlobalVariables.Instance.Bullet(Player.Instance.bulletLauncher.bulletIndexz[0]).name + "(Clone)";
         Assert.True(Harness.Run(() => Object.FindObjectsOfType<Bullet>().Any(b => b.name == shot), 60));
+    }
+
+    // Job 34: a repeat clear shows and gets the mission's repeat exp, not the first clear's.
+    [Fact]
+    public void RepeatClearGivesTheRepeatExp()
+    {
+        StartStoryMission(1, clearedBefore: true);
+        int exp = Account.m_Data.nExp, repeat = GameData.missions.GetMission(1, 1).nExpRepeat;
+        Assert.True(repeat > 0);
+        Assert.True(Harness.Run(() => Player.Instance.IsClear(), 30 * 60));
+        Assert.True(Harness.Run(() => GameUI.Instance.ResultUI.ObtainEXPLabelInLabel_Quest.text == repeat.ToString()));
+        Assert.Equal(exp + repeat, Account.m_Data.nExp);
     }
 
     // Job 30: a boss kill is checked before the all-dead check, so it also sweeps the others and stops spawning.
