@@ -16,14 +16,16 @@ public static partial class Scenes
         EngineHost.RegisterScene("NetworkTestHelper", () => DevSceneLoader.Hold(false, new GameObject("NetworkTestHelper", typeof(NetworkTestHelper))));
         EngineHost.RegisterScene("LoadingManager", () =>
         {
-            DevSceneLoader.Hold(false);
+            DevSceneLoader.Hold(true).Ready = StoryBattle;
             new GameObject("Title", typeof(LoadingManager));
         });
+        // PoolTest drives a mission's wave (src/Resources/Patterns) once the data is loaded.
         EngineHost.RegisterScene("PoolTest", () =>
         {
-            DevSceneLoader.Hold(false);
-            var wave = new GameObject("Wave", typeof(EnemyFormationWave));
-            new GameObject("PoolTest", typeof(PoolTest)).GetComponent<PoolTest>().wave = wave.GetComponent<EnemyFormationWave>();
+            var wave = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Patterns/Wave1_1"));
+            var test = new GameObject("PoolTest", typeof(PoolTest));
+            test.GetComponent<PoolTest>().wave = wave.GetComponent<EnemyFormationWave>();
+            DevSceneLoader.Hold(false, test);
         });
         EngineHost.RegisterScene("ZlibTest", () =>
         {
@@ -83,6 +85,29 @@ public static partial class Scenes
         });
     }
 
+    // What GlobalVariables.StartGame and its callers set before a battle, for LoadingManager's "Game": story 1-1 with the
+    // fire starter card in the first slot, the other slots (and the friend's) empty, no in-battle items.
+    static void StoryBattle()
+    {
+        GlobalVariables g = GlobalVariables.Instance;
+        g.MissionType = MissionType.Story;
+        g.StageId = g.MissionId = 1;
+        g.SpecialMissionIdx = GameData.missions.GetMission(1, 1).nIdx;
+        g.IngameItems = new System.Collections.Generic.List<int>();
+        int slots = GlobalVariables.CardMaxInGame;
+        g.BaseCardIdxz = new int[slots];
+        g.CardIdxz = new int[slots];
+        g.CardLevelz = new int[slots];
+        g.CardLuckz = new int[slots];
+        g.CardWingmanz = new _CardWingman[slots];
+        g.UserCards = new UserCardData[slots];
+        for (int i = 0; i < slots; i++) g.BaseCardIdxz[i] = g.CardIdxz[i] = -1;
+        PlayingCardInfozData card = GameData.playingCards.GetPlayingCard(GameData.globals.FireBeginCardInfoIdx);
+        g.BaseCardIdxz[0] = card.nBaseCardIdx;
+        g.CardIdxz[0] = card.nIdx;
+        g.CardLevelz[0] = 1;
+    }
+
     static UISprite[] Sprites(Transform parent, string name, int count)
     {
         var sprites = new UISprite[count];
@@ -102,7 +127,9 @@ public static partial class Scenes
 public class DevSceneLoader : MonoBehaviour
 {
     public GameObject[] Then = new GameObject[0];
-    public bool PlayerModels;
+    public bool PlayerModels; // and the background bundles (BG01-BG04), as a battle needs
+    // Run once everything is loaded, before the objects in Then are switched on.
+    public Action Ready;
 
     IEnumerator Start()
     {
@@ -120,6 +147,8 @@ public class DevSceneLoader : MonoBehaviour
         };
         for (int i = 0; PlayerModels && i < ResourceManager.PlayerModelBundleNum; i++)
             downloads.Add(ResourceManager.Instance.DownloadPlayerModelBundle(i));
+        for (int i = 1; PlayerModels && i <= ResourceManager.BGTextureBundleNum; i++)
+            downloads.Add(ResourceManager.Instance.DownloadBGTextureBundle(i));
         foreach (IEnumerator download in downloads)
             yield return StartCoroutine(download);
 
@@ -127,15 +156,17 @@ public class DevSceneLoader : MonoBehaviour
         GameData.LoadFromBundle(infozVersion);
         yield return StartCoroutine(GlobalVariables.Instance.Load());
         Debug.Log("Dev scene data loaded");
+        if (Ready != null) Ready();
         foreach (GameObject go in Then) go.SetActive(true);
     }
 
     // A loader object for a scene, with the scene's objects that wait for it (built inactive).
-    public static void Hold(bool playerModels, params GameObject[] then)
+    public static DevSceneLoader Hold(bool playerModels, params GameObject[] then)
     {
         foreach (GameObject go in then) go.SetActive(false);
         var loader = new GameObject("Loader", typeof(DevSceneLoader)).GetComponent<DevSceneLoader>();
         loader.Then = then;
         loader.PlayerModels = playerModels;
+        return loader;
     }
 }

@@ -35,6 +35,29 @@ public class DevScenesTests
         Assert.DoesNotContain("Error:", log.ToString());
     }
 
+    // PoolTest drives a mission's wave once the data is loaded: its enemies come out of the pool.
+    [Fact]
+    public void PoolTestSpawnsItsWave()
+    {
+        Harness.Boot();
+        EngineHost.LoadScene("PoolTest");
+        Assert.True(Harness.Run(() => UnityEngine.Object.FindObjectsOfType<Enemy>().Length >= 3, 6000));
+    }
+
+    // LoadingManager's touch loads the battle with the squad and mission a start sets: the card's plane flies, the wave comes.
+    [Fact]
+    public void LoadingManagerStartsTheBattle()
+    {
+        Harness.Boot();
+        EngineHost.LoadScene("LoadingManager");
+        Assert.True(Harness.Run(() => Harness.Find<LoadingManager>().label.text == "TOUCH\nTO\nSTART", 6000));
+        Input.HeldKeys.Add(KeyCode.Mouse0);
+        EngineHost.RunFrames(1);
+        Input.HeldKeys.Clear();
+        Assert.True(Harness.Run(() => EngineHost.CurrentScene == "Game" && UnityEngine.Object.FindObjectsOfType<Enemy>().Length > 0));
+        Assert.Equal(GlobalVariables.Instance.CardIdxz[0], Harness.Find<PlayerPlanes>().planes[0].PlaneData.Card.nIdx);
+    }
+
     // ZlibTest's fixed D:/Test paths are read under the folder the GAME_DEV_FILES setting names.
     [Fact]
     public void ZlibTestInflatesTheFileTheRunProvides()
