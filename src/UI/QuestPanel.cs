@@ -5,7 +5,8 @@ using UnityEngine;
 
 public class QuestPanel : MissionStagePanel
 {
-	static int stageId = 1;
+	// 0 until set: the panel then opens at the player's next mission (UserData).
+	static int stageId = 0;
 	static int missionId = 1;
 
 	public static void SetStage(int stage, int mission)
@@ -18,9 +19,14 @@ public class QuestPanel : MissionStagePanel
 	{
 		base.ShowPanel();
 		GlobalVariables.Instance.MissionType = MissionType.Story;
+		if (stageId == 0)
+			SetStage(UserData.Instance.StageId, UserData.Instance.MissionId);
 		List<MissionInfozData> missions = GameData.missions.GetStoryStageWithoutHidden(stageId);
 		StageLabel.text = stageId.ToString();
 		ShowMissions(missions.Count);
+		// The missions past the player's next one are locked.
+		for (int i = 0; i < missions.Count; i++)
+			MissionItems[i].IsInActive = stageId > UserData.Instance.StageId || (stageId == UserData.Instance.StageId && i + 1 > UserData.Instance.MissionId);
 	}
 
 	protected override void SelectMission(int mission)
@@ -48,6 +54,11 @@ public class QuestPanel : MissionStagePanel
 
 	public void OnClickStartBtn()
 	{
+		if (MissionItems[missionId - 1].IsInActive)
+		{
+			CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.SpecialQuest_Popup_Title), LanguageData.UIString(LanguageKey.SpecialQuest_Cannot_Entrance), null, null, false);
+			return;
+		}
 		GlobalVariables.Instance.MissionType = MissionType.Story;
 		GlobalVariables.Instance.StageId = stageId;
 		GlobalVariables.Instance.MissionId = missionId;

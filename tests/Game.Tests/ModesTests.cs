@@ -91,12 +91,12 @@ public class ModesTests
     [Fact]
     public void StoryMissionStartsTheGameWithTheSquadAndAnOpenFriendSlot()
     {
-        FormationSelectPanel formation = StoryFormation(2);
+        FormationSelectPanel formation = StoryFormation(1);
         int stamina = Account.m_Data.nSTP;
         formation.OnClickedStartBtn();
         Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).OnClickStartBtn();
         Assert.True(GameLoaded());
-        Assert.Equal(2, G.MissionId);
+        Assert.Equal(1, G.MissionId);
         Assert.Equal(stamina - 5, Account.m_Data.nSTP);
         int slots = GlobalVariables.CardCountInDeck, open = UserData.Instance.CardInDeck;
         Assert.Equal(UserData.Instance.LeaderCard.cardInfoIdx, G.CardIdxz[0]);
@@ -132,6 +132,21 @@ public class ModesTests
         Assert.Empty(helpers.dragPanel.List);
     }
 
+    // A new account's later missions are locked: the start refuses them with a popup.
+    [Fact]
+    public void LockedMissionIsNotStarted()
+    {
+        QuestPanel.SetStage(1, 1);
+        Home().OnClickStoryBtn();
+        QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
+        Assert.False(quest.MissionItems[0].IsInActive);
+        quest.MissionItems[2].OnClickListItem();
+        quest.OnClickStartBtn();
+        Assert.Equal(UI(LanguageKey.SpecialQuest_Popup_Title), PopupTitle);
+        EngineHost.RunFrames(30);
+        Assert.Equal(PanelNames.PANEL_QUEST, Menu.CurrentPanel);
+    }
+
     // Short of stamina: closing the shortage popup shows the server's stamina offer in the menu's trigger popup,
     // which the back key declines; past its daily limit of one the next shortage shows no offer.
     [Fact]
@@ -144,6 +159,7 @@ public class ModesTests
         MainPanel home;
         try { home = Home(); Assert.True(Harness.Run(() => listed)); EngineHost.RunFrames(3); }
         finally { Server.Handlers.Remove(typeof(MSGCM_Trigger_Popup)); }
+        QuestPanel.SetStage(1, 1);
         home.OnClickStoryBtn();
         QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
         quest.OnClickStartBtn();
@@ -198,14 +214,18 @@ public class ModesTests
         Home();
         G.MissionType = MissionType.Story;
         G.StageId = 1;
-        G.MissionId = 2;
+        G.MissionId = 4;
         Menu.ChangePanelToNextMission();
         Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
-        Assert.Equal(3, G.MissionId);
+        Assert.Equal(5, G.MissionId);
 
         Menu.ChangePanelToNextMission();
         Assert.Equal(2, G.StageId);
         Assert.Equal(1, G.MissionId);
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+
+        G.StageId = GameData.missions.StageMax;
+        Menu.ChangePanelToNextMission();
         Assert.Equal(UI(LanguageKey.MissionStart_Error_MissionDataTitle), PopupTitle);
     }
 
