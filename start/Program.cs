@@ -146,15 +146,18 @@ public static class Program
         return int.TryParse(spec.Substring(hash + 1), out int n) && n >= 0 && n < live.Length ? (Component)live[n] : null;
     }
 
+    // "Component.Method 3" passes whole numbers to a method that takes ints (an int button's id).
     static void Press(string line)
     {
-        int dot = line.LastIndexOf('.');
-        Component target = dot > 0 ? Live(line.Substring(0, dot)) : null;
-        MethodInfo method = target?.GetType().GetMethod(line.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        object[] args = Array.ConvertAll(words, w => int.TryParse(w, out int n) ? (object)n : null)[1..];
+        int dot = words[0].LastIndexOf('.');
+        Component target = dot > 0 && Array.IndexOf(args, null) < 0 ? Live(words[0].Substring(0, dot)) : null;
+        MethodInfo method = target?.GetType().GetMethod(words[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance, null, Array.ConvertAll(args, a => typeof(int)), null);
         if (method == null) { Console.WriteLine("No live public method " + line); return; }
         Console.WriteLine("> " + line);
         object result;
-        try { result = method.Invoke(target, null); }
+        try { result = method.Invoke(target, args); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return; }
         if (result is System.Collections.IEnumerator routine && target is MonoBehaviour behaviour) behaviour.StartCoroutine(routine);
     }

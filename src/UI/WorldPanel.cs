@@ -28,6 +28,12 @@ public class WorldPanel : BasePanel
 		volumeSettingPopup.ShowPopup();
 	}
 
+	// The hard dungeons' list (HardDungeonList), whose back returns here.
+	public void OnClickHardDungeonBtn()
+	{
+		MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_HARDDUNGEON_LIST);
+	}
+
 	// The Etc panel (EtcPanel: help, serial, rank, inventory, invite).
 	public void OnClickEtcBtn()
 	{

@@ -229,12 +229,13 @@ public class ModesTests
         Assert.Equal(UI(LanguageKey.MissionStart_Error_MissionDataTitle), PopupTitle);
     }
 
-    // Job 24: an open hard dungeon leads through its missions to the squad set-up of that mission.
+    // Job 24: the world panel opens the hard dungeons; an open one leads through its missions to the squad set-up of that mission.
     [Fact]
     public void OpenHardDungeonLeadsToItsMissionSetUp()
     {
         Home();
-        Menu.ChangePanel(PanelNames.PANEL_HARDDUNGEON_LIST);
+        Menu.OnClickEtcTab();
+        Shown<WorldPanel>(PanelNames.PANEL_WORLD).OnClickHardDungeonBtn();
         HardDungeonList list = Shown<HardDungeonList>(PanelNames.PANEL_HARDDUNGEON_LIST);
         Assert.True(Harness.Run(() => GameData.specialMissionInfoList.Any(i => i.nMissionType == (int)MissionType.HardMission)));
         // Button 3 is stage 4, the stage of the table's hard mission.
