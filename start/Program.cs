@@ -19,6 +19,7 @@ public static class Program
     public static int Main(string[] args)
     {
         string server = null, scene = Scenes.First;
+        int startExp = 0;
         EngineHost.DataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
         EngineHost.PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameClient");
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -27,12 +28,13 @@ public static class Program
             else if (args[i] == "--data") EngineHost.PersistentDataPath = args[i + 1];
             else if (args[i] == "--scene") scene = args[i + 1];
             else if (args[i] == "--device") Environment.SetEnvironmentVariable("GAME_DEVICE_ID", args[i + 1]);
+            else if (args[i] == "--exp") startExp = int.Parse(args[i + 1]);
         }
 
         GameServer.Server stand_in = null;
         if (server == null)
         {
-            stand_in = new GameServer.Server();
+            stand_in = new GameServer.Server { StartExp = startExp };
             stand_in.Start();
             server = "127.0.0.1:" + stand_in.Port;
             Console.WriteLine("Game-server stand-in on " + server);

@@ -395,6 +395,18 @@ public class ModesTests
         Assert.Equal(2, UserData.Instance.ChallengeStage);
     }
 
+    // Job 26: the home panel's ranking button asks MSGCM_Rank for this season and lists its rows and the player's own.
+    [Fact]
+    public void ChallengeRankingListsTheSeasonsRows()
+    {
+        MainPanel main = Home(140000);
+        Account.m_ChallengeMission.szChallengeInfoKey = DateTime.Today.ToString("yyyyMM");     // the stand-in's season key
+        Account.m_ChallengeMission.nBestScore = 900;
+        main.OnClickedRankingBtn();
+        Assert.Equal("900", Row<ChallengeRankingItem>(main.rankingPopup.dragPanel, 0).scoreLabel.text);
+        Assert.Equal("1", main.rankingPopup.MyItem.rankLabel.text);
+    }
+
     // Challenge dates compare at day precision with both ends inclusive.
     [Fact]
     public void ChallengeOfTodayIncludesBothEndDays()
