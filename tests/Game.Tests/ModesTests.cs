@@ -91,12 +91,12 @@ public class ModesTests
     [Fact]
     public void StoryMissionStartsTheGameWithTheSquadAndAnOpenFriendSlot()
     {
-        FormationSelectPanel formation = StoryFormation(2);
+        FormationSelectPanel formation = StoryFormation(1);
         int stamina = Account.m_Data.nSTP;
         formation.OnClickedStartBtn();
         Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).OnClickStartBtn();
         Assert.True(GameLoaded());
-        Assert.Equal(2, G.MissionId);
+        Assert.Equal(1, G.MissionId);
         Assert.Equal(stamina - 5, Account.m_Data.nSTP);
         int slots = GlobalVariables.CardCountInDeck, open = UserData.Instance.CardInDeck;
         Assert.Equal(UserData.Instance.LeaderCard.cardInfoIdx, G.CardIdxz[0]);
@@ -132,6 +132,21 @@ public class ModesTests
         Assert.Empty(helpers.dragPanel.List);
     }
 
+    // A new account's later missions are locked: the start refuses them with a popup.
+    [Fact]
+    public void LockedMissionIsNotStarted()
+    {
+        QuestPanel.SetStage(1, 1);
+        Home().OnClickStoryBtn();
+        QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
+        Assert.False(quest.MissionItems[0].IsInActive);
+        quest.MissionItems[2].OnClickListItem();
+        quest.OnClickStartBtn();
+        Assert.Equal(UI(LanguageKey.SpecialQuest_Popup_Title), PopupTitle);
+        EngineHost.RunFrames(30);
+        Assert.Equal(PanelNames.PANEL_QUEST, Menu.CurrentPanel);
+    }
+
     // Short of stamina: closing the shortage popup shows the server's stamina offer in the menu's trigger popup,
     // which the back key declines; past its daily limit of one the next shortage shows no offer.
     [Fact]
@@ -144,6 +159,7 @@ public class ModesTests
         MainPanel home;
         try { home = Home(); Assert.True(Harness.Run(() => listed)); EngineHost.RunFrames(3); }
         finally { Server.Handlers.Remove(typeof(MSGCM_Trigger_Popup)); }
+        QuestPanel.SetStage(1, 1);
         home.OnClickStoryBtn();
         QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
         quest.OnClickStartBtn();
@@ -198,23 +214,28 @@ public class ModesTests
         Home();
         G.MissionType = MissionType.Story;
         G.StageId = 1;
-        G.MissionId = 2;
+        G.MissionId = 4;
         Menu.ChangePanelToNextMission();
         Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
-        Assert.Equal(3, G.MissionId);
+        Assert.Equal(5, G.MissionId);
 
         Menu.ChangePanelToNextMission();
         Assert.Equal(2, G.StageId);
         Assert.Equal(1, G.MissionId);
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+
+        G.StageId = GameData.missions.StageMax;
+        Menu.ChangePanelToNextMission();
         Assert.Equal(UI(LanguageKey.MissionStart_Error_MissionDataTitle), PopupTitle);
     }
 
-    // Job 24: an open hard dungeon leads through its missions to the squad set-up of that mission.
+    // Job 24: the world panel opens the hard dungeons; an open one leads through its missions to the squad set-up of that mission.
     [Fact]
     public void OpenHardDungeonLeadsToItsMissionSetUp()
     {
         Home();
-        Menu.ChangePanel(PanelNames.PANEL_HARDDUNGEON_LIST);
+        Menu.OnClickEtcTab();
+        Shown<WorldPanel>(PanelNames.PANEL_WORLD).OnClickHardDungeonBtn();
         HardDungeonList list = Shown<HardDungeonList>(PanelNames.PANEL_HARDDUNGEON_LIST);
         Assert.True(Harness.Run(() => GameData.specialMissionInfoList.Any(i => i.nMissionType == (int)MissionType.HardMission)));
         // Button 3 is stage 4, the stage of the table's hard mission.
@@ -372,6 +393,18 @@ public class ModesTests
         result.OnClickedConfirmBtn_Challenge();
         Assert.True(MenuShows(PanelNames.PANEL_CHALLENGE));
         Assert.Equal(2, UserData.Instance.ChallengeStage);
+    }
+
+    // Job 26: the home panel's ranking button asks MSGCM_Rank for this season and lists its rows and the player's own.
+    [Fact]
+    public void ChallengeRankingListsTheSeasonsRows()
+    {
+        MainPanel main = Home(140000);
+        Account.m_ChallengeMission.szChallengeInfoKey = DateTime.Today.ToString("yyyyMM");     // the stand-in's season key
+        Account.m_ChallengeMission.nBestScore = 900;
+        main.OnClickedRankingBtn();
+        Assert.Equal("900", Row<ChallengeRankingItem>(main.rankingPopup.dragPanel, 0).scoreLabel.text);
+        Assert.Equal("1", main.rankingPopup.MyItem.rankLabel.text);
     }
 
     // Challenge dates compare at day precision with both ends inclusive.
