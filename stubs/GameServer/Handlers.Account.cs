@@ -29,6 +29,7 @@ namespace GameServer
         public string StartNickname = "";
 
         readonly Dictionary<string, int> attendDay = new Dictionary<string, int>();
+        readonly Dictionary<string, DateTime> questWeek = new Dictionary<string, DateTime>();
         readonly Dictionary<string, int> receivedFP = new Dictionary<string, int>();
         static readonly Dictionary<string, List<Dictionary<string, object>>> tables = new Dictionary<string, List<Dictionary<string, object>>>();
         static readonly Random random = new Random();
@@ -320,7 +321,7 @@ namespace GameServer
             return info;
         }
 
-        // The first login of a day moves the attendance on and puts its reward in the gift box.
+        // The first login of a day moves the attendance on, puts its reward in the gift box and renews the quests.
         List<_Gift> Attend(_PCInfo pc)
         {
             List<_Gift> gifts = new List<_Gift>();
@@ -328,11 +329,30 @@ namespace GameServer
             if (attendDay.TryGetValue(pc._id, out day) && day == DateTime.Today.DayOfYear)
                 return gifts;
             attendDay[pc._id] = DateTime.Today.DayOfYear;
+            Quests(pc, "Daily", pc.m_DailyAchievementz);
+            DateTime week = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7)), last;
+            if (!questWeek.TryGetValue(pc._id, out last) || last != week)
+                Quests(pc, "Weekly", pc.m_WeeklyAchievementz);
+            questWeek[pc._id] = week;
             pc.m_Data.nLoginEventInfoIdx = (pc.m_Data.nLoginEventInfoIdx + 1) % 90;
             pc.m_Data.nTotal_Attend++;
             _LoginEventInfo e = LoginEvent(pc.m_Data.nLoginEventInfoIdx);
             gifts.Add(AddGift(pc, e.nRewardType, e.nRewardItemInfoIdx, e.nRewardItemAmount, "Login"));
             return gifts;
+        }
+
+        // Today's daily or this (Monday to Sunday) week's weekly quests, as the client's AchievementSchedule dates them: one open
+        // entry per row of the quest table, their counters (m_Data's Daily_/Weekly_ fields) from zero.
+        static void Quests(_PCInfo pc, string kind, Dictionary<string, _UserDailyWeeklyAchievement> list)
+        {
+            list.Clear();
+            foreach (Dictionary<string, object> row in Table(kind + "AchievementInfoz"))
+                list[Key(Int(row, "nidx"))] = new _UserDailyWeeklyAchievement { nIdx = Int(row, "nidx") };
+            foreach (System.Reflection.FieldInfo f in pc.m_Data.GetType().GetFields())
+            {
+                if (f.Name.StartsWith(kind + "_"))
+                    f.SetValue(pc.m_Data, 0);
+            }
         }
 
         /// <summary>

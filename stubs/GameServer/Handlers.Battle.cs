@@ -51,7 +51,7 @@ namespace GameServer
                 pc.m_Data.nFinalMissionIdx = Math.Max(pc.m_Data.nFinalMissionIdx, q.m_Data.nMissionIdx);
                 pc.m_Data.nGhem += q.m_Data.nGainGhem + (int)(Int(mission, "nghem") * (1 + q.m_Data.fBonusGhem));
                 AddExp(pc, (int)(Int(mission, "nexp") * (1 + q.m_Data.fBonusExp)));
-                if (Int(mission, "nmissiontype") == 0) pc.m_Data.Daily_nTotal_NormalMissionClear++;
+                if (Int(mission, "nmissiontype") == 0) { pc.m_Data.Daily_nTotal_NormalMissionClear++; pc.m_Data.Weekly_nTotal_NormalMissionClear++; }
                 else pc.m_Data.Daily_nTotal_SpecialMissionClear++;
                 if (q.m_Data.bIsBuddy && Accounts.Values.Any(a => a._id == q.m_Data.szBuddy_Id))
                 {

@@ -11,6 +11,21 @@ namespace GameServer
         readonly List<_Chat> chats = new List<_Chat>();
         int chatCount;
 
+        static readonly string[] basicCounters = { null, null, "InviteBuddy", "AddBuddy", "BigSuccessUpgrade", "GreatSuccessUpgrade", "Evolution", "Upgrade", "Gacha", "Ghem", "UseExtendCardInven", "Attend" };
+        static readonly string[] questCounters = { null, "NormalMissionClear", "SpecialMissionClear", "CreateRoomRaidMission", "RaidMissionClear", "ChallengeMissionClear", "AddStar", "KillEnemyPlane", "BuddyHelp", "SendFP", "Upgrade", "Evolution", "KeepAliveReward", "FPGacha", "PremiumGacha", "GirlDate", "GirlPresent", "ExploreClear", "PVPClear", "KillBoss", "AllCard", null, "Ghem", "DailyAchievementAllClear", "WeeklyAchievementAllClear", "Card_Sell" };
+
+        // An achievement row's condition, read as the client's AchievementHelper reads it: a basic type 1 needs one clear of
+        // mission nvalue0; another type needs its counter (m_Data's nTotal_, Daily_nTotal_ or Weekly_nTotal_ field) at nvalue0.
+        static bool Met(_PCInfo pc, int category, Dictionary<string, object> row)
+        {
+            int type = Int(row, "ntype");
+            if (category == 0 && type == 1)
+                return pc.m_PlayedMissionz.TryGetValue(Key(Int(row, "nvalue0")), out _PlayedMission played) && played.nClearCount >= 1;
+            string[] names = category == 0 ? basicCounters : questCounters;
+            System.Reflection.FieldInfo counter = type < names.Length && names[type] != null ? pc.m_Data.GetType().GetField(new[] { "", "Daily_", "Weekly_" }[category] + "nTotal_" + names[type]) : null;
+            return (counter != null ? (int)counter.GetValue(pc.m_Data) : 0) >= Int(row, "nvalue0");
+        }
+
         static _Friend FriendOf(_PCInfo pc)
         {
             _Friend f = new _Friend();
@@ -268,30 +283,34 @@ namespace GameServer
             // Polls: -1 all-server lines, 5 the fleet's lines, 0 the ticker's system lines; newest first, from the cursor nIdx on.
             On<MSGCM_SystemMsg, MSGSM_SystemMsg>((q, r) => r.m_Data.Log_Chat_All = ChatsFrom(q.m_Data.nChatKind, q.m_Data.nIdx));
 
-            // A basic achievement (category 0) is kept once its condition is met on the client, and gives the title of the next
+            // A basic achievement (category 0) is kept once its condition is met, and gives the title of the next
             // number when the title strings name one (title 0 is "none"; the tutorial's achievement 1 gives the title 2 that
-            // TitlePopup points at); daily (1) and weekly (2) ones are marked clear.
+            // TitlePopup points at); the account's open daily (1) and weekly (2) quests are marked clear. Each puts the row's
+            // reward (nrewardtype, as ItemClass, nrewarditeminfoidx, nrewarditemamount) in the gift box.
             On<MSGCM_Req_Achievement, MSGSM_Req_Achievement>((q, r) =>
             {
                 _PCInfo pc = Account();
                 int idx = q.m_Data.nAchievementIdx;
                 string[] tables = { "AchievementInfoz", "DailyAchievementInfoz", "WeeklyAchievementInfoz" };
-                if (q.m_Data.nCategory < 0 || q.m_Data.nCategory > 2 || Row(tables[q.m_Data.nCategory], idx) == null)
+                Dictionary<string, object> row = q.m_Data.nCategory < 0 || q.m_Data.nCategory > 2 ? null : Row(tables[q.m_Data.nCategory], idx);
+                if (row == null || !Met(pc, q.m_Data.nCategory, row))
                     throw new ServerError(Refused);
                 if (q.m_Data.nCategory == 0)
                 {
                     if (pc.m_Achievementz.ContainsKey(Key(idx)))
                         throw new ServerError(Refused);
                     pc.m_Achievementz[Key(idx)] = new _Achievement { nIdx = idx };
+                    AddGift(pc, Int(row, "nrewardtype"), Int(row, "nrewarditeminfoidx"), Int(row, "nrewarditemamount"), (string)row["szachievementtitle"]);
                     SystemLine(pc, 6, c => c.nAchievementInfoIdx = idx);
                     if (Table("PlayerTitleStringInfoz").Any(t => t.TryGetValue("szkey", out object k) && (k as string) == "PlayerTitle_" + (idx + 1)))
                         pc.m_PlayerTitlez[Key(idx + 1)] = new _PlayerTitle { nIdx = idx + 1 };
                     return;
                 }
                 Dictionary<string, _UserDailyWeeklyAchievement> list = q.m_Data.nCategory == 1 ? pc.m_DailyAchievementz : pc.m_WeeklyAchievementz;
-                if (list.ContainsKey(Key(idx)) && list[Key(idx)].bClear)
+                if (!list.ContainsKey(Key(idx)) || list[Key(idx)].bClear)
                     throw new ServerError(Refused);
-                list[Key(idx)] = new _UserDailyWeeklyAchievement { nIdx = idx, bClear = true };
+                list[Key(idx)].bClear = true;
+                AddGift(pc, Int(row, "nrewardtype"), Int(row, "nrewarditeminfoidx"), Int(row, "nrewarditemamount"), q.m_Data.nCategory == 1 ? "Daily quest" : "Weekly quest");
             });
             // A title the player owns, or none (0 or -1).
             On<MSGCM_Set_PlayerTitle, MSGSM_Set_PlayerTitle>((q, r) =>

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -238,5 +239,31 @@ public class MainMenuTests
         // The material card went into the upgrade; the evolved card took the picked card's place in the squad.
         Assert.DoesNotContain(pc.m_PlayerCardInven.Values, c => c.nPlayerCardInfoIdx == 444);
         Assert.Contains(UserData.Instance.Formations[0], key => UserData.Instance.GetCard(key)?.cardInfoIdx == evolved);
+    }
+
+    // Job 38: a login gives the day's daily and the week's weekly quests; a met quest is claimed and its reward (the row's
+    // 100 ghem) waits in the gift box, an unmet one is refused.
+    [Fact]
+    public void QuestsAreListedAndAMetOneIsClaimedIntoTheGiftBox()
+    {
+        MainPanel home = Home();
+        Harness.Server.Accounts[Protocol.LoginKey].m_Data.Daily_nTotal_NormalMissionClear = 3;     // daily quest 0: three clears
+        NetworkManager.Login(Protocol.LoginKey, "", p => { });
+        Settle();
+        home.OnClickAchievementBtn();
+        Open(PanelNames.PANEL_ACHIEVEMENT);
+        AchievementPanel panel = Harness.Find<AchievementPanel>();
+        AchievementItem[] rows = panel.dragPanel.List.Select(r => r.Target.GetComponent<AchievementItem>()).ToArray();
+        Assert.Equal(2, rows.Length);
+        int gifts = UserData.Instance.Gifts.Count;
+        rows.Single(i => !i.TakeRewardBtnObj.activeSelf).OnClickTakeRewardBtn();      // as a call of the hidden button would
+        rows.Single(i => i.TakeRewardBtnObj.activeSelf).OnClickTakeRewardBtn();
+        Settle();
+        Assert.True(UserData.Instance.DailyAchievements[0]);
+        Assert.False(UserData.Instance.DailyAchievements[1]);
+        Assert.Equal(gifts + 1, UserData.Instance.Gifts.Count);
+        Assert.Contains(UserData.Instance.Gifts, g => g.type == 2 && g.rewardAmount == 100);
+        panel.OnClickedWeeklyTab();
+        Assert.Equal(2, panel.dragPanel.List.Count);
     }
 }
