@@ -46,7 +46,7 @@ public class ModesTests
     // plane of the squad shot down); gives back the result screen.
     static GameResultUI PlayToEnd(bool win)
     {
-        Assert.True(Harness.Run(() => PatternManager.Instance != null && !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause));
+        Assert.True(Harness.Run(() => PatternManager.Instance != null && !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause && Player.Instance.playerPlane != null));
         Enemy boss = null;
         if (win)
         {
@@ -91,18 +91,60 @@ public class ModesTests
     [Fact]
     public void StoryMissionStartsTheGameWithTheSquadAndAnOpenFriendSlot()
     {
-        FormationSelectPanel formation = StoryFormation(2);
+        FormationSelectPanel formation = StoryFormation(1);
         int stamina = Account.m_Data.nSTP;
         formation.OnClickedStartBtn();
         Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).OnClickStartBtn();
         Assert.True(GameLoaded());
-        Assert.Equal(2, G.MissionId);
+        Assert.Equal(1, G.MissionId);
         Assert.Equal(stamina - 5, Account.m_Data.nSTP);
         int slots = GlobalVariables.CardCountInDeck, open = UserData.Instance.CardInDeck;
         Assert.Equal(UserData.Instance.LeaderCard.cardInfoIdx, G.CardIdxz[0]);
         // Slots past the unlocked deck size are locked (-2); the friend's extra slot stays open (-1).
         Assert.All(G.CardIdxz.Skip(open).Take(slots - open), i => Assert.Equal(-2, i));
         Assert.Equal(-1, G.CardIdxz[slots]);
+    }
+
+    // Job 23 with a helper: the result reports the chosen helper (who earns the player FP), the quest panel comes back with
+    // the friend request for the helper, and the helper is left out of the next list while cooling down.
+    [Fact]
+    public void HelperIsReportedOfferedAsFriendThenCoolsDown()
+    {
+        FormationSelectPanel formation = StoryFormation(1);
+        Server.Answer(new MSGCM_Login { m_Data = { szLoginKey = "Helper" + Guid.NewGuid().ToString("N") } }.SerializeField());
+        int fp = Account.m_Data.nFP;
+        formation.OnClickedStartBtn();
+        Row<FriendListItem>(Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).dragPanel, 0).OnClickedMidBtn();
+        Assert.True(GameLoaded());
+        Assert.True(Harness.Run(() => Player.Instance.IsClear(), 30 * 60));
+        GameResultUI result = GameUI.Instance.ResultUI;
+        Assert.True(Harness.Run(() => result.TreasureBoxs_Quest.activeSelf && result.ReDrawPriceLabel_Quest.text != ""));
+        Assert.Equal(fp + Server.HelperFP, Account.m_Data.nFP);
+        result.OnClickedSelectTreasureBox_Quest();
+        EngineHost.RunFrames(60);
+        result.OnClickedConfirmBtn_Quest();
+        Assert.True(MenuShows(PanelNames.PANEL_QUEST));
+        Assert.True(Menu.reqFriendPopup.isShow);
+        Shown<QuestPanel>(PanelNames.PANEL_QUEST).OnClickStartBtn();
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT).OnClickedStartBtn();
+        FriendsWingmanListPanel helpers = Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST);
+        Assert.True(Harness.Run(() => !NetworkManager.Instance.waitingRecv));
+        Assert.Empty(helpers.dragPanel.List);
+    }
+
+    // A new account's later missions are locked: the start refuses them with a popup.
+    [Fact]
+    public void LockedMissionIsNotStarted()
+    {
+        QuestPanel.SetStage(1, 1);
+        Home().OnClickStoryBtn();
+        QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
+        Assert.False(quest.MissionItems[0].IsInActive);
+        quest.MissionItems[2].OnClickListItem();
+        quest.OnClickStartBtn();
+        Assert.Equal(UI(LanguageKey.SpecialQuest_Popup_Title), PopupTitle);
+        EngineHost.RunFrames(30);
+        Assert.Equal(PanelNames.PANEL_QUEST, Menu.CurrentPanel);
     }
 
     // Short of stamina: closing the shortage popup shows the server's stamina offer in the menu's trigger popup,
@@ -117,6 +159,7 @@ public class ModesTests
         MainPanel home;
         try { home = Home(); Assert.True(Harness.Run(() => listed)); EngineHost.RunFrames(3); }
         finally { Server.Handlers.Remove(typeof(MSGCM_Trigger_Popup)); }
+        QuestPanel.SetStage(1, 1);
         home.OnClickStoryBtn();
         QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
         quest.OnClickStartBtn();
@@ -171,23 +214,28 @@ public class ModesTests
         Home();
         G.MissionType = MissionType.Story;
         G.StageId = 1;
-        G.MissionId = 2;
+        G.MissionId = 4;
         Menu.ChangePanelToNextMission();
         Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
-        Assert.Equal(3, G.MissionId);
+        Assert.Equal(5, G.MissionId);
 
         Menu.ChangePanelToNextMission();
         Assert.Equal(2, G.StageId);
         Assert.Equal(1, G.MissionId);
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+
+        G.StageId = GameData.missions.StageMax;
+        Menu.ChangePanelToNextMission();
         Assert.Equal(UI(LanguageKey.MissionStart_Error_MissionDataTitle), PopupTitle);
     }
 
-    // Job 24: an open hard dungeon leads through its missions to the squad set-up of that mission.
+    // Job 24: the world panel opens the hard dungeons; an open one leads through its missions to the squad set-up of that mission.
     [Fact]
     public void OpenHardDungeonLeadsToItsMissionSetUp()
     {
         Home();
-        Menu.ChangePanel(PanelNames.PANEL_HARDDUNGEON_LIST);
+        Menu.OnClickEtcTab();
+        Shown<WorldPanel>(PanelNames.PANEL_WORLD).OnClickHardDungeonBtn();
         HardDungeonList list = Shown<HardDungeonList>(PanelNames.PANEL_HARDDUNGEON_LIST);
         Assert.True(Harness.Run(() => GameData.specialMissionInfoList.Any(i => i.nMissionType == (int)MissionType.HardMission)));
         // Button 3 is stage 4, the stage of the table's hard mission.
@@ -345,6 +393,18 @@ public class ModesTests
         result.OnClickedConfirmBtn_Challenge();
         Assert.True(MenuShows(PanelNames.PANEL_CHALLENGE));
         Assert.Equal(2, UserData.Instance.ChallengeStage);
+    }
+
+    // Job 26: the home panel's ranking button asks MSGCM_Rank for this season and lists its rows and the player's own.
+    [Fact]
+    public void ChallengeRankingListsTheSeasonsRows()
+    {
+        MainPanel main = Home(140000);
+        Account.m_ChallengeMission.szChallengeInfoKey = DateTime.Today.ToString("yyyyMM");     // the stand-in's season key
+        Account.m_ChallengeMission.nBestScore = 900;
+        main.OnClickedRankingBtn();
+        Assert.Equal("900", Row<ChallengeRankingItem>(main.rankingPopup.dragPanel, 0).scoreLabel.text);
+        Assert.Equal("1", main.rankingPopup.MyItem.rankLabel.text);
     }
 
     // Challenge dates compare at day precision with both ends inclusive.
