@@ -104,7 +104,7 @@ public static partial class Scenes
         mission.RaidBGM = Sound("BGM_Raid");
         mission.RVRBGM = Sound("BGM_RVR");
         new GameObject("BombManager", typeof(BombManager));
-        new GameObject("ItemManager", typeof(ItemManager));
+        ItemManager items = new GameObject("ItemManager", typeof(ItemManager)).GetComponent<ItemManager>();
 
         // The HUD and, under it, the result screen: its six reward boxes with their cards, the raid's five member rows,
         // and the animated parts its reveal waits on.
@@ -117,6 +117,20 @@ public static partial class Scenes
         EventDelegate.Add(skill.GetComponent<UIButton>().onClick, skill.OnClickedBtn);
         ui.SkillBtn = skill.gameObject;
         ui.SkillCollider = skill.GetComponent<BoxCollider>();
+        // The bomb button (the bombs left; a press uses one), the helper button (the friend's wingman) and the squad's
+        // card buttons (a press changes to that plane; the second unit's is the one the tutorial points at).
+        SkillBtnUI bomb = Child(ui.transform, "BombBtn", typeof(SkillBtnUI), typeof(UIButton), typeof(BoxCollider)).GetComponent<SkillBtnUI>();
+        EventDelegate.Add(bomb.GetComponent<UIButton>().onClick, squad.UseSkill);
+        squad.SkillBtn = items.skillBtnUI = bomb;
+        ui.BombBtn = bomb.gameObject;
+        ui.BombCollider = bomb.GetComponent<BoxCollider>();
+        ui.HelperBtn = Child(ui.transform, "HelperBtn", typeof(UIButton), typeof(BoxCollider));
+        EventDelegate.Add(ui.HelperBtn.GetComponent<UIButton>().onClick, squad.UseWingman);
+        ui.HelperCollider = ui.HelperBtn.GetComponent<BoxCollider>();
+        foreach (PlaneCardBtnUI btn in squad.btns)
+            EventDelegate.Add(btn.gameObject.AddComponent<UIButton>().onClick, btn.OnBtnClicked);
+        ui.SecondUnitBtn = squad.btns[1].gameObject;
+        ui.SecondUnitCollider = squad.btns[1].gameObject.AddComponent<BoxCollider>();
         GameResultUI result = Child(ui.transform, "ResultUI", typeof(GameResultUI)).GetComponent<GameResultUI>();
         ui.ResultUI = result;
         result.CardItems_Quest = new GameObject[6];

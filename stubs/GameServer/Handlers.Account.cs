@@ -112,7 +112,7 @@ namespace GameServer
             }
             // The gifts of a new account, newest first: the game install's 1000 ghem, 30 cash and 5 bombs, then the
             // first arrivals' reward box.
-            int[,] gifts = { { 2, 0, 1000 }, { 4, 0, 30 }, { 0, 4, 5 }, { 3, 0, 1 } };
+            int[,] gifts = { { 2, 0, 1000 }, { 4, 0, 30 }, { 0, ItemGameData.IngameBomb, 5 }, { 3, 0, 1 } };
             for (int i = 0; i < 4; i++)
             {
                 _Gift gift = AddGift(pc, gifts[i, 0], gifts[i, 1], gifts[i, 2], "");
