@@ -10,7 +10,7 @@ public partial class GlobalVariables
     static readonly string BulletModelsBundle = "BulletModels";
     static readonly string EffectsBundle = "Effects";
     static readonly string ActiveSkillsBundle = "ActiveSkills";
-    static readonly string[] PoolNames = { ReadOnlyValues.BULLET_POOL_NAME, ReadOnlyValues.ENEMY_POOL_NAME, ReadOnlyValues.ITEM_POOL_NAME, ReadOnlyValues.SKILL_POOL_NAME };
+    static readonly string[] PoolNames = { ReadOnlyValues.BULLET_POOL_NAME, ReadOnlyValues.ENEMY_POOL_NAME, ReadOnlyValues.ITEM_POOL_NAME, ReadOnlyValues.SKILL_POOL_NAME, "HUD" };
 
     public bool IsLoaded { get; private set; }
 
