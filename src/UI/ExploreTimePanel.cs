@@ -7,6 +7,8 @@ public class ExploreTimePanel : BasePanel
 	public UILabel[] TimeLabels;
 	public UILabel[] ExpLabels;
 	public UILabel[] GhemLabels;
+	// One button a time tier, each giving its tier to OnClickTimeBtn.
+	[SerializeField] ButtonCallback[] timeBtns;
 
 	static int exploreIdx = -1;
 	static int cardKey = -1;
@@ -30,6 +32,7 @@ public class ExploreTimePanel : BasePanel
 			TimeLabels[t].text = data != null ? System.TimeSpan.FromSeconds(data.time).ToString() : string.Empty;
 			ExpLabels[t].text = data != null ? data.cardExp.ToString() : string.Empty;
 			GhemLabels[t].text = data != null ? data.ghem.ToString() : string.Empty;
+			timeBtns[t].Init(t, OnClickTimeBtn);
 		}
 	}
 

@@ -239,18 +239,25 @@ namespace GameServer
                     pc.m_CardPieceMgr.Remove(Key(q.m_Data.nCardPieceIdx));
                 r.m_Data.Card = AddCard(pc, q.m_Data.nCardPieceIdx);
             });
-            // A ShopInfoz row bought with its buy type: deck slots 3-5 open, others give the item (used at once when asked).
+            const string ExploreSlotKey = "Shop_BuyItem_ExploreSlot";
+            // A ShopInfoz row bought with its buy type: deck slots 3-5 and explore slots open, others give the item (used at once when asked).
             On<MSGCM_SHOP_BUY_ITEM, MSGSM_SHOP_BUY_ITEM>((q, r) =>
             {
                 _PCInfo pc = Account();
                 Dictionary<string, object> shop = Row("ShopInfoz", q.m_Data.nShopInfoIdx);
                 int idx = q.m_Data.nShopInfoIdx;
                 int deckSlot = idx == ShopGameData.DeckSlotIdx3 ? 3 : idx == ShopGameData.DeckSlotIdx4 ? 4 : idx == ShopGameData.DeckSlotIdx5 ? 5 : 0;
-                if (shop == null || Int(shop, "nused") == 0 || deckSlot > 0 && pc.m_Data.nDeckSlot != deckSlot - 1)
+                // An explore slot row ("Shop_BuyItem_ExploreSlotN") opens slot N, the next one.
+                string key = shop != null ? shop["szitemname_key"] as string : null;
+                int exploreSlot = key != null && key.StartsWith(ExploreSlotKey) ? int.Parse(key.Substring(ExploreSlotKey.Length)) : 0;
+                if (shop == null || Int(shop, "nused") == 0 || deckSlot > 0 && pc.m_Data.nDeckSlot != deckSlot - 1
+                    || exploreSlot > 0 && pc.m_Data.nExploreSlot != exploreSlot - 1)
                     throw new ServerError(Refused);
                 Pay(pc, Int(shop, "nbuytype"), Int(shop, "nbuyvalue"));
                 if (deckSlot > 0)
                     pc.m_Data.nDeckSlot = deckSlot;
+                else if (exploreSlot > 0)
+                    pc.m_Data.nExploreSlot = exploreSlot;
                 else if (q.m_Data.bIsUseItem)
                     Apply(pc, Int(shop, "niteminfoidx"), Int(shop, "namount"));
                 else

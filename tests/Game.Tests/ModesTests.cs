@@ -467,7 +467,8 @@ public class ModesTests
         Assert.Equal(gifts + 1, Account.m_GiftBox.Count);
     }
 
-    // Job 28: a card not in the squad is sent exploring, then brought back at once for cash.
+    // Job 28: a card not in the squad is sent exploring by its time tier's button, then brought back at once for cash;
+    // the second slot is bought.
     [Fact]
     public void ExplorationIsStartedAndEnded()
     {
@@ -479,7 +480,8 @@ public class ModesTests
         PlayingCardItem item = Menu.cardList.GetComponentsInChildren<PlayingCardItem>(true).First(i => i.Key == card.invenIdx);
         Menu.cardList.onClickItem(item);
         Menu.simpleCardInfo.onClickSelectBtn();
-        Shown<ExploreTimePanel>(PanelNames.PANEL_EXPLORE_TIME).OnClickTimeBtn(0);
+        Shown<ExploreTimePanel>(PanelNames.PANEL_EXPLORE_TIME);
+        UICamera.Notify(GameObject.Find("TimeBtn0"), "OnClick", null);      // the first time tier's button
         explore = Shown<ExplorePanel>(PanelNames.PANEL_EXPLORE);
         Assert.Equal(card.invenIdx, Account.m_ExploreMission.Values.Single().nUseCardInvenIdx);
 
@@ -489,6 +491,12 @@ public class ModesTests
         Assert.True(Harness.Run(() => explore.ResultObj.activeSelf));
         Assert.Empty(Account.m_ExploreMission);
         Assert.Equal(cash - 5, Account.m_Data.nCash);
+
+        // The second slot is bought for its ShopInfoz row's cash.
+        explore.items[1].OnClickedBuySlotBtn();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Assert.True(Harness.Run(() => Account.m_Data.nExploreSlot == 2));
+        Assert.Equal(cash - 5 - GameData.shops.GetShopItemByItemNameKey("Shop_BuyItem_ExploreSlot2").nBuyValue, Account.m_Data.nCash);
     }
 
     // Job 29: the girl's pending scenario plays line by line from the home panel, is recorded on the server with
