@@ -52,6 +52,8 @@ public static class GameData
 	public static GirlListGameData GirlListInfoz;
 	public static GirlFavorabilityGameData girlFavorabilties;
 	public static GirlEventGameData girlEvents;
+	public static GirlEventLocationGameData girlEventLocations;
+	public static GirlPresentGameData girlPresents;
 	public static PopupGameData popups;
 	public static PVPGameData pvps;
 	public static RewardGameData rewards;
@@ -108,6 +110,8 @@ public static class GameData
 		GirlListInfoz = new GirlListGameData(Load<FavGirlListInfoz>("FavGirlListInfoz"));
 		girlFavorabilties = new GirlFavorabilityGameData(Load<FavGirlFavorabilityInfoz>("FavGirlFavorabilityInfoz"));
 		girlEvents = new GirlEventGameData();
+		girlEventLocations = new GirlEventLocationGameData(Load<FavGirlEventLocationInfoz>("FavGirlEventLocationInfoz"));
+		girlPresents = new GirlPresentGameData(Load<FavGirlPresentInfoz>("FavGirlPresentInfoz"));
 		popups = new PopupGameData(Load<PopupInfoz>("PopupInfoz"));
 		pvps = new PVPGameData(Load<PVPInfoz>("PVPInfoz"));
 		rewards = new RewardGameData(Load<RewardInfoz>("RewardInfoz"));

@@ -317,7 +317,11 @@ public class FavGirlEventLocationInfoz : ScriptableObject
 public class FavGirlEventLocationInfozData
 {
 	[SerializeField] private int nidx;
+	[SerializeField] private int nghem;
+	[SerializeField] private int nfavorability;
 	[ExposeProperty] public int nIdx { get { return nidx; } set { nidx = value; } }
+	[ExposeProperty] public int nGhem { get { return nghem; } set { nghem = value; } }
+	[ExposeProperty] public int nFavorability { get { return nfavorability; } set { nfavorability = value; } }
 }
 
 [Serializable]
@@ -377,7 +381,11 @@ public class FavGirlPresentInfoz : ScriptableObject
 public class FavGirlPresentInfozData
 {
 	[SerializeField] private int nidx;
+	[SerializeField] private int nghem;
+	[SerializeField] private int nfavorability;
 	[ExposeProperty] public int nIdx { get { return nidx; } set { nidx = value; } }
+	[ExposeProperty] public int nGhem { get { return nghem; } set { nghem = value; } }
+	[ExposeProperty] public int nFavorability { get { return nfavorability; } set { nfavorability = value; } }
 }
 
 [Serializable]

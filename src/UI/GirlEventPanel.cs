@@ -1,6 +1,7 @@
 // The game's girl event panel (PANEL_GIRL_EVENT, opened from the home panel when no scenario is pending):
 // the player's girls that have event tables (GirlEventGameData.AvailableGirls with a record or a card of hers). A date at
-// a location or a gift is added to the girl's record and sent whole with MSGCM_Update_Girl (type 1: date, 2: gift);
+// a location or a gift is added to the girl's record, with the favourability and ghem its table row gives, and sent whole with
+// MSGCM_Update_Girl (type 1: date, 2: gift);
 // once the server accepts it, the event her table gives for it (GetEventForLocation / GetEventForGift, at her favor
 // grade and the try count before this one) plays in the script panel.
 using System.Collections.Generic;
@@ -9,6 +10,10 @@ using UnityEngine;
 public class GirlEventPanel : BasePanel
 {
 	public UILabel NameLabel;
+	public UILabel FavorLabel;
+	// One button a date location (from 1) and a present, each giving its index to OnClickDateBtn / OnClickGiftBtn.
+	[SerializeField] ButtonCallback[] dateBtns;
+	[SerializeField] ButtonCallback[] giftBtns;
 
 	public List<int> Girls { get; private set; }
 	int girlIdx = -1;
@@ -20,6 +25,10 @@ public class GirlEventPanel : BasePanel
 		foreach (int girl in GameData.girlEvents.AvailableGirls)
 			if (UserData.Instance.Girls.ContainsKey(girl) || UserData.Instance.Cards.Exists(c => IsHers(c, girl)))
 				Girls.Add(girl);
+		for (int i = 0; i < dateBtns.Length; i++)
+			dateBtns[i].Init(i + 1, OnClickDateBtn);
+		for (int i = 0; i < giftBtns.Length; i++)
+			giftBtns[i].Init(i, OnClickGiftBtn);
 		OnSelectGirl(0);
 	}
 
@@ -33,6 +42,8 @@ public class GirlEventPanel : BasePanel
 	{
 		girlIdx = index < Girls.Count ? Girls[index] : -1;
 		NameLabel.text = girlIdx >= 0 ? LanguageData.GirlName(girlIdx) : string.Empty;
+		_Girl girl;
+		FavorLabel.text = UserData.Instance.Girls.TryGetValue(girlIdx, out girl) ? girl.nFavor.ToString() : "0";
 	}
 
 	public void OnClickDateBtn(int locationIdx)
@@ -47,7 +58,10 @@ public class GirlEventPanel : BasePanel
 		GirlEventInfozData data = GameData.girlEvents.GetEventForLocation(girlIdx, Grade(girl), date.nCount, locationIdx);
 		date.nCount++;
 		girl.nLastLocationIdx = locationIdx;
-		Send(1, girl, data);
+		// The date costs the location's ghem and raises her favourability by its amount.
+		FavGirlEventLocationInfozData location = GameData.girlEventLocations.GetEventLocationData(locationIdx);
+		girl.nFavor += location != null ? location.nFavorability : 0;
+		Send(1, girl, data, location != null ? location.nGhem : 0);
 	}
 
 	public void OnClickGiftBtn(int giftIdx)
@@ -62,7 +76,9 @@ public class GirlEventPanel : BasePanel
 		GirlEventInfozData data = GameData.girlEvents.GetEventForGift(girlIdx, Grade(girl), gift.nCount, giftIdx);
 		gift.nCount++;
 		girl.nLastGiftIdx = giftIdx;
-		Send(2, girl, data);
+		FavGirlPresentInfozData present = GameData.girlPresents.GetPresent(giftIdx);
+		girl.nFavor += present != null ? present.nFavorability : 0;
+		Send(2, girl, data, present != null ? present.nGhem : 0);
 	}
 
 	// A copy of her record, so a refused update leaves the player's record as it was.
@@ -79,17 +95,18 @@ public class GirlEventPanel : BasePanel
 		return GameData.girlFavorabilties.GetGrade(girl.nFavor);
 	}
 
-	void Send(int updateType, _Girl girl, GirlEventInfozData data)
+	void Send(int updateType, _Girl girl, GirlEventInfozData data, int ghem)
 	{
 		int idx = girlIdx;
 		LoadingSpinner.Instance.Show();
-		NetworkManager.UpdateGirl(updateType, idx, 0, false, girl, delegate(Protocol p)
+		NetworkManager.UpdateGirl(updateType, idx, ghem, false, girl, delegate(Protocol p)
 		{
 			LoadingSpinner.Instance.Hide();
 			MSGSM_Update_Girl msg = p as MSGSM_Update_Girl;
 			if (msg == null || !msg.MSGHeader.bResult)
 				return;
 			UserData.Instance.Girls[idx] = girl;
+			FavorLabel.text = girl.nFavor.ToString();
 			if (data == null)
 				return;
 			GirlScriptPanel.SetScenario(idx, data);

@@ -268,11 +268,17 @@ namespace GameServer
                 pc.m_Data.Daily_nTotal_ExploreClear++;
             });
 
-            // The girl's record as the client sends it; a date or gift spends nUseGhem ghem.
+            // The girl's record as the client sends it, but a date or gift spends and gives its table row's ghem and favourability.
             On<MSGCM_Update_Girl, MSGSM_Update_Girl>((q, r) =>
             {
                 _PCInfo pc = Account();
-                Pay(pc, GachaGameData.BuyTypeGhem, Math.Max(0, q.m_Data.nUseGhem));
+                // A date (at her last location) or a present (her last gift) costs and gives what its table row says.
+                Dictionary<string, object> row = q.m_Data.nUpdateType == 1 ? Row("FavGirlEventLocationInfoz", q.m_Data.GirlData.nLastLocationIdx)
+                    : q.m_Data.nUpdateType == 2 ? Row("FavGirlPresentInfoz", q.m_Data.GirlData.nLastGiftIdx) : null;
+                Pay(pc, GachaGameData.BuyTypeGhem, row != null ? Int(row, "nghem") : Math.Max(0, q.m_Data.nUseGhem));
+                _Girl before;
+                if (row != null)
+                    q.m_Data.GirlData.nFavor = (pc.m_Girlz.TryGetValue(Key(q.m_Data.nGirlIdx), out before) ? before.nFavor : 0) + Int(row, "nfavorability");
                 q.m_Data.GirlData.nGirlIdx = q.m_Data.nGirlIdx;
                 q.m_Data.GirlData.nLastDate = Now();
                 pc.m_Girlz[Key(q.m_Data.nGirlIdx)] = q.m_Data.GirlData;

@@ -540,4 +540,24 @@ public class ModesTests
         Assert.Equal("Here again? I like this place.", script.ScriptLabel.text);
         Assert.Equal(2, Account.m_Girlz["nIdx2"].GirlDate["nIdx1"].nCount);
     }
+
+    // Dates and presents by their buttons raise her favourability by their table rows' amounts, for their ghem, on the server too.
+    [Fact]
+    public void GirlDateAndPresentRaiseHerFavourability()
+    {
+        Home();
+        _Girl seen = new _Girl { nGirlIdx = 2 };
+        foreach (int e in new[] { 0, 3 }) seen.GirlEvent["nIdx" + e] = new _GirlEvent { nEventIdx = e, nCount = 1 };
+        Account.m_Girlz["nIdx2"] = seen;
+        Home(newAccount: false).OnClickGirlsEventBtn();
+        GirlEventPanel girls = Shown<GirlEventPanel>(PanelNames.PANEL_GIRL_EVENT);
+        int ghem = Account.m_Data.nGhem;
+        UICamera.Notify(GameObject.Find("DateBtn2"), "OnClick", null);
+        int favor = GameData.girlEventLocations.GetEventLocationData(2).nFavorability;
+        Assert.True(Harness.Run(() => Account.m_Girlz["nIdx2"].nFavor == favor && girls.FavorLabel.text == favor.ToString()));
+        UICamera.Notify(GameObject.Find("GiftBtn0"), "OnClick", null);
+        favor += GameData.girlPresents.GetPresent(0).nFavorability;
+        Assert.True(Harness.Run(() => Account.m_Girlz["nIdx2"].nFavor == favor && girls.FavorLabel.text == favor.ToString()));
+        Assert.Equal(ghem - GameData.girlEventLocations.GetEventLocationData(2).nGhem - GameData.girlPresents.GetPresent(0).nGhem, Account.m_Data.nGhem);
+    }
 }
