@@ -313,12 +313,25 @@ public class ModesTests
         Assert.True(MenuShows(PanelNames.PANEL_RAID_ROOM));
     }
 
+    // The player's own raid room, within its time (RaidInfoz ntime) and its boss alive, blocks a second one.
+    [Fact]
+    public void OwnOpenRaidRoomBlocksASecond()
+    {
+        NewRaidRoom();
+        Home(newAccount: false).OnClickRaidBtn();
+        RaidPanel raid = Shown<RaidPanel>(PanelNames.PANEL_RAID);
+        Row<RaidRoomItem>(raid.dragPanel, 0);
+        raid.OnNewRoomBtnClicked();
+        Assert.Equal(UI(LanguageKey.Raid_AlreadyMakeRoom_PopupTitle), PopupTitle);
+    }
+
     // Friends' raid rooms are listed until 30 minutes past the raid's end.
     [Fact]
     public void FriendsRaidRoomsAreListedForThirtyMinutesPastTheirEnd()
     {
         MainPanel main = Home(140000);
-        foreach (int minutesAgo in new[] { 29, 31 })
+        int open = GameData.raids.GetRaid(0).nTime / 60;     // the raid's time, in minutes
+        foreach (int minutesAgo in new[] { open + 29, open + 31 })
         {
             FriendData friend = new FriendData(900 + minutesAgo, "friend" + minutesAgo, 10, string.Empty, 0, 0, 0);
             friend.RaidRoom = new SimpleRaidRoomData(new _SimpleRaidRoom { nRaidInfoIdx = 0, nRaidRoomIdx = 900 + minutesAgo,
@@ -334,7 +347,7 @@ public class ModesTests
             Shown<RaidPanel>(PanelNames.PANEL_RAID);
             Assert.True(Harness.Run(() => asked.Count > 0));
             EngineHost.RunFrames(30);
-            Assert.Equal(new[] { 929 }, asked);
+            Assert.Equal(new[] { 929 + open }, asked);
         }
         finally { Intercept<MSGCM_Raid_REQ_Status>(status); }
     }
