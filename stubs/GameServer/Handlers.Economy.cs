@@ -62,12 +62,13 @@ namespace GameServer
             return card;
         }
 
-        // Cards a gacha gives: those naming it in ngachainfozidx, else every card that is not a secret card (ntag 3).
+        // Cards a gacha gives: those naming it in ngachainfozidx, else every whole card row (one with its stars) that is not
+        // a secret card (ntag 3).
         static List<_PlayerCard> Draw(_PCInfo pc, int gachaIdx, int count)
         {
             List<Dictionary<string, object>> pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "ngachainfozidx") == gachaIdx && Int(r, "ntag") != 3);
             if (pool.Count == 0)
-                pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "ntag") != 3);
+                pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "nstar") > 0 && Int(r, "ntag") != 3);
             List<_PlayerCard> cards = new List<_PlayerCard>();
             for (int i = 0; i < count && pool.Count > 0; i++)
                 cards.Add(AddCard(pc, Int(pool[random.Next(pool.Count)], "nidx")));
@@ -142,8 +143,7 @@ namespace GameServer
             });
             // The base card becomes its nevolveidx card for nevolutioncost ghem. The materials are the client's
             // (CardEvolveSelectMaterialPanel): one unlocked card of each star from 1 to the base card's, each at its max
-            // level; else 251, which the client's ShowErrorPopup answers by hiding its spinner. The account's first evolve is
-            // the guided tutorial's (CardEvolvePanel.CheckTutorial sends the free max-level cards it finds, maybe none).
+            // level; else 251, which the client's ShowErrorPopup answers by hiding its spinner.
             On<MSGCM_Player_Evolution, MSGSM_Player_Evolution>((q, r) =>
             {
                 _PCInfo pc = Account();
@@ -151,7 +151,7 @@ namespace GameServer
                 if (Int(info, "nevolveidx") < 0 || q.m_Data.nFromIdxz.Contains(q.m_Data.nSourceCardIdx))
                     throw new ServerError(Refused);
                 Func<_PlayerCard, int> star = m => m.bLocking || LevelOf(m.nExp) < Int(Row("PlayingCardInfoz", m.nPlayerCardInfoIdx), "nmaxlevel") ? 0 : Int(Row("PlayingCardInfoz", m.nPlayerCardInfoIdx), "nstar");
-                if (pc.m_Data.nTotal_Evolution > 0 && !q.m_Data.nFromIdxz.Select(i => star(CardOf(pc, i))).OrderBy(i => i).SequenceEqual(Enumerable.Range(1, Int(info, "nstar"))))
+                if (!q.m_Data.nFromIdxz.Select(i => star(CardOf(pc, i))).OrderBy(i => i).SequenceEqual(Enumerable.Range(1, Int(info, "nstar"))))
                     throw new ServerError(251);
                 q.m_Data.nFromIdxz.ForEach(i => CardOf(pc, i));
                 Pay(pc, GachaGameData.BuyTypeGhem, Int(info, "nevolutioncost"));
