@@ -163,7 +163,7 @@ public static class LanguageKey
 	public const string Explore_BuySlot_PopupTitle = "Explore_BuySlot_PopupTitle";
 	public const string Explore_CardSelect_Label = "Explore_CardSelect_Label";
 	public const string Explore_ClearNowPopup_Dsec = "Explore_ClearNowPopup_Dsec";
-	public const string Explore_Name_x = "Explore_Name_x";
+	public const string Explore_Name_x = "Explore_Name_{0}";
 	public const string Explore_Popup_Title = "Explore_Popup_Title";
 	public const string Fleet_Allow_JoinRequest = "Fleet_Allow_JoinRequest";
 	public const string Fleet_Already_Request = "Fleet_Already_Request";
@@ -434,7 +434,7 @@ public static class LanguageKey
 	public const string MissionStart_Error_MissionDataTitle = "MissionStart_Error_MissionDataTitle";
 	public const string MissionStart_Error_StaminaDesc = "MissionStart_Error_StaminaDesc";
 	public const string MissionStart_Error_StaminaTitle = "MissionStart_Error_StaminaTitle";
-	public const string Mission_x_y = "Mission_x_y";
+	public const string Mission_x_y = "Mission_{0}_{1}";
 	public const string MyInfo = "MyInfo";
 	public const string NickPopup_Desc_Label = "NickPopup_Desc_Label";
 	public const string NickPopup_OK_Btn = "NickPopup_OK_Btn";
@@ -471,13 +471,13 @@ public static class LanguageKey
 	public const string PVP_Reward_Label = "PVP_Reward_Label";
 	public const string PVP_Title_Label = "PVP_Title_Label";
 	public const string PVP_Win_Label = "PVP_Win_Label";
-	public const string Piece_x_y = "Piece_x_y";
+	public const string Piece_x_y = "Piece_{0}_{1}";
 	public const string Quest_Title_Label = "Quest_Title_Label";
 	public const string Quit_Popup_Desc = "Quit_Popup_Desc";
 	public const string Quit_Popup_Desc2 = "Quit_Popup_Desc2";
 	public const string Quit_Popup_Title = "Quit_Popup_Title";
 	public const string RVR_MissionName_Format = "RVR_MissionName_Format";
-	public const string RVR_NodeName_x = "RVR_NodeName_x";
+	public const string RVR_NodeName_x = "RVR_NodeName_{0}";
 	public const string RaidFriendItem_PlayNum_Format = "RaidFriendItem_PlayNum_Format";
 	public const string RaidFriendItem_Score_Format = "RaidFriendItem_Score_Format";
 	public const string RaidNewRoom_ListTitle_Label = "RaidNewRoom_ListTitle_Label";
@@ -550,11 +550,11 @@ public static class LanguageKey
 	public const string Shop_VIPRemain_Label = "Shop_VIPRemain_Label";
 	public const string SimpleCardInfo_BasicUpgrade_Btn = "SimpleCardInfo_BasicUpgrade_Btn";
 	public const string SimpleCardInfo_SpecialUpgrade_Btn = "SimpleCardInfo_SpecialUpgrade_Btn";
-	public const string SpecialMission_x_y = "SpecialMission_x_y";
+	public const string SpecialMission_x_y = "SpecialMission_{0}_{1}";
 	public const string SpecialQuest_Cannot_Entrance = "SpecialQuest_Cannot_Entrance";
 	public const string SpecialQuest_Popup_Title = "SpecialQuest_Popup_Title";
 	public const string Stage_LoadStageError_Desc = "Stage_LoadStageError_Desc";
-	public const string Stage_x = "Stage_x";
+	public const string Stage_x = "Stage_{0}";
 	public const string Status_ActiveSkill = "Status_ActiveSkill";
 	public const string Status_Attack = "Status_Attack";
 	public const string Status_Defence = "Status_Defence";

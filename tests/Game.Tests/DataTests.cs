@@ -31,7 +31,9 @@ public class DataTests
         Harness.LoginToMainMenu();
 
         Assert.Equal("Lv.{0}", LanguageData.UIString(LanguageKey.Main_Level_Format));
-        Assert.Equal("Mission 3-2", LanguageData.UIString(LanguageKey.Mission_x_y, 3, 2));
+        Assert.Equal("Lv.5", LanguageData.UIString(LanguageKey.Main_Level_Format, 5));
+        // Name keys are formatted before the lookup, as the mission titles are.
+        Assert.Equal("Escort", LanguageData.MissionNameString(string.Format(LanguageKey.Mission_x_y, 1, 2)));
         Assert.Equal(string.Empty, LanguageData.UIString("No_Such_Key"));
         Assert.Equal(string.Empty, LanguageData.UIString("No_Such_Key", 1));
     }
