@@ -33,7 +33,7 @@ public class MainMenuTests
     static void TypeNickname(InputUI input, string text)
     {
         input.GetComponentInChildren<UIInput>().value = text;
-        input.OnClickOkNickBtn();
+        UICamera.Notify(input.NickNameOKBtn.gameObject, "OnClick", null);
         Settle();
     }
 
@@ -60,8 +60,8 @@ public class MainMenuTests
         Assert.Equal("Ace Pilot", UserData.Instance.Nickname);
         Assert.Equal(1, TutorialUI.TutorialStep);
 
-        input.OnClickBlueElementl();
-        input.OnClickBlueElementl();        // a double tap sends the element once
+        UICamera.Notify(input.ElementalBtns[1].gameObject, "OnClick", null);
+        UICamera.Notify(input.ElementalBtns[1].gameObject, "OnClick", null);        // a double tap sends the element once
         Open(PanelNames.PANEL_MAIN);
         Assert.Equal(2, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Count);     // the element's card and the tutorial's material
         Assert.Equal(2, UserData.Instance.Cards.Count);
@@ -137,6 +137,19 @@ public class MainMenuTests
         Settle();
         Assert.True(CommonPopup.Instance.Show);
         Assert.Equal(PanelNames.PANEL_MAIN, Menu.CurrentPanel);
+    }
+
+    // Job 8: a package offer's buttons pass their popup to the handler (NGUI's serialized argument): Close closes that
+    // offer; home's mode buttons answer (PvP is locked below its rank).
+    [Fact]
+    public void PackageOfferAndModeButtonsAnswerPresses()
+    {
+        Home();
+        int open = System.Array.FindIndex(Menu.PackagePopupObjs, p => p.activeSelf);
+        UICamera.Notify(Menu.PackagePopupCloseButton[open].gameObject, "OnClick", null);
+        Assert.False(Menu.PackagePopupObjs[open].activeSelf);
+        UICamera.Notify(Harness.Find<MainPanel>().PVPBtnSprite.gameObject, "OnClick", null);
+        Assert.Equal(LanguageData.UIString(LanguageKey.Notice_PVP), CommonPopup.Instance.Desc);
     }
 
     [Fact]

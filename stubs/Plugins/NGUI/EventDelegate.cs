@@ -1,5 +1,6 @@
 // Replacement for NGUI's EventDelegate: a callback kept in a list (UIButton.onClick, UITweener.onFinished...) and run by Execute;
-// one set in a scene or prefab names its target component and the public method to call (mTarget, mMethodName).
+// one set in a scene or prefab names its target component and the public method to call (mTarget, mMethodName), and the
+// method's arguments if it takes some (mParameters: [{"obj": "<path>"}]).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +12,25 @@ public class EventDelegate
     Callback mCallback;
     [SerializeField] MonoBehaviour mTarget;
     [SerializeField] string mMethodName;
+    [SerializeField] Parameter[] mParameters;
+
+    // NGUI's serialized argument of the method: the object set with it, or that object's field or property named by field.
+    [System.Serializable]
+    public class Parameter
+    {
+        public Object obj;
+        public string field;
+
+        public object value
+        {
+            get
+            {
+                if (obj == null || string.IsNullOrEmpty(this.field)) return obj;
+                System.Reflection.PropertyInfo property = obj.GetType().GetProperty(this.field);
+                return property != null ? property.GetValue(obj, null) : obj.GetType().GetField(this.field).GetValue(obj);
+            }
+        }
+    }
 
     public EventDelegate() { }
 
@@ -19,7 +39,11 @@ public class EventDelegate
     public void Execute()
     {
         if (mCallback != null) mCallback();
-        else if (mTarget != null && !string.IsNullOrEmpty(mMethodName)) mTarget.GetType().GetMethod(mMethodName, System.Type.EmptyTypes).Invoke(mTarget, null);
+        else if (mTarget != null && !string.IsNullOrEmpty(mMethodName))
+        {
+            object[] args = mParameters == null ? new object[0] : System.Array.ConvertAll(mParameters, p => p.value);
+            System.Array.Find(mTarget.GetType().GetMethods(), m => m.Name == mMethodName && m.GetParameters().Length == args.Length).Invoke(mTarget, args);
+        }
     }
 
     // Runs the delegates of the list in order; a callback may change the list (Clear, Add) while it runs.
