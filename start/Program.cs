@@ -19,6 +19,7 @@ public static class Program
     public static int Main(string[] args)
     {
         string server = null, scene = Scenes.First;
+        int startExp = 0;
         EngineHost.DataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
         EngineHost.PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameClient");
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -27,12 +28,13 @@ public static class Program
             else if (args[i] == "--data") EngineHost.PersistentDataPath = args[i + 1];
             else if (args[i] == "--scene") scene = args[i + 1];
             else if (args[i] == "--device") Environment.SetEnvironmentVariable("GAME_DEVICE_ID", args[i + 1]);
+            else if (args[i] == "--exp") startExp = int.Parse(args[i + 1]);
         }
 
         GameServer.Server stand_in = null;
         if (server == null)
         {
-            stand_in = new GameServer.Server();
+            stand_in = new GameServer.Server { StartExp = startExp };
             stand_in.Start();
             server = "127.0.0.1:" + stand_in.Port;
             Console.WriteLine("Game-server stand-in on " + server);
@@ -146,15 +148,18 @@ public static class Program
         return int.TryParse(spec.Substring(hash + 1), out int n) && n >= 0 && n < live.Length ? (Component)live[n] : null;
     }
 
+    // "Component.Method 3" passes whole numbers to a method that takes ints (an int button's id).
     static void Press(string line)
     {
-        int dot = line.LastIndexOf('.');
-        Component target = dot > 0 ? Live(line.Substring(0, dot)) : null;
-        MethodInfo method = target?.GetType().GetMethod(line.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        object[] args = Array.ConvertAll(words, w => int.TryParse(w, out int n) ? (object)n : null)[1..];
+        int dot = words[0].LastIndexOf('.');
+        Component target = dot > 0 && Array.IndexOf(args, null) < 0 ? Live(words[0].Substring(0, dot)) : null;
+        MethodInfo method = target?.GetType().GetMethod(words[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance, null, Array.ConvertAll(args, a => typeof(int)), null);
         if (method == null) { Console.WriteLine("No live public method " + line); return; }
         Console.WriteLine("> " + line);
         object result;
-        try { result = method.Invoke(target, null); }
+        try { result = method.Invoke(target, args); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return; }
         if (result is System.Collections.IEnumerator routine && target is MonoBehaviour behaviour) behaviour.StartCoroutine(routine);
     }

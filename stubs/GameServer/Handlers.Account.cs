@@ -113,7 +113,7 @@ namespace GameServer
             }
             // The gifts of a new account, newest first: the game install's 1000 ghem, 30 cash and 5 bombs, then the
             // first arrivals' reward box.
-            int[,] gifts = { { 2, 0, 1000 }, { 4, 0, 30 }, { 0, 4, 5 }, { 3, 0, 1 } };
+            int[,] gifts = { { 2, 0, 1000 }, { 4, 0, 30 }, { 0, ItemGameData.IngameBomb, 5 }, { 3, 0, 1 } };
             for (int i = 0; i < 4; i++)
             {
                 _Gift gift = AddGift(pc, gifts[i, 0], gifts[i, 1], gifts[i, 2], "");
@@ -143,6 +143,10 @@ namespace GameServer
             card.nLuck = Int(Row("PlayingCardInfoz", cardInfoIdx), "ninitluck");
             card.nActiveSkillLevel = 1;
             card.nEvadeSkillLevel = 1;
+            // The wingman tables (WingmanName/DescStringInfoz) hold one wingman, 0: each card flies with it, of its element.
+            card.m_WingManInfo.nIdx = 0;
+            card.m_WingManInfo.nLevel = 1;
+            card.m_WingManInfo.nElementalType = Int(Row("PlayingCardInfoz", cardInfoIdx), "nelementaltype");
             pc.m_PlayerCardInven[Key(card.nIdx)] = card;
             _CardBook book = new _CardBook();
             book.nPlayerCardInfoIdx = cardInfoIdx;
@@ -385,13 +389,18 @@ namespace GameServer
                     Account().szNickName = name;
             });
             // The chosen element's starting card (GlobalInfo n{fire,water,tree}begincardinfoidx4) leads deck 0; card 444 comes
-            // with it, the material that the guided tutorial's upgrade step asks for (CardUpgradeSelectMaterialAllPanel).
+            // with it, the material that the guided tutorial's upgrade step asks for (CardUpgradeSelectMaterialAllPanel). Before
+            // it come the free max-level cards that the evolve step takes (CardEvolvePanel.CheckTutorial), one of each star up to
+            // the starting card's: card 444 (1 star), card 3 (2 stars).
             On<MSGCM_InitUserInfo, MSGSM_InitUserInfo>((q, r) =>
             {
                 string[] keys = { "nfirebegincardinfoidx4", "nwaterbegincardinfoidx4", "ntreebegincardinfoidx4" };
                 if (q.m_Data.nInitElement < 0 || q.m_Data.nInitElement >= keys.Length)
                     throw new ServerError(Refused);
-                SetLeader(Account(), AddCard(Me, Global(keys[q.m_Data.nInitElement])).nIdx);
+                _PlayerCard start = AddCard(Account(), Global(keys[q.m_Data.nInitElement]));
+                SetLeader(Me, start.nIdx);
+                foreach (int idx in new[] { 444, 3 }.Take(Int(Row("PlayingCardInfoz", start.nPlayerCardInfoIdx), "nstar")))
+                    AddCard(Me, idx).nExp = AccExp(Int(Row("PlayingCardInfoz", idx), "nmaxlevel"));
                 AddCard(Me, 444);
             });
             On<MSGCM_GM_GetLoginEventInfo, MSGSM_GM_GetLoginEventInfo>((q, r) =>

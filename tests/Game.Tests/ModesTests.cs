@@ -46,7 +46,7 @@ public class ModesTests
     // plane of the squad shot down); gives back the result screen.
     static GameResultUI PlayToEnd(bool win)
     {
-        Assert.True(Harness.Run(() => PatternManager.Instance != null && !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause));
+        Assert.True(Harness.Run(() => PatternManager.Instance != null && !PatternManager.Instance.NowNextWave && !Player.Instance.NowPause && Player.Instance.playerPlane != null));
         Enemy boss = null;
         if (win)
         {
@@ -91,12 +91,12 @@ public class ModesTests
     [Fact]
     public void StoryMissionStartsTheGameWithTheSquadAndAnOpenFriendSlot()
     {
-        FormationSelectPanel formation = StoryFormation(2);
+        FormationSelectPanel formation = StoryFormation(1);
         int stamina = Account.m_Data.nSTP;
         formation.OnClickedStartBtn();
         Shown<FriendsWingmanListPanel>(PanelNames.PANEL_FRIENDS_WINGMAN_LIST).OnClickStartBtn();
         Assert.True(GameLoaded());
-        Assert.Equal(2, G.MissionId);
+        Assert.Equal(1, G.MissionId);
         Assert.Equal(stamina - 5, Account.m_Data.nSTP);
         int slots = GlobalVariables.CardCountInDeck, open = UserData.Instance.CardInDeck;
         Assert.Equal(UserData.Instance.LeaderCard.cardInfoIdx, G.CardIdxz[0]);
@@ -132,6 +132,21 @@ public class ModesTests
         Assert.Empty(helpers.dragPanel.List);
     }
 
+    // A new account's later missions are locked: the start refuses them with a popup.
+    [Fact]
+    public void LockedMissionIsNotStarted()
+    {
+        QuestPanel.SetStage(1, 1);
+        Home().OnClickStoryBtn();
+        QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
+        Assert.False(quest.MissionItems[0].IsInActive);
+        quest.MissionItems[2].OnClickListItem();
+        quest.OnClickStartBtn();
+        Assert.Equal(UI(LanguageKey.SpecialQuest_Popup_Title), PopupTitle);
+        EngineHost.RunFrames(30);
+        Assert.Equal(PanelNames.PANEL_QUEST, Menu.CurrentPanel);
+    }
+
     // Short of stamina: closing the shortage popup shows the server's stamina offer in the menu's trigger popup,
     // which the back key declines; past its daily limit of one the next shortage shows no offer.
     [Fact]
@@ -144,6 +159,7 @@ public class ModesTests
         MainPanel home;
         try { home = Home(); Assert.True(Harness.Run(() => listed)); EngineHost.RunFrames(3); }
         finally { Server.Handlers.Remove(typeof(MSGCM_Trigger_Popup)); }
+        QuestPanel.SetStage(1, 1);
         home.OnClickStoryBtn();
         QuestPanel quest = Shown<QuestPanel>(PanelNames.PANEL_QUEST);
         quest.OnClickStartBtn();
@@ -198,23 +214,28 @@ public class ModesTests
         Home();
         G.MissionType = MissionType.Story;
         G.StageId = 1;
-        G.MissionId = 2;
+        G.MissionId = 4;
         Menu.ChangePanelToNextMission();
         Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
-        Assert.Equal(3, G.MissionId);
+        Assert.Equal(5, G.MissionId);
 
         Menu.ChangePanelToNextMission();
         Assert.Equal(2, G.StageId);
         Assert.Equal(1, G.MissionId);
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+
+        G.StageId = GameData.missions.StageMax;
+        Menu.ChangePanelToNextMission();
         Assert.Equal(UI(LanguageKey.MissionStart_Error_MissionDataTitle), PopupTitle);
     }
 
-    // Job 24: an open hard dungeon leads through its missions to the squad set-up of that mission.
+    // Job 24: the world panel opens the hard dungeons; an open one leads through its missions to the squad set-up of that mission.
     [Fact]
     public void OpenHardDungeonLeadsToItsMissionSetUp()
     {
         Home();
-        Menu.ChangePanel(PanelNames.PANEL_HARDDUNGEON_LIST);
+        Menu.OnClickEtcTab();
+        Shown<WorldPanel>(PanelNames.PANEL_WORLD).OnClickHardDungeonBtn();
         HardDungeonList list = Shown<HardDungeonList>(PanelNames.PANEL_HARDDUNGEON_LIST);
         Assert.True(Harness.Run(() => GameData.specialMissionInfoList.Any(i => i.nMissionType == (int)MissionType.HardMission)));
         // Button 3 is stage 4, the stage of the table's hard mission.
@@ -292,12 +313,25 @@ public class ModesTests
         Assert.True(MenuShows(PanelNames.PANEL_RAID_ROOM));
     }
 
+    // The player's own raid room, within its time (RaidInfoz ntime) and its boss alive, blocks a second one.
+    [Fact]
+    public void OwnOpenRaidRoomBlocksASecond()
+    {
+        NewRaidRoom();
+        Home(newAccount: false).OnClickRaidBtn();
+        RaidPanel raid = Shown<RaidPanel>(PanelNames.PANEL_RAID);
+        Row<RaidRoomItem>(raid.dragPanel, 0);
+        raid.OnNewRoomBtnClicked();
+        Assert.Equal(UI(LanguageKey.Raid_AlreadyMakeRoom_PopupTitle), PopupTitle);
+    }
+
     // Friends' raid rooms are listed until 30 minutes past the raid's end.
     [Fact]
     public void FriendsRaidRoomsAreListedForThirtyMinutesPastTheirEnd()
     {
         MainPanel main = Home(140000);
-        foreach (int minutesAgo in new[] { 29, 31 })
+        int open = GameData.raids.GetRaid(0).nTime / 60;     // the raid's time, in minutes
+        foreach (int minutesAgo in new[] { open + 29, open + 31 })
         {
             FriendData friend = new FriendData(900 + minutesAgo, "friend" + minutesAgo, 10, string.Empty, 0, 0, 0);
             friend.RaidRoom = new SimpleRaidRoomData(new _SimpleRaidRoom { nRaidInfoIdx = 0, nRaidRoomIdx = 900 + minutesAgo,
@@ -313,7 +347,7 @@ public class ModesTests
             Shown<RaidPanel>(PanelNames.PANEL_RAID);
             Assert.True(Harness.Run(() => asked.Count > 0));
             EngineHost.RunFrames(30);
-            Assert.Equal(new[] { 929 }, asked);
+            Assert.Equal(new[] { 929 + open }, asked);
         }
         finally { Intercept<MSGCM_Raid_REQ_Status>(status); }
     }
@@ -372,6 +406,18 @@ public class ModesTests
         result.OnClickedConfirmBtn_Challenge();
         Assert.True(MenuShows(PanelNames.PANEL_CHALLENGE));
         Assert.Equal(2, UserData.Instance.ChallengeStage);
+    }
+
+    // Job 26: the home panel's ranking button asks MSGCM_Rank for this season and lists its rows and the player's own.
+    [Fact]
+    public void ChallengeRankingListsTheSeasonsRows()
+    {
+        MainPanel main = Home(140000);
+        Account.m_ChallengeMission.szChallengeInfoKey = DateTime.Today.ToString("yyyyMM");     // the stand-in's season key
+        Account.m_ChallengeMission.nBestScore = 900;
+        main.OnClickedRankingBtn();
+        Assert.Equal("900", Row<ChallengeRankingItem>(main.rankingPopup.dragPanel, 0).scoreLabel.text);
+        Assert.Equal("1", main.rankingPopup.MyItem.rankLabel.text);
     }
 
     // Challenge dates compare at day precision with both ends inclusive.
@@ -434,7 +480,8 @@ public class ModesTests
         Assert.Equal(gifts + 1, Account.m_GiftBox.Count);
     }
 
-    // Job 28: a card not in the squad is sent exploring, then brought back at once for cash.
+    // Job 28: a card not in the squad is sent exploring by its time tier's button, then brought back at once for cash;
+    // the second slot is bought.
     [Fact]
     public void ExplorationIsStartedAndEnded()
     {
@@ -446,7 +493,8 @@ public class ModesTests
         PlayingCardItem item = Menu.cardList.GetComponentsInChildren<PlayingCardItem>(true).First(i => i.Key == card.invenIdx);
         Menu.cardList.onClickItem(item);
         Menu.simpleCardInfo.onClickSelectBtn();
-        Shown<ExploreTimePanel>(PanelNames.PANEL_EXPLORE_TIME).OnClickTimeBtn(0);
+        Shown<ExploreTimePanel>(PanelNames.PANEL_EXPLORE_TIME);
+        UICamera.Notify(GameObject.Find("TimeBtn0"), "OnClick", null);      // the first time tier's button
         explore = Shown<ExplorePanel>(PanelNames.PANEL_EXPLORE);
         Assert.Equal(card.invenIdx, Account.m_ExploreMission.Values.Single().nUseCardInvenIdx);
 
@@ -456,6 +504,12 @@ public class ModesTests
         Assert.True(Harness.Run(() => explore.ResultObj.activeSelf));
         Assert.Empty(Account.m_ExploreMission);
         Assert.Equal(cash - 5, Account.m_Data.nCash);
+
+        // The second slot is bought for its ShopInfoz row's cash.
+        explore.items[1].OnClickedBuySlotBtn();
+        CommonPopup.Instance.ClickedConfirmBtn();
+        Assert.True(Harness.Run(() => Account.m_Data.nExploreSlot == 2));
+        Assert.Equal(cash - 5 - GameData.shops.GetShopItemByItemNameKey("Shop_BuyItem_ExploreSlot2").nBuyValue, Account.m_Data.nCash);
     }
 
     // Job 29: the girl's pending scenario plays line by line from the home panel, is recorded on the server with
@@ -498,5 +552,25 @@ public class ModesTests
         GirlScriptPanel script = Shown<GirlScriptPanel>(PanelNames.PANEL_GIRL_SCRIPT);
         Assert.Equal("Here again? I like this place.", script.ScriptLabel.text);
         Assert.Equal(2, Account.m_Girlz["nIdx2"].GirlDate["nIdx1"].nCount);
+    }
+
+    // Dates and presents by their buttons raise her favourability by their table rows' amounts, for their ghem, on the server too.
+    [Fact]
+    public void GirlDateAndPresentRaiseHerFavourability()
+    {
+        Home();
+        _Girl seen = new _Girl { nGirlIdx = 2 };
+        foreach (int e in new[] { 0, 3 }) seen.GirlEvent["nIdx" + e] = new _GirlEvent { nEventIdx = e, nCount = 1 };
+        Account.m_Girlz["nIdx2"] = seen;
+        Home(newAccount: false).OnClickGirlsEventBtn();
+        GirlEventPanel girls = Shown<GirlEventPanel>(PanelNames.PANEL_GIRL_EVENT);
+        int ghem = Account.m_Data.nGhem;
+        UICamera.Notify(GameObject.Find("DateBtn2"), "OnClick", null);
+        int favor = GameData.girlEventLocations.GetEventLocationData(2).nFavorability;
+        Assert.True(Harness.Run(() => Account.m_Girlz["nIdx2"].nFavor == favor && girls.FavorLabel.text == favor.ToString()));
+        UICamera.Notify(GameObject.Find("GiftBtn0"), "OnClick", null);
+        favor += GameData.girlPresents.GetPresent(0).nFavorability;
+        Assert.True(Harness.Run(() => Account.m_Girlz["nIdx2"].nFavor == favor && girls.FavorLabel.text == favor.ToString()));
+        Assert.Equal(ghem - GameData.girlEventLocations.GetEventLocationData(2).nGhem - GameData.girlPresents.GetPresent(0).nGhem, Account.m_Data.nGhem);
     }
 }
