@@ -164,7 +164,7 @@ public class GameUI : MonoBehaviour
 	{
 		if (bossTexts.Count == 0) return;
 		KeyValuePair<int, string> line = bossTexts.Dequeue();
-		BossTextGirl.mainTexture = ResourceManager.Instance.LoadGirlTexture(line.Key);
+		BossTextGirl.mainTexture = ResourceManager.Instance.LoadIllustIdx(line.Key);
 		BossTextLabel.text = line.Value;
 		BossTextFrame.SetActive(true);
 		bossTextTime = BossTextDuration;

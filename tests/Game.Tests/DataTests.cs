@@ -13,7 +13,7 @@ public class DataTests
 
         PlayingCardInfozData card = GameData.playingCards.GetPlayingCard(1);
         Assert.Equal(3, card.nElementalType);
-        Assert.Equal("Girl001", card.szGirlTexture);
+        Assert.Equal("001_00", card.szGirlTexture);
         Assert.Equal(1, GameData.missions.GetMission(1, 2).nIdx);
         Assert.Equal(2, GameData.missions.GetMission(1, 2).nNextIdx);
         Assert.Equal(20, GameData.shops.BuyInventoryPrice);
