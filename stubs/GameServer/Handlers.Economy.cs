@@ -62,12 +62,13 @@ namespace GameServer
             return card;
         }
 
-        // Cards a gacha gives: those naming it in ngachainfozidx, else every card that is not a secret card (ntag 3).
+        // Cards a gacha gives: those naming it in ngachainfozidx, else every whole card row (one with its stars) that is not
+        // a secret card (ntag 3).
         static List<_PlayerCard> Draw(_PCInfo pc, int gachaIdx, int count)
         {
             List<Dictionary<string, object>> pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "ngachainfozidx") == gachaIdx && Int(r, "ntag") != 3);
             if (pool.Count == 0)
-                pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "ntag") != 3);
+                pool = Table("PlayingCardInfoz").FindAll(r => Int(r, "nstar") > 0 && Int(r, "ntag") != 3);
             List<_PlayerCard> cards = new List<_PlayerCard>();
             for (int i = 0; i < count && pool.Count > 0; i++)
                 cards.Add(AddCard(pc, Int(pool[random.Next(pool.Count)], "nidx")));
@@ -142,8 +143,7 @@ namespace GameServer
             });
             // The base card becomes its nevolveidx card for nevolutioncost ghem. The materials are the client's
             // (CardEvolveSelectMaterialPanel): one unlocked card of each star from 1 to the base card's, each at its max
-            // level; else 251, which the client's ShowErrorPopup answers by hiding its spinner. The account's first evolve is
-            // the guided tutorial's (CardEvolvePanel.CheckTutorial sends the free max-level cards it finds, maybe none).
+            // level; else 251, which the client's ShowErrorPopup answers by hiding its spinner.
             On<MSGCM_Player_Evolution, MSGSM_Player_Evolution>((q, r) =>
             {
                 _PCInfo pc = Account();
@@ -151,7 +151,7 @@ namespace GameServer
                 if (Int(info, "nevolveidx") < 0 || q.m_Data.nFromIdxz.Contains(q.m_Data.nSourceCardIdx))
                     throw new ServerError(Refused);
                 Func<_PlayerCard, int> star = m => m.bLocking || LevelOf(m.nExp) < Int(Row("PlayingCardInfoz", m.nPlayerCardInfoIdx), "nmaxlevel") ? 0 : Int(Row("PlayingCardInfoz", m.nPlayerCardInfoIdx), "nstar");
-                if (pc.m_Data.nTotal_Evolution > 0 && !q.m_Data.nFromIdxz.Select(i => star(CardOf(pc, i))).OrderBy(i => i).SequenceEqual(Enumerable.Range(1, Int(info, "nstar"))))
+                if (!q.m_Data.nFromIdxz.Select(i => star(CardOf(pc, i))).OrderBy(i => i).SequenceEqual(Enumerable.Range(1, Int(info, "nstar"))))
                     throw new ServerError(251);
                 q.m_Data.nFromIdxz.ForEach(i => CardOf(pc, i));
                 Pay(pc, GachaGameData.BuyTypeGhem, Int(info, "nevolutioncost"));
@@ -239,18 +239,25 @@ namespace GameServer
                     pc.m_CardPieceMgr.Remove(Key(q.m_Data.nCardPieceIdx));
                 r.m_Data.Card = AddCard(pc, q.m_Data.nCardPieceIdx);
             });
-            // A ShopInfoz row bought with its buy type: deck slots 3-5 open, others give the item (used at once when asked).
+            const string ExploreSlotKey = "Shop_BuyItem_ExploreSlot";
+            // A ShopInfoz row bought with its buy type: deck slots 3-5 and explore slots open, others give the item (used at once when asked).
             On<MSGCM_SHOP_BUY_ITEM, MSGSM_SHOP_BUY_ITEM>((q, r) =>
             {
                 _PCInfo pc = Account();
                 Dictionary<string, object> shop = Row("ShopInfoz", q.m_Data.nShopInfoIdx);
                 int idx = q.m_Data.nShopInfoIdx;
                 int deckSlot = idx == ShopGameData.DeckSlotIdx3 ? 3 : idx == ShopGameData.DeckSlotIdx4 ? 4 : idx == ShopGameData.DeckSlotIdx5 ? 5 : 0;
-                if (shop == null || Int(shop, "nused") == 0 || deckSlot > 0 && pc.m_Data.nDeckSlot != deckSlot - 1)
+                // An explore slot row ("Shop_BuyItem_ExploreSlotN") opens slot N, the next one.
+                string key = shop != null ? shop["szitemname_key"] as string : null;
+                int exploreSlot = key != null && key.StartsWith(ExploreSlotKey) ? int.Parse(key.Substring(ExploreSlotKey.Length)) : 0;
+                if (shop == null || Int(shop, "nused") == 0 || deckSlot > 0 && pc.m_Data.nDeckSlot != deckSlot - 1
+                    || exploreSlot > 0 && pc.m_Data.nExploreSlot != exploreSlot - 1)
                     throw new ServerError(Refused);
                 Pay(pc, Int(shop, "nbuytype"), Int(shop, "nbuyvalue"));
                 if (deckSlot > 0)
                     pc.m_Data.nDeckSlot = deckSlot;
+                else if (exploreSlot > 0)
+                    pc.m_Data.nExploreSlot = exploreSlot;
                 else if (q.m_Data.bIsUseItem)
                     Apply(pc, Int(shop, "niteminfoidx"), Int(shop, "namount"));
                 else
