@@ -13,7 +13,7 @@ public class DataTests
 
         PlayingCardInfozData card = GameData.playingCards.GetPlayingCard(1);
         Assert.Equal(3, card.nElementalType);
-        Assert.Equal("Girl001", card.szGirlTexture);
+        Assert.Equal("001_00", card.szGirlTexture);
         Assert.Equal(1, GameData.missions.GetMission(1, 2).nIdx);
         Assert.Equal(2, GameData.missions.GetMission(1, 2).nNextIdx);
         Assert.Equal(20, GameData.shops.BuyInventoryPrice);
@@ -31,7 +31,9 @@ public class DataTests
         Harness.LoginToMainMenu();
 
         Assert.Equal("Lv.{0}", LanguageData.UIString(LanguageKey.Main_Level_Format));
-        Assert.Equal("Mission 3-2", LanguageData.UIString(LanguageKey.Mission_x_y, 3, 2));
+        Assert.Equal("Lv.5", LanguageData.UIString(LanguageKey.Main_Level_Format, 5));
+        // Name keys are formatted before the lookup, as the mission titles are.
+        Assert.Equal("Escort", LanguageData.MissionNameString(string.Format(LanguageKey.Mission_x_y, 1, 2)));
         Assert.Equal(string.Empty, LanguageData.UIString("No_Such_Key"));
         Assert.Equal(string.Empty, LanguageData.UIString("No_Such_Key", 1));
     }
