@@ -81,6 +81,10 @@ public class MainMenuTests
     {
         NewAccount("Pilot", 2);
         Open(PanelNames.PANEL_TITLE);
+        // MainPanel hides an offer for 30 minutes (of the day) after its close: these were closed long before, at any hour.
+        GameData.popups.BuildPopupData(PopupGameData.PopupPos.Main);
+        foreach (PopupInfozData p in GameData.popups.popupInfozDataList)
+            PlayerPrefs.SetInt("DelayPopup_" + p.nIdx, (int)System.DateTime.Now.TimeOfDay.TotalMinutes - 31);
         Harness.Find<TitlePanel>().OnClicked();
         Open(PanelNames.PANEL_MAIN);
         Settle();
