@@ -318,8 +318,9 @@ public class CardEvolvePanel : BasePanel
             for (int i = 0; i < invenIdx.Length; ++i)
             {
                 UserCardData card = UserData.Instance.GetCard(invenIdx[i]);
+                PlayingCardInfozData playingCardData = GameData.playingCards.GetPlayingCard(card.cardInfoIdx);
 
-                if (card == null || GameData.playingCards.GetPlayingCard(card.cardInfoIdx).nIdx != nMaterialIdx[i])
+                if (playingCardData.nIdx != nMaterialIdx[i])
                 {
                     isSameCards = false;
                     break;

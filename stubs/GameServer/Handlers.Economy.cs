@@ -9,11 +9,11 @@ namespace GameServer
     {
         /// <summary>
         /// Coupon codes the server accepts, each with its gift {reward type, index, amount}; an unknown code is refused with 256.
-        /// WELCOME gives 500 ghem, CASH50 50 cash, BOMB5 five bombs (item 4).
+        /// WELCOME gives 500 ghem, CASH50 50 cash, BOMB5 five bombs (the in-battle bomb item).
         /// </summary>
         public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>
         {
-            { "WELCOME", new[] { 2, 0, 500 } }, { "CASH50", new[] { 4, 0, 50 } }, { "BOMB5", new[] { 0, 4, 5 } },
+            { "WELCOME", new[] { 2, 0, 500 } }, { "CASH50", new[] { 4, 0, 50 } }, { "BOMB5", new[] { 0, ItemGameData.IngameBomb, 5 } },
         };
         readonly HashSet<string> usedCoupons = new HashSet<string>();
         readonly HashSet<string> receipts = new HashSet<string>();

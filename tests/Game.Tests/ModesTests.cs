@@ -532,17 +532,23 @@ public class ModesTests
         Assert.Equal(3, Harness.Field<GirlEventInfozData>(main, "eventData").nIdx);
     }
 
-    // With no scenario pending the girls' panel opens: a date is recorded on the server, and only the date whose try
-    // count her table names (the second here) plays the location's event.
-    [Fact]
-    public void GirlDateIsRecordedAndItsSecondTryPlaysTheLocationEvent()
+    // The girls' panel of an account that has seen Cora's (girl 2) events 0 and 3, so no scenario is pending.
+    static GirlEventPanel GirlsPanelOfCoraSeen()
     {
         Home();
         _Girl seen = new _Girl { nGirlIdx = 2 };
         foreach (int e in new[] { 0, 3 }) seen.GirlEvent["nIdx" + e] = new _GirlEvent { nEventIdx = e, nCount = 1 };
         Account.m_Girlz["nIdx2"] = seen;
         Home(newAccount: false).OnClickGirlsEventBtn();
-        GirlEventPanel girls = Shown<GirlEventPanel>(PanelNames.PANEL_GIRL_EVENT);
+        return Shown<GirlEventPanel>(PanelNames.PANEL_GIRL_EVENT);
+    }
+
+    // With no scenario pending the girls' panel opens: a date is recorded on the server, and only the date whose try
+    // count her table names (the second here) plays the location's event.
+    [Fact]
+    public void GirlDateIsRecordedAndItsSecondTryPlaysTheLocationEvent()
+    {
+        GirlEventPanel girls = GirlsPanelOfCoraSeen();
         Assert.Equal(new[] { 2 }, girls.Girls);
         girls.OnClickDateBtn(1);
         Assert.True(Harness.Run(() => Account.m_Girlz["nIdx2"].GirlDate.ContainsKey("nIdx1")));
@@ -558,12 +564,7 @@ public class ModesTests
     [Fact]
     public void GirlDateAndPresentRaiseHerFavourability()
     {
-        Home();
-        _Girl seen = new _Girl { nGirlIdx = 2 };
-        foreach (int e in new[] { 0, 3 }) seen.GirlEvent["nIdx" + e] = new _GirlEvent { nEventIdx = e, nCount = 1 };
-        Account.m_Girlz["nIdx2"] = seen;
-        Home(newAccount: false).OnClickGirlsEventBtn();
-        GirlEventPanel girls = Shown<GirlEventPanel>(PanelNames.PANEL_GIRL_EVENT);
+        GirlEventPanel girls = GirlsPanelOfCoraSeen();
         int ghem = Account.m_Data.nGhem;
         UICamera.Notify(GameObject.Find("DateBtn2"), "OnClick", null);
         int favor = GameData.girlEventLocations.GetEventLocationData(2).nFavorability;

@@ -14,22 +14,11 @@ public class EventDelegate
     [SerializeField] string mMethodName;
     [SerializeField] Parameter[] mParameters;
 
-    // NGUI's serialized argument of the method: the object set with it, or that object's field or property named by field.
+    // NGUI's serialized argument of the method: the object set with it.
     [System.Serializable]
     public class Parameter
     {
         public Object obj;
-        public string field;
-
-        public object value
-        {
-            get
-            {
-                if (obj == null || string.IsNullOrEmpty(this.field)) return obj;
-                System.Reflection.PropertyInfo property = obj.GetType().GetProperty(this.field);
-                return property != null ? property.GetValue(obj, null) : obj.GetType().GetField(this.field).GetValue(obj);
-            }
-        }
     }
 
     public EventDelegate() { }
@@ -41,7 +30,7 @@ public class EventDelegate
         if (mCallback != null) mCallback();
         else if (mTarget != null && !string.IsNullOrEmpty(mMethodName))
         {
-            object[] args = mParameters == null ? new object[0] : System.Array.ConvertAll(mParameters, p => p.value);
+            object[] args = mParameters == null ? new object[0] : System.Array.ConvertAll(mParameters, p => (object)p.obj);
             System.Array.Find(mTarget.GetType().GetMethods(), m => m.Name == mMethodName && m.GetParameters().Length == args.Length).Invoke(mTarget, args);
         }
     }
