@@ -74,6 +74,9 @@ public static partial class Scenes
         danger.GetComponent<BoxCollider>().isTrigger = true;
         danger.GetComponent<BoxCollider>().size = new Vector3(0.5f, 1f, 0.5f);
         danger.GetComponent<PlayerDangerShot>().clips = new AudioClip[] { Resources.Load<AudioClip>("Sound/DangerShot") };
+        // The shield, off until a shield item or a pattern (PatternManager) switches it on.
+        player.GetComponent<Player>().ShieldObj = Child(player.transform, "ShieldObj");
+        player.GetComponent<Player>().ShieldObj.SetActive(false);
 
         // The squad: six plane slots (slot 5 is the friend's wingman) and their card buttons.
         PlayerPlanes squad = new GameObject("PlayerPlanes", typeof(PlayerPlanes)).GetComponent<PlayerPlanes>();

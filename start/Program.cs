@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -20,6 +22,7 @@ public static class Program
     {
         string server = null, scene = Scenes.First;
         int startExp = 0;
+        var startCards = new List<int>();
         EngineHost.DataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
         EngineHost.PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameClient");
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -29,12 +32,13 @@ public static class Program
             else if (args[i] == "--scene") scene = args[i + 1];
             else if (args[i] == "--device") Environment.SetEnvironmentVariable("GAME_DEVICE_ID", args[i + 1]);
             else if (args[i] == "--exp") startExp = int.Parse(args[i + 1]);
+            else if (args[i] == "--cards") startCards.AddRange(args[i + 1].Split(',').Select(int.Parse));
         }
 
         GameServer.Server stand_in = null;
         if (server == null)
         {
-            stand_in = new GameServer.Server { StartExp = startExp };
+            stand_in = new GameServer.Server { StartExp = startExp, StartCardIdxz = startCards };
             stand_in.Start();
             server = "127.0.0.1:" + stand_in.Port;
             Console.WriteLine("Game-server stand-in on " + server);

@@ -37,6 +37,8 @@ public class Bullet : MonoBehaviour
 	{
 		if (tm == null) tm = this.transform;
 		passCount = 0;
+		// A player shot is of the flying plane's element unless its launcher sets another.
+		if (Player.Instance != null && Player.Instance.playerPlane != null) elemental = Player.Instance.elemental;
 	}
 
 	protected virtual void Update()
@@ -110,7 +112,9 @@ public class Bullet : MonoBehaviour
 	{
 		if (!gameObject.activeSelf || !target.activeSelf) return;
 		float ratio = targetElemental == Elemental.None ? 1f : elementalDamageRatios[targetElemental];
-		damaged(elemental, damage * ratio, ignoreDefense, armorPen, false);
+		// A shot with the leveled look carries the element its launcher set on that look.
+		Bullet3 look = GetComponent<Bullet3>();
+		damaged(look != null ? look.elemental : elemental, damage * ratio, ignoreDefense, armorPen, false);
 		if (playHit) Hit();
 		if (spend && ++passCount > passThroughNum)
 			Despawn();

@@ -97,6 +97,11 @@ public class GirlEventPanel : BasePanel
 
 	void Send(int updateType, _Girl girl, GirlEventInfozData data, int ghem)
 	{
+		if (ghem > UserData.Instance.Money)
+		{
+			CommonPopup.Instance.ShowInsufficientGhemPopup();
+			return;
+		}
 		int idx = girlIdx;
 		LoadingSpinner.Instance.Show();
 		NetworkManager.UpdateGirl(updateType, idx, ghem, false, girl, delegate(Protocol p)

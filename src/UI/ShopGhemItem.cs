@@ -1,4 +1,4 @@
-// The game's gem shop row: one gem package, bought with a press.
+// The game's gem shop row: one gem package, bought with cash after a confirm.
 using UnityEngine;
 
 public class ShopGhemItem : cUIScrollListBase
@@ -17,12 +17,22 @@ public class ShopGhemItem : cUIScrollListBase
 		IconSprite.spriteName = "ghem_" + data.nIdx;
 	}
 
+	// Paid with cash: short of it, the insufficient-cash popup; else the purchase waits for the confirm.
 	public void OnClick()
 	{
-		LoadingSpinner.Instance.Show();
-		NetworkManager.BuyGhem(Data.nIdx, (Protocol p) =>
+		if (Data.nBuyValue > UserData.Instance.Cash)
 		{
-			LoadingSpinner.Instance.Hide();
-		});
+			CommonPopup.Instance.ShowInsufficientCashPopup();
+			return;
+		}
+		CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.Shop_BuyCash_PopupTitle),
+			string.Format(LanguageData.UIString(LanguageKey.Shop_BuyCash_PopupDesc), Data.nBuyValue, Data.nAmount), () =>
+		{
+			LoadingSpinner.Instance.Show();
+			NetworkManager.BuyGhem(Data.nIdx, (Protocol p) =>
+			{
+				LoadingSpinner.Instance.Hide();
+			});
+		}, () => { });
 	}
 }

@@ -37,12 +37,18 @@ public class SpecialUpgradePanel : BasePanel
 
 	public void OnClickActiveSkillBtn()
 	{
+		UserCardData card = UserData.Instance.GetCard(key);
+		if (card == null || !CanPay(card.activeSkillLevel))
+			return;
 		LoadingSpinner.Instance.Show();
 		NetworkManager.UpgradeActiveSkill(key, UpgradeCostType, OnReply);
 	}
 
 	public void OnClickEvadeSkillBtn()
 	{
+		UserCardData card = UserData.Instance.GetCard(key);
+		if (card == null || !CanPay(card.evadeSkillLevel))
+			return;
 		LoadingSpinner.Instance.Show();
 		NetworkManager.UpgradeEvadeSkill(key, UpgradeCostType, OnReply);
 	}
@@ -50,10 +56,22 @@ public class SpecialUpgradePanel : BasePanel
 	public void OnClickWingmanBtn()
 	{
 		UserCardData card = UserData.Instance.GetCard(key);
-		if (card == null || card.wingman == null || card.wingman.nIdx < 0)
+		if (card == null || card.wingman == null || card.wingman.nIdx < 0 || !CanPay(card.wingman.nLevel))
 			return;
 		LoadingSpinner.Instance.Show();
 		NetworkManager.UpgradeWingman(key, UpgradeCostType, OnReply);
+	}
+
+	// A level costs 100 ghem (10 cash when paid with cash) times the level it goes up from, as the server charges.
+	bool CanPay(int level)
+	{
+		if (UpgradeCostType == 0 ? UserData.Instance.Money >= 100 * level : UserData.Instance.Cash >= 10 * level)
+			return true;
+		if (UpgradeCostType == 0)
+			CommonPopup.Instance.ShowInsufficientGhemPopup();
+		else
+			CommonPopup.Instance.ShowInsufficientCashPopup();
+		return false;
 	}
 
 	void OnReply(Protocol p)

@@ -22,6 +22,8 @@ namespace GameServer
         public int StartGhem = 5000, StartCash = 100, StartFP = 200, StartCards = 0, StartDeckSlots = 2;
         // The exp a new account starts with (its rank follows from it); the game modes open at ranks 10, 15 and 20.
         public int StartExp = 0;
+        // Extra cards a new account gets, by PlayingCardInfoz index (the start program's --cards).
+        public List<int> StartCardIdxz = new List<int>();
         public int HelperFP = 10;
         /// <summary>
         /// A new account's nickname: empty, as the game's first run expects (the title leads it to the nickname input).
@@ -106,6 +108,8 @@ namespace GameServer
                 if (i == 0)
                     SetLeader(pc, card.nIdx);
             }
+            foreach (int cardIdx in StartCardIdxz)
+                AddCard(pc, cardIdx);
             for (int i = 0; i < 5; i++)
             {
                 while (pc.m_PlayerCardIdxDeckz["Deck" + i].Count < 5)

@@ -71,6 +71,16 @@ public class BattleTests
         Assert.True(Harness.Run(() => Object.FindObjectsOfType<Bullet>().Any(b => b.name == shot), 60));
     }
 
+    // Job 31: a battle starts with the shield off, so the first hit takes HP.
+    [Fact]
+    public void FirstHitOfABattleTakesHP()
+    {
+        StartStoryMission(1);
+        int hp = Player.Instance.playerPlane.CurHP;
+        Player.Instance.Damaged(10, Elemental.None);
+        Assert.Equal(hp - 10, Player.Instance.playerPlane.CurHP);
+    }
+
     // Job 34: a repeat clear shows and gets the mission's repeat exp, not the first clear's.
     [Fact]
     public void RepeatClearGivesTheRepeatExp()
@@ -146,6 +156,14 @@ public class BattleTests
         boss.Damaged(Elemental.None, 100, 0, 0.5f, false);
         boss.Damaged(Elemental.None, 100, 1, 0, false);
         Assert.Equal(hp - 90 - 95 - 100, boss.CurHP);
+        // A counter-shot hits with the element set on its look; its damage number stays up until its clip ends (1 s).
+        Transform shot = PoolManager.Pools[ReadOnlyValues.BULLET_POOL_NAME].Spawn(GlobalVariables.Instance.Bullet(28), new Vector3(-1.8f, 0, -4f), Quaternion.identity);
+        shot.GetComponent<Bullet3>().SetElemental(Elemental.Blue, 0);
+        shot.GetComponent<Bullet>().HitEnemy(boss.gameObject, boss.elemental, boss.Damaged, false, true);
+        EngineHost.RunFrames(20);                               // 0.67 s
+        EnemyHUDDamage number = Object.FindObjectsOfType<EnemyHUDDamage>().Single(h => h.spriteLabel.prefix == "num_blue_");
+        EngineHost.RunFrames(15);                               // 1.17 s: back in the pool (or reused by another hit)
+        Assert.False(number.gameObject.activeSelf && number.spriteLabel.prefix == "num_blue_");
 
         Player.Instance.GetItem(ItemType.Bomb);
         Assert.Equal(Player.Instance.playerPlane.Damage * 30f, Harness.Field<float>(BombManager.Instance.bombAction, "damage"));

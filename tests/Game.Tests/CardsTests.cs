@@ -185,6 +185,37 @@ public class CardsTests
         Assert.Equal(4900, UserData.Instance.Money);
     }
 
+    // Job 13: an upgrade short of its ghem (100 a level) shows the insufficient-ghem popup and sends nothing.
+    [Fact]
+    public void SpecialUpgradeShortOfGhemSendsNothing()
+    {
+        OpenHangar(pc => pc.m_Data.nGhem = 99);
+        SpecialUpgradePanel.SetKey(1);
+        Menu.ChangePanel(PanelNames.PANEL_SPECIAL_UPGRADE);
+        Reach(PanelNames.PANEL_SPECIAL_UPGRADE);
+        Harness.Find<SpecialUpgradePanel>().OnClickActiveSkillBtn();
+        Assert.Equal(LanguageData.UIString(LanguageKey.Common_InsufficientGhem_PopupDesc), CommonPopup.Instance.Desc);
+        Assert.False(LoadingSpinner.Instance.obj.activeSelf);
+        Assert.Equal(1, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Values.Single(c => c.nIdx == 1).nActiveSkillLevel);
+    }
+
+    // Job 12: card 3 transcends into card 91 with the five materials its row names (cards 0, 0, 1, 1, 2), picked by
+    // the panel from the hangar.
+    [Fact]
+    public void TranscendTurnsCard3Into91WithItsMaterials()
+    {
+        OpenHangar(pc => { foreach (int card in new[] { 3, 0, 1, 2 }) GameServer.Server.AddCard(pc, card); });
+        Harness.Find<HangarPanel>().OnClickedCardEvolveBtn();
+        Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
+        Menu.cardList.Foreach(i => { if (i.Key == 3) i.OnClickCard(); });
+        Menu.simpleCardInfo.OnClickSelectBtn();
+        Reach(PanelNames.PANEL_CARD_EVOLVE);
+        Harness.Find<CardEvolvePanel>().OnClickedStartEvolveBtn();
+        Assert.True(Harness.Run(() => Menu.CurrentPanel == PanelNames.PANEL_CARD_EVLOVE_RESULT));
+        Assert.Equal(91, UserData.Instance.Cards.Single().cardInfoIdx);
+        Assert.Equal(2000, UserData.Instance.Money);
+    }
+
     // Job 15: a gacha with a full hangar opens the hangar-full popup, whose expand button buys room for more cards.
     [Fact]
     public void AFullHangarOffersToExpandTheInventory()

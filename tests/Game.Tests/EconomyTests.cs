@@ -46,7 +46,8 @@ public class EconomyTests
         Assert.Equal(5, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nCash);
     }
 
-    // The ghem tab's rows cost their nbuyvalue in cash for their namount of ghem; one the account can't pay is refused.
+    // The ghem tab's rows cost their nbuyvalue in cash for their namount of ghem, after a confirm; one the account can't pay
+    // shows the insufficient-cash popup.
     [Fact]
     public void GhemRowIsBoughtWithCashAndRefusedWhenUnaffordable()
     {
@@ -56,6 +57,9 @@ public class EconomyTests
         int ghem = UserData.Instance.Money;
         ShopGhemItem[] rows = Harness.Find<ShopPanel>().DragPanel.List.Select(i => i.Target.GetComponent<ShopGhemItem>()).ToArray();
         rows[0].OnClick();
+        EngineHost.RunFrames(10);
+        Assert.Equal(ghem, UserData.Instance.Money);                  // nothing is bought before the confirm
+        Popup.ClickedConfirmBtn();
         Assert.True(Harness.Run(() => UserData.Instance.Money == ghem + rows[0].Data.nAmount));
         Assert.Equal(60 - rows[0].Data.nBuyValue, UserData.Instance.Cash);
         rows[1].OnClick();

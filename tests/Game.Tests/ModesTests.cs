@@ -533,12 +533,13 @@ public class ModesTests
     }
 
     // The girls' panel of an account that has seen Cora's (girl 2) events 0 and 3, so no scenario is pending.
-    static GirlEventPanel GirlsPanelOfCoraSeen()
+    static GirlEventPanel GirlsPanelOfCoraSeen(int ghem = 5000)
     {
         Home();
         _Girl seen = new _Girl { nGirlIdx = 2 };
         foreach (int e in new[] { 0, 3 }) seen.GirlEvent["nIdx" + e] = new _GirlEvent { nEventIdx = e, nCount = 1 };
         Account.m_Girlz["nIdx2"] = seen;
+        Account.m_Data.nGhem = ghem;
         Home(newAccount: false).OnClickGirlsEventBtn();
         return Shown<GirlEventPanel>(PanelNames.PANEL_GIRL_EVENT);
     }
@@ -573,5 +574,17 @@ public class ModesTests
         favor += GameData.girlPresents.GetPresent(0).nFavorability;
         Assert.True(Harness.Run(() => Account.m_Girlz["nIdx2"].nFavor == favor && girls.FavorLabel.text == favor.ToString()));
         Assert.Equal(ghem - GameData.girlEventLocations.GetEventLocationData(2).nGhem - GameData.girlPresents.GetPresent(0).nGhem, Account.m_Data.nGhem);
+    }
+
+    // A date short of its ghem shows the insufficient-ghem popup and sends nothing.
+    [Fact]
+    public void GirlDateShortOfGhemSendsNothing()
+    {
+        GirlsPanelOfCoraSeen(ghem: 150);
+        UICamera.Notify(GameObject.Find("DateBtn2"), "OnClick", null);
+        Assert.Equal(LanguageData.UIString(LanguageKey.Common_InsufficientGhem_PopupDesc), CommonPopup.Instance.Desc);
+        EngineHost.RunFrames(10);
+        Assert.Empty(Account.m_Girlz["nIdx2"].GirlDate);
+        Assert.Equal(150, Account.m_Data.nGhem);
     }
 }

@@ -103,7 +103,10 @@ public class SpawnPool : MonoBehaviour
         inst.gameObject.SetActive(true);
         foreach (MonoBehaviour mb in inst.GetComponentsInChildren<MonoBehaviour>())
         {
-            MethodInfo onSpawned = mb.GetType().GetMethod("OnSpawned", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            // A base class's private OnSpawned gets the message too (a Missile's is its Bullet's).
+            MethodInfo onSpawned = null;
+            for (Type t = mb.GetType(); t != typeof(MonoBehaviour) && onSpawned == null; t = t.BaseType)
+                onSpawned = t.GetMethod("OnSpawned", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             if (onSpawned != null)
                 onSpawned.Invoke(mb, null);
         }

@@ -16,6 +16,7 @@
 // - <name>.txt | .xml | .json | .bytes — a TextAsset.
 // - Art (textures, sounds, fonts, materials, clips): a file of any content named <name>.png/.jpg/.tga/.wav/.ogg/
 //   .mp3/.ttf/.otf/.mat/.anim, or, when an art type is asked for, nothing at all: a blank placeholder named after it.
+//   A .anim file may hold the clip's length in seconds (an Animation's "clips" name them).
 // A missing prefab, data table or text gives null, as in Unity.
 using System;
 using System.Collections;
@@ -122,7 +123,13 @@ namespace UnityEngine
             if (Directory.Exists(dir))
                 foreach (string file in Directory.GetFiles(dir, Path.GetFileName(name) + ".*"))
                     if (artExtensions.TryGetValue(Path.GetExtension(file).ToLowerInvariant(), out Type art) && AssetName(file) == Path.GetFileName(name) && Wants(type, art))
-                        return Placeholder(folder, name, art);
+                    {
+                        Object placeholder = Placeholder(folder, name, art);
+                        // A clip's file may hold its length in seconds.
+                        if (placeholder is AnimationClip clip && float.TryParse(File.ReadAllText(file), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float length))
+                            clip.length = length;
+                        return placeholder;
+                    }
             if (type != typeof(Object) && !Wants(type, typeof(GameObject)) && !componentAsked && !typeof(ScriptableObject).IsAssignableFrom(type) && !Wants(type, typeof(TextAsset)))
                 return Placeholder(folder, name, type);
             // An art-only bundle (no folder) holds models: a model asked for is a blank object named after it.

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Animation, AnimationClip and AnimationState: named clips and their states as plain values; a Play completes at once.
+// Stand-in for Unity's Animation, AnimationClip and AnimationState: named clips and their states as plain values; a Play
+// sets the clip's end state at once, and the clip counts as playing until its length has passed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,6 +16,7 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
+        internal float started;
         public float length { get { return clip.length; } }
 
         public float normalizedTime
@@ -26,9 +28,11 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        // The placeholder holds every clip the scripts name, as the shipped prefabs did; nothing animates, so no clip is ever playing.
+        // The placeholder holds every clip the scripts name, as the shipped prefabs did; the prefab's clips (their .anim
+        // files hold their lengths) stand in for the blank ones of their names.
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         AnimationClip defaultClip;
+        AnimationClip[] clips;
 
         public AnimationClip clip
         {
@@ -40,7 +44,15 @@ namespace UnityEngine
             set { defaultClip = value; }
         }
 
-        public bool isPlaying { get { return false; } }
+        public bool isPlaying
+        {
+            get
+            {
+                foreach (AnimationState state in states.Values)
+                    if (state.enabled && Time.time - state.started < state.length) return true;
+                return false;
+            }
+        }
 
         public AnimationState this[string name]
         {
@@ -50,8 +62,8 @@ namespace UnityEngine
                 AnimationState state;
                 if (!states.TryGetValue(name, out state))
                 {
-                    AnimationClip named = new AnimationClip();
-                    named.name = name;
+                    AnimationClip named = clips == null ? null : System.Array.Find(clips, c => c != null && c.name == name);
+                    if (named == null) named = new AnimationClip { name = name };
                     state = new AnimationState { name = name, clip = named };
                     states.Add(name, state);
                 }
@@ -67,13 +79,14 @@ namespace UnityEngine
 
         public bool Play() { return Play(clip.name); }
 
-        // The clip runs to its end at once.
+        // The clip is at its end at once and plays for its length.
         public bool Play(string animation)
         {
             AnimationState state = this[animation];
             if (state == null) return false;
             state.time = state.speed < 0f ? 0f : state.length;
-            state.enabled = false;
+            state.started = Time.time;
+            state.enabled = state.length > 0f;
             return true;
         }
 
