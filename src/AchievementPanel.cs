@@ -163,9 +163,7 @@ public class AchievementPanel : BasePanel
                 if (UserData.Instance.WeeklyAchievements[weeklyAchievementIdx] == false)
                 {
                     DateTime startDate = new DateTime(waList[i].nStart_Year, waList[i].nStart_Month, waList[i].nStart_Day);
-                    DateTime endDate = new DateTime(waList[i].nEnd_Year, waList[i].nEnd_Month, waList[i].nEnd_Day);
-                    // The end date is built at midnight, so on the last day any time after 00:00
-                    // is already outside the range.
+                    DateTime endDate = new DateTime(waList[i].nEnd_Year, waList[i].nEnd_Month, waList[i].nEnd_Day).AddDays(1).AddTicks(-1);
                     if (NowDate.Ticks >= startDate.Ticks && NowDate.Ticks <= endDate.Ticks)
                     {
                         var achi = GameData.weeklyAchievements.GetWeeklyAcheievement(waList[i].nWeeklyAchievementInfozIdx);
@@ -539,7 +537,7 @@ public class AchievementPanel : BasePanel
             if (UserData.Instance.WeeklyAchievements.ContainsKey(weeklyAchievementIdx) == true)
             {
                 DateTime startDate = new DateTime(waList[i].nStart_Year, waList[i].nStart_Month, waList[i].nStart_Day);
-                DateTime endDate = new DateTime(waList[i].nEnd_Year, waList[i].nEnd_Month, waList[i].nEnd_Day);
+                DateTime endDate = new DateTime(waList[i].nEnd_Year, waList[i].nEnd_Month, waList[i].nEnd_Day).AddDays(1).AddTicks(-1);
 
                 if (NowDate.Ticks >= startDate.Ticks && NowDate.Ticks <= endDate.Ticks)
                 {
@@ -705,12 +703,24 @@ public class AchievementPanel : BasePanel
         });
 
         // Cleared achievements are appended after the sort, in the order UserData stores them. The
-        // lookup uses the stored id as the index into GameData.achievements.
+        // lookup matches the stored id against each entry's nIdx in GameData.achievements.
         List<AchievementInfozData> clearedList = new List<AchievementInfozData>();
         for (int i = 0; i < UserData.Instance.Achievements.Count; i++)
         {
             int idx = UserData.Instance.Achievements[i];
-            AchievementInfozData achievementData = GameData.achievements.GetAcheievement(idx);
+            AchievementInfozData achievementData = null;
+            for (int j = 0; j < GameData.achievements.Size; j++)
+            {
+                if (GameData.achievements.GetAcheievement(j).nIdx == idx)
+                {
+                    achievementData = GameData.achievements.GetAcheievement(j);
+                    break;
+                }
+            }
+            if (achievementData == null)
+            {
+                continue;
+            }
             achievementList.Add(achievementData);
             clearedList.Add(achievementData);
         }

@@ -324,10 +324,8 @@ public class MainPanel : BasePanel, ITabPanel {
 			{
 				if(UserData.Instance.WeeklyAchievements[achievementIdx] == false )
 				{						
-					// The end date is built at midnight, so on the end day itself any time after
-					// 00:00 fails the range check.
 					System.DateTime StartDate = new System.DateTime(weeklyAchievementList[i].nStart_Year, weeklyAchievementList[i].nStart_Month, weeklyAchievementList[i].nStart_Day);
-					System.DateTime EndDate = new System.DateTime(weeklyAchievementList[i].nEnd_Year, weeklyAchievementList[i].nEnd_Month, weeklyAchievementList[i].nEnd_Day);
+					System.DateTime EndDate = new System.DateTime(weeklyAchievementList[i].nEnd_Year, weeklyAchievementList[i].nEnd_Month, weeklyAchievementList[i].nEnd_Day).AddDays(1).AddTicks(-1);
 					
 					if(NowDate.Ticks >= StartDate.Ticks && NowDate.Ticks <= EndDate.Ticks)
 					{

@@ -168,7 +168,7 @@ public class UserData
             for (int i = 0; i < Achievements.Count; i++)
             {
                 var achievement = GameData.achievements.GetAcheievement(Achievements[i]);
-                if (achievement.nType == 0)
+                if (achievement == null || achievement.nType == 0)
                     continue;
                 count++;
             }

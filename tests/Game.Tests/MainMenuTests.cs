@@ -284,4 +284,22 @@ public class MainMenuTests
         panel.OnClickedWeeklyTab();
         Assert.Equal(2, panel.dragPanel.List.Count);
     }
+
+    // On the last day of its week a weekly quest is still listed (its end date counts to that day's end).
+    [Fact]
+    public void WeeklyQuestIsListedOnTheLastDayOfItsWeek()
+    {
+        MainPanel home = Home();
+        home.OnClickAchievementBtn();
+        Open(PanelNames.PANEL_ACHIEVEMENT);
+        AchievementPanel panel = Harness.Find<AchievementPanel>();
+        System.DateTime start = System.DateTime.Today.AddDays(-6), end = System.DateTime.Today;
+        foreach (_WeeklyAchievement w in AchievementHelper.GetWeeklyAchievementInfoz())
+        {
+            w.nStart_Year = start.Year; w.nStart_Month = start.Month; w.nStart_Day = start.Day;
+            w.nEnd_Year = end.Year; w.nEnd_Month = end.Month; w.nEnd_Day = end.Day;
+        }
+        panel.OnClickedWeeklyTab();
+        Assert.Equal(2, panel.dragPanel.List.Count);
+    }
 }
