@@ -66,6 +66,7 @@ public class AudioManager : MonoBehaviour
     private BGMState bgmState; // 현재 재생되고 있는 BGM의 상태를 나타냅니다. 
     private float volumeFade; // bgm 볼륨페이드 
     private AudioClip nextClip;     // 다음 곡 차례.
+    private AudioClip lastClip;     // 마지막으로 시작한 곡.
 
     /// <summary>
     /// Fade speed as a fraction per second: at 1.5 a full fade from 0 to 1 takes about 0.67
@@ -136,6 +137,7 @@ public class AudioManager : MonoBehaviour
                     if (nextClip != null)
                     {
                         GetAudioSource().clip = nextClip;
+                        lastClip = nextClip;
                         nextClip = null;
                         bgmState = BGMState.FadeIn;
                         volumeFade = 0.0f;
@@ -203,8 +205,8 @@ public class AudioManager : MonoBehaviour
     // BGM 재생하기
     public void playBGM()
     {
-        // Requeues the current clip; takes effect only once the state reaches Stop.
-        this.nextClip = GetAudioSource().clip;                
+        // Requeues the last started clip; takes effect only once the state reaches Stop.
+        this.nextClip = lastClip;                
     }
 
     // BGM 재생하기
