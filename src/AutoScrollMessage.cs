@@ -217,8 +217,8 @@ public class AutoScrollMessage : MonoBehaviour
 
         var nickName = string.Format(nameFormat, chatLog.nLevel, chatLog.szFromGameUserName);
 
-        // Kinds 1 to 6 clear the list only when their data lookup succeeds, so an unknown card,
-        // raid or achievement keeps the previous text.
+        // Kinds 1 to 6, 9 and 10 clear the list only when their data lookup succeeds, so an unknown card,
+        // raid, achievement or girl keeps the previous text.
         if (chatLog.nSysTemMsgInfozIdx == 1)
         {
             PlayingCardInfozData cardData = GameData.playingCards.GetPlayingCard(chatLog.nCardIdx);
@@ -337,6 +337,8 @@ public class AutoScrollMessage : MonoBehaviour
         else if (chatLog.nSysTemMsgInfozIdx == 9)
         {
             PlayingCardInfozData cardData = GameData.playingCards.GetPlayingCard(chatLog.nCardIdx);
+            if (cardData == null)
+                return;
             msgList.Clear();
             colorList.Clear();
             string textMsg = "[f8b500]" + nickName + "[-] " + string.Format(LanguageData.UIString(LanguageKey.SystemMsg_9CardLevelMax), 
@@ -348,6 +350,8 @@ public class AutoScrollMessage : MonoBehaviour
         else if (chatLog.nSysTemMsgInfozIdx == 10)
         {
             GirlInfozData cardData = GameData.girls.GetGirl(chatLog.nGirlIdx);
+            if (cardData == null)
+                return;
             msgList.Clear();
             colorList.Clear();
             string textMsg = "[f8b500]" + nickName + "[-] " + string.Format(LanguageData.UIString(LanguageKey.SystemMsg_10DateMax), LanguageData.GirlName(cardData.nIdx));
