@@ -140,9 +140,9 @@ public class BackgroundManager : MonoBehaviour
         }
         else if (mSpeed > mCalcSpeed)
         {
-            // The clamp minimum of mSpeed stops acceleration from being held back, so speed rises
-            // by accelSpeed per second with no upper limit and can pass the target on a frame.
-            mCalcSpeed = Mathf.Clamp(mCalcSpeed + accelSpeed * delta, mSpeed, float.MaxValue);
+            // Clamping to a maximum of mSpeed stops accelerating at the target, so speed rises
+            // by accelSpeed per second without passing the target.
+            mCalcSpeed = Mathf.Clamp(mCalcSpeed + accelSpeed * delta, float.MinValue, mSpeed);
         }
 
         if (IsLast)
