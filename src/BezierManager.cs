@@ -57,7 +57,7 @@ public class BezierManager : MonoBehaviour
                         {
                             // The roll is applied in addition to the wing rotation, which is
                             // locked during the same window.
-                            float angle = e.rollAngleVelocityRadian * Time.deltaTime;
+                            float angle = e.rollAngleVelocityRadian * Mathf.Rad2Deg * Time.deltaTime;
                             obj.rotation = Quaternion.AngleAxis(angle, obj.forward) * obj.rotation;
                         }
                         break;
