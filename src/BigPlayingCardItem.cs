@@ -160,6 +160,7 @@ public class BigPlayingCardItem : MonoBehaviour
     {
         // 초기화
         this.cardData = cardData;
+        isPlayFavGirlFrameAnim = false;
 
         // A null cardData leaves an empty slot, but key, exp, the enabled state and the long-touch
         // state are still set below.
@@ -172,8 +173,8 @@ public class BigPlayingCardItem : MonoBehaviour
         {
             level = GameData.levels.GetLevel(exp, cardData.nMaxLevel);
             activeObj.SetActive(true);
-            // isPlayFavGirlFrameAnim is only ever set to true here and never reset. An item reused
-            // for another card keeps playing the favourite animation.
+            // isPlayFavGirlFrameAnim is cleared at the start of Init and set to true here only for
+            // a favourite girl.
             if (GameData.GirlListInfoz.IsFavGirl(this.cardData.nGirlIdx))
             {
                 isPlayFavGirlFrameAnim = true;
