@@ -159,6 +159,11 @@ public class CardEvolvePanel : BasePanel
                 //check
                 for (int i = 0; i < UserData.Instance.Cards.Count; ++i)
                 {
+                    int ownedKey = UserData.Instance.Cards[i].invenIdx;
+                    if (ownedKey == baseKey || UserData.Instance.IsCardInFormation(ownedKey) || UserData.Instance.ExploreCards.Contains(ownedKey))
+                    {
+                        continue;
+                    }
                     for (int j = 0; j < invenIdx.Length; ++j)
                     {
                         if (invenIdx[j] == -1 && nMaterialIdx[j] != -1 && nMaterialIdx[j] == UserData.Instance.Cards[i].cardInfoIdx)
@@ -307,7 +312,7 @@ public class CardEvolvePanel : BasePanel
         }
 
         // Before sending, the transcend branch checks that each slot still holds its required
-        // card. Every invenIdx must refer to an owned card, or GetCard returns nothing to read.
+        // card. A used slot with no owned card stops it with the material popup; unused slots are skipped.
         if (baseCardItem.CardData.nEvolveIdx < 0)
         {
             // This list is never filled, so the result screen shows no materials after a
@@ -318,6 +323,15 @@ public class CardEvolvePanel : BasePanel
             for (int i = 0; i < invenIdx.Length; ++i)
             {
                 UserCardData card = UserData.Instance.GetCard(invenIdx[i]);
+                if (card == null)
+                {
+                    if (nMaterialIdx[i] != -1)
+                    {
+                        isSameCards = false;
+                        break;
+                    }
+                    continue;
+                }
                 PlayingCardInfozData playingCardData = GameData.playingCards.GetPlayingCard(card.cardInfoIdx);
 
                 if (playingCardData.nIdx != nMaterialIdx[i])

@@ -200,11 +200,11 @@ public class CardsTests
     }
 
     // Job 12: card 3 transcends into card 91 with the five materials its row names (cards 0, 0, 1, 1, 2), picked by
-    // the panel from the hangar.
+    // the panel from the hangar; the card 0 in the first deck is not one of them.
     [Fact]
     public void TranscendTurnsCard3Into91WithItsMaterials()
     {
-        OpenHangar(pc => { foreach (int card in new[] { 3, 0, 1, 2 }) GameServer.Server.AddCard(pc, card); });
+        OpenHangar(pc => { foreach (int card in new[] { 3, 0, 0, 1, 2 }) GameServer.Server.AddCard(pc, card); });
         Harness.Find<HangarPanel>().OnClickedCardEvolveBtn();
         Reach(PanelNames.PANEL_CARD_EVOLVE_SELECT);
         Menu.cardList.Foreach(i => { if (i.Key == 3) i.OnClickCard(); });
@@ -212,7 +212,8 @@ public class CardsTests
         Reach(PanelNames.PANEL_CARD_EVOLVE);
         Harness.Find<CardEvolvePanel>().OnClickedStartEvolveBtn();
         Assert.True(Harness.Run(() => Menu.CurrentPanel == PanelNames.PANEL_CARD_EVLOVE_RESULT));
-        Assert.Equal(91, UserData.Instance.Cards.Single().cardInfoIdx);
+        Assert.Equal(new[] { 0, 91 }, UserData.Instance.Cards.Select(c => c.cardInfoIdx).OrderBy(c => c));
+        Assert.NotNull(UserData.Instance.GetCard(UserData.Instance.Formations[0][0]));
         Assert.Equal(2000, UserData.Instance.Money);
     }
 
