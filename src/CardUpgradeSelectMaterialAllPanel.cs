@@ -60,7 +60,7 @@ public class CardUpgradeSelectMaterialAllPanel : BasePanel
 
             if (TutorialUI.TutorialStep == 3)
             {
-                isActive = ((item.CardData.nIdx == 444) ? true : false);
+                isActive = ((item.CardData != null && item.CardData.nIdx == 444) ? true : false);
                 if (isActive)
                 {
                     tutorialCardItem = item;

@@ -42,7 +42,7 @@ public class CardUpgradeSelectPanel : BasePanel
 
             if (TutorialUI.TutorialStep == 3)
             {
-                isEnable = (item.CardData.nIdx == GameData.globals.FireBeginCardInfoIdx || item.CardData.nIdx == GameData.globals.WaterBeginCardInfoIdx || item.CardData.nIdx == GameData.globals.TreeBeginCardInfoIdx) ? true : false;
+                isEnable = (item.CardData != null && (item.CardData.nIdx == GameData.globals.FireBeginCardInfoIdx || item.CardData.nIdx == GameData.globals.WaterBeginCardInfoIdx || item.CardData.nIdx == GameData.globals.TreeBeginCardInfoIdx)) ? true : false;
                 if (isEnable)
                 {
                     selectedItem = item;
