@@ -170,11 +170,16 @@ public class ChallengeDeckPanel : BasePanel {
                 if (UserData.Instance.ChallengeUserCards.ContainsKey(card.cardInfoIdx))
                 {
                     ChallengeCardData challengeCard = UserData.Instance.ChallengeUserCards[card.cardInfoIdx];
-                    // Cards with 0 or less HP in the current run are removed from the deck.
-                    if (challengeCard.HP <= 0)
+                    // Cards with 0 or less HP in the current run, or whose record belongs to another copy, are removed from the deck.
+                    if (challengeCard.HP <= 0 || challengeCard.Idx != keys[i])
                     {
                         keys[i] = -1;
                     }
+                }
+                // Cards out exploring are removed from the deck.
+                if (keys[i] >= 0 && UserData.Instance.ExploreCards.Contains(keys[i]))
+                {
+                    keys[i] = -1;
                 }
             }
         }
