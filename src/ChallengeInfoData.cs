@@ -22,14 +22,14 @@ public class ChallengeInfoData
     }
 
     /// <summary>
-    /// Dictionary.Add throws on a key that is already present, so calling twice with the same table
-    /// throws.
+    /// An entry whose key is already present is replaced, so calling twice with the same table
+    /// keeps one entry per key.
     /// </summary>
     public void UpdateInfo(MSGSM_ChallengeMission_Info pp)
     {
         foreach (_ChallengeInfo info in pp.m_Data.gInfo_ChallengeMissionInfo.Values)
         {
-            infoz.Add(info.szKey, info);
+            infoz[info.szKey] = info;
         }
     }
 
