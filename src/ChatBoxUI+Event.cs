@@ -33,11 +33,12 @@ public partial class ChatBoxUI : MonoBehaviour
 			nLastChatIdx = GlobalVariables.lastChatIdxForFleetChat;
 		}
 		
+		ChatType sendType = m_nChatType;
 		NetworkManager.ChatSend( msg, nChatWorldIdx, nLastChatIdx, delegate(Protocol p) {
 			MSGSM_CHAT_SEND recv = p as MSGSM_CHAT_SEND;
 			if (recv != null)
 			{
-				if (recv.MSGHeader.bResult)
+				if (recv.MSGHeader.bResult && sendType == m_nChatType)
 				{
 					// The send reply is handled like a poll, so messages the player sent appear
 					// through the same cursor check.

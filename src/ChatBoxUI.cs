@@ -117,6 +117,7 @@ public partial class ChatBoxUI : MonoBehaviour
 		
 		int nChatWorldIdx = -1;
 		int nLastChatIdx = -1;
+		ChatType requestType = m_nChatType;
 		
 		switch (m_nChatType)
 		{
@@ -143,7 +144,10 @@ public partial class ChatBoxUI : MonoBehaviour
 				if (recv.MSGHeader.bResult)
 				{
 					m_fChatUpdateTime = 0f;
-					UpdateChat(recv.m_Data.Log_Chat_All);
+					if (requestType == m_nChatType)
+					{
+						UpdateChat(recv.m_Data.Log_Chat_All);
+					}
 				}
 			}
 		});
@@ -194,6 +198,7 @@ public partial class ChatBoxUI : MonoBehaviour
 				// resetting it (as Start does to -1) makes the next poll re-add every entry the
 				// server returns.
 				GlobalVariables.lastChatIdxForChatBox = chatList[i].nIdx+1;
+				if (lst_NormalChats.Count > showMax) { lst_NormalChats.RemoveAt(showMax); }
 
 				DebugEx.Log("=== [MSGSM_SystemMsg] =================");
 				DebugEx.Var(chatList[i].nIdx);
@@ -235,6 +240,7 @@ public partial class ChatBoxUI : MonoBehaviour
 				lst_FleetChatItems.Insert(0, Item);
 				
 				GlobalVariables.lastChatIdxForFleetChat = chatList[i].nIdx+1;
+				if (lst_FleetChats.Count > showMax) { lst_FleetChats.RemoveAt(showMax); }
 
 				DebugEx.Log("=== [MSGSM_SystemMsg] =================");
 				DebugEx.Var(chatList[i].nIdx);
@@ -285,6 +291,7 @@ public partial class ChatBoxUI : MonoBehaviour
 				
 				GlobalVariables.lastChatIdxForChatBox = pp.m_Data.Log_Chat_All[i].nIdx+1;
 
+				if (lst_NormalChats.Count > showMax) { lst_NormalChats.RemoveAt(showMax); }
 				DebugEx.Log("=== [MSGSM_SystemMsg] =================");
 				DebugEx.Var(pp.m_Data.Log_Chat_All[i].nIdx);
 				DebugEx.Var(GlobalVariables.lastChatIdxForChatBox);
@@ -329,6 +336,7 @@ public partial class ChatBoxUI : MonoBehaviour
 				
 				GlobalVariables.lastChatIdxForChatBox = pp.m_Data.Log_Chat_All[i].nIdx+1;
 
+				if (lst_NormalChats.Count > showMax) { lst_NormalChats.RemoveAt(showMax); }
 				DebugEx.Log("=== [MSGSM_CHAT_SEND] =================");
 				DebugEx.Var(pp.m_Data.Log_Chat_All[i].nIdx);
 				DebugEx.Var(GlobalVariables.lastChatIdxForChatBox);
@@ -548,23 +556,29 @@ public partial class ChatBoxUI : MonoBehaviour
 		}
 		else if (chat.nSysTemMsgInfozIdx == 9) // Max Level of Card.
 		{
-			// Unlike the other card notices, cases 9 and 10 use the lookup result without a null
-			// check.
+			// Like the other card notices, cases 9 and 10 skip the message when the lookup finds
+			// nothing.
 			PlayingCardInfozData data = GameData.playingCards.GetPlayingCard(chat.nCardIdx);
-			string str = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_9CardLevelMax), LanguageData.GirlName(data.nGirlIdx));
-			str = string.Format(colorFormatSystemMsg, str);
-			chat.szChat = string.Format(chatFormat, nameStr, str);
-			
-			item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+			if (data != null)
+			{
+				string str = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_9CardLevelMax), LanguageData.GirlName(data.nGirlIdx));
+				str = string.Format(colorFormatSystemMsg, str);
+				chat.szChat = string.Format(chatFormat, nameStr, str);
+				
+				item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+			}
 		}	
 		else if (chat.nSysTemMsgInfozIdx == 10) // Max Level Of Date.
 		{
 			GirlInfozData data = GameData.girls.GetGirl(chat.nGirlIdx);
-			string str = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_10DateMax), LanguageData.GirlName(data.nIdx));
-			str = string.Format(colorFormatSystemMsg, str);
-			chat.szChat = string.Format(chatFormat, nameStr, str);
-			
-			item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+			if (data != null)
+			{
+				string str = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_10DateMax), LanguageData.GirlName(data.nIdx));
+				str = string.Format(colorFormatSystemMsg, str);
+				chat.szChat = string.Format(chatFormat, nameStr, str);
+				
+				item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+			}
 		}
 		else if (chat.nSysTemMsgInfozIdx == 11) // VIP Level Up.
 		{
