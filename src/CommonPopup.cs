@@ -379,11 +379,14 @@ public class CommonPopup : MonoBehaviour
                     {
                         LoadingSpinner.Instance.Show();
 
-                        // The spinner is shown even when no ad is ready, and nothing here hides it
-                        // in that case.
+                        // The spinner is shown first and hidden again when no ad is ready.
                         if (VideoAdsManager.Instance.isReady == true)
                         {
                             VideoAdsManager.Instance.ShowVideo_GhemDouble(reward);
+                        }
+                        else
+                        {
+                            LoadingSpinner.Instance.Hide();
                         }
                     },
                     // cancelCallBack
