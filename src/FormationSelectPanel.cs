@@ -141,9 +141,11 @@ public class FormationSelectPanel : BasePanel {
                 missionNull = true;
             }
         } else if (GlobalVariables.Instance.MissionType == MissionType.RVR) {
-            // nothing.
+            // no mission data to load.
+            missionNull = false;
         } else if (GlobalVariables.Instance.MissionType == MissionType.PVP) {
             clearCount = -1;
+            missionNull = false;
 
             hasFriend = false;
         } else {

@@ -462,6 +462,21 @@ public class ModesTests
         Row<FriendListItem_PVP>(Harness.Find<PVPPanel>().resultDragPanel, 0);
     }
 
+    // A PvP squad screen left for a card's info (a long press on a squad card) and back still starts the battle.
+    [Fact]
+    public void PvPStartsAfterACardInfoFromItsSquadScreen()
+    {
+        Home(140000).OnClickPVPBtn();
+        Row<FriendListItem_PVP>(Shown<PVPPanel>(PanelNames.PANEL_PVP).opponentDragPanel, 0).OnClickedMidBtn();
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
+        Menu.formationList.GetComponentsInChildren<PlayingCardItem>().First(i => i.CardData != null).OnPressBtn();
+        Shown<CardInfoPanel>(PanelNames.PANEL_CARD_INFO);
+        Menu.ChangePrevPanel();
+        Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT).OnClickedStartBtn();
+        Assert.True(GameLoaded());
+        Assert.Equal(MissionType.PVP, G.MissionType);
+    }
+
     // A finished PvP mission: the first tap on its row shows the result, the next claims the reward into the gift box.
     [Fact]
     public void PvPResultIsShownThenItsRewardIsClaimed()
