@@ -172,7 +172,7 @@ public class GachaPanel : BasePanel
 
 	public void BuyGacha(GachaInfozData gacha)
 	{
-		if (TutorialUI.TutorialStep != 13)
+		if (TutorialUI.TutorialStep == 13)
 		{
 			// Card books are recorded before the request is sent.
 			GachaResultPanel.SetUserCardBooks();
