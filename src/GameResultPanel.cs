@@ -156,6 +156,8 @@ public class GameResultPanel : BasePanel {
 		ToListBtn.transform.localPosition = new Vector3(115, -420, 0);
 		NextBtnLabel.text = LanguageData.UIString(LanguageKey.GameResult_Next_Btn);
 		ToListBtnLabel.text = LanguageData.UIString(LanguageKey.GameResult_ToList_Btn);
+		RestartBtn.gameObject.SetActive(true);
+		NextBtn.gameObject.SetActive(true);
 
 		if (missionType == MissionType.Story) {
 			EnableRestartBtn(true);
