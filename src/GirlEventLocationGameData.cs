@@ -27,9 +27,9 @@ public class GirlEventLocationGameData {
 	/// <returns>소녀 이벤트 장소 정보</returns>
 	public FavGirlEventLocationInfozData GetEventLocationData(int idx)
 	{
-		// Index 0 is rejected along with out-of-range values, so row 0 of the table can never be
+		// Out-of-range values are rejected, so only rows within the table are
 		// returned from this method.
-		if (idx <= 0 || idx >= infoz.dataArray.Length)
+		if (idx < 0 || idx >= infoz.dataArray.Length)
 			return null;
 		
 		return infoz.dataArray[idx];
