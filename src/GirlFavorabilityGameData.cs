@@ -73,8 +73,8 @@ public class GirlFavorabilityGameData {
 			}
 		}
 
-		// When no band matches, this returns FavorMax, the last row's nMaxFavorability, and not a
+		// When no band matches, this returns Grademax, the last row's nFavorGrade, as a
 		// grade value.
-		return FavorMax;
+		return Grademax;
 	}
 }
