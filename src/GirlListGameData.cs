@@ -27,9 +27,8 @@ public class GirlListGameData {
 	/// <returns>소녀 아이템 정보</returns>
 	public FavGirlListInfozData GetFavGirlData(int idx)
 	{
-		// Index 0 is rejected along with out-of-range values, so row 0 of the table is never
-		// returned from this method.
-		if (idx <= 0 || idx >= infoz.dataArray.Length)
+		// Out-of-range values are rejected and give null.
+		if (idx < 0 || idx >= infoz.dataArray.Length)
 			return null;
 		
 		return infoz.dataArray[idx];
