@@ -155,7 +155,7 @@ public class InputUI : BasePanel {
 
 	private void selectElemental( int idx ) {
 		// Guards against double taps sending InitUserInfo twice. On a failed response the flag
-		// stays set until ShowPanel runs again.
+		// is cleared so another press is accepted.
 		if (setElemental == false) {
 			setElemental = true;
 		} else {
@@ -167,6 +167,7 @@ public class InputUI : BasePanel {
 			LoadingSpinner.Instance.Hide();
 			MSGSM_InitUserInfo msgRes = p as MSGSM_InitUserInfo;
 			if( msgRes == null || msgRes.MSGHeader.bResult == false) {
+				setElemental = false;
 				return ;
 			}
 
