@@ -134,7 +134,7 @@ public class ItemGameData
 		{
 			if (infoz.dataArray[i].nIdx == idx)
 			{
-				return infoz.dataArray[idx].nIconType;
+				return infoz.dataArray[i].nIconType;
 			}
 		}
 		return -1;
