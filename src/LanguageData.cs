@@ -152,6 +152,7 @@ public class LanguageData
 			return;
 		}
 		isLoaded = true;
+		girlScriptStrings.Clear();
 
 		// Each loader picks its column through the Language property, so every table reflects the
 		// language current at this moment.
@@ -891,7 +892,7 @@ public class LanguageData
 	public static string GirlScriptString(int girlIdx, int idx)
 	{
 		// Script tables are loaded lazily, one per girl, on first use and kept afterwards. Load
-		// does not fill or clear this cache.
+		// clears this cache so the tables are read again in the current language.
 		if (!girlScriptStrings.ContainsKey(girlIdx))
 		{
 			LoadScriptStringInfoz(girlIdx);
@@ -1097,8 +1098,11 @@ public class LanguageData
 	static void LoadList(ref List<string> list, StringInfoz infoz)
 	{
 		// The list is rebuilt from scratch, so list index i always matches row i of
-		// infoz.dataArray. Index-based lookups like CardName depend on that row order. Unlike
-		// LoadDictionary, there is no null check here, so infoz must not be null.
+		// infoz.dataArray. Index-based lookups like CardName depend on that row order. As in
+		// LoadDictionary, a null table leaves the existing list untouched.
+		if (list == null || infoz == null)
+			return;
+
 		list.Clear();
 
 		for (int i = 0; i < infoz.dataArray.Length; ++i)
