@@ -119,7 +119,9 @@ public class ChallengeRankingPopup : MonoBehaviour {
         var anim = ActiveAnimation.Play(AnimObj.GetComponent<Animation>(), AnimationOrTween.Direction.Reverse);
         while (anim.isPlaying)
             yield return null;
-        AnimObj.SetActive(false);
+        // Not deactivated if the popup was shown again while closing.
+        if (!IsShow)
+            AnimObj.SetActive(false);
     }
 
     IEnumerator ShowThisSeason() {

@@ -370,7 +370,10 @@ public class LanguageSelectPopup : MonoBehaviour
 			yield return null;
 		}
 		// Deactivated only after the reverse animation, so the popup stays visible while it
-		// closes.
-		AnimObj.SetActive(false);
+		// closes, and not at all if it was shown again meanwhile.
+		if (!IsShow)
+		{
+			AnimObj.SetActive(false);
+		}
 	}
 }

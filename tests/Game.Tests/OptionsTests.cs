@@ -36,6 +36,22 @@ public class OptionsTests
         finally { LanguageData.ChangeLanguage(Language.Japanese); }
     }
 
+    // The language popup opened again while it is still closing stays open.
+    [Fact]
+    public void LanguagePopupReopenedWhileClosingStaysOpen()
+    {
+        WorldPanel world = OpenWorldPanel();
+        world.OnClickLanguageBtn();
+        LanguageSelectPopup popup = world.languageSelectPopup;
+        Assert.True(Harness.Run(() => popup.AnimObj.activeSelf));
+        EngineHost.RunFrames(30);
+        popup.OnClickedCancelBtn();
+        world.OnClickLanguageBtn();
+        EngineHost.RunFrames(60);
+        Assert.True(popup.IsShow);
+        Assert.True(popup.AnimObj.activeSelf);
+    }
+
     // Job 39: the world panel opens the Etc panel; it keeps at most one button group open, its help button shows the help
     // page and its game-option button opens the sound settings.
     [Fact]
