@@ -141,7 +141,7 @@ public class LoginUI : MonoBehaviour
 			DebugEx.Log("Fail to login with Facebook with error code");
 			DebugEx.Log(result.Text);
 
-			__EnableAllLoginButton();
+			__EnableAllLoginButton(true);
 
 			FB_LoginPostProcess(false);
 		}
@@ -157,7 +157,7 @@ public class LoginUI : MonoBehaviour
 				DebugEx.Log("Fail to login with Facebook");
 				DebugEx.Log(result.Text);
 
-				__EnableAllLoginButton();
+				__EnableAllLoginButton(true);
 
 				FB_LoginPostProcess(false);
 			}
@@ -180,15 +180,17 @@ public class LoginUI : MonoBehaviour
 
 	public void FB_GetId(FBResult result)
 	{
-		// With no Facebook user id, the method returns and leaves __logining set and the buttons
-		// as they were.
+		// With no Facebook user id, the login buttons are shown again.
 		if (FB.UserId == string.Empty || FB.UserId == null)
 		{
 			DebugEx.Log("Error: cannot query facebook id.");
+			__logining = false;
+			__EnableAllLoginButton(true);
 			return;
 		}
 
 		// The channel prefix has to be set before LoadingSequence sends the login request.
+		loginSite = GlobalVariables.LoginSiteType.Facebook;
 		Protocol.SetChannelName("FB_");
 		beforeLogin = false;
 		__DisableAllLoginButton();
@@ -375,9 +377,11 @@ public class LoginUI : MonoBehaviour
 
 		__DisableAllLoginButton();
 
-		// This sets the busy flags and hides the buttons but does not call FB_Login.
+		// This sets the busy flags, hides the buttons and calls FB_Login.
 		__logining = true;
 		__tryLoginTime = Time.time;
+
+		FB_Login();
 	}
 
 	public void LoginGuest()
@@ -453,6 +457,8 @@ public class LoginUI : MonoBehaviour
 	{
 		DebugEx.Log("Login Naver");
 
+		loginSite = GlobalVariables.LoginSiteType.Naver;
+
 		NIAPNativeExtension.Instance.login(
 
 			delegate(string xml) 
@@ -489,14 +495,14 @@ public class LoginUI : MonoBehaviour
 					else
 					{
 						__logining = false;
-						this.__EnableAllLoginButton();
+						this.__EnableAllLoginButton(true);
 						DebugEx.Log("Naver Login: null hash Id. pass 1");
 					}
 				}
 				else
 				{			
 					__logining = false;
-					this.__EnableAllLoginButton();
+					this.__EnableAllLoginButton(true);
 					DebugEx.Log("Naver Login: null hash Id. pass 2");
 				}
 		    }, 
@@ -504,7 +510,7 @@ public class LoginUI : MonoBehaviour
 			delegate(string error) 
 			{ 
 				__logining = false;
-				this.__EnableAllLoginButton();
+				this.__EnableAllLoginButton(true);
 				DebugEx.Log("Naver Login error: " + error);
 			});
 	}

@@ -62,4 +62,16 @@ public class StartChainTests
             server.Handlers[typeof(MSGCM_Login)] = handleLogin;
         }
     }
+
+    // A player whose last login was through Facebook: the failed sign-in at the next start shows the login buttons.
+    [Fact]
+    public void AFailedFacebookAutoLoginShowsTheLoginButtons()
+    {
+        Harness.OpenLogin().OnClickAgree();
+        GlobalVariables.AutoLogin(true);
+        GlobalVariables.LoginSite(GlobalVariables.LoginSiteType.Facebook);
+        LoginUI login = Harness.OpenLogin(EngineHost.PersistentDataPath);
+        Assert.True(Harness.Run(() => Harness.Field<bool>(login, "versionCheck")));
+        Assert.True(login.googleLoginBtn.activeSelf);
+    }
 }
