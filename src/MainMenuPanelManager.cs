@@ -625,12 +625,12 @@ public class MainMenuPanelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reloads the current panel. isPrev is set, so the stack is popped when the switch completes
-    /// rather than pushed.
+    /// Reloads the current panel. withoutStack is set, so the stack is left as it is when the
+    /// switch completes.
     /// </summary>
     public void ChangePanelToThis()
     {
-        isPrev = true;
+        withoutStack = true;
         StartCoroutine(ChangePanelWithAnim(currentPanelKey, true, true));
     }
 
@@ -739,6 +739,7 @@ public class MainMenuPanelManager : MonoBehaviour
         if(panel == null)
         {
             DebugEx.LogError("null panel");
+            lockChangePanel = false;
             yield break;
         }
 
