@@ -105,6 +105,11 @@ public class MeshMerger : MonoBehaviour {
         mesh.triangles = tris;
         mesh.bindposes = bindPoses;
         
+        MeshRenderer ownRenderer = GetComponent<MeshRenderer>();
+        if (ownRenderer)
+        {
+            DestroyImmediate(ownRenderer);
+        }
         SkinnedMeshRenderer mySkinnedMesh = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;        
         mySkinnedMesh.sharedMesh = mesh;
         mySkinnedMesh.bones = bonesArray;
