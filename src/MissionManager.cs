@@ -9,6 +9,7 @@ public class MissionManager : MonoBehaviour {
 
 	public int currentIndex = 0;
 	bool isEnd = false;
+	int? requestedIndex = null;
 
 	public AudioClipName MissionBGM;
 	public AudioClipName RaidBGM;
@@ -22,7 +23,7 @@ public class MissionManager : MonoBehaviour {
 	{
 		get
 		{
-			return stage[currentIndex];
+			return stage[currentIndex - 1];
 		}
 	}
 
@@ -147,6 +148,11 @@ public class MissionManager : MonoBehaviour {
 		{
 			DebugEx.LogError("unknown mission type");
 		}
+		if (requestedIndex.HasValue)
+		{
+			currentIndex = requestedIndex.Value;
+			requestedIndex = null;
+		}
 		// PVP reads its background and pattern from pvpAsset; pvpAsset must already be set here,
 		// either loaded above or assigned in the inspector.
 		if(GlobalVariables.Instance.MissionType == MissionType.PVP)
@@ -211,6 +217,7 @@ public class MissionManager : MonoBehaviour {
 	public void LoadMission(int index)
 	{
 		currentIndex = index;
+		requestedIndex = index;
 
 		Init();
 	}
