@@ -49,9 +49,10 @@ public class MyAccountPopup : MonoBehaviour {
 			if (leaderCard != null) {
 				exp = leaderCard.exp;
 			}
-			// Reads leaderCard.invenIdx even when no leader card exists, so a player without one
-			// throws here.
-			playingCard.Init(leaderCard.invenIdx, leaderCardInfo, exp, false);
+			// The card view is initialized only when a leader card exists.
+			if (leaderCard != null) {
+				playingCard.Init(leaderCard.invenIdx, leaderCardInfo, exp, false);
+			}
 		}
 		
 		labelTitle.text = LanguageData.UIString(LanguageKey.Account_Link_Title);
