@@ -711,7 +711,7 @@ public class NetworkManager : MonoBehaviour
             }
         }
 
-        if ( isTimeout == true || www == null || (www.error != null && false == www.error.Contains( "The network connection was lost" )) )
+        if ( isTimeout == true || www == null || www.error != null )
         {
             if(isTimeout == true)
             {
