@@ -786,8 +786,8 @@ public class NetworkTestHelper : MonoBehaviour
 		yield return true;
 		
 		UserCardData baseCard = UserData.Instance.Cards.Find(card => card.cardInfoIdx == 0);
-		// Matches every card, so the list can include the base card itself at any position.
-		List<UserCardData> materialCards = UserData.Instance.Cards.FindAll(card => true);
+		// Matches every card except the base card itself.
+		List<UserCardData> materialCards = UserData.Instance.Cards.FindAll(card => card != baseCard);
 		
 		ASSERT(baseCard != null, "Base Card Null");
 		ASSERT(materialCards.Count > 1, "materialCard <=1");
@@ -1176,7 +1176,7 @@ public class NetworkTestHelper : MonoBehaviour
 		while (!end) yield return null;
 		
 		
-		end = false;
+		end = true;
 		
 		while(!end)
 		yield return true;
@@ -1665,8 +1665,8 @@ public class NetworkTestHelper : MonoBehaviour
 		bool end = false;
 		NetworkManager.GMGetRaidInfo(0, delegate(Protocol p) 
 		                             {
-			MSGSM_GM_GetLoginEventInfo msg = p as MSGSM_GM_GetLoginEventInfo;
-			ASSERT(msg != null && msg.MSGHeader.bResult, "Get Login Event Info Failed");
+			MSGSM_GM_GetRaidInfo msg = p as MSGSM_GM_GetRaidInfo;
+			ASSERT(msg != null && msg.MSGHeader.bResult, "Get Raid Info Failed");
 			end = true;
 		});
 		while(!end) 
