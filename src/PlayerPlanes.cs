@@ -315,7 +315,7 @@ public class PlayerPlanes : MonoBehaviour
             return;
         }        
 
-        if (planes[index] == null)
+        if (planes[index].PlaneData == null)
         {
             return;
         }
@@ -398,8 +398,8 @@ public class PlayerPlanes : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the first living plane other than the current one. If none exists, idx stays -1 and is
-    /// passed to Change as is.
+    /// Picks the first living plane other than the current one. If none exists, idx stays -1 and
+    /// no change is made.
     /// </summary>
     public void ChangeByForce()
     {
@@ -421,7 +421,10 @@ public class PlayerPlanes : MonoBehaviour
             break;
         }
 
-        Change(idx);
+        if (idx >= 0)
+        {
+            Change(idx);
+        }
     }
 
     public void PassiveRevival()
@@ -742,13 +745,14 @@ public class PlayerPlanes : MonoBehaviour
         return "skill_icon_" + plane.elemental.ToString().ToUpper()[0];
     }
     /// <summary>
-    /// Every occupied slot comes back with 1 HP, and control moves to slot 0.
+    /// Every occupied slot comes back with 1 HP, and control moves to the first occupied slot.
     /// </summary>
     public void ContinueStart()
     {
         btns[SelectedPlaneIdx].SetDie();
 
         int cardMax = GlobalVariables.CardMaxInGame;
+        int first = -1;
 
         for (int i = 0; i < cardMax; ++i)
         {
@@ -757,10 +761,15 @@ public class PlayerPlanes : MonoBehaviour
                 planes[i].CurHP = 1;
 
                 btns[i].ResetDie();
+
+                if (first < 0)
+                {
+                    first = i;
+                }
             }
         }
 
-        ChangeContinueMode(0);
+        ChangeContinueMode(first);
     }
     public int SelectedPlaneIdx
     {
