@@ -133,7 +133,7 @@ public class PlayingCardGameData
                 break;
             case ElementalType.Light:
                 {
-                    nDataArrayType = 22u;
+                    nDataArrayType = 16u;
                 }
                 break;
             default:
