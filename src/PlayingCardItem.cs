@@ -232,6 +232,10 @@ public class PlayingCardItem : MonoBehaviour {
 
       activeObj.SetActive(false);
       selectSprite.gameObject.SetActive(false);
+      isPlayFavGirlFrameAnim = false;
+      if (favGirlSpriteAnim != null) {
+        favGirlSpriteAnim.gameObject.SetActive(false);
+      }
 
       this.key = key;
       this.exp = exp;
@@ -245,9 +249,7 @@ public class PlayingCardItem : MonoBehaviour {
 
     activeObj.SetActive(true);
 
-		if (GameData.GirlListInfoz.IsFavGirl (this.cardData.nGirlIdx) == true) {
-			isPlayFavGirlFrameAnim = true;
-		}
+		isPlayFavGirlFrameAnim = GameData.GirlListInfoz.IsFavGirl (this.cardData.nGirlIdx) == true;
 
     for (int i = 0; i < ElementalSprites.Length; i++) {
 			ElementalSprites[i].spriteName = ElementalSpriteName(i, (Elemental)cardData.nElementalType, isPlayFavGirlFrameAnim, cardData.nTag, cardData.nStar, cardData.nSubStar);
@@ -498,6 +500,10 @@ public class PlayingCardItem : MonoBehaviour {
 		activeObj.SetActive(false);
     background.gameObject.SetActive(false);
     selectSprite.gameObject.SetActive(false);
+    isPlayFavGirlFrameAnim = false;
+    if (favGirlSpriteAnim != null) {
+      favGirlSpriteAnim.gameObject.SetActive(false);
+    }
     
 		if (removeObj != null) {
       removeObj.SetActive(true);
