@@ -28,6 +28,7 @@ public class PlayingCardListUI2 : MonoBehaviour
     public UILabel SortPopupDescLabel;
 
     List<PlayingCardz5Item> items = new List<PlayingCardz5Item>();
+    PlayingCardz5Item removeCardRow;
 
     List<PlayingCardSortType> SortTypeList = new List<PlayingCardSortType>();
 
@@ -105,6 +106,10 @@ public class PlayingCardListUI2 : MonoBehaviour
     //--------------------------------------------------------------------
     public void Clear()
     {
+        if (removeCardRow != null) {
+            Destroy(removeCardRow.gameObject);
+            removeCardRow = null;
+        }
         pool.DespawnAll();
         items.Clear();
     }
@@ -114,6 +119,10 @@ public class PlayingCardListUI2 : MonoBehaviour
     {
         // Pooled instances are returned first so the rebuild reuses them instead of stacking new
         // ones.
+        if (removeCardRow != null) {
+            Destroy(removeCardRow.gameObject);
+            removeCardRow = null;
+        }
         pool.DespawnAll();
         items.Clear();
 
@@ -125,6 +134,7 @@ public class PlayingCardListUI2 : MonoBehaviour
         if (showRemoveCard) {
             PlayingCardz5Item playingCardz5Item = (GameObject.Instantiate(Resources.Load("Prefabs/PlayingCardz5item")) as GameObject).GetComponent<PlayingCardz5Item>();
             items.Add(playingCardz5Item);
+            removeCardRow = playingCardz5Item;
 
             // Dragging on a card should scroll the list, so each item's drag handler is pointed at
             // this scroll view. The handler is added only when the prefab or a reused instance
