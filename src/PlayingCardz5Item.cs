@@ -4,6 +4,7 @@ public class PlayingCardz5Item : MonoBehaviour
 {
 	public const int numCardInRow = 5;
 	PlayingCardItem[] playingCardItem = new PlayingCardItem[numCardInRow];
+	SpawnPool pool;
 	const float sizeCardX = 128;
 	const float sizeCardY = 190;
 
@@ -29,7 +30,7 @@ public class PlayingCardz5Item : MonoBehaviour
 		{
 			if (playingCardItem[i] != null)
 			{
-				Destroy(playingCardItem[i], 0.01f);
+				pool.Despawn(playingCardItem[i].transform);
 			}
 			playingCardItem[i] = null;
 		}
@@ -49,6 +50,7 @@ public class PlayingCardz5Item : MonoBehaviour
 		// The count is capped at five and at the shortest array. For example, a count of 7 with
 		// arrays of length 3 gives 3.
 		numCardz = Mathf.Min(numCardInRow, Mathf.Min(numCardz, Mathf.Min(key.Length, Mathf.Min(cardData.Length, exp.Length))));
+		pool = playingCardList2.pool;
 
 		for (int i = 0; i < numCardz; i++)
 		{
