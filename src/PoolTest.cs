@@ -5,6 +5,8 @@ public class PoolTest : MonoBehaviour {
 
     public EnemyFormationWave wave;
 
+    private bool isReady;
+
 	// Use this for initialization
 	IEnumerator Start () {
 
@@ -18,10 +20,16 @@ public class PoolTest : MonoBehaviour {
 
         wave.Init();
         wave.PreLoadEnemies();
+        isReady = true;
     }
 	
 	// Update is called once per frame
 	void Update () {
+
+        if (!isReady)
+        {
+            return;
+        }
 
         wave.UpdateWave(Time.deltaTime);
 	
