@@ -129,8 +129,9 @@ public class RaidManager : MonoBehaviour
 		
 		// The mission ends only once the boss object is deactivated, letting its death play out
 		// after health reaches zero.
-		if (isClear == true && boss.gameObject.activeSelf == false) {
+		if (isClear == true && boss != null && boss.gameObject.activeSelf == false) {
 			Player.Instance.EndMission();
+			boss = null;
 		}
 
 		if( Player.Instance.NowPause == false)  {
