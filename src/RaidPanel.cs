@@ -58,7 +58,7 @@ public class RaidPanel : BasePanel
 		rooms.Clear();
 		
 		// The player's own room goes first and is keyed by its room index. A friend sharing that
-		// room index would make the later Add throw on a duplicate key.
+		// room index is skipped later, so each room is listed once.
 		if (UserData.Instance.RaidRoom.IsValid())
 		{
 			simpleRooms.Add(UserData.Instance.RaidRoom);
@@ -83,7 +83,8 @@ public class RaidPanel : BasePanel
 				
 				// Friends' rooms stay listed for 30 minutes after the raid's time limit ends, so
 				// finished results can still be viewed.
-				if (LAUtils.CurrentDateTime < endTimeClient + TimeSpan.FromMinutes(30))
+				if (LAUtils.CurrentDateTime < endTimeClient + TimeSpan.FromMinutes(30)
+					&& !roomFriends.ContainsKey(room.RaidRoomIdx))
 				{				
 					simpleRooms.Add(room);
 					roomFriends.Add(room.RaidRoomIdx, UserData.Instance.Friends[i]);

@@ -325,6 +325,20 @@ public class ModesTests
         Assert.Equal(UI(LanguageKey.Raid_AlreadyMakeRoom_PopupTitle), PopupTitle);
     }
 
+    // A friend who joined the player's own raid room: the room is listed once and the list comes up.
+    [Fact]
+    public void OwnRaidRoomSharedWithAFriendIsListedOnce()
+    {
+        NewRaidRoom();
+        MainPanel main = Home(newAccount: false);
+        FriendData friend = new FriendData(999, "friend", 10, string.Empty, 0, 0, 0);
+        friend.RaidRoom = UserData.Instance.RaidRoom;
+        UserData.Instance.Friends.Add(friend);
+        main.OnClickRaidBtn();
+        RaidPanel raid = Shown<RaidPanel>(PanelNames.PANEL_RAID);
+        Assert.True(Harness.Run(() => !LoadingSpinner.Instance.obj.activeSelf && raid.dragPanel.List.Count == 1));
+    }
+
     // Friends' raid rooms are listed until 30 minutes past the raid's end.
     [Fact]
     public void FriendsRaidRoomsAreListedForThirtyMinutesPastTheirEnd()
