@@ -112,7 +112,9 @@ public class PrefabData
         if( idx < 0 || idx >= prefabCount ) return null;
         if( tms.ContainsKey( idx ) ) return tms[idx];
 
-        tms[idx] = ( ResourceManager.Instance.LoadAsset( bundleName, string.Format( "{0}{1:00}", aBundleItemPrefix, idx ), typeof( GameObject ) ) as GameObject ).transform;
+        GameObject obj = ResourceManager.Instance.LoadAsset( bundleName, string.Format( "{0}{1:00}", aBundleItemPrefix, idx ), typeof( GameObject ) ) as GameObject;
+        if( obj == null ) return null;
+        tms[idx] = obj.transform;
 
         return tms[idx];
     }
