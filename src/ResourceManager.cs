@@ -729,10 +729,10 @@ public class ResourceManager : MonoBehaviour
 
             if (entity.loadingType == LoadingType.BundleDownload)
             {
-                // DownloadBundle returns at once when another download is running, and downloadNow
-                // is then still true from that other download. This loop then waits on that
-                // download instead, and the entry counts as done even if its own bundle never
-                // arrived.
+                // DownloadBundle returns at once when another download is running, so any running
+                // download is first waited out and this entry's own bundle is then started.
+                while (downloadNow)
+                    yield return null;
                 StartCoroutine(DownloadBundle(entity.bundleName));
                 while (downloadNow)
                 {
@@ -750,9 +750,11 @@ public class ResourceManager : MonoBehaviour
             }
             else if (entity.loadingType == LoadingType.AssetFromBundle)
             {
-                // LoadAssetFromBundle likewise returns at once if another request is running or
-                // the bundle is not in bundleDict. In both cases the entry is counted as done with
-                // no asset cached.
+                // LoadAssetFromBundle likewise returns at once if another request is running, so
+                // that request is first waited out; if the bundle is not in bundleDict the entry
+                // is counted as done with no asset cached.
+                while (assetRequestNow)
+                    yield return null;
                 StartCoroutine(LoadAssetFromBundle(entity.bundleName, entity.name, entity.assetType));
                 while (assetRequestNow)
                 {
