@@ -182,7 +182,7 @@ public class SplittingBullet : MonoBehaviour
 			if (pattern.canErase == 1) {
 				Despawn();
 			} else if (pattern.canErase == 2) {
-				StartCoroutine(Split());
+				if (!isSplit) StartCoroutine(Split());
 			} else {
 			}
 		}
