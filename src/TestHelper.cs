@@ -16,9 +16,9 @@ public class TestHelper : MonoBehaviour {
                 GameObject obj = GameObject.Find("TestHelper");
                 if (obj == null)
                 {
-                    // The new object keeps the default name, so a later Find("TestHelper") still
-                    // fails. If a named object exists while the cache is empty, this returns null.
-                    obj = new GameObject();
+                    // The new object is named "TestHelper", so a later Find("TestHelper") finds
+                    // it. If a named object exists while the cache is empty, this returns null.
+                    obj = new GameObject("TestHelper");
                     obj.AddComponent<TestHelper>();
                     __instance = obj.GetComponent<TestHelper>();
                 }
