@@ -204,9 +204,10 @@ public class TextSerializer : MonoBehaviour
 	 */ 
     public static void SerializeObject(string path, object obj, Type type)
     {
-        // The file is truncated on open. A failure inside Serialize is only logged, so it can
-        // leave a partial or empty file behind.
-        using (TextWriter textWriter = new StreamWriter(path, false, Encoding.UTF8))
+        // The XML is built in memory and the file is written only when Serialize succeeds. A
+        // failure inside Serialize is only logged and leaves the existing file untouched.
+        using (MemoryStream buffer = new MemoryStream())
+        using (TextWriter textWriter = new StreamWriter(buffer, Encoding.UTF8))
         {
             try
             {
@@ -220,17 +221,19 @@ public class TextSerializer : MonoBehaviour
             catch (Exception ex)
             {
 				DebugEx.LogWarning(ex.ToString());
+                return;
             }
             finally
             {
                 textWriter.Close();
             }
+            File.WriteAllBytes(path, buffer.ToArray());
         }
     }
 
     public static void SerializeEncryptObject(string path, object obj, Type type, SymmetricAlgorithm key)
     {
-        using (FileStream fs = File.Open(path, FileMode.Create, FileAccess.Write, FileShare.None))
+        using (MemoryStream fs = new MemoryStream())
         using (CryptoStream cs = new CryptoStream(fs, key.CreateEncryptor(), CryptoStreamMode.Write))
         using (StreamWriter textWriter = new StreamWriter(cs, Encoding.UTF8))
         {
@@ -244,16 +247,18 @@ public class TextSerializer : MonoBehaviour
             catch (Exception ex)
             {
 				DebugEx.LogWarning(ex.ToString());
+                return;
             }
             finally
             {
-                // Close order is writer, then crypto stream, then file. The crypto stream writes
+                // Close order is writer, then crypto stream, then buffer. The crypto stream writes
                 // its final padded block only on close, and without it the file cannot be
                 // decrypted.
                 textWriter.Close();
                 cs.Close();
                 fs.Close();
             }
+            File.WriteAllBytes(path, fs.ToArray());
         }
     }
 
