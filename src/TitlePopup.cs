@@ -63,6 +63,7 @@ public class TitlePopup : MonoBehaviour
     private List<int> titles = new List<int>();
 
     private TitleItem selectedItem = null;
+    private int selectedTitleIdx = 0;
 
     private static readonly int TutoTitleIdx = 2;
     public TitleItem tutoItem = null;
@@ -119,7 +120,7 @@ public class TitlePopup : MonoBehaviour
 
         selectedItem = null;
         
-        // Rows are bound lazily and recycled. selectedItem is set only when the row of the current
+        // Rows are bound lazily and recycled. selectedItem is set only when the row of the selected
         // title is bound, so it may be null until that row is filled.
         dragPanel.Init(titles.Count, (item, idx) =>
         {
@@ -129,7 +130,7 @@ public class TitlePopup : MonoBehaviour
                 tutoItem = titleItem;
             }
             titleItem.Init(titles[idx]);
-            if (UserData.Instance.PlayerTitleIdx == titles[idx])
+            if (selectedTitleIdx == titles[idx])
             {
                 titleItem.SetSelect(true);
                 selectedItem = titleItem;
@@ -137,6 +138,8 @@ public class TitlePopup : MonoBehaviour
             else
             {
                 titleItem.SetSelect(false);
+                if (selectedItem == titleItem)
+                    selectedItem = null;
             }
 
             titleItem.onClickDel = OnClickTitleItem;
@@ -151,6 +154,7 @@ public class TitlePopup : MonoBehaviour
         }
         
         selectedItem = item;
+        selectedTitleIdx = item.TitleIdx;
         selectedItem.SetSelect(true);
     }
 
@@ -160,6 +164,7 @@ public class TitlePopup : MonoBehaviour
             return;
 
         isShow = true;
+        selectedTitleIdx = UserData.Instance.PlayerTitleIdx;
 
         StartCoroutine(ShowEnumerator());
     }
@@ -194,11 +199,11 @@ public class TitlePopup : MonoBehaviour
 
     public void OnClickConfirmBtn()
     {
-        if (selectedItem != null && selectedItem.TitleIdx != UserData.Instance.PlayerTitleIdx)
+        if (selectedTitleIdx != UserData.Instance.PlayerTitleIdx)
         {
             LoadingSpinner.Instance.Show();
 
-            int idx = selectedItem.TitleIdx;
+            int idx = selectedTitleIdx;
             // Choosing entry 0 is sent as -1.
             if (idx == 0)
                 idx = -1;
