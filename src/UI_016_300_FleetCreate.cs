@@ -600,9 +600,10 @@ public class UI_016_300_FleetCreate : BasePanel
     #region Clicked Event
     private void OnClicked_ConfirmBtn()
     {
-        // Validation reads the label text, not the input field; the label is only refreshed from
-        // ipt_FleetName when an insignia or country is picked, so a name typed after the last pick
-        // is not seen here or sent below.
+        // Validation reads the label text, which is first refreshed from ipt_FleetName so that a
+        // name typed after the last pick is seen here and sent below.
+        szFleetName = ipt_FleetName.value;
+        lbl_FleetName.text = szFleetName;
         if (lbl_FleetName.text == string.Empty)
         { CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.Error_Title), LanguageData.UIString(LanguageKey.Fleet_Create_NoName), null, null, false); return; }
 
