@@ -507,7 +507,7 @@ public class UserData
 			if( Cards[i].invenIdx == leaderInvenIdx )
 				return Cards[i];
 		}
-		return Cards[i];
+		return null;
 	}
 
 	public UserCardData GetCard(int invenIdx)
@@ -1503,7 +1503,11 @@ public class UserData
 														Protocol.LoginKey +
 														UsedIngameBombAdditionalPrefKey, 0);
 
-		__usedIngameBomb += __usedIngameBombAdditional;
+		if (!__waitProcIngameBomb)
+		{
+			__usedIngameBomb += __usedIngameBombAdditional;
+			__usedIngameBombAdditional = 0;
+		}
 		SaveTemporaryUserData();
 
 		return true;
