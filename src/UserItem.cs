@@ -151,7 +151,7 @@ public class UserItem : cUIScrollListBase {
 			}
 			
 			GachaResultPanel.SetUserCardBooks();
-			// The spinner is shown before the confirm popup and is not hidden in this method.
+			// The spinner is shown before the confirm popup and is hidden here only if the popup is cancelled.
 			LoadingSpinner.Instance.Show();
 			break;
 		//볶음쌀
@@ -175,6 +175,9 @@ public class UserItem : cUIScrollListBase {
 		CommonPopup.Instance.SetPopup(ItemName.text, _desc
 		                              	, delegate { 
 				GlobalVariables.Instance.UseItem(iteminfo, itemData.Idx, 1, delegate { OnUseItem();} );
-		}, delegate { }, false);
+		}, delegate {
+				if(iteminfo.nItemType == GameData.s_Item_Type.ITEM_TYPE_PLANTICKET)
+					LoadingSpinner.Instance.Hide();
+		}, false);
 	}
 }
