@@ -387,8 +387,7 @@ namespace UnityEngine
                     else if (t == typeof(Transform)) value = child.transform;
                     else
                     {
-                        Component added = child.AddComponent(t);
-                        value = added;
+                        value = child.AddComponent(t);
                         foreach (Component c in child.components.ToArray()) if (!IsEngine(c.GetType())) FillBlanks(c, child.transform, depth + 1);
                     }
                 }
