@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 30-34: the "Game" scene from a story mission's start to the result screen and back to the main menu.
+// The "Game" scene from a story mission's start to the result screen and back to the main menu.
 public class BattleTests
 {
     // The squad as FormationSelectPanel hands it over (owned cards in the open slots, -1 open, -2 locked, then the
@@ -38,7 +38,7 @@ public class BattleTests
     static _PCInfo Account { get { return Server.Accounts[Protocol.LoginKey]; } }
     static int Clears(int missionIdx) { return Account.m_PlayedMissionz.Values.Where(m => m.nIdx == missionIdx).Sum(m => m.nClearCount); }
 
-    // Jobs 30, 33, 34: the planes fire, the wave's enemies die, the mission ends, the server's answer is shown and the
+    // The planes fire, the wave's enemies die, the mission ends, the server's answer is shown and the
     // confirm button goes back to the quest panel.
     [Fact]
     public void StoryMissionPlaysToTheResultAndBackToTheMenu()
@@ -62,7 +62,7 @@ public class BattleTests
         Assert.True(Harness.Run(() => EngineHost.CurrentScene == "MainMenu" && MainMenuPanelManager.Instance != null && MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_QUEST));
     }
 
-    // Job 31: the plane a story mission starts with fires its main gun once the first wave gives control.
+    // The plane a story mission starts with fires its main gun once the first wave gives control.
     [Fact]
     public void FirstPlaneFiresItsMainGun()
     {
@@ -71,7 +71,7 @@ public class BattleTests
         Assert.True(Harness.Run(() => Object.FindObjectsOfType<Bullet>().Any(b => b.name == shot), 60));
     }
 
-    // Job 31: a battle starts with the shield off, so the first hit takes HP.
+    // A battle starts with the shield off, so the first hit takes HP.
     [Fact]
     public void FirstHitOfABattleTakesHP()
     {
@@ -81,7 +81,7 @@ public class BattleTests
         Assert.Equal(hp - 10, Player.Instance.playerPlane.CurHP);
     }
 
-    // Job 34: a repeat clear shows and gets the mission's repeat exp, not the first clear's.
+    // A repeat clear shows and gets the mission's repeat exp, not the first clear's.
     [Fact]
     public void RepeatClearGivesTheRepeatExp()
     {
@@ -93,7 +93,7 @@ public class BattleTests
         Assert.Equal(exp + repeat, Account.m_Data.nExp);
     }
 
-    // Job 30: a boss kill is checked before the all-dead check, so it also sweeps the others and stops spawning.
+    // A boss kill is checked before the all-dead check, so it also sweeps the others and stops spawning.
     [Fact]
     public void BossKillEndsTheWaveAndSweepsTheRest()
     {
@@ -109,7 +109,7 @@ public class BattleTests
         Assert.True(Harness.Run(() => Account.m_Data.Daily_nTotal_KillBoss == bosses + 1));
     }
 
-    // Job 31: a squad button changes the flying plane (with a cool time); empty and locked slots show their marks.
+    // A squad button changes the flying plane (with a cool time); empty and locked slots show their marks.
     [Fact]
     public void SquadButtonChangesPlaneAndSlotsShowTheirMarks()
     {
@@ -128,7 +128,7 @@ public class BattleTests
         Assert.Equal(1, squad.SelectedPlaneIdx);
     }
 
-    // Job 33: a wave enemy starts at its curve's first point (plus its spawn offset) and follows the curve's bend.
+    // A wave enemy starts at its curve's first point (plus its spawn offset) and follows the curve's bend.
     [Fact]
     public void WaveEnemyFollowsItsCurve()
     {
@@ -141,7 +141,7 @@ public class BattleTests
         Assert.True(enemy.transform.position.x > start.x);        // the S-curve first bends to +x
     }
 
-    // Job 32: damage rules. An enemy takes the hit less its defence (lowered by armour penetration, skipped by
+    // Damage rules. An enemy takes the hit less its defence (lowered by armour penetration, skipped by
     // ignore-defence); the bomb's damage is fixed at its start from the plane's shot; a laser burns a fragment only
     // after 0.15 s of contact.
     [Fact]
@@ -179,7 +179,7 @@ public class BattleTests
         Assert.False(fragment.gameObject.activeSelf);
     }
 
-    // Job 34: the reward box is drawn by the first request (bDefault) as the result shows; each repeat (redraw) is paid
+    // The reward box is drawn by the first request (bDefault) as the result shows; each repeat (redraw) is paid
     // with the reward's retry cash and takes one box away.
     [Fact]
     public void RewardBoxRedrawIsTheRepeatRequestAndCostsCash()
@@ -198,7 +198,7 @@ public class BattleTests
         Assert.True(Harness.Run(() => UserData.Instance.Cash == cash - 10 && !result.CardItems_Quest[4].activeSelf));
     }
 
-    // Jobs 31, 33: the HUD's skill button fires the flying plane's active skill, which hits the enemies on screen with
+    // The HUD's skill button fires the flying plane's active skill, which hits the enemies on screen with
     // the skill's table damage; a second press inside the shared cooldown fires nothing.
     [Fact]
     public void SkillButtonFiresTheActiveSkillOncePerCooldown()
@@ -229,7 +229,7 @@ public class BattleTests
         return menu;
     }
 
-    // Job 31: the continue is bought with cash (the shop row of the n-th continue) and brings every plane back with
+    // The continue is bought with cash (the shop row of the n-th continue) and brings every plane back with
     // 1 HP on slot 0; play goes on, and the next continue costs the second row's price.
     [Fact]
     public void ContinueIsPaidAndRevivesTheSquad()
@@ -247,7 +247,7 @@ public class BattleTests
         Assert.Equal("20", DownTheSquad().ContinueBtnLabel.text);
     }
 
-    // Jobs 31, 34: declining the continue ends the mission in defeat: reported as not cleared, the defeat screen shows.
+    // Declining the continue ends the mission in defeat: reported as not cleared, the defeat screen shows.
     [Fact]
     public void DecliningTheContinueEndsInDefeat()
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 33: enemies fly timed cubic Bezier segments; curve events lock the rotation in their window.
+// Enemies fly timed cubic Bezier segments; curve events lock the rotation in their window.
 public class BezierTests
 {
     static BezierCurve Curve()

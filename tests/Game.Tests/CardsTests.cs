@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10-16: hangar, card upgrade, evolve, decks, card and item inventories, from the main menu as a user presses.
+// Hangar, card upgrade, evolve, decks, card and item inventories, from the main menu as a user presses.
 public class CardsTests
 {
     static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }
@@ -112,7 +112,7 @@ public class CardsTests
         Assert.Equal(2, GameData.playingCards.GetPlayingCard(UserData.Instance.GetCard(evolved).cardInfoIdx).nIdx);
     }
 
-    // Job 12: a 1-star base takes one 1-star material at its max level (20): a level-1 card is not offered, and a start
+    // A 1-star base takes one 1-star material at its max level (20): a level-1 card is not offered, and a start
     // without the material is refused by the server (251: the spinner goes, the base card stays).
     [Fact]
     public void EvolveWantsAMaxLevelMaterialOfEachStar()
@@ -167,7 +167,7 @@ public class CardsTests
         Assert.Equal(0, UserData.Instance.Money);
     }
 
-    // Job 13: the active skill upgrade asked from the card's special upgrade; the answer's level shows on the panel.
+    // The active skill upgrade asked from the card's special upgrade; the answer's level shows on the panel.
     [Fact]
     public void SpecialUpgradeRaisesTheActiveSkillLevel()
     {
@@ -185,7 +185,7 @@ public class CardsTests
         Assert.Equal(4900, UserData.Instance.Money);
     }
 
-    // Job 13: an upgrade short of its ghem (100 a level) shows the insufficient-ghem popup and sends nothing.
+    // An upgrade short of its ghem (100 a level) shows the insufficient-ghem popup and sends nothing.
     [Fact]
     public void SpecialUpgradeShortOfGhemSendsNothing()
     {
@@ -199,7 +199,7 @@ public class CardsTests
         Assert.Equal(1, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Values.Single(c => c.nIdx == 1).nActiveSkillLevel);
     }
 
-    // Job 12: card 3 transcends into card 91 with the five materials its row names (cards 0, 0, 1, 1, 2), picked by
+    // Card 3 transcends into card 91 with the five materials its row names (cards 0, 0, 1, 1, 2), picked by
     // the panel from the hangar; the card 0 in the first deck is not one of them.
     [Fact]
     public void TranscendTurnsCard3Into91WithItsMaterials()
@@ -217,7 +217,7 @@ public class CardsTests
         Assert.Equal(2000, UserData.Instance.Money);
     }
 
-    // Job 15: a gacha with a full hangar opens the hangar-full popup, whose expand button buys room for more cards.
+    // A gacha with a full hangar opens the hangar-full popup, whose expand button buys room for more cards.
     [Fact]
     public void AFullHangarOffersToExpandTheInventory()
     {
@@ -237,7 +237,7 @@ public class CardsTests
         }
         finally { Harness.Server.Accounts[Protocol.LoginKey].m_Data.nMaxHaveCard = max; }
     }
-    // Job 15: a secret card (tag 3) from the card inventory opens its gacha for its item and shows the card it gave.
+    // A secret card (tag 3) from the card inventory opens its gacha for its item and shows the card it gave.
     [Fact]
     public void ASecretCardOpensItsGachaForItsItem()
     {
@@ -267,7 +267,7 @@ public class CardsTests
         Assert.NotNull(UserData.Instance.GetCard(3));
     }
 
-    // Job 15: the sale panel leaves deck cards out, sells the picked ones for their sale price.
+    // The sale panel leaves deck cards out, sells the picked ones for their sale price.
     [Fact]
     public void CardSaleSellsThePickedCardsForTheirPrice()
     {

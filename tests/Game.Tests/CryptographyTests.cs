@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 41/42: the request cipher that every message to the server goes through.
+// The request cipher that every message to the server goes through.
 public class CryptographyTests
 {
     [Fact]

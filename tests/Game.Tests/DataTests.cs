@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 4: the tables, bundles and strings that every panel reads.
+// The tables, bundles and strings that every panel reads.
 public class DataTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using Ionic.Zlib;
 using UnityEngine;
 using Xunit;
 
-// Job 43: the dev scenes, each started by name as `--scene <Name>` does.
+// The dev scenes, each started by name as `--scene <Name>` does.
 public class DevScenesTests
 {
     // NetworkTestHelper's start runs server info, version, login and the bug report against the stand-in, logging each

@@ -3,7 +3,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17-22: shop, purchases, gacha, coupon and item use, from the main menu as a user presses; issue 6's billing.
+// Shop, purchases, gacha, coupon and item use, from the main menu as a user presses; Google Play billing.
 public class EconomyTests
 {
     static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }
@@ -117,7 +117,7 @@ public class EconomyTests
         Assert.Empty(Harness.Server.Accounts[Protocol.LoginKey].m_Inven);
     }
 
-    // Issue 6: a cash row's purchase as the shop runs it; events[0..] record the receipt reaching the stand-in and the consume.
+    // A cash row's purchase as the shop runs it; events[0..] record the receipt reaching the stand-in and the consume.
     static System.Collections.Generic.List<string> BuyCash(bool paid)
     {
         var events = new System.Collections.Generic.List<string>();
@@ -160,7 +160,7 @@ public class EconomyTests
         Assert.Equal(Harness.Server.Accounts[Protocol.LoginKey].m_Data.nCash, UserData.Instance.Cash);
     }
 
-    // Job 22: the gift box from the home panel, its buttons pressed (rows newest first): take, keep, delete, delete all
+    // The gift box from the home panel, its buttons pressed (rows newest first): take, keep, delete, delete all
     // (the kept gift stays), take all; each answer rebuilds the rows from the refreshed gifts; back leads home.
     [Fact]
     public void GiftBoxTakesKeepsAndDeletesGifts()
@@ -185,7 +185,7 @@ public class EconomyTests
         Open(Menu.ChangePrevPanel, PanelNames.PANEL_MAIN);
     }
 
-    // Job 20: ads are never ready, yet the main panel's video button asks the reward straight away: 10 cash pieces.
+    // Ads are never ready, yet the main panel's video button asks the reward straight away: 10 cash pieces.
     [Fact]
     public void TheVideoButtonGetsItsRewardWithoutAnAd()
     {

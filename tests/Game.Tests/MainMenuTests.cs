@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-9: the main menu's panel manager, first-run profile, home panel badges and the account popups.
+// The main menu's panel manager, first-run profile, home panel badges and the account popups.
 public class MainMenuTests
 {
     static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }
@@ -143,7 +143,7 @@ public class MainMenuTests
         Assert.Equal(PanelNames.PANEL_MAIN, Menu.CurrentPanel);
     }
 
-    // Job 8: a package offer's buttons pass their popup to the handler (NGUI's serialized argument): Close closes that
+    // A package offer's buttons pass their popup to the handler (NGUI's serialized argument): Close closes that
     // offer; home's mode buttons answer (PvP is locked below its rank).
     [Fact]
     public void PackageOfferAndModeButtonsAnswerPresses()
@@ -186,7 +186,7 @@ public class MainMenuTests
         Assert.False(Menu.operationBasePopup.IsShow);
     }
 
-    // Job 6: the guided tutorial's achievement and title steps (7, 8), each prompt tapped and each highlighted button
+    // The guided tutorial's achievement and title steps (7, 8), each prompt tapped and each highlighted button
     // pressed: the tutorial achievement is claimed, its title (2) chosen and set, and the tutorial goes on to the gacha (12).
     [Fact]
     public void GuidedTutorialClaimsTheAchievementAndSetsItsTitle()
@@ -214,7 +214,7 @@ public class MainMenuTests
         Assert.Equal(2, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nPlayerTitleInfoIdx);
     }
 
-    // Job 6: the guided tutorial from step 3 on home, each prompt tapped: hangar, upgrade (the starter card fed the
+    // The guided tutorial from step 3 on home, each prompt tapped: hangar, upgrade (the starter card fed the
     // tutorial's material card 444), back home at step 4, hangar, evolve (the base card picked as a user picks it), and
     // home again at step 7 with the achievement prompt.
     [Fact]
@@ -259,7 +259,7 @@ public class MainMenuTests
         Assert.Contains(UserData.Instance.Formations[0], key => UserData.Instance.GetCard(key)?.cardInfoIdx == evolved);
     }
 
-    // Job 38: a login gives the day's daily and the week's weekly quests; a met quest is claimed and its reward (the row's
+    // A login gives the day's daily and the week's weekly quests; a met quest is claimed and its reward (the row's
     // 100 ghem) waits in the gift box, an unmet one is refused.
     [Fact]
     public void QuestsAreListedAndAMetOneIsClaimedIntoTheGiftBox()

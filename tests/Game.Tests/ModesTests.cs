@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 23-29: the game modes' set-up screens, from the home panel to the start request and the "Game" scene.
+// The game modes' set-up screens, from the home panel to the start request and the "Game" scene.
 public class ModesTests
 {
     static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }
@@ -87,7 +87,6 @@ public class ModesTests
         return Shown<FormationSelectPanel>(PanelNames.PANEL_FORMATION_SELECT);
     }
 
-    // Job 23.
     [Fact]
     public void StoryMissionStartsTheGameWithTheSquadAndAnOpenFriendSlot()
     {
@@ -105,7 +104,7 @@ public class ModesTests
         Assert.Equal(-1, G.CardIdxz[slots]);
     }
 
-    // Job 23 with a helper: the result reports the chosen helper (who earns the player FP), the quest panel comes back with
+    // With a helper: the result reports the chosen helper (who earns the player FP), the quest panel comes back with
     // the friend request for the helper, and the helper is left out of the next list while cooling down.
     [Fact]
     public void HelperIsReportedOfferedAsFriendThenCoolsDown()
@@ -229,7 +228,7 @@ public class ModesTests
         Assert.Equal(UI(LanguageKey.MissionStart_Error_MissionDataTitle), PopupTitle);
     }
 
-    // Job 24: the world panel opens the hard dungeons; an open one leads through its missions to the squad set-up of that mission.
+    // The world panel opens the hard dungeons; an open one leads through its missions to the squad set-up of that mission.
     [Fact]
     public void OpenHardDungeonLeadsToItsMissionSetUp()
     {
@@ -265,7 +264,7 @@ public class ModesTests
         RaidSortie();
     }
 
-    // Job 25: a raid room is made from the new-room list, then entered again from the raid list after the next login.
+    // A raid room is made from the new-room list, then entered again from the raid list after the next login.
     [Fact]
     public void RaidRoomIsMadeThenEntered()
     {
@@ -286,7 +285,7 @@ public class ModesTests
         Assert.Equal(stamina - 10, Account.m_Data.nSTP);
     }
 
-    // Job 34, raid: the boss shot down ends the raid with Raid_End (counted as a raid clear) and the damage ranking;
+    // Raid: the boss shot down ends the raid with Raid_End (counted as a raid clear) and the damage ranking;
     // the confirm goes back to the raid list.
     [Fact]
     public void WonRaidIsReportedAndItsConfirmReturnsToTheRaidList()
@@ -379,7 +378,7 @@ public class ModesTests
         return Shown<ChallengeDeckPanel>(PanelNames.PANEL_CHALLENGE_DECK);
     }
 
-    // Job 26: a challenge stage starts only once the server accepts the progress update.
+    // A challenge stage starts only once the server accepts the progress update.
     [Fact]
     public void ChallengeStageStartsAfterTheServerAcceptsTheProgress()
     {
@@ -400,7 +399,7 @@ public class ModesTests
         Assert.Equal(UserData.Instance.LeaderCard.invenIdx, Account.m_ChallengeMission.UsedCards.Single().nIdx);
     }
 
-    // Job 34, challenge: a cleared stage shows its score rows (kills, planes alive, stars; the total their sum) and the
+    // Challenge: a cleared stage shows its score rows (kills, planes alive, stars; the total their sum) and the
     // result, then ChallengeUpdate records the next stage and the stage's score; the confirms go back to the challenge.
     [Fact]
     public void ClearedChallengeStageRecordsTheNextStageAndItsScore()
@@ -422,7 +421,7 @@ public class ModesTests
         Assert.Equal(2, UserData.Instance.ChallengeStage);
     }
 
-    // Job 26: the home panel's ranking button asks MSGCM_Rank for this season and lists its rows and the player's own.
+    // The home panel's ranking button asks MSGCM_Rank for this season and lists its rows and the player's own.
     [Fact]
     public void ChallengeRankingListsTheSeasonsRows()
     {
@@ -450,7 +449,7 @@ public class ModesTests
         }
     }
 
-    // Job 27: the anonymous opponent is chosen for 5 cash and the PvP battle starts without a friend.
+    // The anonymous opponent is chosen for 5 cash and the PvP battle starts without a friend.
     [Fact]
     public void PvPOpponentIsChosenAndTheBattleStarts()
     {
@@ -466,7 +465,7 @@ public class ModesTests
         // PvP marks the friend's extra slot -2: no friend comes along.
         Assert.Equal(-2, G.CardIdxz[GlobalVariables.CardCountInDeck]);
 
-        // Job 34: the rounds go on until the squad is down; PVP_Result makes the challenge a result, listed back on the
+        // The rounds go on until the squad is down; PVP_Result makes the challenge a result, listed back on the
         // PvP panel that the confirm opens.
         GameResultUI result = PlayToEnd(false);
         Assert.True(Harness.Run(() => Account.m_Result_PVP_Mission.Count == 1 && result.PlayTimeLabelInLabel_PVP.text != ""));
@@ -509,7 +508,7 @@ public class ModesTests
         Assert.Equal(gifts + 1, Account.m_GiftBox.Count);
     }
 
-    // Job 28: a card not in the squad is sent exploring by its time tier's button, then brought back at once for cash;
+    // A card not in the squad is sent exploring by its time tier's button, then brought back at once for cash;
     // the second slot is bought.
     [Fact]
     public void ExplorationIsStartedAndEnded()
@@ -541,7 +540,7 @@ public class ModesTests
         Assert.Equal(cash - 5 - GameData.shops.GetShopItemByItemNameKey("Shop_BuyItem_ExploreSlot2").nBuyValue, Account.m_Data.nCash);
     }
 
-    // Job 29: the girl's pending scenario plays line by line from the home panel, is recorded on the server with
+    // The girl's pending scenario plays line by line from the home panel, is recorded on the server with
     // MSGCM_Update_Girl, and the home panel then offers her next unseen scenario.
     [Fact]
     public void GirlScenarioPlaysAndIsRecordedThenTheNextIsOffered()

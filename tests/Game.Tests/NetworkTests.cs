@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Job 41: NetworkManager's requests to the game server and its replies.
+// NetworkManager's requests to the game server and its replies.
 public class NetworkTests
 {
     [Fact]
@@ -59,7 +59,7 @@ public class NetworkTests
         }
     }
 
-    // Job 2: the server picked from the list serves the whole run; a refusal finds its string.
+    // The server picked from the list serves the whole run; a refusal finds its string.
     [Fact]
     public void TheChosenServerIsKeptAfterLoginAndARefusalFindsItsString()
     {
@@ -81,7 +81,7 @@ public class NetworkTests
         Assert.DoesNotContain("can't find string", log.ToString());
     }
 
-    // Job 37: a gacha draw reaches the main menu's ticker as the stand-in's system line (kind 0).
+    // A gacha draw reaches the main menu's ticker as the stand-in's system line (kind 0).
     [Fact]
     public void AGachaDrawShowsOnTheTicker()
     {

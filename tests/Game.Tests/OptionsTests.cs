@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 39 and 40: the options screens (language, sound) reached from the Etc tab, and the Steam start's licence check.
+// The options screens (language, sound) reached from the Etc tab, and the Steam start's licence check.
 public class OptionsTests
 {
     static WorldPanel OpenWorldPanel()
@@ -14,7 +14,7 @@ public class OptionsTests
         return Harness.Find<WorldPanel>();
     }
 
-    // Job 39: the picked language reloads the strings, refreshes the live labels and is kept in PlayerPrefs.
+    // The picked language reloads the strings, refreshes the live labels and is kept in PlayerPrefs.
     [Fact]
     public void LanguageConfirmReloadsTheLabelsAndKeepsTheChoice()
     {
@@ -52,7 +52,7 @@ public class OptionsTests
         Assert.True(popup.AnimObj.activeSelf);
     }
 
-    // Job 39: the world panel opens the Etc panel; it keeps at most one button group open, its help button shows the help
+    // The world panel opens the Etc panel; it keeps at most one button group open, its help button shows the help
     // page and its game-option button opens the sound settings.
     [Fact]
     public void EtcPanelOpensOneGroupAtATimeTheHelpAndTheSoundSettings()
@@ -73,7 +73,7 @@ public class OptionsTests
         Assert.True(etc.volumeSettingPopup.PopupObj.activeSelf);
     }
 
-    // Job 39: the sound settings closed in the popup are applied at the next start from the same PlayerPrefs file.
+    // The sound settings closed in the popup are applied at the next start from the same PlayerPrefs file.
     [Fact]
     public void VolumeSettingsSurviveARestart()
     {
@@ -96,7 +96,7 @@ public class OptionsTests
         Assert.Equal(0.7f, AudioManager.Instance.CharacterVoiceVolume);
     }
 
-    // Job 39: the option popup saves sensitivity and vibration; opened and closed, it keeps the menu's volume defaults.
+    // The option popup saves sensitivity and vibration; opened and closed, it keeps the menu's volume defaults.
     [Fact]
     public void OptionPopupSavesSensitivityAndVibrationAndKeepsTheVolumes()
     {
@@ -111,7 +111,7 @@ public class OptionsTests
         Assert.Equal(0.4f, AudioManager.Instance.CharacterVoiceVolume);
     }
 
-    // Job 40: with no Steam client the check shows its error popup, whose button quits the program.
+    // With no Steam client the check shows its error popup, whose button quits the program.
     [Fact]
     public void SteamStartWithoutSteamEndsInQuit()
     {

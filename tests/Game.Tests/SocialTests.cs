@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 35-38: friends, fleet, chat, achievements and titles, from the main menu as a user presses them.
+// Friends, fleet, chat, achievements and titles, from the main menu as a user presses them.
 public class SocialTests
 {
     static MainMenuPanelManager Menu { get { return MainMenuPanelManager.Instance; } }

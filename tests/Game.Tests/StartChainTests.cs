@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-3: the login scene through the EULA, server list, version, bundles, tables and login to MainMenu.
+// The login scene through the EULA, server list, version, bundles, tables and login to MainMenu.
 public class StartChainTests
 {
     [Fact]

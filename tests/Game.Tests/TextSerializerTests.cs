@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 42: TextSerializer reads the game's XML data from files and strings.
+// TextSerializer reads the game's XML data from files and strings.
 public class TextSerializerTests
 {
     public class Sample { public int Id; public string Name; }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 11 from the start program: a new account's scripted tutorial battle, played with the finger (Input's touches,
+// From the start program: a new account's scripted tutorial battle, played with the finger (Input's touches,
 // as the start program's "drag" gives them) and the tutorial's own presses, back to the home panel.
 public class TutorialBattleTests
 {
