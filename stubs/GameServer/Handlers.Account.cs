@@ -117,7 +117,7 @@ namespace GameServer
             }
             // The gifts of a new account, newest first: the game install's 1000 ghem, 30 cash and 5 bombs, then the
             // first arrivals' reward box.
-            int[,] gifts = { { 2, 0, 1000 }, { 4, 0, 30 }, { 0, ItemGameData.IngameBomb, 5 }, { 3, 0, 1 } };
+            int[,] gifts = { { (int)RewardType.Ghem, 0, 1000 }, { (int)RewardType.Cash, 0, 30 }, { (int)RewardType.Item, ItemGameData.IngameBomb, 5 }, { (int)RewardType.RewardBox, 0, 1 } };
             for (int i = 0; i < 4; i++)
             {
                 _Gift gift = AddGift(pc, gifts[i, 0], gifts[i, 1], gifts[i, 2], "");
@@ -238,14 +238,14 @@ namespace GameServer
         {
             switch (type)
             {
-                case 0: AddItem(pc, idx, amount); break;
-                case 1: return AddCard(pc, idx);
-                case 2: pc.m_Data.nGhem += amount; break;
-                case 3:
+                case (int)RewardType.Item: AddItem(pc, idx, amount); break;
+                case (int)RewardType.Card: return AddCard(pc, idx);
+                case (int)RewardType.Ghem: pc.m_Data.nGhem += amount; break;
+                case (int)RewardType.RewardBox:
                     List<Dictionary<string, object>> box = Table("RewardBoxInfoz").FindAll(r => Int(r, "nrewardboxidx") == idx);
                     return box.Count == 0 ? null : AddCard(pc, Int(box[random.Next(box.Count)], "nplayingcardidx"));
-                case 4: pc.m_Data.nCash += amount; break;
-                case 5: pc.m_Data.nFP += amount; break;
+                case (int)RewardType.Cash: pc.m_Data.nCash += amount; break;
+                case (int)RewardType.FP: pc.m_Data.nFP += amount; break;
             }
             return null;
         }
@@ -334,7 +334,7 @@ namespace GameServer
             info.nYear = day.Year;
             info.nMonth = day.Month;
             info.nDay = day.Day;
-            info.nRewardType = i % 5 == 4 ? 3 : 2;
+            info.nRewardType = i % 5 == 4 ? (int)RewardType.RewardBox : (int)RewardType.Ghem;
             info.nRewardItemAmount = i % 5 == 4 ? 1 : 100 * (i % 5 + 1);
             info.nEff = 1;
             return info;

@@ -22,7 +22,7 @@ namespace GameServer
                     continue;
                 r.m_Data.nType = Int(row, "nidxtype" + k);
                 r.m_Data.nAmount = Int(row, "namount" + k);
-                r.m_Data.nGhem = r.m_Data.nType == 2 ? r.m_Data.nAmount : 0;
+                r.m_Data.nGhem = r.m_Data.nType == (int)RewardType.Ghem ? r.m_Data.nAmount : 0;
                 pc.m_Data.nCurrentRewardInfoIdx = Int(row, "nidx");
                 return Grant(pc, r.m_Data.nType, Int(row, "nidx" + k), r.m_Data.nAmount);
             }

@@ -13,7 +13,7 @@ namespace GameServer
         /// </summary>
         public readonly Dictionary<string, int[]> Coupons = new Dictionary<string, int[]>
         {
-            { "WELCOME", new[] { 2, 0, 500 } }, { "CASH50", new[] { 4, 0, 50 } }, { "BOMB5", new[] { 0, ItemGameData.IngameBomb, 5 } },
+            { "WELCOME", new[] { (int)RewardType.Ghem, 0, 500 } }, { "CASH50", new[] { (int)RewardType.Cash, 0, 50 } }, { "BOMB5", new[] { (int)RewardType.Item, ItemGameData.IngameBomb, 5 } },
         };
         readonly HashSet<string> usedCoupons = new HashSet<string>();
         readonly HashSet<string> receipts = new HashSet<string>();
@@ -387,11 +387,11 @@ namespace GameServer
             On<MSGCM_Gift_RewardBox, MSGSM_Gift_RewardBox>((q, r) =>
             {
                 _Gift gift = GiftOf(q.m_Data.nGiftIdx);
-                if (gift.nType != 3 || gift.bApply == q.m_Data.bdefault)
+                if (gift.nType != (int)RewardType.RewardBox || gift.bApply == q.m_Data.bdefault)
                     throw new ServerError(Refused);
                 gift.bApply = true;
-                r.m_Data.Card = Grant(Me, 3, gift.nRewardItemInfoIdx, 1) ?? r.m_Data.Card;
-                r.m_Data.nType = 1;
+                r.m_Data.Card = Grant(Me, (int)RewardType.RewardBox, gift.nRewardItemInfoIdx, 1) ?? r.m_Data.Card;
+                r.m_Data.nType = (int)RewardType.Card;
                 r.m_Data.nAmount = 1;
                 if (!q.m_Data.bdefault)
                     Me.m_GiftBox.Remove(Key(gift.nIdx));
