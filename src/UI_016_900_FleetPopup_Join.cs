@@ -50,7 +50,7 @@ public class UI_016_900_FleetPopup_Join : MonoBehaviour
 	#region MonoBehaviour Methods
 	void Awake()
 	{
-		// Keeps the text after the last underscore of the type name, "900" for
+		// Keeps the text after the last underscore of the type name, "Join" for
 		// UI_016_900_FleetPopup_Join, so only child objects whose names contain it are bound.
 		var temp = this.GetType().ToString().Split('_');
 		prefix = temp[temp.Length - 1];
