@@ -913,7 +913,7 @@ public class MainPanel : BasePanel, ITabPanel {
 		// An IAP of type 27 that is still active hides type-27 packages. Owning type 29 hides
 		// type-29 packages.
 		for (int i = 0; i < UserData.Instance.BuyIAPInfo.Count; i++) {
-			int iapType = (int)UserData.Instance.BuyIAPInfo[i].ItemType;
+			int iapType = UserData.Instance.BuyIAPInfo[i].ItemType;
 			switch(iapType){
 			case 27:
 				System.DateTime endTime = LAUtils.LocalTimeFromEpoch1000(UserData.Instance.BuyIAPInfo[i].EndTime);

@@ -249,7 +249,7 @@ public class PlayingCardItem : MonoBehaviour {
 
     activeObj.SetActive(true);
 
-		isPlayFavGirlFrameAnim = GameData.GirlListInfoz.IsFavGirl (this.cardData.nGirlIdx) == true;
+		isPlayFavGirlFrameAnim = GameData.GirlListInfoz.IsFavGirl (this.cardData.nGirlIdx);
 
     for (int i = 0; i < ElementalSprites.Length; i++) {
 			ElementalSprites[i].spriteName = ElementalSpriteName(i, (Elemental)cardData.nElementalType, isPlayFavGirlFrameAnim, cardData.nTag, cardData.nStar, cardData.nSubStar);

@@ -505,7 +505,7 @@ public class PlayingCardListUI : MonoBehaviour
 		SortTypeList.Clear();
 
 		// With no saved value, this gives enum value 0.
-		PlayingCardSortType type = (PlayingCardSortType)PlayerPrefs.GetInt(PrefsSortTypeKey, (int)0);
+		PlayingCardSortType type = (PlayingCardSortType)PlayerPrefs.GetInt(PrefsSortTypeKey, 0);
 		SortTypeList.Add(type);
 	}
 

@@ -24,7 +24,7 @@ public class SteamScript : MonoBehaviour
                     GameObject newObj = new GameObject("SteamScript");
                     obj = newObj.AddComponent<SteamScript>();
                 }
-                instance = obj as SteamScript;
+                instance = obj;
             }
             return instance;
         }

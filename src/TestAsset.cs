@@ -54,7 +54,7 @@ public class TestAsset : MonoBehaviour
         // fields, so the last checked index stays visible.
         for (i = 0; i < GameData.playingCards.Size; i++)
         {
-            texture = (Texture)ResourceManager.Instance.LoadGirlTexture(i);
+            texture = ResourceManager.Instance.LoadGirlTexture(i);
             if (texture == null)
             {
                 DebugEx.LogError(string.Format("Girl Idx = {0} : Texture error.", i));

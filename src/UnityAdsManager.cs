@@ -25,7 +25,7 @@ public class UnityAdsManager : MonoBehaviour
                     GameObject newObj = new GameObject("UnityAdsManager");
                     obj = newObj.AddComponent<UnityAdsManager>();
                 }
-                instance = obj as UnityAdsManager;
+                instance = obj;
             }
             return instance;
         }

@@ -36,7 +36,7 @@ public class VideoAdsManager : MonoBehaviour
                     obj = newObj.AddComponent<VideoAdsManager>();
                 }
 
-                instance = obj as VideoAdsManager;
+                instance = obj;
             }
             return instance;
         }

@@ -22,7 +22,7 @@ public static partial class Scenes
         // PoolTest drives a mission's wave (src/Resources/Patterns) once the data is loaded.
         EngineHost.RegisterScene("PoolTest", () =>
         {
-            var wave = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Patterns/Wave1_1"));
+            var wave = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Patterns/Wave1_1"));
             var test = new GameObject("PoolTest", typeof(PoolTest));
             test.GetComponent<PoolTest>().wave = wave.GetComponent<EnemyFormationWave>();
             DevSceneLoader.Hold(false, test);

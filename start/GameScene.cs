@@ -28,7 +28,7 @@ public static partial class Scenes
     // An instance of the shared card item prefab under parent.
     static PlayingCardItem CardView(Transform parent)
     {
-        GameObject card = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/PlayingCardItem"));
+        GameObject card = Object.Instantiate(Resources.Load<GameObject>("Prefabs/PlayingCardItem"));
         card.transform.parent = parent;
         return card.GetComponent<PlayingCardItem>();
     }

@@ -35,7 +35,7 @@ public static partial class Scenes
     // MainMenuTab's order, fade, package popups and the menu's own popups).
     static void BuildMainMenu()
     {
-        GameObject scene = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MainMenu"));
+        GameObject scene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MainMenu"));
         scene.name = "MainMenuPanelManager";
     }
 

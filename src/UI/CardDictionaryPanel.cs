@@ -27,7 +27,7 @@ public class CardDictionaryPanel : BasePanel
 				PlayingCardInfozData card = GameData.playingCards.GetPlayingCard(i);
 				if (card == null || card.nStar <= 0)
 					continue;
-				GameObject go = (GameObject)Instantiate(ItemTemplate);
+				GameObject go = Instantiate(ItemTemplate);
 				go.transform.parent = grid.transform;
 				DictionaryCardItem item = go.GetComponent<DictionaryCardItem>();
 				item.gameObject.SetActive(true);

@@ -24,7 +24,7 @@ public class CustomDraggablePanel : UIScrollView
 
 		for (int i = 0; i < count; i++)
 		{
-			GameObject row = Instantiate(TemplatePrefab) as GameObject;
+			GameObject row = Instantiate(TemplatePrefab);
 			row.transform.parent = transform;
 			row.transform.localScale = Vector3.one;
 			row.name = i.ToString("000");

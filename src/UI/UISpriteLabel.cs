@@ -16,7 +16,7 @@ public class UISpriteLabel : MonoBehaviour
 		{
 			if (i >= sprites.Count)
 			{
-				UISprite s = (Instantiate(Template.gameObject) as GameObject).GetComponent<UISprite>();
+				UISprite s = Instantiate(Template.gameObject).GetComponent<UISprite>();
 				s.transform.parent = transform;
 				s.transform.localScale = Vector3.one;
 				sprites.Add(s);

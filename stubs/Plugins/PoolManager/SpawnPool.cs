@@ -88,7 +88,7 @@ public class SpawnPool : MonoBehaviour
         }
         if (inst == null)
         {
-            inst = Instantiate(prefab) as Transform;
+            inst = Instantiate(prefab);
             prefabOf[inst] = prefab;
         }
         inst.parent = transform;
