@@ -58,16 +58,7 @@ public class SocialTests
         Press(list, "btn_Create");
         UI_016_300_FleetCreate create = Open<UI_016_300_FleetCreate>(CommonPopup.Instance.ClickedConfirmBtn);
         Harness.Field<UIInput>(create, "ipt_FleetName").value = "Aces" + bravos;
-        Press(create, "btn_Mark");
-        var insignia = Harness.Find<UI_016_920_FleetPopup_Insignia>();
-        EngineHost.RunFrames(2);
-        Press(Row<UI_016_921_FleetPopup_Insignia_InsigniaIcon>(Harness.Field<CustomDraggablePanel>(insignia, "drg_InsigniaList"), 1), "btn_FrameBG");
-        Press(insignia, "btn_Confirm");
-        Press(create, "btn_Country");
-        var country = Harness.Find<UI_016_930_FleetPopup_Country>();
-        EngineHost.RunFrames(2);
-        Press(Row<UI_016_931_FleetPopup_Country_CountryIcon>(Harness.Field<CustomDraggablePanel>(country, "drg_CountryList"), 2), "btn_FrameBG");
-        Press(country, "btn_Confirm");
+        PickInsigniaAndCountry(create);
         Press(create, "btn_Confirm");
         CommonPopup.Instance.ClickedConfirmBtn();
         Settle();
@@ -100,16 +91,8 @@ public class SocialTests
         Assert.DoesNotContain(Harness.Server.Accounts.Values, a => a.m_FleetInfo.szName == "Aces" + bravos);
     }
 
-    // A fleet's name typed after the insignia and country are picked is the name sent.
-    [Fact]
-    public void FleetNameTypedAfterThePicksIsSent()
+    static void PickInsigniaAndCountry(UI_016_300_FleetCreate create)
     {
-        Harness.LoginToMainMenu();
-        Harness.Run(() => !Menu.IsLock);
-        UI_016_200_FleetList list = Open<UI_016_200_FleetList>(Open<Community_Panel>(Menu.OnClickedFriendTab).OnClicked_FleetBtn);
-        Settle();
-        Press(list, "btn_Create");
-        UI_016_300_FleetCreate create = Open<UI_016_300_FleetCreate>(CommonPopup.Instance.ClickedConfirmBtn);
         Press(create, "btn_Mark");
         var insignia = Harness.Find<UI_016_920_FleetPopup_Insignia>();
         EngineHost.RunFrames(2);
@@ -120,6 +103,19 @@ public class SocialTests
         EngineHost.RunFrames(2);
         Press(Row<UI_016_931_FleetPopup_Country_CountryIcon>(Harness.Field<CustomDraggablePanel>(country, "drg_CountryList"), 2), "btn_FrameBG");
         Press(country, "btn_Confirm");
+    }
+
+    // A fleet's name typed after the insignia and country are picked is the name sent.
+    [Fact]
+    public void FleetNameTypedAfterThePicksIsSent()
+    {
+        Harness.LoginToMainMenu();
+        Harness.Run(() => !Menu.IsLock);
+        UI_016_200_FleetList list = Open<UI_016_200_FleetList>(Open<Community_Panel>(Menu.OnClickedFriendTab).OnClicked_FleetBtn);
+        Settle();
+        Press(list, "btn_Create");
+        UI_016_300_FleetCreate create = Open<UI_016_300_FleetCreate>(CommonPopup.Instance.ClickedConfirmBtn);
+        PickInsigniaAndCountry(create);
         string name = "Late" + Harness.Server.Accounts.Count;
         Harness.Field<UIInput>(create, "ipt_FleetName").value = name;
         Press(create, "btn_Confirm");
