@@ -198,7 +198,10 @@ public partial class ChatBoxUI : MonoBehaviour
 				// resetting it (as Start does to -1) makes the next poll re-add every entry the
 				// server returns.
 				GlobalVariables.lastChatIdxForChatBox = chatList[i].nIdx+1;
-				if (lst_NormalChats.Count > showMax) { lst_NormalChats.RemoveAt(showMax); }
+				if (lst_NormalChats.Count > showMax)
+				{
+					lst_NormalChats.RemoveAt(showMax);
+				}
 
 				DebugEx.Log("=== [MSGSM_SystemMsg] =================");
 				DebugEx.Var(chatList[i].nIdx);
@@ -240,7 +243,10 @@ public partial class ChatBoxUI : MonoBehaviour
 				lst_FleetChatItems.Insert(0, Item);
 				
 				GlobalVariables.lastChatIdxForFleetChat = chatList[i].nIdx+1;
-				if (lst_FleetChats.Count > showMax) { lst_FleetChats.RemoveAt(showMax); }
+				if (lst_FleetChats.Count > showMax)
+				{
+					lst_FleetChats.RemoveAt(showMax);
+				}
 
 				DebugEx.Log("=== [MSGSM_SystemMsg] =================");
 				DebugEx.Var(chatList[i].nIdx);
@@ -291,7 +297,10 @@ public partial class ChatBoxUI : MonoBehaviour
 				
 				GlobalVariables.lastChatIdxForChatBox = pp.m_Data.Log_Chat_All[i].nIdx+1;
 
-				if (lst_NormalChats.Count > showMax) { lst_NormalChats.RemoveAt(showMax); }
+				if (lst_NormalChats.Count > showMax)
+				{
+					lst_NormalChats.RemoveAt(showMax);
+				}
 				DebugEx.Log("=== [MSGSM_SystemMsg] =================");
 				DebugEx.Var(pp.m_Data.Log_Chat_All[i].nIdx);
 				DebugEx.Var(GlobalVariables.lastChatIdxForChatBox);
@@ -336,7 +345,10 @@ public partial class ChatBoxUI : MonoBehaviour
 				
 				GlobalVariables.lastChatIdxForChatBox = pp.m_Data.Log_Chat_All[i].nIdx+1;
 
-				if (lst_NormalChats.Count > showMax) { lst_NormalChats.RemoveAt(showMax); }
+				if (lst_NormalChats.Count > showMax)
+				{
+					lst_NormalChats.RemoveAt(showMax);
+				}
 				DebugEx.Log("=== [MSGSM_CHAT_SEND] =================");
 				DebugEx.Var(pp.m_Data.Log_Chat_All[i].nIdx);
 				DebugEx.Var(GlobalVariables.lastChatIdxForChatBox);
