@@ -932,12 +932,6 @@ public class MainPanel : BasePanel, ITabPanel {
 			if (popupData == null) {
 				continue;
 			}
-			if (popupData.nAction == 0) {
-				// iapIdx is written at nPopupCount before the filters run. A skipped popup's
-				// target can therefore stay in a slot until the next shown popup overwrites it.
-				MainMenuPanelManager.Instance.iapIdx[nPopupCount] = popupData.nTargetIdx;
-			}
-			
 			string key = "NotPopup_";
 			int nPopupIdx = popupData.nIdx;
 			// The stored value is the day-of-month on which "don't show today" was checked. A
@@ -967,6 +961,9 @@ public class MainPanel : BasePanel, ITabPanel {
 			
 			if (popupIdx == -1 || popupIdx == i) {				
 				// nPopupCount is the UI slot index, while i is the index in the data list.
+				if (popupData.nAction == 0) {
+					MainMenuPanelManager.Instance.iapIdx[nPopupCount] = popupData.nTargetIdx;
+				}
 				MainMenuPanelManager.Instance.PackagePopupObjs[nPopupCount].SetActive(true);
 				MainMenuPanelManager.Instance.PackagePopupTexture [nPopupCount].mainTexture = ResourceManager.Instance.PackagePopupTexture (popupData.szTextureName);
 				MainMenuPanelManager.Instance.SetClickedPackgePopup (delegate(int nIdx) {

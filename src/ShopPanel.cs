@@ -153,9 +153,6 @@ public class ShopPanel : BasePanel
             PopupInfozData item = GameData.popups.popupInfozDataList[i];
             if (item == null)
                 continue;
-            if (item.nAction == 0)      // 상품 ID만 가져옴
-                MainMenuPanelManager.Instance.iapIdx[idx] = item.nTargetIdx;
-
             DebugEx.Log(string.Format("NotPopup_{0} : {1}, Day : {2}", i, PlayerPrefs.GetInt("NotPopup_" + item.nIdx, 0), DateTime.Now.Day));
             DebugEx.Log(string.Format("DelayPopup_{0} : {1}", i, todayMinutes - PlayerPrefs.GetInt("DelayPopup_" + item.nIdx, 0)));
 
@@ -181,6 +178,8 @@ public class ShopPanel : BasePanel
 
             if (popupIdx == -1 || popupIdx == i)
             {
+                if (item.nAction == 0)      // 상품 ID만 가져옴
+                    MainMenuPanelManager.Instance.iapIdx[idx] = item.nTargetIdx;
                 MainMenuPanelManager.Instance.PackagePopupObjs[idx].SetActive(true);
 
                 MainMenuPanelManager.Instance.PackagePopupTexture[idx].mainTexture = ResourceManager.Instance.PackagePopupTexture(item.szTextureName);

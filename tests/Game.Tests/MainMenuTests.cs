@@ -143,6 +143,39 @@ public class MainMenuTests
         Assert.Equal(PanelNames.PANEL_MAIN, Menu.CurrentPanel);
     }
 
+    static PopupInfozData Offer(int idx, PopupGameData.PopupPos pos, int action)
+    {
+        return new PopupInfozData { nIdx = idx, nPos = (int)pos, nAction = action, nTargetIdx = 0, szTextureName = "ms_popup_bg0",
+            nStart_Year = 2020, nStart_Month = 1, nStart_Day = 1, nEnd_Year = 2099, nEnd_Month = 12, nEnd_Day = 31 };
+    }
+
+    // An offer marked "not today" gives its slot to the next offer: that slot keeps no product of the hidden one,
+    // on home and in the shop.
+    [Fact]
+    public void AnOfferHiddenTodayLeavesItsProductOutOfTheNextOffersSlot()
+    {
+        Home();
+        PopupInfoz table = Harness.Field<PopupInfoz>(GameData.popups, "infoz");
+        PopupInfozData[] rows = table.dataArray;
+        // The list is walked from its end: the hidden product offer (action 0) comes before the shown one.
+        table.dataArray = new[] { Offer(11, PopupGameData.PopupPos.Main, 1), Offer(12, PopupGameData.PopupPos.Main, 0),
+            Offer(13, PopupGameData.PopupPos.Shop, 1), Offer(14, PopupGameData.PopupPos.Shop, 0) };
+        try
+        {
+            foreach (int idx in new[] { 12, 14 }) PlayerPrefs.SetInt("NotPopup_" + idx, System.DateTime.Now.Day);
+            foreach (int idx in new[] { 11, 13 }) PlayerPrefs.SetInt("DelayPopup_" + idx, (int)System.DateTime.Now.TimeOfDay.TotalMinutes - 31);
+            Menu.OnClickShopTab();
+            Open(PanelNames.PANEL_SHOP);
+            Assert.True(Menu.PackagePopupObjs[0].activeSelf);
+            Assert.Equal(-1, Menu.iapIdx[0]);
+            Menu.OnClickMainTab();
+            Open(PanelNames.PANEL_MAIN);
+            Assert.True(Harness.Run(() => Menu.PackagePopupObjs[0].activeSelf));
+            Assert.Equal(-1, Menu.iapIdx[0]);
+        }
+        finally { table.dataArray = rows; }
+    }
+
     // A package offer's buttons pass their popup to the handler (NGUI's serialized argument): Close closes that
     // offer; home's mode buttons answer (PvP is locked below its rank).
     [Fact]
