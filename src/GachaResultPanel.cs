@@ -688,8 +688,12 @@ public class GachaResultPanel : BasePanel {
 	private void SetInfo(int idx)
 	{
 		PlayingCardInfozData data = GameData.playingCards.GetPlayingCard(idx);
-		// SetInfo assumes the lookup succeeds. Unlike the loop in Init, it does not check data for
-		// null.
+		// A card missing from the tables leaves the ball's sprites as they are; the loop in Init
+		// drops the card.
+		if(data == null)
+		{
+			return;
+		}
 		if(data.nStar <= 1)
 		{
 			HandBallSprite.spriteName = "ball_1";

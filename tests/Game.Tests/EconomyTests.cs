@@ -67,6 +67,17 @@ public class EconomyTests
         Assert.Equal(ghem + rows[0].Data.nAmount, Harness.Server.Accounts[Protocol.LoginKey].m_Data.nGhem);
     }
 
+    // A tap (the mouse key held one frame, released the next) pulls the lever: the cards are revealed.
+    static void PullTheLever()
+    {
+        Assert.True(Harness.Run(() => Harness.Field<bool>(Harness.Find<GachaResultPanel>(), "stickOn")));
+        Input.PressedKeys.Add(KeyCode.Mouse0);
+        Input.HeldKeys.Add(KeyCode.Mouse0);
+        EngineHost.RunFrames(1);
+        Input.PressedKeys.Clear();
+        Input.HeldKeys.Clear();
+    }
+
     [Fact]
     public void GachaDrawAddsTheDrawnCards()
     {
@@ -78,13 +89,26 @@ public class EconomyTests
         Assert.True(Harness.Run(() => Menu.CurrentPanel == PanelNames.PANEL_GACHA_RESULT));
         Assert.Equal(cards + 1, UserData.Instance.Cards.Count);
         Assert.Equal(cards + 1, Harness.Server.Accounts[Protocol.LoginKey].m_PlayerCardInven.Count);
-        // A tap (the mouse key held one frame, released the next) pulls the lever: the card is revealed.
-        Assert.True(Harness.Run(() => Harness.Field<bool>(Harness.Find<GachaResultPanel>(), "stickOn")));
-        Input.PressedKeys.Add(KeyCode.Mouse0);
-        Input.HeldKeys.Add(KeyCode.Mouse0);
-        EngineHost.RunFrames(1);
-        Input.PressedKeys.Clear();
-        Input.HeldKeys.Clear();
+        PullTheLever();
+        Assert.True(Harness.Run(() => Menu.EnableChangePrevPanel));
+    }
+
+    // A drawn card that the client's tables don't hold is left out of the reveal, which still comes to its end.
+    [Fact]
+    public void GachaCardMissingFromTheTablesIsLeftOutOfTheReveal()
+    {
+        LoginWith(pc => pc.m_Data.nCash = 100);
+        Open(Menu.OnClickGachaTab, PanelNames.PANEL_GACHA);
+        var buy = Harness.Server.Handlers[typeof(MSGCM_SHOP_BUY_GOTCHA)];
+        Harness.Server.Handlers[typeof(MSGCM_SHOP_BUY_GOTCHA)] = (q, r) => { buy(q, r); ((MSGSM_SHOP_BUY_GOTCHA)r).m_Data.Cardz.ForEach(c => c.nPlayerCardInfoIdx = 99999); };
+        try
+        {
+            Harness.Find<GachaPanel>().OnClickedRareOnceBtn();
+            Popup.ClickedConfirmBtn();
+            Assert.True(Harness.Run(() => Menu.CurrentPanel == PanelNames.PANEL_GACHA_RESULT));
+        }
+        finally { Harness.Server.Handlers[typeof(MSGCM_SHOP_BUY_GOTCHA)] = buy; }
+        PullTheLever();
         Assert.True(Harness.Run(() => Menu.EnableChangePrevPanel));
     }
 
