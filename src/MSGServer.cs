@@ -11,12 +11,9 @@ public class MSGCM_Get_PCInfo : Protocol
 public class MSGSM_Get_PCInfo : Protocol
 {
     public _MSGHeader MSGHeader = new _MSGHeader(13901);
-    /// <summary>
-    /// This type declares no m_Data field, so this _Data class is never filled. Here m_PCInfo is an
-    /// int, not a _PCInfo.
-    /// </summary>
+    public _Data m_Data = new _Data();
     public class _Data : Protocol
     {
-        public int m_PCInfo;
+        public _PCInfo m_PCInfo = new _PCInfo();
     }
 }
