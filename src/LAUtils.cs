@@ -15,9 +15,8 @@ public class LAUtils
 
 	public static int ActForStage(int stage)
 	{
-		// Returns (stage - 1) modulo 6, so stage 1 gives 0, stage 6 gives 5 and stage 7 gives 0
-		// again.
-		return (stage - 1) % StagePerAct;
+		// Acts of six stages from 0: stages 1-6 give 0, stage 7 gives 1.
+		return (stage - 1) / StagePerAct;
 	}
 
 	/// <summary>
