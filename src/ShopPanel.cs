@@ -180,6 +180,7 @@ public class ShopPanel : BasePanel
             {
                 if (item.nAction == 0)      // 상품 ID만 가져옴
                     MainMenuPanelManager.Instance.iapIdx[idx] = item.nTargetIdx;
+
                 MainMenuPanelManager.Instance.PackagePopupObjs[idx].SetActive(true);
 
                 MainMenuPanelManager.Instance.PackagePopupTexture[idx].mainTexture = ResourceManager.Instance.PackagePopupTexture(item.szTextureName);
